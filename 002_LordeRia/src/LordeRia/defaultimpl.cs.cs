@@ -1,0 +1,1635 @@
+/**
+ * UserGroup
+ */
+namespace LordeRia {
+    using System;
+    using System.Data;
+    using System.Data.SqlClient;
+    using System.Linq;
+    using System.Web.Security;
+    using System.Web.UI;
+    using System.Web.UI.WebControls;
+    
+    public class UserGroup {
+        public int UserGroupID {get; set;}
+        public string UserGroupName {get; set;}
+        public string Description {get; set;}
+        public int IsDeleted {get; set;}
+        public DateTime DateEntered {get; set;}
+        public DateTime DateLastModified {get; set;}
+        public int TotalUsers {get; set;}
+        public int TotalItems {get; set;}
+        
+        private SqlDataReader dtrUserGroup;
+        private SqlTransaction trnUserGroup;
+        
+        public int GetData(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess) 
+        {
+            return 0;
+        }
+
+        public bool IsUserGroupNameUnique(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess) {
+            return true;
+        }
+
+        public int Add(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess) {
+            return 0;
+        }
+
+        public int Update(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess) {
+            return 0;
+        }
+
+        public bool CanDelete(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess) {
+            return true;
+        }
+
+        public int Delete(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess) {
+            return 0;
+        }
+
+        public DataTable GetList(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, DataTable dtUserGroups, int intStartRowIndex, int intMaximumRows, string strOrderByDirection) {
+            return null;
+        }
+
+        public string[] GetList(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess) {
+            return null;
+        }
+
+        public int GetListCount(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess) {
+            return 0;
+        }
+
+        public DataTable GetEntityAndEntityGroupList(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, DataTable dtEnt, string strSearchName, string strSearchName2, int intStartRowIndex, int intMaximumRows, string strOrderByDirection, string strQueryType) {
+            return null;
+        }
+
+        public string[] GetEntityAndEntityGroupList(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, string strSearchName, string strSearchName2, string strQueryType) {
+            return null;
+        }
+
+        public int GetEntityAndEntityGroupListCount(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, string strQueryType) {
+            return 0;
+        }
+
+        public DataTable GetReportList(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, DataTable dtReport, string strSearchName, int intStartRowIndex, int intMaximumRows, string strOrderByDirection, string strQueryType) {
+            return null;
+        }
+
+        public string[] GetReportList(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, string strSearchName, string strQueryType) {
+            return null;
+        }
+
+        public int GetReportListCount(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, string strQueryType) {
+            return 0;
+        }
+
+        public DataTable GetUserList(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, DataTable dtUsers, int intStartRowIndex, int intMaximumRows, string strOrderByColumn, string strOrderByDirection, string strUserName, string strLastName, string strQueryType) {
+            return null;
+        }
+
+        public string[] GetUserList(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, string strOrderByColumn, string strUserName, string strLastName, string strDesiredField, string strQueryType) {
+            return null;
+        }
+
+        public int GetUserListCount(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, string strQueryType) {
+            return 0;
+        }
+
+        public int AssignFileAccess(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, DataTable dtEnt) {
+            return 0;
+        }
+
+        public int RemoveFileAccess(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, DataTable dtEnt) {
+            return 0;
+        }
+
+        public int AssignReportAccess(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, DataTable dtReportsToBeAssigned) {
+            return 0;
+        }
+
+        public int RemoveReportAccess(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, DataTable dtReportsToBeUnassigned) {
+            return 0;
+        }
+
+        public int AssignUsers(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, DataTable dtUsersToBeAssigned) {
+            return 0;
+        }
+
+        public int UnassignUsers(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, DataTable dtUsersToBeUnassigned) {
+            return 0;
+        }
+    }
+}
+
+/**
+ * Usergroups
+ */
+namespace LordeRia {
+    using System;
+    using System.Configuration;
+    using System.Data;
+    using System.Linq;
+    using System.Web;
+    using System.Web.Security;
+    using System.Web.UI;
+    using System.Web.UI.HtmlControls;
+    using System.Web.UI.WebControls;
+    using System.Web.UI.WebControls.WebParts;
+    using System.Data.SqlClient;
+    using System.Web.Services;
+    using System.Web.Configuration;
+    using System.Security.Cryptography;
+    using System.Drawing.Imaging;
+    using Telerik.Web.UI;
+    
+    public class usergroups : System.Web.UI.Page {
+        protected global::System.Web.UI.WebControls.Panel Panel1;
+        protected global::System.Web.UI.WebControls.Table Table1;
+        protected global::System.Web.UI.WebControls.Label lblUserGroupsDesc1;
+        protected global::System.Web.UI.WebControls.Table Table2;
+        protected global::System.Web.UI.WebControls.ValidationSummary validationsummary1;
+        protected global::System.Web.UI.WebControls.TextBox txtUserGroupName1;
+        protected global::System.Web.UI.WebControls.Button btnSearch1;
+        protected global::System.Web.UI.WebControls.Label lblSpacer1;
+        protected global::System.Web.UI.WebControls.Button btnAdd1;
+        protected global::System.Web.UI.WebControls.RegularExpressionValidator vregxusergroupname1;
+        protected global::AjaxControlToolkit.AutoCompleteExtender autoComplete1;
+        protected global::System.Web.UI.WebControls.LinkButton lnkPrevious;
+        protected global::System.Web.UI.WebControls.Label lblSpacer2;
+        protected global::System.Web.UI.WebControls.LinkButton lnkNext;
+        protected global::System.Web.UI.WebControls.GridView gvUserGroups1;
+        protected global::System.Web.UI.WebControls.Table Table3;
+        
+        private DravaNo.User objuser;
+        private SqlConnection dbcConn1;
+        private DravaNo.DBAccess objDBAccess;
+        private DravaNo.Labels objLabels;
+        private string StrPath;
+        private string strSortColumn;
+        private string strLastSortColumn;
+        private int intMaximumRows;
+        private int intStartRowIndex;
+        private int intRowCount;
+        private DataTable dtItems;
+        
+        public _default Master {
+            get {
+                return ((_default )(base.Master));
+            }
+        }
+        
+        public string StartPageNumber {
+            get {
+                return ((string )(ViewState["StartPageNumber"]));
+            }
+            set {
+                ViewState["StartPageNumber"] = value;
+            }
+        }
+        
+        public string LastSortColumn {
+            get {
+                return ((string )(ViewState["LastSortColumn"]));
+            }
+            set {
+                ViewState["LastSortColumn"] = value;
+            }
+        }
+        
+        public string LastSortDirection {
+            get {
+                return ((string )(ViewState["LastSortDirection"]));
+            }
+            set {
+                ViewState["LastSortDirection"] = value;
+            }
+        }
+        
+        public string LastSearchText {
+            get {
+                return ((string )(ViewState["LastSearchText"]));
+            }
+            set {
+                ViewState["LastSearchText"] = value;
+            }
+        }
+        
+        protected void Page_Load(object sender, System.EventArgs e) {
+        }
+        
+        protected void btnSearch1_Click(object sender, System.EventArgs e) {
+        }
+        
+        protected void btnAdd1_Click(object sender, System.EventArgs e) {
+        }
+        
+        private void addUserGroup(bool a) {
+        }
+        
+        private void editDescription(bool a) {
+        }
+        
+        private void viewReport(bool a) {
+        }
+        
+        protected void ChangePage(object sender, System.Web.UI.WebControls.CommandEventArgs e) {
+        }
+        
+        protected void gvUserGroups1_RowDataBound(object sender, System.Web.UI.WebControls.GridViewRowEventArgs e) {
+        }
+        
+        protected void gvUserGroups1_Sorting(object sender, System.Web.UI.WebControls.GridViewSortEventArgs e) {
+        }
+        
+        private void btnDeleteAll_Click() {
+        }
+    }
+}
+
+/**
+ * CalneVex/PostUploadProcess.cs.cs
+ */
+namespace CalneVex {
+    using System;
+    using System.Linq;
+    using System.Data;
+    using System.Data.SqlClient;
+    using System.Diagnostics;
+    
+    public class PostUploadProcess {
+        
+        public void RunProcesses(DataTable dtFilesAndProcesses) {
+        }
+    }
+}
+
+/**
+ * userpassword
+ */
+namespace LordeRia {
+    using System;
+    using System.Configuration;
+    using System.Data;
+    using System.Linq;
+    using System.Web;
+    using System.Web.Security;
+    using System.Web.UI;
+    using System.Web.UI.HtmlControls;
+    using System.Web.UI.WebControls;
+    using System.Web.UI.WebControls.WebParts;
+    using System.Data.SqlClient;
+    using System.Web.Services;
+    using System.Web.Configuration;
+    using System.Security.Cryptography;
+    using System.Drawing.Imaging;
+    using Telerik.Web.UI;
+    
+    
+    public class userpassword : System.Web.UI.Page {
+        
+        protected global::System.Web.UI.WebControls.Table tblSysUser1;
+        
+        protected global::System.Web.UI.WebControls.Label lblParagraph1;
+        
+        protected global::System.Web.UI.WebControls.ValidationSummary validationsummary1;
+        
+        protected global::System.Web.UI.WebControls.ValidationSummary validationsummary2;
+        
+        protected global::System.Web.UI.WebControls.Table tblSysUser3;
+        
+        protected global::System.Web.UI.WebControls.TextBox txtPassword1;
+        
+        protected global::System.Web.UI.WebControls.RequiredFieldValidator vpassword1;
+        
+        protected global::System.Web.UI.WebControls.TextBox txtConfirmPassword1;
+        
+        protected global::System.Web.UI.WebControls.RequiredFieldValidator vconfirmpassword1;
+        
+        protected global::System.Web.UI.WebControls.CustomValidator vcustconfirmpassword1;
+        
+        protected global::System.Web.UI.WebControls.CustomValidator vcustconfirmpassword2;
+        
+        protected global::System.Web.UI.WebControls.CustomValidator vcustconfirmpassword3;
+        
+        protected global::System.Web.UI.WebControls.CompareValidator vregxconfirmpassword1;
+        
+        protected global::System.Web.UI.WebControls.Table tblSysUser4;
+        
+        protected global::System.Web.UI.WebControls.Button btnSubmit1;
+        
+        protected global::System.Web.UI.WebControls.Button btnCancel1;
+        
+        protected global::System.Web.UI.WebControls.Table tblWarning1;
+        
+        protected global::System.Web.UI.WebControls.Label lblWarning1;
+        
+        protected global::System.Web.UI.WebControls.Button btnSubmitWarning1;
+        
+        protected global::System.Web.UI.WebControls.Button btnCancelWarning1;
+        
+        private DravaNo.User objuser;
+        
+        private DravaNo.Labels objLabels;
+        
+        private SqlConnection dbcConn1;
+        
+        private DravaNo.DBAccess objDBAccess;
+        
+        private string StrPath;
+        
+        public _default Master {
+            get {
+                return ((_default )(base.Master));
+            }
+        }
+        
+        protected void Page_Load(object sender, System.EventArgs e) {
+        }
+        
+        protected void btnSubmit1_Click(object sender, System.EventArgs e) {
+        }
+        
+        protected void btnCancel1_Click(object sender, System.EventArgs e) {
+        }
+        
+        protected void btnSubmitWarning1_Click(object sender, System.EventArgs e) {
+        }
+        
+        protected void btnCancelWarning1_Click(object sender, System.EventArgs e) {
+        }
+        
+        protected void CheckPasswordLength(object source, System.Web.UI.WebControls.ServerValidateEventArgs args) {
+        }
+        
+        protected void CheckPasswordHistory(object source, System.Web.UI.WebControls.ServerValidateEventArgs args) {
+        }
+        
+        protected void CheckPasswordComplexity(object source, System.Web.UI.WebControls.ServerValidateEventArgs args) {
+        }
+    }
+}
+
+/**
+ * users
+ */
+namespace LordeRia {
+    using System;
+    using System.Configuration;
+    using System.Data;
+    using System.Linq;
+    using System.Web;
+    using System.Web.Security;
+    using System.Web.UI;
+    using System.Web.UI.HtmlControls;
+    using System.Web.UI.WebControls;
+    using System.Web.UI.WebControls.WebParts;
+    using System.Data.SqlClient;
+    using System.Web.Services;
+    using System.Web.Configuration;
+    using System.Security.Cryptography;
+    using System.Drawing.Imaging;
+    using Telerik.Web.UI;
+    
+    public class users : System.Web.UI.Page {
+        
+        private DravaNo.User objuser;
+        
+        private SqlConnection dbcConn1;
+        
+        private DravaNo.DBAccess objDBAccess;
+        
+        private DravaNo.Labels objLabels;
+        
+        private string StrPath;
+        
+        private string strSortColumn;
+        
+        private string strLastSortColumn;
+        
+        private int intMaximumRows;
+        
+        private int intStartRowIndex;
+        
+        private int intRowCount;
+        
+        private DataTable dtItems;
+        
+        protected global::System.Web.UI.WebControls.Table Table1;
+        
+        protected global::System.Web.UI.WebControls.Label lblUsersDesc1;
+        
+        protected global::System.Web.UI.WebControls.Table Table2;
+        
+        protected global::System.Web.UI.WebControls.ValidationSummary validationsummary1;
+        
+        protected global::System.Web.UI.WebControls.Label lblLastName1;
+        
+        protected global::System.Web.UI.WebControls.TextBox txtLastName1;
+        
+        protected global::System.Web.UI.WebControls.Label lblUserName1;
+        
+        protected global::System.Web.UI.WebControls.TextBox txtUserName1;
+        
+        protected global::System.Web.UI.WebControls.Button btnSearch1;
+        
+        protected global::System.Web.UI.WebControls.Label lblSpacer1;
+        
+        protected global::System.Web.UI.WebControls.Button btnAdd1;
+        
+        protected global::System.Web.UI.WebControls.RegularExpressionValidator vregxlastname1;
+        
+        protected global::System.Web.UI.WebControls.RegularExpressionValidator vregxusername1;
+        
+        protected global::AjaxControlToolkit.AutoCompleteExtender autoComplete1;
+        
+        protected global::AjaxControlToolkit.AutoCompleteExtender autoComplete2;
+        
+        protected global::System.Web.UI.WebControls.Table tblLinks;
+        
+        protected global::System.Web.UI.WebControls.LinkButton lnkPrevious;
+        
+        protected global::System.Web.UI.WebControls.Label lblSpacer2;
+        
+        protected global::System.Web.UI.WebControls.LinkButton lnkNext;
+        
+        protected global::System.Web.UI.WebControls.GridView gvUsers1;
+        
+        protected global::System.Web.UI.WebControls.Table Table3;
+        
+        public string StartPageNumber {
+            get {
+                return ((string )(ViewState["StartPageNumber"]));
+            }
+            set {
+                ViewState["StartPageNumber"] = value;
+            }
+        }
+        
+        public string LastSortColumn {
+            get {
+                return ((string )(ViewState["LastSortColumn"]));
+            }
+            set {
+                ViewState["LastSortColumn"] = value;
+            }
+        }
+        
+        public string LastSortDirection {
+            get {
+                return ((string )(ViewState["LastSortDirection"]));
+            }
+            set {
+                ViewState["LastSortDirection"] = value;
+            }
+        }
+        
+        public string LastLNSearchText {
+            get {
+                return ((string )(ViewState["LastLNSearchText"]));
+            }
+            set {
+                ViewState["LastLNSearchText"] = value;
+            }
+        }
+        
+        public string LastUNSearchText {
+            get {
+                return ((string )(ViewState["LastUNSearchText"]));
+            }
+            set {
+                ViewState["LastUNSearchText"] = value;
+            }
+        }
+        
+        protected void Page_Load(object sender, System.EventArgs e) {
+        }
+        
+        protected void btnSearch1_Click(object sender, System.EventArgs e) {
+        }
+        
+        protected void btnAdd1_Click(object sender, System.EventArgs e) {
+        }
+        
+        private void addUser(bool a) {
+        }
+        
+        private void changePassword(bool a) {
+        }
+        
+        private void editDescription(bool a) {
+        }
+        
+        protected void ChangePage(object sender, System.Web.UI.WebControls.CommandEventArgs e) {
+        }
+        
+        protected void gvUsers1_RowDataBound(object sender, System.Web.UI.WebControls.GridViewRowEventArgs e) {
+        }
+        
+        protected void gvUsers1_Sorting(object sender, System.Web.UI.WebControls.GridViewSortEventArgs e) {
+        }
+        
+        private void btnDeleteAll_Click() {
+        }
+        
+        public _default Master {
+            get {
+                return ((_default )(base.Master));
+            }
+        }
+    }
+}
+
+/**
+ * Encryption
+ */
+namespace NTSFileMoverEncryption {
+	using System;
+	using System.Data;
+	using System.Linq;
+	using System.Security.Cryptography;
+	using System.Configuration;
+	
+	public partial class Encryption {
+	    private string encryptionV; // V(ector) secret key
+		private string encryptionK; // K(ey) secret key
+		private string encryptionM; // M(odulo/Shift) secret key
+		private int intKeyLength;   // length of the KEYWORD
+		private string keyword;
+		private int wiseMach;
+		private string xenMach;
+		
+		public string EncryptString(string strStringToBeEncrypted, bool boolIsLicenseString) {
+			string strEncryptedString = "";			
+			int intLoop = 0;
+			string vv = "";
+			string kk = "";
+			string mm = "";			
+			
+			char[] StringToBeEncrypted_SolutionName = strStringToBeEncrypted.ToCharArray();
+			
+			int intLengthOfString = strStringToBeEncrypted.Length;
+			
+			if (boolIsLicenseString == true) {
+				encryptionV = ConfigurationManager.AppSettings["SecretKeyV"];
+				encryptionK = ConfigurationManager.AppSettings["SecretKeyK"];
+				vv = encryptionV;
+				kk = encryptionK;
+				intKeyLength = encryptionK.Length;
+				mm = this.GetSecretKeyM(vv, kk, 1011);
+			}
+			else {
+				encryptionV = ConfigurationManager.AppSettings["SecretKeyV2"];
+				encryptionK = ConfigurationManager.AppSettings["SecretKeyK2"];
+				vv = encryptionV;
+				kk = encryptionK;
+				intKeyLength = encryptionK.Length;
+				mm = this.GetSecretKeyM(vv, kk, 1011);
+			}
+			
+			
+			for (intLoop = 0; intLoop < intLengthOfString; intLoop++) {		
+				if (StringToBeEncrypted_SolutionName[intLoop].Equals(' ')) {
+					// Its a space characters					 					
+					strEncryptedString += "32_";					
+				}
+				else if (StringToBeEncrypted_SolutionName[intLoop].Equals('=')) {
+					// Its a == sign					 					
+					strEncryptedString += "61_";					
+				}
+				else if (StringToBeEncrypted_SolutionName[intLoop].Equals('"')) {
+					// Its a double quote
+					strEncryptedString += "34_";					
+				}
+				else if (StringToBeEncrypted_SolutionName[intLoop].Equals('#')) {
+					// Its a # sign
+					strEncryptedString += "35_";					
+				}
+				else {	
+					// Proceed to encrypt
+					int div = 0;					
+					div = int.Parse(mm.ToString()) * intKeyLength;					
+					strEncryptedString += ((Double)(((double)Convert.ToByte(StringToBeEncrypted_SolutionName[intLoop])) + (div))).ToString() + "_";					
+					mm = mm + 1;
+					mm = System.Convert.ToString(System.Convert.ToInt16(mm) % 8);
+				}				
+			}		
+			
+			return strEncryptedString;
+		}
+	
+		public string DecryptString(string strStringToBeDecrypted, bool boolIsLicenseString) {
+			string vv = "";
+			string kk = "";
+			string mm = "";
+			
+			String[] temparray = {"_"};
+			int i = 0;
+			string lastValue = "";
+			double lastValueInt = 0;
+			int div = 0;
+			string extractTmp;
+			
+			string strDecryptedString = "";
+			
+			if (boolIsLicenseString == true) {				
+				encryptionV = ConfigurationManager.AppSettings["SecretKeyV"];
+				encryptionK = ConfigurationManager.AppSettings["SecretKeyK"];
+				vv = encryptionV;
+				kk = encryptionK;
+				intKeyLength = encryptionK.Length;  
+				mm = this.GetSecretKeyM(vv, kk, 1012);
+			}
+			else {								
+				encryptionV = ConfigurationManager.AppSettings["SecretKeyV2"];
+				encryptionK = ConfigurationManager.AppSettings["SecretKeyK2"];
+				vv = encryptionV;
+				kk = encryptionK;
+				intKeyLength = encryptionK.Length;  
+				mm = this.GetSecretKeyM(vv, kk, 1012);
+			}
+			
+			
+			for (i = 0; i < strStringToBeDecrypted.Split(temparray[0].ToCharArray()).Length - 1; i++){			
+				
+				extractTmp = strStringToBeDecrypted.Split(temparray[0].ToCharArray())[i];				
+				
+				lastValue = extractTmp;
+				
+				lastValueInt = int.Parse(lastValue);
+				
+				if (lastValueInt == 32) {
+					strDecryptedString += " ";		
+				}
+				else if (lastValueInt == 61) {
+					strDecryptedString += "=";		
+				}
+				else if (lastValueInt == 34) {
+					strDecryptedString += "\"";
+				}
+				else if (lastValueInt == 35) {
+					strDecryptedString += "#";
+				}
+				else {
+					div = int.Parse(mm.ToString()) * intKeyLength;	
+													
+					strDecryptedString += Convert.ToChar(int.Parse(extractTmp) - div).ToString();					
+					
+					mm = mm + 1;
+					mm = System.Convert.ToString(System.Convert.ToInt16(mm) % 8);					
+				}
+			}
+			
+			return strDecryptedString;
+		}
+	}
+}
+
+/**
+ * Licence
+ */
+namespace NTSFileMoverLicense {
+    using System;
+    using System.Data;
+    using System.Globalization;
+    using System.Linq;
+    using System.Text.RegularExpressions;
+    using NTSFileMoverEncryption;
+    
+    public class License {
+        // Validates a license key and updates the properties of this object accordingly.
+        private bool m_IsValidLicenseKeyFormat;
+        
+        private bool m_IsTrialVersion;
+        
+        private bool m_IsValidDate;
+        
+        private int m_AllowedNumTasks;
+        
+        private bool m_IsValidMachineName;
+        
+        private int m_DaysRemaining;
+        
+        public bool IsValidLicenseKeyFormat {
+            get {
+                return this.m_IsValidLicenseKeyFormat;
+            }
+            set {
+                this.m_IsValidLicenseKeyFormat = value;
+            }
+        }
+        
+        public bool IsTrialVersion {
+            get {
+                return this.m_IsTrialVersion;
+            }
+            set {
+                this.m_IsTrialVersion = value;
+            }
+        }
+        
+        public bool IsValidDate {
+            get {
+                return this.m_IsValidDate;
+            }
+            set {
+                this.m_IsValidDate = value;
+            }
+        }
+        
+        public int AllowedNumTasks {
+            get {
+                return this.m_AllowedNumTasks;
+            }
+            set {
+                this.m_AllowedNumTasks = value;
+            }
+        }
+        
+        public bool IsValidMachineName {
+            get {
+                return this.m_IsValidMachineName;
+            }
+            set {
+                this.m_IsValidMachineName = value;
+            }
+        }
+        
+        public int DaysRemaining {
+            get {
+                return this.m_DaysRemaining;
+            }
+            set {
+                this.m_DaysRemaining = value;
+            }
+        }
+        
+        // Accepts the License object and updates the License object's properties
+        public License SetPropertiesFromLicenseKey(string strEncryptedLicenseKey, License objLicense) {
+            int p;
+            int arrLicenceKeyCount;
+            
+            string[] arrLicenceKey;
+            
+            string strDecryptedLicenseKey;
+            
+            Encryption objEncryption;
+
+            try {
+                // Removes parenthesis
+                strDecryptedLicenseKey = strEncryptedLicenseKey.Substring(strEncryptedLicenseKey.IndexOf("(")+1,strEncryptedLicenseKey.Length-2);
+
+                // Creation of Encryption object.
+                objEncryption = new Encryption();
+                objEncryption.EncryptionV = objEncryption.GetEncryptionV();
+                objEncryption.EncryptionK = objEncryption.GetEncryptionK();
+                objEncryption.IntKeyLength = objEncryption.GetIntKeyLength();
+
+                // Decrypt the string.
+                strDecryptedLicenseKey = objEncryption.DecryptString(strDecryptedLicenseKey, true);
+
+                // V2 License Key.
+                // Remove spaces.
+                strDecryptedLicenseKey = strDecryptedLicenseKey.Trim();
+            
+                // Split the License Key.
+                arrLicenceKey = strDecryptedLicenseKey.Split(new Char[] { Convert.ToChar(32) });
+            
+                arrLicenceKeyCount = arrLicenceKey.Length;
+                
+                // Check that the License Key is valid format.
+                if (Regex.IsMatch(strDecryptedLicenseKey, @"^NTS-InfoCentre ?[A-Z]{2}[0-3]{1}-[0-9]{4}-[0-9]{4} ?[0-9]{2}:[0-9]{2}:[0-9]{2} ?([0-9]{2}-[A-Z]{3}-[0-9]{4})? ?[0-9]{1,3} ?([A-Za-z0-9]{10})?$")) {
+                    // Match.
+                    objLicense.IsValidLicenseKeyFormat = true;
+                    
+                    // Get a value indicating whether this is a trial version license key.
+                    p = Convert.ToInt32(arrLicenceKey[1].Substring(0,1));
+                    
+                    if (p == 2  || p == 3) {
+                        objLicense.IsTrialVersion = true;
+                        
+                        // Get a value indicating whether this license key has expired.
+                        // Compares the day part of the license key with the current date or the machine date
+                        string dtGenerated = arrLicenceKey[2] + " " + arrLicenceKey[3];
+
+                        DateTime tt;
+                        if (DateTime.TryParse(dtGenerated, out tt)) {
+                            if (Convert.ToDateTime(dtGenerated).Day < DateTime.Now.Day) {
+                                objLicense.IsValidDate = false;
+                            }
+                            else {
+                                objLicense.IsValidDate = true;
+                            }
+                        }
+                        else {
+                            dtGenerated = DateTime.Now.Year + "-" + arrLicenceKey[2].Substring(0, 2) + "-" + arrLicenceKey[2].Substring(2, 2) + " " + arrLicenceKey[3];
+                            if (Convert.ToDateTime(dtGenerated).Day < DateTime.Now.Day) {
+                                objLicense.IsValidDate = false;
+                            }
+                            else {
+                                objLicense.IsValidDate = true;
+                            }
+                        }
+                    }
+                    else {
+                        // Not trial version.
+                        objLicense.IsTrialVersion = false;
+                        objLicense.IsValidDate = true; // This is a permanent license key.
+
+                        // Get a value indicating whether the license key is valid.
+                        if (Regex.IsMatch(strDecryptedLicenseKey, @"^NTS-InfoCentre ?[A-Z]{2}[0-3]{1}-[0-9]{4}-[0-9]{4} ?[0-9]{2}:[0-9]{2}:[0-9]{2} ?([0-9]{2}-[A-Z]{3}-[0-9]{4})? ?[0-9]{1,3} ?([A-Za-z0-9]{10})?$")) {
+                            objLicense.IsValidLicenseKeyFormat = true;
+                        }
+                        else {
+                            objLicense.IsValidLicenseKeyFormat = false;
+                        }
+                    }
+                }
+                else {
+                    // Try the old encryption
+                    objEncryption.EncryptionV = objEncryption.GetEncryptionV2();
+                    objEncryption.EncryptionK = objEncryption.GetEncryptionK2();
+
+                    // Decrypt the string.
+                    strDecryptedLicenseKey = objEncryption.DecryptString(strDecryptedLicenseKey, true);
+
+                    // An attempt to copy a License key to clipboard will include an extra space between the V:2.1
+                    // and the license key. Remove the extra space just in case.
+                    if (strDecryptedLicenseKey == "V:2.1  ") {
+                        strDecryptedLicenseKey = strDecryptedLicenseKey.Substring(0, 5);
+                    } else if (strDecryptedLicenseKey == "V:2.2  ") {
+                        strDecryptedLicenseKey = strDecryptedLicenseKey.Substring(0, 5);
+                    }
+                    
+                    arrLicenceKey = strDecryptedLicenseKey.Split(new Char[] { Convert.ToChar(32) });
+
+                    arrLicenceKeyCount = arrLicenceKey.Length;
+                    
+                    // Check that the License Key is valid format.
+                    if (Regex.IsMatch(strDecryptedLicenseKey, @"^NTS-FileMover ?[A-Z]{2}[0-3]{1}-[0-9]{4}-[0-9]{4} ?[0-9]{2}:[0-9]{2}:[0-9]{2} ?([0-9]{2}-[A-Z]{3}-[0-9]{4})? ?[0-9]{1,3} ?([A-Za-z0-9]{10})?$")) {
+                        // Match.
+                        objLicense.IsValidLicenseKeyFormat = true;
+                        
+                        // Get a value indicating whether this is a trial version license key.
+                        p = Convert.ToInt32(arrLicenceKey[1].Substring(0,1));
+                        
+                        if (p == 2  || p == 3) {
+                            objLicense.IsTrialVersion = true;
+                            
+                            // Get a value indicating whether this license key has expired.
+                            // Compares the day part of the license key with the current date or the machine date
+                            string dtGenerated = arrLicenceKey[2] + " " + arrLicenceKey[3];
+
+                            DateTime tt;
+                            if (DateTime.TryParse(dtGenerated, out tt)) {
+                                if (Convert.ToDateTime(dtGenerated).Day < DateTime.Now.Day) {
+                                    objLicense.IsValidDate = false;
+                                }
+                                else {
+                                    objLicense.IsValidDate = true;
+                                }
+                            }
+                            else {
+                                dtGenerated = DateTime.Now.Year + "-" + arrLicenceKey[2].Substring(0, 2) + "-" + arrLicenceKey[2].Substring(2, 2) + " " + arrLicenceKey[3];
+                                if (Convert.ToDateTime(dtGenerated).Day < DateTime.Now.Day) {
+                                    objLicense.IsValidDate = false;
+                                }
+                                else {
+                                    objLicense.IsValidDate = true;
+                                }
+                            }
+                        }
+                        else {
+                            // Not trial version.
+                            objLicense.IsTrialVersion = false;
+                            objLicense.IsValidDate = true; // This is a permanent license key.
+                            
+                            // Get a value indicating whether the license key is valid.
+                            if (Regex.IsMatch(strDecryptedLicenseKey, @"^NTS-FileMover ?[A-Z]{2}[0-3]{1}-[0-9]{4}-[0-9]{4} ?[0-9]{2}:[0-9]{2}:[0-9]{2} ?([0-9]{2}-[A-Z]{3}-[0-9]{4})? ?[0-9]{1,3} ?([A-Za-z0-9]{10})?$")) {
+                                objLicense.IsValidLicenseKeyFormat = true;
+                            }
+                            else {
+                                objLicense.IsValidLicenseKeyFormat = false;
+                            }
+                        }
+                    }
+                    else {
+                        // Not a match. Use defaults.
+                        objLicense.IsValidLicenseKeyFormat = false;
+                        objLicense.IsTrialVersion = false;
+                        objLicense.IsValidDate = false;
+                        objLicense.AllowedNumTasks = 0;
+                        objLicense.IsValidMachineName = false;
+                        objLicense.DaysRemaining = -1;
+                        
+                        // Return this to the calling function without getting the rest of the properties
+                        return objLicense;
+                    }
+                }
+                
+                // The license key should contain two spaces. If it doesn't, return the object,
+                // using the default values.
+                if (arrLicenceKeyCount < 3) {
+                    objLicense.IsValidLicenseKeyFormat = false;
+                    objLicense.IsTrialVersion = false;
+                    objLicense.IsValidDate = false;
+                    objLicense.AllowedNumTasks = 0;
+                    objLicense.IsValidMachineName = false;
+                    objLicense.DaysRemaining = -1;
+                    // Return this to the calling function without getting the rest of the properties
+                    return objLicense;
+                }
+                
+                // Get a value indicating whether this license key has an invalid number of tasks.
+                // Get the number of tasks from the license key.
+                if (arrLicenceKey.Length > 1) {
+                    this.m_AllowedNumTasks = Convert.ToInt32(arrLicenceKey[arrLicenceKey.Length - 1]);
+                }
+                else {
+                    this.m_AllowedNumTasks = 0;
+                }
+
+                int intLicenseKeyDaysRemaining;
+                if (this.IsTrialVersion == true) {
+                    // Get a value indicating whether this license key has an invalid number of remaining days.
+                    // Get the days remaining from the license key.
+                    if (arrLicenceKey.Length > 0) {
+                        intLicenseKeyDaysRemaining = Convert.ToInt32(arrLicenceKey[arrLicenceKey.Length - 2]);
+                    }
+                    else {
+                        intLicenseKeyDaysRemaining = 0;
+                    }
+                
+                    // Get the expiry date.
+                    String strTimestampExpiry = arrLicenceKey[2];
+                    
+                    // prepend the current year
+                    var strExpiryDate = DateTime.Now.Year + "-" + strTimestampExpiry.Substring(0,2) + "-"+ strTimestampExpiry.Substring(2,2);
+
+                    DateTime dttmExpiry, dttmNow;
+                    dttmExpiry = Convert.ToDateTime(strExpiryDate);
+                    dttmNow = DateTime.Now;
+                    
+                    p = intLicenseKeyDaysRemaining - dttmExpiry.Subtract(dttmNow).Days;
+                    
+                    if (p > -1) {
+                        // Set using license key info.
+                        this.m_DaysRemaining = p;
+                    }
+                    else {
+                        // Use default days remaining.
+                        this.m_DaysRemaining = intLicenseKeyDaysRemaining;
+                    }
+                }
+                else {
+                    this.m_DaysRemaining = 0;
+                }
+                              
+                // Get a value indicating whether this license key has invalid machine name.
+                String strMachineName = Environment.MachineName;
+                
+                // Get the length of the license key.
+                // V2 License keys have 9 arrays. To get the machine name,
+                // take the second to the last array and check whether it matches the machine name.
+                if (MachineNameMatches(arrLicenceKey[arrLicenceKeyCount - 2], strMachineName) == true) {
+                    this.m_IsValidMachineName = true;
+                }
+                else {
+                    // Try V1 License keys. V1 license keys have 11 arrays.
+                    if (arrLicenceKeyCount == 11) {
+                        if (MachineNameMatches(arrLicenceKey[9], strMachineName) == true) {
+                            this.m_IsValidMachineName = true;
+                        }
+                        else {
+                            this.m_IsValidMachineName = false;
+                        }
+                    }
+                    else {
+                        this.m_IsValidMachineName = false;
+                    }
+                }
+
+                // return the object from getting the values from the license key
+                return objLicense;
+            }
+            catch (Exception ex) {
+                // Use defaults
+                objLicense.IsValidLicenseKeyFormat = false;
+                objLicense.IsTrialVersion = false;
+                objLicense.IsValidDate = false;
+                objLicense.AllowedNumTasks = 0;
+                objLicense.IsValidMachineName = false;
+                objLicense.DaysRemaining = -1;
+
+                // return the object from getting the values from the license key
+                return objLicense;
+            }
+        }
+
+        // Determines whether the license key's machine name matches the machine name of the local machine
+        private bool MachineNameMatches(string strFromLicenceKey, string strMachineName) {
+            int intStrMachineNameLength;
+            int intLength;
+
+            intStrMachineNameLength = strMachineName.Length;
+            intLength = strFromLicenceKey.Length;
+
+            String[] strstNumSpec = new String[20];
+            strstNumSpec[0] = "123456789012";
+            strstNumSpec[1] = "234567890123";
+            strstNumSpec[2] = "345678901234";
+            strstNumSpec[3] = "456789012345";
+            strstNumSpec[4] = "567890123456";
+            strstNumSpec[5] = "23456789012";
+            strstNumSpec[6] = "34567890123";
+            strstNumSpec[7] = "45678901234";
+            strstNumSpec[8] = "56789012345";
+            strstNumSpec[9] = "34567890123";
+            strstNumSpec[10] = "45678901234";
+            strstNumSpec[11] = "56789012345";
+            strstNumSpec[12] = "45678901234";
+            strstNumSpec[13] = "56789012345";
+            strstNumSpec[14] = "56789012345";
+            strstNumSpec[15] = "1234567890";
+            strstNumSpec[16] = "2345678901";
+            strstNumSpec[17] = "3456789012";
+            strstNumSpec[18] = "4567890123";
+            strstNumSpec[19] = "5678901234";
+            
+            if (intStrMachineNameLength > 11) {
+                for (int intLoop = 0; intLoop < 15; intLoop++) {
+                    if (strMachineName == strstNumSpec[intLoop]) {
+                        return true;
+                    }
+                }
+            }
+            else if (intLength == 10) {
+                for (int intLoop = 15; intLoop < 20; intLoop++) {
+                    if (strMachineName == strstNumSpec[intLoop]) {
+                        return true;
+                    }
+                }
+            }
+            
+            if (string.Compare(strMachineName, strFromLicenceKey, true) == 0) {
+                // Match found.
+                return true;
+            }
+
+            // Reaching here means no match has been found.
+            return false;
+        }
+        
+        // Accepts a boolean indicating whether it is a trial key, a number of
+        // allowed uses, a number of remaining uses, a number of allowed tasks
+        // and a machine name and returns an encrypted license key
+        public string CreateLicenseKey(bool boolIsTrialKey, int intAllowedNumUses, int intRemainingUses, int intAllowedNumTasks, string strMachineName) {
+            Encryption objEncryption = new Encryption();
+            String strUnencryptedLicenseKey;
+            
+            // Create the Unencrypted License key
+            if (boolIsTrialKey == true) {
+                // Trial License Keys
+                System.Random rnd2 = new System.Random();
+                int intRandom = Convert.ToInt32(rnd2.Next());   
+                strUnencryptedLicenseKey = "NTS-FileMover 21-" + intRandom + "-" + DateTime.Now.Day + " " + intAllowedNumUses + "-" + strMachineName + " " + intRemainingUses + " A" + intAllowedNumTasks;
+                
+                // Get the encrypted license key
+                strUnencryptedLicenseKey = objEncryption.EncryptString(strUnencryptedLicenseKey, true);
+                
+                // Convert to the proper license key format and return.
+                return "(" + strUnencryptedLicenseKey + ")";
+                
+                
+            }
+            else {
+                // Unlimited License Keys
+                System.Random rnd3 = new System.Random();
+                int intRandom2 = Convert.ToInt32(rnd3.Next());
+                strUnencryptedLicenseKey = "NTS-FileMover 30-" + intRandom2 + "-" + "* " + "* " + strMachineName + " A" + intAllowedNumTasks;
+                
+                // Get the encrypted license key
+                strUnencryptedLicenseKey = objEncryption.EncryptString(strUnencryptedLicenseKey, true);
+                
+                // Convert to the proper license key format and return.
+                return "(" + strUnencryptedLicenseKey + ")";
+            }
+            
+        }
+        
+        public string CreateLicenseKey15(bool boolIsTrialKey, int intWillExpireInXDays, int intAllowedNumTasks, string strMachineName) {
+            Encryption objEncryption = new Encryption();
+            String strUnencryptedLicenseKey;
+            
+            // Create the Unencrypted License key
+            if (boolIsTrialKey == true) {
+                // Trial License Key
+                
+                // Get the day that the license would expire.
+                DateTime dtWillExpireIn = DateTime.Now;
+                dtWillExpireIn = dtWillExpireIn.AddDays(intWillExpireInXDays);
+                
+                strUnencryptedLicenseKey = "NTS-FileMover 21-" + dtWillExpireIn.ToString("dd-MMM-yyyy") + " " + intWillExpireInXDays + "-" + strMachineName + " A" + intAllowedNumTasks;
+                
+                // Get the encrypted license key
+                strUnencryptedLicenseKey = objEncryption.EncryptString(strUnencryptedLicenseKey, true);
+                
+                // Convert to the proper license key format and return.
+                return "(" + strUnencryptedLicenseKey + ")";
+            }
+            else {
+                // Unlimited Permanent Key
+                System.Random rnd3 = new System.Random();
+                int intRandom2 = Convert.ToInt32(rnd3.Next());
+                strUnencryptedLicenseKey = "NTS-FileMover 30-" + intRandom2 + "-" + "* " + "* " + strMachineName + " A" + intAllowedNumTasks;
+                
+                // Get the encrypted license key
+                strUnencryptedLicenseKey = objEncryption.EncryptString(strUnencryptedLicenseKey, true);
+                
+                // Convert to the proper license key format and return.
+                return "(" + strUnencryptedLicenseKey + ")";
+            }
+        }
+    }
+}
+
+namespace EvdetoResources {
+    using System;
+    using System.Web;
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Web.Application.StronglyTypedResourceProxyBuilder", "9.0.0.0")]
+    [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    internal class StringResources {
+        
+        private static System.Resources.ResourceManager resourceManager;
+        
+        private static System.Globalization.CultureInfo resourceCulture;
+        
+        internal StringResources() {
+        }
+        
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static System.Resources.ResourceManager ResourceManager {
+            get {
+                return null;
+            }
+        }
+        
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static System.Globalization.CultureInfo Culture {
+            get {
+                return null;
+            }
+            set {
+            }
+        }
+        
+        internal static string ResourceText001() {
+            return "";
+        }
+        
+        internal static string ResourceText002() {
+            return "";
+        }
+        
+        internal static string ResourceText003() {
+            return "";
+        }
+        
+        internal static string ResourceText004() {
+            return "";
+        }
+        
+        internal static string ResourceText005() {
+            return "";
+        }
+        
+        internal static string ResourceText006() {
+            return "";
+        }
+        
+        internal static string ResourceText007() {
+            return "";
+        }
+        
+        internal static string ResourceText008() {
+            return "";
+        }
+        
+        internal static string ResourceText009() {
+            return "";
+        }
+        
+        internal static string ResourceText010() {
+            return "";
+        }
+        
+        internal static string ResourceText011() {
+            return "";
+        }
+        
+        internal static string ResourceText012() {
+            return "";
+        }
+        
+        internal static string ResourceText013() {
+            return "";
+        }
+        
+        internal static string ResourceText014() {
+            return "";
+        }
+        
+        internal static string ResourceText015() {
+            return "";
+        }
+        
+        internal static string ResourceText016() {
+            return "";
+        }
+        
+        internal static string ResourceText017() {
+            return "";
+        }
+        
+        internal static string ResourceText018() {
+            return "";
+        }
+        
+        internal static string ResourceText019() {
+            return "";
+        }
+        
+        internal static string ResourceText020() {
+            return "";
+        }
+        
+        internal static string ResourceText021() {
+            return "";
+        }
+        
+        internal static string ResourceText022() {
+            return "";
+        }
+        
+        internal static string ResourceText023() {
+            return "";
+        }
+        
+        internal static string ResourceText024() {
+            return "";
+        }
+        
+        internal static string ResourceText025() {
+            return "";
+        }
+        
+        internal static string ResourceText026() {
+            return "";
+        }
+        
+        internal static string ResourceText027() {
+            return "";
+        }
+        
+        internal static string ResourceText028() {
+            return "";
+        }
+        
+        internal static string ResourceText029() {
+            return "";
+        }
+        
+        internal static string ResourceText030() {
+            return "";
+        }
+        
+        internal static string ResourceText031() {
+            return "";
+        }
+        
+        internal static string ResourceText032() {
+            return "";
+        }
+        
+        internal static string ResourceText033() {
+            return "";
+        }
+        
+        internal static string ResourceText034() {
+            return "";
+        }
+        
+        internal static string ResourceText035() {
+            return "";
+        }
+        
+        internal static string ResourceText036() {
+            return "";
+        }
+        
+        internal static string ResourceText037() {
+            return "";
+        }
+        
+        internal static string ResourceText038() {
+            return "";
+        }
+        
+        internal static string ResourceText039() {
+            return "";
+        }
+        
+        internal static string ResourceText040() {
+            return "";
+        }
+        
+        internal static string ResourceText041() {
+            return "";
+        }
+        
+        internal static string ResourceText042() {
+            return "";
+        }
+        
+        internal static string ResourceText043() {
+            return "";
+        }
+        
+        internal static string ResourceText044() {
+            return "";
+        }
+        
+        internal static string ResourceText045() {
+            return "";
+        }
+        
+        internal static string ResourceText046() {
+            return "";
+        }
+        
+        internal static string ResourceText047() {
+            return "";
+        }
+        
+        internal static string ResourceText048() {
+            return "";
+        }
+        
+        internal static string ResourceText049() {
+            return "";
+        }
+        
+        internal static string ResourceText050() {
+            return "";
+        }
+        
+        internal static string ResourceText051() {
+            return "";
+        }
+        
+        internal static string ResourceText052() {
+            return "";
+        }
+        
+        internal static string ResourceText053() {
+            return "";
+        }
+        
+        internal static string ResourceText054() {
+            return "";
+        }
+        
+        internal static string ResourceText055() {
+            return "";
+        }
+        
+        internal static string ResourceText056() {
+            return "";
+        }
+        
+        internal static string ResourceText057() {
+            return "";
+        }
+        
+        internal static string ResourceText058() {
+            return "";
+        }
+        
+        internal static string ResourceText059() {
+            return "";
+        }
+        
+        internal static string ResourceText060() {
+            return "";
+        }
+        
+        internal static string ResourceText061() {
+            return "";
+        }
+        
+        internal static string ResourceText062() {
+            return "";
+        }
+        
+        internal static string ResourceText063() {
+            return "";
+        }
+        
+        internal static string ResourceText064() {
+            return "";
+        }
+        
+        internal static string ResourceText065() {
+            return "";
+        }
+        
+        internal static string ResourceText066() {
+            return "";
+        }
+        
+        internal static string ResourceText067() {
+            return "";
+        }
+        
+        internal static string ResourceText068() {
+            return "";
+        }
+        
+        internal static string ResourceText069() {
+            return "";
+        }
+        
+        internal static string ResourceText070() {
+            return "";
+        }
+        
+        internal static string ResourceText071() {
+            return "";
+        }
+        
+        internal static string ResourceText072() {
+            return "";
+        }
+        
+        internal static string ResourceText073() {
+            return "";
+        }
+        
+        internal static string ResourceText074() {
+            return "";
+        }
+        
+        internal static string ResourceText075() {
+            return "";
+        }
+        
+        internal static string ResourceText076() {
+            return "";
+        }
+        
+        internal static string ResourceText077() {
+            return "";
+        }
+        
+        internal static string ResourceText078() {
+            return "";
+        }
+        
+        internal static string ResourceText079() {
+            return "";
+        }
+        
+        internal static string ResourceText080() {
+            return "";
+        }
+        
+        internal static string ResourceText081() {
+            return "";
+        }
+        
+        internal static string ResourceText082() {
+            return "";
+        }
+        
+        internal static string ResourceText083() {
+            return "";
+        }
+        
+        internal static string ResourceText084() {
+            return "";
+        }
+        
+        internal static string ResourceText085() {
+            return "";
+        }
+        
+        internal static string ResourceText086() {
+            return "";
+        }
+        
+        internal static string ResourceText087() {
+            return "";
+        }
+        
+        internal static string ResourceText088() {
+            return "";
+        }
+        
+        internal static string ResourceText089() {
+            return "";
+        }
+        
+        internal static string ResourceText090() {
+            return "";
+        }
+        
+        internal static string ResourceText091() {
+            return "";
+        }
+        
+        internal static string ResourceText092() {
+            return "";
+        }
+        
+        internal static string ResourceText093() {
+            return "";
+        }
+        
+        internal static string ResourceText094() {
+            return "";
+        }
+        
+        internal static string ResourceText095() {
+            return "";
+        }
+        
+        internal static string ResourceText096() {
+            return "";
+        }
+        
+        internal static string ResourceText097() {
+            return "";
+        }
+        
+        internal static string ResourceText098() {
+            return "";
+        }
+        
+        internal static string ResourceText099() {
+            return "";
+        }
+        
+        internal static string ResourceText100() {
+            return "";
+        }
+        
+        internal static string ResourceText101() {
+            return "";
+        }
+        
+        internal static string ResourceText102() {
+            return "";
+        }
+        
+        internal static string ResourceText103() {
+            return "";
+        }
+        
+        internal static string ResourceText104() {
+            return "";
+        }
+        
+        internal static string ResourceText105() {
+            return "";
+        }
+        
+        internal static string ResourceText106() {
+            return "";
+        }
+        
+        internal static string ResourceText107() {
+            return "";
+        }
+        
+        internal static string ResourceText108() {
+            return "";
+        }
+        
+        internal static string ResourceText109() {
+            return "";
+        }
+        
+        internal static string ResourceText110() {
+            return "";
+        }
+        
+        internal static string ResourceText111() {
+            return "";
+        }
+        
+        internal static string ResourceText112() {
+            return "";
+        }
+    }
+}

@@ -1,0 +1,256 @@
+namespace LordeRia
+{
+	using System;
+	using System.Data;
+	using System.Web;
+	using System.Web.UI.WebControls;
+	using System.Web.UI.HtmlControls;
+
+	/// <summary>
+	/// Page class for user groups tied to an entity, with search, paging, submit and cancel.
+	/// </summary>
+	public class managessg : System.Web.UI.Page
+	{
+		protected System.Web.UI.WebControls.Table Table1;
+		protected System.Web.UI.WebControls.Label lblDesc1;
+		protected System.Web.UI.WebControls.Table Table2;
+		protected System.Web.UI.WebControls.ValidationSummary validationsummary1;
+		protected System.Web.UI.WebControls.ValidationSummary validationsummary2;
+		protected System.Web.UI.WebControls.TextBox txtUUGName1;
+		protected System.Web.UI.WebControls.Button btnSearch1;
+		protected System.Web.UI.WebControls.Label lblSpacer1;
+		protected System.Web.UI.WebControls.Button btnAdd1;
+		protected System.Web.UI.WebControls.Button btnCancel2;
+		protected System.Web.UI.WebControls.CustomValidator vcustGridview2;
+		protected System.Web.UI.WebControls.RegularExpressionValidator vregxentname1;
+		protected AjaxControlToolkit.AutoCompleteExtender autoComplete1;
+		protected System.Web.UI.WebControls.LinkButton lnkPrevious;
+		protected System.Web.UI.WebControls.Label lblSpacer2;
+		protected System.Web.UI.WebControls.LinkButton lnkNext;
+		protected System.Web.UI.WebControls.GridView gvUUG1;
+		protected System.Web.UI.WebControls.Table Table3;
+		protected System.Web.UI.WebControls.Button btnSubmit1;
+		protected System.Web.UI.WebControls.Button btnCancel1;
+
+        private DravaNo.User currentUser;
+        private DravaNo.Entity entity;
+        private EntityGroup entityGroup;
+        private System.Data.SqlClient.SqlConnection connection;
+        private DravaNo.DBAccess dbAccess;
+        private DravaNo.Labels labels;
+        private int groupId;
+        private string connectionString;
+        private string sortExpression;
+        private string searchFilter;
+        private string statusText;
+        private int pageSize;
+        private int pageCount;
+        private int recordCount;
+        private System.Data.DataTable resultsTable;
+        private string userName;
+        private string groupName;
+        private string description;
+        private string entityName;
+        private int entityId;
+		
+		#region hiddenid
+		/// <summary>
+		/// Reads return a constant and assignments are discarded, so the group id is not kept here.
+		/// </summary>
+		public string HiddenID
+		{
+			get
+			{
+                return "";
+			}
+			
+			set
+			{
+			}
+		}		
+		#endregion
+		
+		#region hiddenfrom
+		/// <summary>
+		/// The from-value is never stored. Every read gives the same constant.
+		/// </summary>
+		public string HiddenFrom
+		{
+			get
+			{
+                return "";
+			}
+			
+			set
+			{
+			}
+		}		
+		#endregion
+		
+		#region PageStatus
+		/// <summary>
+		/// Page status is not retained.
+		/// </summary>
+		public string PageStatus
+		{
+			get
+			{
+                return "";
+			}
+			
+			set
+			{
+			}
+		}
+		#endregion
+		
+		#region StartPageNumber
+		/// <summary>
+		/// The start page number is not retained.
+		/// </summary>
+		public string StartPageNumber
+		{
+			get 
+			{
+                return "";
+			}
+			
+			set
+			{
+			}
+		}
+		#endregion
+		
+		#region LastSortColumn
+		/// <summary>
+		/// The sort column is not retained.
+		/// </summary>
+		public string LastSortColumn
+		{
+			get
+			{
+                return "";
+			}
+			
+			set
+			{
+			}
+		}
+		#endregion
+		
+		#region LastSortDirection
+		/// <summary>
+		/// The sort direction is not retained.
+		/// </summary>
+		public string LastSortDirection
+		{
+			get
+			{
+                return "";
+			}
+			
+			set
+			{
+			}
+		}
+
+        #endregion
+
+        #region LastSearchText
+        /// <summary>
+        /// The search text is not retained.
+        /// </summary>
+        public string LastSearchText
+		{
+			get
+			{
+                return "";
+			}
+			set
+			{
+			}
+		}
+		#endregion
+
+		/// <summary>
+		/// Throws InvalidCastException if the page's master is not a _default.
+		/// </summary>
+		public LordeRia._default Master
+		{
+			get { return ((_default)Page.Master); }
+		}
+
+        protected void Page_Load(System.Object sender, System.EventArgs e)
+		{
+			
+		}
+
+        protected void btnSearch1_Click(Object sender, EventArgs e)
+		{
+			
+		}
+
+        protected void btnAdd1_Click(Object sender, EventArgs e)
+		{
+			
+		}
+		
+        protected void btnSubmit1_Click(Object sender, EventArgs e)
+		{
+			
+		}
+		
+        protected void ChangePage(Object sender, CommandEventArgs e)
+		{
+			
+		}
+		
+        protected void btnCancel1_Click(Object sender, EventArgs e)
+		{
+			
+		}
+
+        private void BindGrid(string searchText, bool reset)
+		{
+			
+		}
+	
+        protected void gvUUG1_RowDataBound(object sender, GridViewRowEventArgs e)
+		{
+			
+		}
+		
+        protected void gvUUG1_Sorting(System.Object sender, GridViewSortEventArgs e)
+		{
+			
+		}
+
+        private void SetEditMode(bool editing, string searchText)
+		{
+			
+		}
+
+        private void SetPagingLinks(bool visible)
+		{
+			
+		}
+		
+        private void SetLabels()
+		{
+			
+		}
+
+        private void LoadGroup(string searchText)
+		{
+			
+		}
+		
+        /// <summary>
+        /// Validator callback that leaves args.IsValid unchanged.
+        /// </summary>
+        public void CheckOnAssign(Object source, ServerValidateEventArgs args)
+		{
+			
+		}
+	}
+}

@@ -1,0 +1,18 @@
+namespace EvbeVex.PDF
+{
+	internal interface IChecksum
+	{
+		long Value
+		{
+			get;
+		}
+
+		void Reset();
+
+		void Update(int bval);
+
+		void Update(byte[] buffer);
+
+		void Update(byte[] buf, int off, int len);
+	}
+}

@@ -1,0 +1,48 @@
+using System;
+
+namespace EvbeVex.RTF
+{
+	/// <summary>PageInfo</summary>
+	internal class RtfPageInfo : RtfObject
+	{
+		/// <summary>
+		/// Header and footer distances are in pixels like the page fields, then converted to twips
+		/// along with them.
+		/// </summary>
+		public int RtfHeaderHeight = 36;
+		public int RtfFooterHeight = 36;
+		
+		/// <summary>
+		/// Page settings are queued at construction, so later changes to PageInfo or these heights
+		/// are not written.
+		/// </summary>
+		public RtfPageInfo(RtfXRef xref) :
+			base(xref)
+		{
+			s.Add("\\paperw" + Converter.px2tw(PageInfo.width));
+			s.Add("\\paperh" + Converter.px2tw(PageInfo.height));
+			s.Add("\\margl" + Converter.px2tw(PageInfo.margin_left));
+			s.Add("\\margr" + Converter.px2tw(PageInfo.margin_right));
+			s.Add("\\margt" + Converter.px2tw(PageInfo.margin_top));
+			s.Add("\\margb" + Converter.px2tw(PageInfo.margin_bottom));
+			s.Add("\\headery" + Converter.px2tw(RtfHeaderHeight));
+			s.Add("\\footery" + Converter.px2tw(RtfFooterHeight));
+		}
+		
+		/// <summary>
+		/// Empty begin and end markers leave the page controls ungrouped, in the enclosing document
+		/// group.
+		/// </summary>
+		public override string ObjectBegin()
+		{
+			string ret = "";
+			return ret;
+		}
+		
+		public override string ObjectEnd()
+		{
+			string ret = "";
+			return ret;
+		}	
+	}
+}
