@@ -141,7 +141,6 @@ namespace LordeRia {
     using System.Web.Configuration;
     using System.Security.Cryptography;
     using System.Drawing.Imaging;
-    using Telerik.Web.UI;
     
     public class usergroups : System.Web.UI.Page {
         protected global::System.Web.UI.WebControls.Panel Panel1;
@@ -283,7 +282,6 @@ namespace LordeRia {
     using System.Web.Configuration;
     using System.Security.Cryptography;
     using System.Drawing.Imaging;
-    using Telerik.Web.UI;
     
     
     public class userpassword : System.Web.UI.Page {
@@ -389,7 +387,6 @@ namespace LordeRia {
     using System.Web.Configuration;
     using System.Security.Cryptography;
     using System.Drawing.Imaging;
-    using Telerik.Web.UI;
     
     public class users : System.Web.UI.Page {
         

@@ -7,14 +7,6 @@ namespace EvbeVex.HTML
 		property_value = 2
 	}
 
-	internal enum eHtmlTreeScanDirection
-	{
-		MoveToChild = 0,
-		MoveToNext = 1,
-		MoveToParent = 2,
-		Stop = 3
-	}
-
 	internal enum eRead
 	{
 		tagname = 0,

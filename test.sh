@@ -1,0 +1,20 @@
+#!/usr/bin/env bash
+# Builds everything and runs all tests; installs what a new machine lacks first.
+# Prints the xunit summary and a last line "N passed, N failed"; exits non-zero on any failure.
+set -u
+cd "$(dirname "$0")"
+bash scripts/install.sh || { echo "install failed"; exit 1; }
+export MONO_IOMAP=all
+dotnet build Solution.sln -nologo -v q || { echo "build failed"; echo "0 passed, 1 failed"; exit 1; }
+nuget=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
+mono "$nuget/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" tests/bin/Debug/net48/Tests.dll -noshadow | tee /tmp/xunit-$$.log
+rc=${PIPESTATUS[0]}
+line=$(grep "Tests  Total:" /tmp/xunit-$$.log | tail -1)
+rm -f /tmp/xunit-$$.log
+total=$(echo "$line" | sed -E 's/.*Total: ([0-9]+).*/\1/')
+failed=$(echo "$line" | sed -E 's/.*Failed: ([0-9]+).*/\1/')
+errors=$(echo "$line" | sed -E 's/.*Errors: ([0-9]+).*/\1/')
+skipped=$(echo "$line" | sed -E 's/.*Skipped: ([0-9]+).*/\1/')
+[ -z "$line" ] && { total=0; failed=1; errors=0; skipped=0; }
+echo "$((total - failed - errors - skipped)) passed, $((failed + errors)) failed"
+[ "$rc" = 0 ] && [ -n "$line" ] && [ "$((failed + errors))" = 0 ]

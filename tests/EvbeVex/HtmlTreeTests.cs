@@ -1,0 +1,69 @@
+using System.IO;
+using System.Text;
+using EvbeVex;
+using EvbeVex.HTML;
+using Xunit;
+
+namespace Tests.EvbeVexTests
+{
+    public class HtmlTreeTests
+    {
+        static HtmlTreeManager BuildTree()
+        {
+            // <html><body><p>Hello<b>bold</b></p><div>x</div></body></html>, with </body> closing
+            // the unclosed <div> on the way up.
+            HtmlTreeManager tree = new HtmlTreeManager();
+            tree.AddNode(new HtmlTagNode("html"));
+            tree.AddNode(new HtmlTagNode("body"));
+            tree.AddNode(new HtmlTagNode("p"));
+            tree.AddNode(new HtmlTextNode("Hello"));
+            tree.AddNode(new HtmlTagNode("b"));
+            tree.AddNode(new HtmlTextNode("bold"));
+            tree.CloseNode("/b");
+            tree.CloseNode("/P");
+            tree.AddNode(new HtmlTagNode("div"));
+            tree.AddNode(new HtmlTextNode("x"));
+            tree.CloseNode("/body");
+            tree.CloseNode("/html");
+            return tree;
+        }
+
+        [Fact]
+        public void TreeScanVisitsNodesInDocumentOrder()
+        {
+            HtmlTreeScan scan = new HtmlTreeScan();
+            scan.Start(BuildTree().root);
+            StringBuilder seen = new StringBuilder();
+            while (scan.Next() != eHtmlTreeScanDirection.Stop)
+            {
+                if (scan.direction == eHtmlTreeScanDirection.MoveToParent) seen.Append("/" + scan.cursor.name + " ");
+                else seen.Append(scan.cursor.name + " ");
+            }
+            Assert.Equal("html body p Hello b bold /b /p div x /div /body /html ", seen.ToString());
+        }
+
+        [Fact]
+        public void WriterWritesTheTreeBackAsMarkup()
+        {
+            string file = Path.GetTempFileName();
+            new HtmlWriter().WriteHtmlFile(file, BuildTree());
+            string html = File.ReadAllText(file).Replace("\r", "").Replace("\n", "").Replace(" ", "");
+            File.Delete(file);
+            Assert.Contains("<p>Hello<b>bold</b></p><div>x</div></body></html>", html);
+        }
+
+        [Fact]
+        public void ByteClassGrowsPastItsCapacityAndKeepsItsBytes()
+        {
+            ByteClass bytes = new ByteClass(4);
+            bytes.Add("abc");
+            bytes.Add((byte)'d');
+            ByteClass more = new ByteClass(2);
+            more.Add("efgh");
+            bytes.Add(more);
+            Assert.Equal("abcdefgh", Encoding.ASCII.GetString(bytes.GetAsBytes()));
+            bytes.Clear();
+            Assert.Empty(bytes.GetAsBytes());
+        }
+    }
+}
