@@ -6,6 +6,9 @@ cd "$(dirname "$0")"
 bash scripts/install.sh || { echo "install failed"; exit 1; }
 export MONO_IOMAP=all
 dotnet build Solution.sln -nologo -v q || { echo "build failed"; echo "0 passed, 1 failed"; exit 1; }
+# The Briderix example serves the upload tests on 127.0.0.1:8090, as the README starts it.
+bash 001_Briderix/example/start.sh || { echo "example failed to start"; echo "0 passed, 1 failed"; exit 1; }
+trap 'bash 001_Briderix/example/start.sh stop' EXIT
 nuget=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 mono "$nuget/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" tests/bin/Debug/net48/Tests.dll -noshadow | tee /tmp/xunit-$$.log
 rc=${PIPESTATUS[0]}

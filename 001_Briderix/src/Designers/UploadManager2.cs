@@ -327,6 +327,8 @@ namespace Designers
 		{
 			lock(this)
 			{
+				// Mono's cache fails to insert a NotRemovable item again under its key, so the old entry goes first.
+				HttpContext.Current.Cache.Remove(CacheKey);
 				HttpContext.Current.Cache.Insert  
 					(
 					CacheKey, 

@@ -34,7 +34,8 @@ namespace Briderix.PowerWEB.FileUpload
     {
         LinkButton = 0,
         PushButton = 1,
-        ImageButton = 2
+        ImageButton = 2,
+        HyperLink = 3
     }
 
     public enum CallbackType

@@ -11,3 +11,31 @@ namespace Briderix.PowerWEB.FileUpload
 
     public delegate void LocationEventHandler(object sender, LocationEventArgs e);
 }
+
+namespace Briderix.PowerWEB.FileUpload
+{
+    /// <summary>
+    /// The point, in pixels, where a mouse event of a live control happened.
+    /// </summary>
+    public class LocationEventArgs : System.EventArgs
+    {
+        private int x;
+        private int y;
+
+        public LocationEventArgs(int x, int y)
+        {
+            this.x = x;
+            this.y = y;
+        }
+
+        public int X
+        {
+            get { return x; }
+        }
+
+        public int Y
+        {
+            get { return y; }
+        }
+    }
+}

@@ -475,7 +475,7 @@ using System.Xml.Serialization;
                     if (((Upload)control).Manager == null)
                     {
                         Upload upload = (Upload)control;
-                        upload.kh = this;
+                        upload.Manager = this;
                     }
                 }
 
@@ -610,7 +610,7 @@ using System.Xml.Serialization;
 
                 if (status != null)
                 {
-                    string eventTarget = Page.Request[ControlTreeWalker.EventTargetKey];
+                    string eventTarget = Page.Request[UploadResources.EventTargetKey];
                     string eventArg = Page.Request[ControlTreeWalker.EventArgsKey];
 
                     // Holds a lock on the status while reading and changing it, because the same

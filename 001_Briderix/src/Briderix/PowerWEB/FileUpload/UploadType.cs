@@ -7,6 +7,7 @@ namespace Briderix.PowerWEB.FileUpload
     {
         AutoDetect,
         IFrame,
-        Flash
+        Flash,
+        Html5
     }
 }
