@@ -173,6 +173,116 @@ namespace EvbeVex
 
 	}
 
+	/// <summary>
+	/// Converts HTML, from a file, a string or a URL, into a PDF document, saved to a file, a
+	/// stream or a byte array. Until License.CheckLicenseCode has accepted a code, through
+	/// CheckLicenseCode here, every page carries the trial mark and the page count is capped.
+	/// </summary>
+	public class HtmlToPdf
+	{
+
+		private FoTreeManager ftree;
+
+		private string _basepath;
+		/// <summary>
+		/// The folder or address that relative links of the HTML are read against; when not set,
+		/// the HTML file's folder, or the working folder for a string.
+		/// </summary>
+		public string BasePath
+		{
+			get
+			{
+				return _basepath;
+			}
+			set
+			{
+				_basepath = value;
+			}
+		}
+
+		/// <summary>The document information (title, author and so on) written into the PDF.</summary>
+		public PdfDocumentInfo DocumentInfo = new PdfDocumentInfo();
+
+		/// <summary>The font name, size and colour that override those of the HTML.</summary>
+		public PdfTextInfo TextInfo = new PdfTextInfo();
+
+		public HtmlToPdf()
+		{
+			ftree = null;
+			// A conversion starts unregistered, unless a licence code has been accepted.
+			if (License.serial == null)
+			{
+				License.serial = "";
+			}
+		}
+
+		/// <summary>
+		/// Checks a licence code; a wrong one throws an ArgumentException and leaves the
+		/// conversion unregistered.
+		/// </summary>
+		public static void CheckLicenseCode(string license_code)
+		{
+			License.CheckLicenseCode(license_code);
+		}
+
+		/// <summary>
+		/// Reads the HTML of a file, or, when no file has that name, the HTML in the string.
+		/// </summary>
+		public void OpenHTML(string Html)
+		{
+			Build(new HtmlReader().ReadHTML(Html));
+		}
+
+		public void OpenHTML(Uri HtmlUrlAddress)
+		{
+			Build(new HtmlReader().ReadHTML(HtmlUrlAddress));
+		}
+
+		private void Build(HtmlTreeManager htree)
+		{
+			if (!string.IsNullOrEmpty(BasePath))
+			{
+				htree.htmlsource = BasePath;
+			}
+			HtmlToFo fo = new HtmlToFo();
+
+			ftree = fo.BuildFoTree(htree);
+		}
+
+		private PdfDocument BuildPdf()
+		{
+			if (ftree == null)
+			{
+				string errmsg = "Can't save the PDF file. At first try to open HTML file.";
+				throw new ArgumentException(errmsg);
+			}
+
+			PdfDocument pdf_document = new PdfDocument();
+
+			FoToPdf PdfConverter = new FoToPdf();
+
+			PdfConverter.BuildPdf(ftree, pdf_document);
+
+			return pdf_document;
+		}
+
+		public void SavePDF(string PdfFile)
+		{
+			new PdfWriter().WritePDF(PdfFile, BuildPdf());
+		}
+
+		public void SavePDF(System.IO.Stream PdfStream)
+		{
+			new PdfWriter().WritePDF(PdfStream, BuildPdf());
+		}
+
+		public byte[] SavePDF()
+		{
+			return new PdfWriter().WritePDF(BuildPdf());
+		}
+
+	}
+
 	public class PdfDocumentInfo
 	{
 		internal PdfDocumentInfo()

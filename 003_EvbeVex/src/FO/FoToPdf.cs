@@ -93,13 +93,13 @@ namespace EvbeVex.FO {
 							attr = (AttributeClass) ((FoTagNode)foscaner.cursor).Attributes[i];
 							if (attr.n.ToLower() == "master-reference") {
 								int master = Convert.ToInt32(attr.v.Trim());
-								FoPageInfo pinfo = (FoPageInfo)fotree.PagesInfo[master];
+								EvbeVex.PDF.PdfPageInfo pinfo = (EvbeVex.PDF.PdfPageInfo)fotree.PagesInfo[master];
 								// The page size given to the constructor is replaced right away by
 								// the referenced master's size and margins. master-reference must
 								// be an integer index into PagesInfo.
 								page_info = new EvbeVex.PDF.PdfPageInfo(612f, 792f);
-								page_info.page_width = pinfo.width;
-								page_info.page_height = pinfo.height;
+								page_info.page_width = pinfo.page_width;
+								page_info.page_height = pinfo.page_height;
 								page_info.margin_top = pinfo.margin_top;
 								page_info.margin_bottom = pinfo.margin_bottom;
 								page_info.margin_left = pinfo.margin_left;

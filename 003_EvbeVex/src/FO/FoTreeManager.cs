@@ -31,9 +31,9 @@ namespace EvbeVex.FO
 			// Inizializzazione proprietà della classe FoTreeManager
 			
 			this.id_max=0;
-			// One page info entry exists from the start, numbered with index 0.
+			// One page info entry exists from the start, at index 0, for a Letter page.
 			this.PagesInfo=new ArrayList();
-			FoPageInfo Pi = new FoPageInfo(this.PagesInfo.Count);
+			EvbeVex.PDF.PdfPageInfo Pi = new EvbeVex.PDF.PdfPageInfo(612f, 792f);
 			this.PagesInfo.Add(Pi);
 			// The root keeps id 0. CloseNode stops climbing when it reaches id 0, and every other
 			// node gets an id of 1 or more.

@@ -86,7 +86,7 @@ namespace EvbeVex.PDF
 
 				img.Save(ms, jpeg_info, encoder_parameter);
 
-				content.Add(Encoding.GetEncoding("iso-8859-1").GetString(ms.GetBuffer()));
+				content.Add(Encoding.GetEncoding("iso-8859-1").GetString(ms.ToArray()));
 
 				ms.Close();
 			}

@@ -37,6 +37,7 @@ namespace EvbeVex.PDF
 			bc.Add("<<\n");
 		
 			// Build dictionary.
+			bc.Add("/Size " + (xref.Items.Count + 1) + "\n");
 			WriteRoot();
 			WriteInfo();
 			

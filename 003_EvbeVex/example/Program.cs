@@ -1,0 +1,24 @@
+// Example: converts the HTML file named on the command line to a PDF file.
+//   mono EvbeVexExample.exe page.html [page.pdf]
+using System;
+using System.IO;
+using EvbeVex;
+
+class Program
+{
+	static int Main(string[] args)
+	{
+		if (args.Length < 1)
+		{
+			Console.Error.WriteLine("usage: EvbeVexExample.exe page.html [page.pdf]");
+			return 1;
+		}
+		string pdf = args.Length > 1 ? args[1] : Path.ChangeExtension(args[0], ".pdf");
+		HtmlToPdf converter = new HtmlToPdf();
+		converter.DocumentInfo.Title = Path.GetFileNameWithoutExtension(args[0]);
+		converter.OpenHTML(args[0]);
+		converter.SavePDF(pdf);
+		Console.WriteLine(pdf);
+		return 0;
+	}
+}
