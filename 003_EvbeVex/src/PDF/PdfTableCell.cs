@@ -131,10 +131,11 @@ namespace EvbeVex.PDF
 
 		/// <summary>
 		/// The height of the content with the borders and padding, or the height asked for if more.
+		/// A cell skipped as already written on an earlier page has no content and no height.
 		/// </summary>
 		public void ComputeHeightMAX()
 		{
-			height_max = height + Inset(BorderWidth.Bottom) + (childs.Count == 0 ? Inset(BorderWidth.Top) : 0);
+			height_max = childs.Count == 0 ? 0 : height + Inset(BorderWidth.Bottom);
 			if (height_attribute > height_max) height_max = height_attribute;
 		}
 
@@ -142,6 +143,7 @@ namespace EvbeVex.PDF
 		{
 			CultureInfo ci = CultureInfo.InvariantCulture;
 			ByteClass b = new ByteClass();
+			if (height_computed <= 0) return b;
 			float bottom = y - height_computed;
 			float right = x + width_computed;
 			if (background_color != null)

@@ -1,0 +1,147 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Text;
+using System.Text.RegularExpressions;
+using EvbeVex;
+using Xunit;
+
+namespace Tests.EvbeVexTests
+{
+    // One class, so its tests run one after another: the licence state and PdfInfo are static.
+    public class HtmlToPdfTests
+    {
+        static readonly string dir = Path.Combine(Path.GetTempPath(), "evbevex-tests");
+
+        static string Convert(string html, string name)
+        {
+            Directory.CreateDirectory(dir);
+            string htmlfile = Path.Combine(dir, name + ".html");
+            File.WriteAllText(htmlfile, html);
+            string pdf = Path.Combine(dir, name + ".pdf");
+            HtmlToPdf converter = new HtmlToPdf();
+            converter.OpenHTML(htmlfile);
+            converter.SavePDF(pdf);
+            return pdf;
+        }
+
+        static string Run(string tool, string args)
+        {
+            ProcessStartInfo psi = new ProcessStartInfo(tool, args) { RedirectStandardOutput = true, UseShellExecute = false };
+            using (Process p = Process.Start(psi))
+            {
+                string output = p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                Assert.Equal(0, p.ExitCode);
+                return output;
+            }
+        }
+
+        static string PdfText(string pdf, int page = 0)
+        {
+            string pages = page > 0 ? "-f " + page + " -l " + page + " " : "";
+            return Run("pdftotext", pages + "\"" + pdf + "\" -");
+        }
+
+        static int PageCount(string pdf)
+        {
+            return int.Parse(Regex.Match(Run("pdfinfo", "\"" + pdf + "\""), @"Pages:\s+(\d+)").Groups[1].Value);
+        }
+
+        static string Words(string text)
+        {
+            return Regex.Replace(text, @"\s+", " ").Trim();
+        }
+
+        [Fact]
+        public void DocumentGivesItsTextInOrderOnItsPages()
+        {
+            Directory.CreateDirectory(dir);
+            using (Bitmap bmp = new Bitmap(12, 8)) bmp.Save(Path.Combine(dir, "dot.png"), System.Drawing.Imaging.ImageFormat.Png);
+            string pdf = Convert(
+                "<html><head><title>t</title></head><body><h1>Main heading</h1>" +
+                "<p>Plain <b>bold words</b> and <i>italic words</i> in caf&eacute; &Eacute;cole x&sup2;.</p>" +
+                "<h2>List part</h2><ul><li>first item</li><li>second item</li></ul>" +
+                "<table border=\"1\"><tr><td>cell one</td><td>cell two</td></tr><tr><td>cell three</td><td>cell four</td></tr></table>" +
+                "<p>See <a href=\"http://www.example.com/page\">the link</a> and <img src=\"dot.png\"> image.</p>" +
+                "<p style=\"page-break-before: always\">Second page text</p></body></html>", "document");
+
+            Assert.Equal(2, PageCount(pdf));
+            string first = Words(PdfText(pdf, 1));
+            Assert.Matches("Main heading Plain bold words and italic words in café École x². List part • first item • second item " +
+                "cell one cell two cell three cell four See the link and image.", first);
+            Assert.DoesNotContain("Second page text", first);
+            Assert.Contains("Second page text", PdfText(pdf, 2));
+
+            string raw = File.ReadAllText(pdf, Encoding.GetEncoding("iso-8859-1"));
+            Assert.Contains("/BaseFont /Times-Bold", raw);
+            Assert.Contains("/BaseFont /Times-Italic", raw);
+            Assert.Contains("/URI(http://www.example.com/page)", raw);
+            Assert.Matches(@"/Subtype /Image[\s\S]*/Width 12 /Height 8", raw);
+            Assert.Contains("/Im0 Do", raw);
+            // The h1 text is a bookmark.
+            Assert.Contains("/Title (Main heading)", raw);
+        }
+
+        [Fact]
+        public void CssColoursAndSizesReachThePageContent()
+        {
+            string pdf = Convert(
+                "<html><head><style>h2 { color: navy; font-size: 20pt } .warn { color: #f00 }</style></head><body>" +
+                "<h2>Styled</h2><p class=\"warn\">Alert</p><p style=\"color: rgb(0, 128, 0); font-size: 15pt\">Green</p></body></html>", "css");
+            string raw = File.ReadAllText(pdf, Encoding.GetEncoding("iso-8859-1"));
+            Assert.Matches(@"BT /F\d+ 20 Tf 0 0 0\.502 rg [^\n]*\(Styled\)Tj", raw);
+            Assert.Matches(@"BT /F\d+ 10 Tf 1 0 0 rg [^\n]*\(Alert\)Tj", raw);
+            Assert.Matches(@"BT /F\d+ 15 Tf 0 0\.502 0 rg [^\n]*\(Green\)Tj", raw);
+        }
+
+        [Fact]
+        public void LongTextAndLongTablesFlowOntoNextPagesWithNothingLostOrRepeated()
+        {
+            StringBuilder html = new StringBuilder("<html><body><p>");
+            for (int i = 1; i <= 1500; i++) html.Append("w" + i + " ");
+            html.Append("</p><table border=\"1\">");
+            for (int i = 1; i <= 90; i++) html.Append("<tr><td>r" + i + "</td><td>row " + i + " text</td></tr>");
+            html.Append("</table><p>End</p></body></html>");
+            string pdf = Convert(html.ToString(), "long");
+
+            Assert.True(PageCount(pdf) >= 3);
+            string text = PdfText(pdf);
+            foreach (string mark in new[] { License.TrialPageText, License.TrialFinalText1, License.TrialFinalText2, License.TrialFinalText3 })
+                text = text.Replace(mark, "");
+            text = Words(text);
+            StringBuilder expected = new StringBuilder();
+            for (int i = 1; i <= 1500; i++) expected.Append("w" + i + " ");
+            Assert.Contains(expected.ToString().Trim(), text);
+            for (int i = 1; i <= 90; i++) Assert.Single(Regex.Matches(text, " r" + i + " row " + i + " text"));
+            Assert.EndsWith("row 90 text End", text);
+        }
+
+        [Fact]
+        public void WrongLicenceCodeThrowsAndTheTrialMarksAndPageCapStay()
+        {
+            ArgumentException e = Assert.Throws<ArgumentException>(() => HtmlToPdf.CheckLicenseCode("77150003772"));
+            Assert.Contains("License Code was specified incorrectly", e.Message);
+
+            StringBuilder html = new StringBuilder("<html><body>");
+            for (int i = 1; i <= 40; i++) html.Append("<p style=\"page-break-before: always\">Page " + i + "</p>");
+            string pdf = Convert(html.Append("</body></html>").ToString(), "trial");
+
+            Assert.Equal(33, PageCount(pdf));
+            Assert.Contains("Unregistered Version.", PdfText(pdf, 2));
+            string last = PdfText(pdf, 33);
+            Assert.Contains("This trial version converts only first three pages.", last);
+            Assert.DoesNotContain("Page 34", PdfText(pdf));
+        }
+
+        [Fact]
+        public void InputTheConverterRefusesGivesItsErrors()
+        {
+            HtmlToPdf converter = new HtmlToPdf();
+            Assert.Contains("At first try to open HTML file", Assert.Throws<ArgumentException>(() => converter.SavePDF()).Message);
+            Assert.Contains("String is empty", Assert.Throws<ArgumentException>(() => converter.OpenHTML("")).Message);
+            Assert.Contains("check the url address", Assert.Throws<ArgumentException>(() => converter.OpenHTML(new Uri("file:///nonexistent/evbevex.html"))).Message);
+        }
+    }
+}
