@@ -87,9 +87,11 @@ namespace Tests.EvbeVexTests
         [Fact]
         public void CssColoursAndSizesReachThePageContent()
         {
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "sheet.css"), "h2 { color: navy; font-size: 20pt }");
             string pdf = Convert(
-                "<html><head><style>h2 { color: navy; font-size: 20pt } .warn { color: #f00 }</style></head><body>" +
-                "<h2>Styled</h2><p class=\"warn\">Alert</p><p style=\"color: rgb(0, 128, 0); font-size: 15pt\">Green</p></body></html>", "css");
+                "<html><head><link rel=\"stylesheet\" href=\"sheet.css\"><style>.warn { color: #f00 }</style></head><body>" +
+                "<h2>Styled</h2><p>Text <span class=\"warn\">Alert</span></p><p style=\"color: rgb(0, 128, 0); font-size: 15pt\">Green</p></body></html>", "css");
             string raw = File.ReadAllText(pdf, Encoding.GetEncoding("iso-8859-1"));
             Assert.Matches(@"BT /F\d+ 20 Tf 0 0 0\.502 rg [^\n]*\(Styled\)Tj", raw);
             Assert.Matches(@"BT /F\d+ 10 Tf 1 0 0 rg [^\n]*\(Alert\)Tj", raw);

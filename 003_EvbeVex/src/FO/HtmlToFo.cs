@@ -175,6 +175,10 @@ namespace EvbeVex.FO
 					Block(h, new string[] { "space-before", "8pt" }, "font-size", new string[] { "24pt", "18pt", "14pt", "12pt", "10pt", "8pt" }[heading - 1], "font-weight", "bold");
 					heading = 0;
 					break;
+				case "span":
+				case "nobr":
+					Inline(h);
+					break;
 				case "b":
 				case "strong":
 					Inline(h, "font-weight", "bold");
