@@ -61,7 +61,7 @@ namespace Tests.EvbeVexTests
             using (Bitmap bmp = new Bitmap(12, 8)) bmp.Save(Path.Combine(dir, "dot.png"), System.Drawing.Imaging.ImageFormat.Png);
             string pdf = Convert(
                 "<html><head><title>t</title></head><body><h1>Main heading</h1>" +
-                "<p>Plain <b>bold words</b> and <i>italic words</i> in caf&eacute; &Eacute;cole x&sup2;.</p>" +
+                "<p>Plain <b>bold words</b> and <i>italic words</i> in caf&eacute; &Eacute;cole x&sup2; &#8364; &#x41;.</p>" +
                 "<h2>List part</h2><ul><li>first item</li><li>second item</li></ul>" +
                 "<table border=\"1\"><tr><td>cell one</td><td>cell two</td></tr><tr><td>cell three</td><td>cell four</td></tr></table>" +
                 "<p>See <a href=\"http://www.example.com/page\">the link</a> and <img src=\"dot.png\"> image.</p>" +
@@ -69,7 +69,7 @@ namespace Tests.EvbeVexTests
 
             Assert.Equal(2, PageCount(pdf));
             string first = Words(PdfText(pdf, 1));
-            Assert.Matches("Main heading Plain bold words and italic words in café École x². List part • first item • second item " +
+            Assert.Matches("Main heading Plain bold words and italic words in café École x² € A. List part • first item • second item " +
                 "cell one cell two cell three cell four See the link and image.", first);
             Assert.DoesNotContain("Second page text", first);
             Assert.Contains("Second page text", PdfText(pdf, 2));
@@ -96,6 +96,30 @@ namespace Tests.EvbeVexTests
             Assert.Matches(@"BT /F\d+ 20 Tf 0 0 0\.502 rg [^\n]*\(Styled\)Tj", raw);
             Assert.Matches(@"BT /F\d+ 10 Tf 1 0 0 rg [^\n]*\(Alert\)Tj", raw);
             Assert.Matches(@"BT /F\d+ 15 Tf 0 0\.502 0 rg [^\n]*\(Green\)Tj", raw);
+        }
+
+        [Fact]
+        public void DocumentAndTextSettingsReachThePdf()
+        {
+            HtmlToPdf converter = new HtmlToPdf();
+            converter.DocumentInfo.Author = "Ann Author";
+            converter.TextInfo.FontName = "Courier New";
+            converter.TextInfo.FontColor("Red");
+            try
+            {
+                converter.OpenHTML("<html><body><p>Set <font face=\"Helvetica\" color=\"blue\">text</font></p></body></html>");
+                string raw = Encoding.GetEncoding("iso-8859-1").GetString(converter.SavePDF());
+                Assert.Contains("/Author (Ann Author)", raw);
+                Assert.DoesNotContain("/BaseFont /Times", raw);
+                Assert.DoesNotContain("/BaseFont /Helvetica", raw);
+                Assert.Matches(@"BT /F0 10 Tf 1 0 0 rg [^\n]*\(text\)Tj", raw);
+            }
+            finally
+            {
+                converter.DocumentInfo.Author = "";
+                converter.TextInfo.FontName = "";
+                PdfTextInfo.fontcolor = null;
+            }
         }
 
         [Fact]

@@ -90,6 +90,7 @@ namespace EvbeVex.HTML
 								symbol += (char)htmlBytes[htmlpos + htmlsymbol];
 							}
 							this.text = this.text + symbol + ";";
+							chapter_has_text = ";";
 							// Moves past the copied characters; the loop's htmlpos+1 then steps
 							// over the ';'.
 							htmlpos = htmlpos + symbol.Length;
