@@ -1,11 +1,14 @@
 #!/usr/bin/env bash
-# Builds everything and runs all tests; installs what a new machine lacks first.
+# Builds everything, starts the database (scripts/db-start.sh, stopped at the end) and runs all
+# tests; installs what a new machine lacks first.
 # Prints the xunit summary and a last line "N passed, N failed"; exits non-zero on any failure.
 set -u
 cd "$(dirname "$0")"
 bash scripts/install.sh || { echo "install failed"; exit 1; }
 export MONO_IOMAP=all
 dotnet build Solution.sln -nologo -v q || { echo "build failed"; echo "0 passed, 1 failed"; exit 1; }
+bash scripts/db-start.sh || { echo "database start failed"; echo "0 passed, 1 failed"; exit 1; }
+trap 'bash scripts/db-stop.sh' EXIT
 nuget=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 mono "$nuget/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" tests/bin/Debug/net48/Tests.dll -noshadow | tee /tmp/xunit-$$.log
 rc=${PIPESTATUS[0]}

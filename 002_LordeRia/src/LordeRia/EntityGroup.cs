@@ -1036,7 +1036,7 @@ namespace LordeRia
                 sqlCmd = "usp_GetEmailByEmailAddress";
                 sqlParams1 = new SqlParameter[3];
                 sqlParams1[0] = new SqlParameter("@intEntityGroupID", intEntityGroupID);
-                sqlParams1[1] = new SqlParameter("@txtEmailAddress", intEntityGroupID);
+                sqlParams1[1] = new SqlParameter("@txtEmailAddress", " ");
                 sqlParams1[2] = new SqlParameter("@strQueryType", strQueryType);
                 dbrReader1 = objDBAccess.GetDataReader(dbcConn1, sqlCmd, 0, sqlParams1);
                 intResult = 0;
@@ -1196,8 +1196,8 @@ namespace LordeRia
                             break;
                     }
 
-                    // The transaction is committed only when the mapped code differs from 2771.
-                    if (intReturnCode != 2771)
+                    // The transaction is committed only when the mapped code is 2771.
+                    if (intReturnCode == 2771)
                         dbtSQLTrans1.Commit();
                 }
                 catch (SystemException SysE)
