@@ -311,7 +311,8 @@ $$ LANGUAGE sql;
 ------------------------------------------------------------------------------------------------
 -- DravaNo.Customer and DravaNo.FileAccessNTS
 
--- A new organization and individual are made where their ids are 0 or null.
+-- A new organization and individual are made where their ids are 0 or null. Every parameter
+-- comes back, a null as '' or 0, since the caller reads each one back.
 CREATE FUNCTION customclientadd(INOUT p_customerid int, INOUT p_organizationid int, INOUT p_individualid int,
   INOUT p_entityid int, INOUT p_addedby int, INOUT p_categoryid int, INOUT p_firstname text, INOUT p_lastname text,
   INOUT p_address1 text, INOUT p_address2 text, INOUT p_city text, INOUT p_state text, INOUT p_postalcode text,
@@ -320,6 +321,16 @@ CREATE FUNCTION customclientadd(INOUT p_customerid int, INOUT p_organizationid i
   INOUT p_customclientselectfield4 int, INOUT p_customclientselectfield5 int, INOUT p_customclientselectfield6 int,
   INOUT p_customclientfield5 text, OUT return_value int) AS $$
 BEGIN
+  SELECT coalesce(p_entityid, 0), coalesce(p_addedby, 0), coalesce(p_categoryid, 0), coalesce(p_firstname, ''),
+    coalesce(p_lastname, ''), coalesce(p_address1, ''), coalesce(p_address2, ''), coalesce(p_city, ''), coalesce(p_state, ''),
+    coalesce(p_postalcode, ''), coalesce(p_businessemail, ''), coalesce(p_businessphone, ''), coalesce(p_companyname, ''),
+    coalesce(p_customclientselectfield1, 0), coalesce(p_customclientselectfield2, 0), coalesce(p_customclientselectfield3, 0),
+    coalesce(p_customclientselectfield4, 0), coalesce(p_customclientselectfield5, 0), coalesce(p_customclientselectfield6, 0),
+    coalesce(p_customclientfield5, '')
+  INTO p_entityid, p_addedby, p_categoryid, p_firstname, p_lastname, p_address1, p_address2, p_city, p_state, p_postalcode,
+    p_businessemail, p_businessphone, p_companyname, p_customclientselectfield1, p_customclientselectfield2,
+    p_customclientselectfield3, p_customclientselectfield4, p_customclientselectfield5, p_customclientselectfield6,
+    p_customclientfield5;
   IF coalesce(p_organizationid, 0) = 0 THEN
     INSERT INTO organization (companyname) VALUES (p_companyname) RETURNING organizationid INTO p_organizationid;
   END IF;
@@ -342,12 +353,13 @@ CREATE FUNCTION customclientinteractionadd(INOUT p_organizationid int, INOUT p_i
   INOUT p_summary text, INOUT p_note text, OUT return_value int) AS $$
   INSERT INTO customclientinteraction (organizationid, individualid, addedby, summary, note)
   VALUES (p_organizationid, p_individualid, p_addedby, p_summary, p_note);
-  SELECT p_organizationid, p_individualid, p_addedby, p_summary, p_note, 0
+  SELECT coalesce(p_organizationid, 0), coalesce(p_individualid, 0), coalesce(p_addedby, 0), coalesce(p_summary, ''),
+    coalesce(p_note, ''), 0
 $$ LANGUAGE sql;
 
 -- 0 when no e-mail address or customer's business e-mail is the address, otherwise 1.
 CREATE FUNCTION userisemailaddressunique(INOUT p_emailaddress text, OUT return_value int) AS $$
-  SELECT p_emailaddress, CASE WHEN EXISTS (SELECT 1 FROM emailaddress WHERE lower(emailaddress) = lower(p_emailaddress))
+  SELECT coalesce(p_emailaddress, ''), CASE WHEN EXISTS (SELECT 1 FROM emailaddress WHERE lower(emailaddress) = lower(p_emailaddress))
     OR EXISTS (SELECT 1 FROM individual WHERE lower(businessemail) = lower(p_emailaddress)) THEN 1 ELSE 0 END
 $$ LANGUAGE sql;
 

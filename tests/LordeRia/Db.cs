@@ -1,6 +1,9 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
 using DravaNo;
 using Xunit;
 
@@ -12,8 +15,13 @@ namespace Tests.LordeRia
 
     static class Db
     {
-        /// <summary>A connection made by DBAccess from web.config's connection string.</summary>
-        public static SqlConnection Open() { return new DBAccess().OpenDBConnection(null); }
+        /// <summary>The connection string in the site's web.config.</summary>
+        static readonly string connectionString = XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
+            "../../../../002_LordeRia/src/LordeRia/web.config")).Descendants("add")
+            .First(e => (string)e.Attribute("name") == "LordeRia").Attribute("connectionString").Value;
+
+        /// <summary>A connection opened by DBAccess.</summary>
+        public static SqlConnection Open() { return new DBAccess().OpenDBConnection(new SqlConnection(connectionString)); }
 
         public static string Unique(string prefix) { return prefix + Guid.NewGuid().ToString("N").Substring(0, 10); }
 

@@ -265,58 +265,58 @@ namespace DravaNo
             // procedure.
             sqlCommand.Parameters.Add("@CustomerID", System.Data.SqlDbType.Int, 4);
             sqlCommand.Parameters["@CustomerID"].Direction = System.Data.ParameterDirection.Output;
-            // Every field parameter is declared Output. Each value set below is sent, and whatever
-            // the procedure leaves in the parameter is copied back into the matching field after
-            // the call.
+            // Every field parameter is declared InputOutput. Each value set below is sent, and
+            // whatever the procedure leaves in the parameter is copied back into the matching field
+            // after the call.
             sqlCommand.Parameters.Add("@OrganizationID", System.Data.SqlDbType.Int, 4);
-            sqlCommand.Parameters["@OrganizationID"].Direction = System.Data.ParameterDirection.Output;
+            sqlCommand.Parameters["@OrganizationID"].Direction = System.Data.ParameterDirection.InputOutput;
             sqlCommand.Parameters.Add("@IndividualID", System.Data.SqlDbType.Int, 4);
-            sqlCommand.Parameters["@IndividualID"].Direction = System.Data.ParameterDirection.Output;
+            sqlCommand.Parameters["@IndividualID"].Direction = System.Data.ParameterDirection.InputOutput;
             sqlCommand.Parameters.Add("@EntityID", System.Data.SqlDbType.Int, 4);
-            sqlCommand.Parameters["@EntityID"].Direction = System.Data.ParameterDirection.Output;
+            sqlCommand.Parameters["@EntityID"].Direction = System.Data.ParameterDirection.InputOutput;
             sqlCommand.Parameters.Add("@AddedBy", System.Data.SqlDbType.Int, 4);
-            sqlCommand.Parameters["@AddedBy"].Direction = System.Data.ParameterDirection.Output;
+            sqlCommand.Parameters["@AddedBy"].Direction = System.Data.ParameterDirection.InputOutput;
             sqlCommand.Parameters.Add("@CategoryID", System.Data.SqlDbType.Int, 4);
-            sqlCommand.Parameters["@CategoryID"].Direction = System.Data.ParameterDirection.Output;
+            sqlCommand.Parameters["@CategoryID"].Direction = System.Data.ParameterDirection.InputOutput;
             // The sizes set here cap what is sent. For example, a first name longer than 100
             // characters is cut to the declared size for NVarChar.
             sqlCommand.Parameters.Add("@FirstName", System.Data.SqlDbType.NVarChar, 100);
-            sqlCommand.Parameters["@FirstName"].Direction = System.Data.ParameterDirection.Output;
+            sqlCommand.Parameters["@FirstName"].Direction = System.Data.ParameterDirection.InputOutput;
             sqlCommand.Parameters.Add("@LastName", System.Data.SqlDbType.NVarChar, 100);
-            sqlCommand.Parameters["@LastName"].Direction = System.Data.ParameterDirection.Output;
+            sqlCommand.Parameters["@LastName"].Direction = System.Data.ParameterDirection.InputOutput;
             sqlCommand.Parameters.Add("@Address1", System.Data.SqlDbType.NVarChar, 50);
-            sqlCommand.Parameters["@Address1"].Direction = System.Data.ParameterDirection.Output;
+            sqlCommand.Parameters["@Address1"].Direction = System.Data.ParameterDirection.InputOutput;
             sqlCommand.Parameters.Add("@Address2", System.Data.SqlDbType.NVarChar, 50);
-            sqlCommand.Parameters["@Address2"].Direction = System.Data.ParameterDirection.Output;
+            sqlCommand.Parameters["@Address2"].Direction = System.Data.ParameterDirection.InputOutput;
             sqlCommand.Parameters.Add("@City", System.Data.SqlDbType.NVarChar, 30);
-            sqlCommand.Parameters["@City"].Direction = System.Data.ParameterDirection.Output;
+            sqlCommand.Parameters["@City"].Direction = System.Data.ParameterDirection.InputOutput;
             sqlCommand.Parameters.Add("@State", System.Data.SqlDbType.NVarChar, 30);
-            sqlCommand.Parameters["@State"].Direction = System.Data.ParameterDirection.Output;
+            sqlCommand.Parameters["@State"].Direction = System.Data.ParameterDirection.InputOutput;
             // A postal code is capped at 10 characters by the declared size.
             sqlCommand.Parameters.Add("@PostalCode", System.Data.SqlDbType.NVarChar, 10);
-            sqlCommand.Parameters["@PostalCode"].Direction = System.Data.ParameterDirection.Output;
+            sqlCommand.Parameters["@PostalCode"].Direction = System.Data.ParameterDirection.InputOutput;
             // The 255-character size for the e-mail address matches the one used by
             // IsEmailAddressUnique.
             sqlCommand.Parameters.Add("@BusinessEmail", System.Data.SqlDbType.NVarChar, 255);
-            sqlCommand.Parameters["@BusinessEmail"].Direction = System.Data.ParameterDirection.Output;
+            sqlCommand.Parameters["@BusinessEmail"].Direction = System.Data.ParameterDirection.InputOutput;
             sqlCommand.Parameters.Add("@BusinessPhone", System.Data.SqlDbType.NVarChar, 30);
-            sqlCommand.Parameters["@BusinessPhone"].Direction = System.Data.ParameterDirection.Output;
+            sqlCommand.Parameters["@BusinessPhone"].Direction = System.Data.ParameterDirection.InputOutput;
             sqlCommand.Parameters.Add("@CompanyName", System.Data.SqlDbType.NVarChar, 100);
-            sqlCommand.Parameters["@CompanyName"].Direction = System.Data.ParameterDirection.Output;
+            sqlCommand.Parameters["@CompanyName"].Direction = System.Data.ParameterDirection.InputOutput;
             sqlCommand.Parameters.Add("@CustomClientSelectField1", System.Data.SqlDbType.Int, 4);
-            sqlCommand.Parameters["@CustomClientSelectField1"].Direction = System.Data.ParameterDirection.Output;
+            sqlCommand.Parameters["@CustomClientSelectField1"].Direction = System.Data.ParameterDirection.InputOutput;
             sqlCommand.Parameters.Add("@CustomClientSelectField2", System.Data.SqlDbType.Int, 4);
-            sqlCommand.Parameters["@CustomClientSelectField2"].Direction = System.Data.ParameterDirection.Output;
+            sqlCommand.Parameters["@CustomClientSelectField2"].Direction = System.Data.ParameterDirection.InputOutput;
             sqlCommand.Parameters.Add("@CustomClientSelectField3", System.Data.SqlDbType.Int, 4);
-            sqlCommand.Parameters["@CustomClientSelectField3"].Direction = System.Data.ParameterDirection.Output;
+            sqlCommand.Parameters["@CustomClientSelectField3"].Direction = System.Data.ParameterDirection.InputOutput;
             sqlCommand.Parameters.Add("@CustomClientSelectField4", System.Data.SqlDbType.Int, 4);
-            sqlCommand.Parameters["@CustomClientSelectField4"].Direction = System.Data.ParameterDirection.Output;
+            sqlCommand.Parameters["@CustomClientSelectField4"].Direction = System.Data.ParameterDirection.InputOutput;
             sqlCommand.Parameters.Add("@CustomClientSelectField5", System.Data.SqlDbType.Int, 4);
-            sqlCommand.Parameters["@CustomClientSelectField5"].Direction = System.Data.ParameterDirection.Output;
+            sqlCommand.Parameters["@CustomClientSelectField5"].Direction = System.Data.ParameterDirection.InputOutput;
             sqlCommand.Parameters.Add("@CustomClientSelectField6", System.Data.SqlDbType.Int, 4);
-            sqlCommand.Parameters["@CustomClientSelectField6"].Direction = System.Data.ParameterDirection.Output;
+            sqlCommand.Parameters["@CustomClientSelectField6"].Direction = System.Data.ParameterDirection.InputOutput;
             sqlCommand.Parameters.Add("@CustomClientField5", System.Data.SqlDbType.NVarChar, 50);
-            sqlCommand.Parameters["@CustomClientField5"].Direction = System.Data.ParameterDirection.Output;
+            sqlCommand.Parameters["@CustomClientField5"].Direction = System.Data.ParameterDirection.InputOutput;
 
             // Values must be in place before execution; a null string field is sent as an unset
             // parameter rather than as DBNull.
@@ -396,18 +396,18 @@ namespace DravaNo
             sqlCommand.Parameters.Add("@RETURN_VALUE", System.Data.SqlDbType.Int, 8);
             sqlCommand.Parameters["@RETURN_VALUE"].Direction = System.Data.ParameterDirection.ReturnValue;
             sqlCommand.Parameters.Add("@OrganizationID", System.Data.SqlDbType.Int, 4);
-            sqlCommand.Parameters["@OrganizationID"].Direction = System.Data.ParameterDirection.Output;
+            sqlCommand.Parameters["@OrganizationID"].Direction = System.Data.ParameterDirection.InputOutput;
             sqlCommand.Parameters.Add("@IndividualID", System.Data.SqlDbType.Int, 4);
-            sqlCommand.Parameters["@IndividualID"].Direction = System.Data.ParameterDirection.Output;
+            sqlCommand.Parameters["@IndividualID"].Direction = System.Data.ParameterDirection.InputOutput;
             sqlCommand.Parameters.Add("@AddedBy", System.Data.SqlDbType.Int, 4);
-            sqlCommand.Parameters["@AddedBy"].Direction = System.Data.ParameterDirection.Output;
+            sqlCommand.Parameters["@AddedBy"].Direction = System.Data.ParameterDirection.InputOutput;
             // The summary is capped at 200 characters by the declared size.
             sqlCommand.Parameters.Add("@Summary", System.Data.SqlDbType.NVarChar,200);
-            sqlCommand.Parameters["@Summary"].Direction = System.Data.ParameterDirection.Output;
+            sqlCommand.Parameters["@Summary"].Direction = System.Data.ParameterDirection.InputOutput;
             // A size of -1 declares nvarchar(max), so the note has no length cap on the client
             // side.
             sqlCommand.Parameters.Add("@Note", System.Data.SqlDbType.NVarChar,-1);
-            sqlCommand.Parameters["@Note"].Direction = System.Data.ParameterDirection.Output;
+            sqlCommand.Parameters["@Note"].Direction = System.Data.ParameterDirection.InputOutput;
 
             sqlCommand.Parameters["@OrganizationID"].Value = intOrganizationID;
             sqlCommand.Parameters["@IndividualID"].Value = intIndividualID;
@@ -451,7 +451,7 @@ namespace DravaNo
             sqlCommand.Parameters["@RETURN_VALUE"].Direction = System.Data.ParameterDirection.ReturnValue;
 
             sqlCommand.Parameters.Add("@EmailAddress", System.Data.SqlDbType.NVarChar, 255);
-            sqlCommand.Parameters["@EmailAddress"].Direction = System.Data.ParameterDirection.Output;
+            sqlCommand.Parameters["@EmailAddress"].Direction = System.Data.ParameterDirection.InputOutput;
 
             // Uses the BusinessEmail property, so set BusinessEmail before calling.
             sqlCommand.Parameters["@EmailAddress"].Value = BusinessEmail;

@@ -89,13 +89,13 @@ namespace DravaNo
             // DateTime is SQL datetime. A default DateTime (year 1) is outside its range, so
             // FileAccessDate must be set to a valid date before calling.
             sqlCommand.Parameters.Add("@FileAccessDate", System.Data.SqlDbType.DateTime,8);
-            sqlCommand.Parameters["@FileAccessDate"].Direction = System.Data.ParameterDirection.Output;
+            sqlCommand.Parameters["@FileAccessDate"].Direction = System.Data.ParameterDirection.InputOutput;
             sqlCommand.Parameters.Add("@FilesXEntitiesID", System.Data.SqlDbType.Int, 4);
-            sqlCommand.Parameters["@FilesXEntitiesID"].Direction = System.Data.ParameterDirection.Output;
+            sqlCommand.Parameters["@FilesXEntitiesID"].Direction = System.Data.ParameterDirection.InputOutput;
             sqlCommand.Parameters.Add("@UserID", System.Data.SqlDbType.Int, 4);
-            sqlCommand.Parameters["@UserID"].Direction = System.Data.ParameterDirection.Output;
+            sqlCommand.Parameters["@UserID"].Direction = System.Data.ParameterDirection.InputOutput;
             sqlCommand.Parameters.Add("@AccessType", System.Data.SqlDbType.Int, 4);
-            sqlCommand.Parameters["@AccessType"].Direction = System.Data.ParameterDirection.Output;
+            sqlCommand.Parameters["@AccessType"].Direction = System.Data.ParameterDirection.InputOutput;
             
             sqlCommand.Parameters["@FileAccessDate"].Value = dtFileAccessDate;
             sqlCommand.Parameters["@FilesXEntitiesID"].Value = intFilesXEntitiesID;
