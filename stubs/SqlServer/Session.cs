@@ -37,15 +37,25 @@ namespace SqlServerStandIn
                 {
                     if ((status & 0x08) != 0 && inTx) EndTransaction("ROLLBACK");
                     var w = new TdsWriter();
-                    switch (type)
+                    try
                     {
-                        case 0x12: PreLogin(w); break;
-                        case 0x10: Login(msg, w); break;
-                        case 0x03: Rpc(msg, w); break;
-                        case 0x01: Batch(msg, w); break;
-                        case 0x0E: TransactionRequest(msg, w); break;
-                        case 0x06: w.Done(0xFD, 0x20, 0, 0); break;
-                        default: w.Error(50000, "Unsupported request type " + type, null); w.Done(0xFD, 2, 0, 0); break;
+                        switch (type)
+                        {
+                            case 0x12: PreLogin(w); break;
+                            case 0x10: Login(msg, w); break;
+                            case 0x03: Rpc(msg, w); break;
+                            case 0x01: Batch(msg, w); break;
+                            case 0x0E: TransactionRequest(msg, w); break;
+                            case 0x06: w.Done(0xFD, 0x20, 0, 0); break;
+                            default: throw new NotSupportedException("TDS request type " + type);
+                        }
+                    }
+                    catch (Exception e) when (!(e is IOException))
+                    {
+                        // The client gets the error, as from SQL Server, and the connection stays.
+                        w = new TdsWriter();
+                        w.Error(type == 0x10 ? 18456 : 50000, e.Message, null);
+                        w.Done(0xFD, 2, 0, 0);
                     }
                     Send(w.S.ToArray());
                 }
@@ -122,17 +132,8 @@ namespace SqlServerStandIn
             var r = new TdsReader(m, 68);
             int dbOff = r.U16(), dbLen = r.U16();
             string db = Encoding.Unicode.GetString(m, dbOff, dbLen * 2);
-            try
-            {
-                pg = new NpgsqlConnection(pgBase + ";Database=" + db);
-                pg.Open();
-            }
-            catch (Exception e)
-            {
-                w.Error(18456, "Login failed: " + e.Message, null);
-                w.Done(0xFD, 2, 0, 0);
-                return;
-            }
+            pg = new NpgsqlConnection(pgBase + ";Database=" + db);
+            pg.Open();
             w.EnvChange(1, Var(db), Var("master"));
             w.EnvChange(7, Concat(new byte[] { 5 }, TypeInfo.DefaultCollation), new byte[] { 0 });
             var ack = new TdsWriter();
@@ -174,71 +175,55 @@ namespace SqlServerStandIn
                 cmd.Parameters.Add(new NpgsqlParameter("a" + p.Ordinal, NpgsqlDbType.Unknown) { Value = (object)Text(p.Value) ?? DBNull.Value });
             }
             cmd.CommandText = sql.Append(")").ToString();
-            try
+            int status = 0;
+            var outputs = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+            using (var rd = cmd.ExecuteReader())
             {
-                int status = 0;
-                var outputs = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
-                using (var rd = cmd.ExecuteReader())
+                var resultCols = new List<int>();
+                var rows = new List<object[]>();
+                while (rd.Read())
                 {
-                    var resultCols = new List<int>();
-                    var rows = new List<object[]>();
-                    while (rd.Read())
-                    {
-                        var row = new object[rd.FieldCount];
-                        rd.GetValues(row);
-                        rows.Add(row);
-                    }
-                    for (int i = 0; i < rd.FieldCount; i++)
-                    {
-                        string c = rd.GetName(i);
-                        if (c == "return_value") { if (rows.Count > 0 && !(rows[0][i] is DBNull)) status = Convert.ToInt32(rows[0][i]); }
-                        else if (ps.Exists(p => p.Output && "p_" + p.Name.TrimStart('@').ToLowerInvariant() == c)) { if (rows.Count > 0) outputs["@" + c.Substring(2)] = rows[0][i]; }
-                        else resultCols.Add(i);
-                    }
-                    if (resultCols.Count > 0) WriteResult(w, rd, resultCols, rows);
+                    var row = new object[rd.FieldCount];
+                    rd.GetValues(row);
+                    rows.Add(row);
                 }
-                w.U8(0x79); w.I32(status);
-                foreach (var p in ps)
+                for (int i = 0; i < rd.FieldCount; i++)
                 {
-                    if (!p.Output) continue;
-                    object v;
-                    if (!outputs.TryGetValue(p.Name, out v)) v = p.Value;
-                    w.U8(0xAC); w.U16(p.Ordinal); w.BVarChar(p.Name); w.U8(1); w.I32(0); w.U16(1);
-                    w.TypeInfo(p.Type); w.Value(p.Type, v);
+                    string c = rd.GetName(i);
+                    if (c == "return_value") { if (rows.Count > 0 && !(rows[0][i] is DBNull)) status = Convert.ToInt32(rows[0][i]); }
+                    else if (ps.Exists(p => p.Output && "p_" + p.Name.TrimStart('@').ToLowerInvariant() == c)) { if (rows.Count > 0) outputs["@" + c.Substring(2)] = rows[0][i]; }
+                    else resultCols.Add(i);
                 }
-                w.Done(0xFE, 0, 0xE0, 0);
+                if (resultCols.Count > 0) WriteResult(w, rd, resultCols, rows);
             }
-            catch (NpgsqlException e)
+            w.U8(0x79); w.I32(status);
+            foreach (var p in ps)
             {
-                w.Error(50000, e.Message, proc);
-                w.Done(0xFE, 2, 0xE0, 0);
+                if (!p.Output) continue;
+                object v;
+                if (!outputs.TryGetValue(p.Name, out v)) v = p.Value;
+                w.U8(0xAC); w.U16(p.Ordinal); w.BVarChar(p.Name); w.U8(1); w.I32(0); w.U16(1);
+                w.TypeInfo(p.Type); w.Value(p.Type, v);
             }
+            w.Done(0xFE, 0, 0xE0, 0);
         }
 
         void Batch(byte[] m, TdsWriter w)
         {
             int h = BitConverter.ToInt32(m, 0);
             string sql = Encoding.Unicode.GetString(m, h, m.Length - h);
-            try
+            using (var rd = new NpgsqlCommand(sql, pg).ExecuteReader())
             {
-                using (var rd = new NpgsqlCommand(sql, pg).ExecuteReader())
+                do
                 {
-                    do
-                    {
-                        var rows = new List<object[]>();
-                        while (rd.Read()) { var row = new object[rd.FieldCount]; rd.GetValues(row); rows.Add(row); }
-                        var cols = new List<int>();
-                        for (int i = 0; i < rd.FieldCount; i++) cols.Add(i);
-                        if (cols.Count > 0) WriteResult(w, rd, cols, rows);
-                    } while (rd.NextResult());
-                }
-                w.Done(0xFD, 0, 0xC1, 0);
+                    var rows = new List<object[]>();
+                    while (rd.Read()) { var row = new object[rd.FieldCount]; rd.GetValues(row); rows.Add(row); }
+                    var cols = new List<int>();
+                    for (int i = 0; i < rd.FieldCount; i++) cols.Add(i);
+                    if (cols.Count > 0) WriteResult(w, rd, cols, rows);
+                } while (rd.NextResult());
             }
-            catch (NpgsqlException e)
-            {
-                w.Error(50000, e.Message, null);
-                w.Done(0xFD, 2, 0xC1, 0);
-            }
+            w.Done(0xFD, 0, 0xC1, 0);
         }
 
         void WriteResult(TdsWriter w, NpgsqlDataReader rd, List<int> cols, List<object[]> rows)
@@ -271,32 +256,22 @@ namespace SqlServerStandIn
         {
             var r = new TdsReader(m, BitConverter.ToInt32(m, 0));
             int req = r.U16();
-            try
+            if (req == 5)
             {
-                if (req == 5)
-                {
-                    int iso = r.U8();
-                    string level = iso == 1 ? " ISOLATION LEVEL READ UNCOMMITTED" : iso == 2 ? " ISOLATION LEVEL READ COMMITTED"
-                        : iso == 3 || iso == 5 ? " ISOLATION LEVEL REPEATABLE READ" : iso == 4 ? " ISOLATION LEVEL SERIALIZABLE" : "";
-                    new NpgsqlCommand("BEGIN" + level, pg).ExecuteNonQuery();
-                    inTx = true;
-                    txId++;
-                    w.EnvChange(8, Concat(new byte[] { 8 }, BitConverter.GetBytes(txId)), new byte[] { 0 });
-                }
-                else if (req == 7 || req == 8)
-                {
-                    EndTransaction(req == 7 ? "COMMIT" : "ROLLBACK");
-                    w.EnvChange(req == 7 ? 9 : 10, new byte[] { 0 }, Concat(new byte[] { 8 }, BitConverter.GetBytes(txId)));
-                }
-                else if (req == 9)
-                    new NpgsqlCommand("SAVEPOINT " + Quote(r.BVarChar()), pg).ExecuteNonQuery();
-                w.Done(0xFD, 0, 0, 0);
+                int iso = r.U8();
+                string level = iso == 1 ? " ISOLATION LEVEL READ UNCOMMITTED" : iso == 2 ? " ISOLATION LEVEL READ COMMITTED"
+                    : iso == 3 || iso == 5 ? " ISOLATION LEVEL REPEATABLE READ" : iso == 4 ? " ISOLATION LEVEL SERIALIZABLE" : "";
+                new NpgsqlCommand("BEGIN" + level, pg).ExecuteNonQuery();
+                inTx = true;
+                txId++;
+                w.EnvChange(8, Concat(new byte[] { 8 }, BitConverter.GetBytes(txId)), new byte[] { 0 });
             }
-            catch (NpgsqlException e)
+            else if (req == 7 || req == 8)
             {
-                w.Error(50000, e.Message, null);
-                w.Done(0xFD, 2, 0, 0);
+                EndTransaction(req == 7 ? "COMMIT" : "ROLLBACK");
+                w.EnvChange(req == 7 ? 9 : 10, new byte[] { 0 }, Concat(new byte[] { 8 }, BitConverter.GetBytes(txId)));
             }
+            w.Done(0xFD, 0, 0, 0);
         }
 
         void EndTransaction(string how)

@@ -140,6 +140,7 @@ namespace Tests.LordeRia
                 Assert.Equal(user.ToString(), Assert.Single(listed.Rows.Cast<DataRow>())["intUserID"]);
                 DataTable ents = Db.Table("intEntityID#");
                 ents.Rows.Add(e.EntityID);
+                Assert.Equal(0, g.Update(conn, dba));  // leaves a committed transaction for the access rows' delete
                 Assert.Equal(0, g.UnassignEntities(conn, dba, ents));
                 Assert.Equal(0, g.GetUserAndUserGroupListCount(conn, dba, "Assigned"));
             }
