@@ -166,7 +166,8 @@ namespace DravaNo
         }
 
         /// <summary>
-        /// Runs the SQL text, in the transaction when one is given, and returns its first value.
+        /// Runs the SQL text, in the transaction when one is given and not yet done, and returns its
+        /// first value.
         /// </summary>
         private object GetScalar(SqlConnection objconn1, SqlTransaction objTransaction1, string strSQL)
         {
