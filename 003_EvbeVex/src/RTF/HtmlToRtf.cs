@@ -6,7 +6,7 @@ using EvbeVex.RTF;
 
 namespace EvbeVex
 {
-	internal class HtmlToRtf
+	public class HtmlToRtf
 	{
 
 		private FoTreeManager ftree;

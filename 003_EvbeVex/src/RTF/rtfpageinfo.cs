@@ -16,7 +16,7 @@ namespace EvbeVex.RTF
 		/// Page settings are queued at construction, so later changes to PageInfo or these heights
 		/// are not written.
 		/// </summary>
-		public RtfPageInfo(RtfXRef xref) :
+		public RtfPageInfo(RtfXRef xref, FO.FoPageInfo PageInfo) :
 			base(xref)
 		{
 			s.Add("\\paperw" + Converter.px2tw(PageInfo.width));
