@@ -16,11 +16,11 @@ namespace EvbeVex.RTF {
 	/// </summary>
 	internal class FoToRtf {
 		public RtfDocument			document;
-		public FoPageInfo			page;
+		public PdfPageInfo			page;
 		public RtfPageInfo			page_info;
 		public RtfBlockContainer	root_block;
 		public RtfBlockContainer	block;
-		public Hashtable			fonts;		// Font name to its number in the font table.
+		public Hashtable			fonts;		// Font name, in any case, to its number in the font table.
 		public int					flows;
 
 		public FoToRtf() {
@@ -29,13 +29,13 @@ namespace EvbeVex.RTF {
 			page_info	= null;
 			root_block	= null;
 			block		= null;
-			fonts		= new Hashtable();
+			fonts		= new Hashtable(StringComparer.OrdinalIgnoreCase);
 			flows		= 0;
 		}
 
 		public void BuildRtf(FoTreeManager fotree, RtfDocument document) {
 			this.document = document;
-			page = (FoPageInfo)fotree.PagesInfo[0];
+			page = (PdfPageInfo)fotree.PagesInfo[0];
 
 			root_block = new RtfBlockContainer(new RtfTextFormat());
 			block = root_block;
@@ -87,7 +87,7 @@ namespace EvbeVex.RTF {
 				case "fo:page-sequence":
 					attr = node.GetAttribute("master-reference");
 					if (attr != null) {
-						page = (FoPageInfo)fotree.PagesInfo[Convert.ToInt32(attr.v.Trim())];
+						page = (PdfPageInfo)fotree.PagesInfo[Convert.ToInt32(attr.v.Trim())];
 					}
 					// An RTF document has one page setup, taken from the first page sequence.
 					if (page_info == null) {
@@ -319,7 +319,7 @@ namespace EvbeVex.RTF {
 			for (int i = 0; i < row.Childs.Count; i++) {
 				columns += CellSpan(row.Childs[i]);
 			}
-			float width = page.width - page.margin_left - page.margin_right - left;
+			float width = page.page_width - page.margin_left - page.margin_right - left;
 			float x = left;
 			string definition = "\\trowd\\trgaph108\\trleft" + Converter.px2tw(left);
 			for (int i = 0; i < row.Childs.Count; i++) {

@@ -16,11 +16,11 @@ namespace EvbeVex.RTF
 		/// Page settings are queued at construction, so later changes to PageInfo or these heights
 		/// are not written.
 		/// </summary>
-		public RtfPageInfo(RtfXRef xref, FO.FoPageInfo PageInfo) :
+		public RtfPageInfo(RtfXRef xref, PDF.PdfPageInfo PageInfo) :
 			base(xref)
 		{
-			s.Add("\\paperw" + Converter.px2tw(PageInfo.width));
-			s.Add("\\paperh" + Converter.px2tw(PageInfo.height));
+			s.Add("\\paperw" + Converter.px2tw(PageInfo.page_width));
+			s.Add("\\paperh" + Converter.px2tw(PageInfo.page_height));
 			s.Add("\\margl" + Converter.px2tw(PageInfo.margin_left));
 			s.Add("\\margr" + Converter.px2tw(PageInfo.margin_right));
 			s.Add("\\margt" + Converter.px2tw(PageInfo.margin_top));
