@@ -175,6 +175,7 @@ namespace EvbeVex.RTF {
 								break;
 							case "text-decoration":
 								if (v == "underline") controls += "\\ul";
+								if (v == "line-through") controls += "\\strike";
 								break;
 						}
 					}
@@ -297,18 +298,19 @@ namespace EvbeVex.RTF {
 		}
 
 		/// <summary>
-		/// The row's cell boundaries: the text width is shared out by the columns each cell spans.
-		/// Cells get borders when the table has a visible border style.
+		/// The row's cell boundaries: the table's width (the text width unless the table sets one)
+		/// is shared out by the columns each cell spans. Cells get borders when the table has a
+		/// visible border style.
 		/// </summary>
 		public string RowDefinition(FoTagNode row, float left) {
-			FoCustomNode table = row.parent;
+			FoTagNode table = (FoTagNode)row.parent;
 			while (table != null && table.name != "fo:table") {
-				table = table.parent;
+				table = (FoTagNode)table.parent;
 			}
 			string borders = "";
 			if (table != null) {
-				for (int i = 0; i < ((FoTagNode)table).Attributes.Count; i++) {
-					AttributeClass attr = (AttributeClass)((FoTagNode)table).Attributes[i];
+				for (int i = 0; i < table.Attributes.Count; i++) {
+					AttributeClass attr = (AttributeClass)table.Attributes[i];
 					if (attr.n.ToLower().StartsWith("border-") && attr.n.ToLower().EndsWith("-style") && attr.v.ToLower().Trim() != "none") {
 						borders = "\\clbrdrt\\brdrs\\clbrdrl\\brdrs\\clbrdrb\\brdrs\\clbrdrr\\brdrs";
 					}
@@ -320,6 +322,9 @@ namespace EvbeVex.RTF {
 				columns += CellSpan(row.Childs[i]);
 			}
 			float width = page.page_width - page.margin_left - page.margin_right - left;
+			if (table != null && table.GetAttribute("width") != null) {
+				width = Converter.SizeAsPx(table.GetAttribute("width").v, width);
+			}
 			float x = left;
 			string definition = "\\trowd\\trgaph108\\trleft" + Converter.px2tw(left);
 			for (int i = 0; i < row.Childs.Count; i++) {
