@@ -18,7 +18,7 @@ namespace EvbeVex.PDF
         public float vresolution;
 
 		private Uri imagefile;
-		private ByteClass content;
+		internal ByteClass content;
 
 		public void EmbedImage(PdfXRef xref, PdfResources resources)
 		{

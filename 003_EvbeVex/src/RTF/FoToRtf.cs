@@ -206,6 +206,23 @@ namespace EvbeVex.RTF {
 					block.childs.Add(new RtfBlock("{\\pard\\brdrb\\brdrs\\brdrw10\\par}"));
 					break;
 
+				case "fo:external-graphic":
+					// The picture is the JPEG that PdfImage makes of the image, at the size given or
+					// its own; an image that can't be read is left out, as in the PDF.
+					attr = node.GetAttribute("src");
+					PdfImage image = attr == null ? null : new PdfImage(new Uri(attr.v));
+					if (image == null || image.width <= 0 || image.height <= 0) break;
+					AttributeClass width = node.GetAttribute("width"), height = node.GetAttribute("height");
+					StringBuilder hex = new StringBuilder();
+					for (int j = 0; j < image.content.len; j++) {
+						hex.Append(image.content.b[j].ToString("x2"));
+					}
+					block.childs.Add(new RtfBlock("{\\pict\\jpegblip\\picw" + image.width + "\\pich" + image.height
+						+ "\\picwgoal" + Converter.px2tw(width == null ? image.width : Converter.SizeAsPx(width.v))
+						+ "\\pichgoal" + Converter.px2tw(height == null ? image.height : Converter.SizeAsPx(height.v)) + " " + hex + "}"));
+					block.text_format.block_has_text = true;
+					break;
+
 				case "fo:list-block":
 					EndParagraph();
 					block = block.AddBlock();
