@@ -21,7 +21,6 @@ namespace EvbeVex.RTF {
 		public RtfBlockContainer	root_block;
 		public RtfBlockContainer	block;
 		public Hashtable			fonts;		// Font name, in any case, to its number in the font table.
-		public int					flows;
 
 		public FoToRtf() {
 			document	= null;
@@ -30,7 +29,6 @@ namespace EvbeVex.RTF {
 			root_block	= null;
 			block		= null;
 			fonts		= new Hashtable(StringComparer.OrdinalIgnoreCase);
-			flows		= 0;
 		}
 
 		public void BuildRtf(FoTreeManager fotree, RtfDocument document) {
@@ -95,22 +93,6 @@ namespace EvbeVex.RTF {
 					}
 					break;
 
-				case "fo:static-content":
-					attr = node.GetAttribute("flow-name");
-					block = root_block.AddSubBlock(attr != null && attr.v.ToLower() == "xsl-region-after" ? "\\footer" : "\\header");
-					break;
-
-				case "/fo:static-content":
-					block = root_block;
-					break;
-
-				case "fo:flow":
-					// Each flow starts a new page, as in the PDF.
-					if (flows++ > 0) {
-						root_block.childs.Add(new RtfBlock("\\page "));
-					}
-					break;
-
 				case "fo:block":
 					if (inline) {
 						block = block.AddSubBlock("");
@@ -133,9 +115,6 @@ namespace EvbeVex.RTF {
 								break;
 							case "page-break-before":
 								if (attr.v.ToLower() == "always") prefix += "\\pagebb";
-								break;
-							case "visibility":
-								if (attr.v.ToLower() == "hidden") prefix += "\\v";
 								break;
 						}
 					}
