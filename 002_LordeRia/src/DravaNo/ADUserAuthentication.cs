@@ -39,13 +39,14 @@ namespace DravaNo
             {
                 try
                 {
-                    // Reading NativeObject forces the bind to happen. Constructing the
-                    // DirectoryEntry alone does not contact the server.
-                    object objNative = objEntry.NativeObject;
-                    return objNative != null;
+                    // RefreshCache forces the bind to happen (NativeObject, which does too, is not
+                    // implemented in Mono). Constructing the DirectoryEntry alone does not contact the server.
+                    objEntry.RefreshCache();
+                    return true;
                 }
-                catch (System.Runtime.InteropServices.COMException)
+                catch (System.Exception)
                 {
+                    // A refused bind: COMException in .NET, LdapException in Mono.
                     return false;
                 }
             }
