@@ -258,7 +258,16 @@ namespace CalneVex {
     
     public class PostUploadProcess {
         
+        // Runs each row's process (its ProcessPath column) on the row's uploaded file (its FilePath
+        // column), one after the other, each to its end.
         public void RunProcesses(DataTable dtFilesAndProcesses) {
+            foreach (DataRow drFileAndProcess in dtFilesAndProcesses.Rows.Cast<DataRow>()) {
+                ProcessStartInfo objStartInfo = new ProcessStartInfo(drFileAndProcess["ProcessPath"].ToString(), "\"" + drFileAndProcess["FilePath"] + "\"");
+                objStartInfo.UseShellExecute = false;
+                using (Process objProcess = Process.Start(objStartInfo)) {
+                    objProcess.WaitForExit();
+                }
+            }
         }
     }
 }
