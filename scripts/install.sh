@@ -2,7 +2,7 @@
 # Installs the Debian packages that building, testing and running the project need,
 # when they are missing; apt-get update runs once, and only when something is missing.
 set -u
-PACKAGES="mono-devel libgdiplus"
+PACKAGES="mono-devel libgdiplus mono-fastcgi-server4 nginx-light python3"
 missing=""
 for p in $PACKAGES; do
   dpkg -s "$p" >/dev/null 2>&1 || missing="$missing $p"

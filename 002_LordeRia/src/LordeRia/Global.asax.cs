@@ -31,12 +31,13 @@ namespace LordeRia
 		}
 
 		/// <summary>
-		/// Runs for exceptions not handled by a page. With an empty body, it adds no handling of
-		/// its own.
+		/// Runs for exceptions not handled by a page: hands the error to error.aspx.
 		/// </summary>
 		protected void Application_Error(Object sender, EventArgs e)
 		{
-
+			Context.Items["LastError"] = Server.GetLastError();
+			Server.ClearError();
+			Server.Transfer("~/error.aspx");
 		}
 	}
 }

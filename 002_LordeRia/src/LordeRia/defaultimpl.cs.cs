@@ -351,28 +351,71 @@ namespace LordeRia {
             }
         }
         
+        // The signed-in user changes their own password: the form, then a warning to confirm.
         protected void Page_Load(object sender, System.EventArgs e) {
+            objuser = (DravaNo.User)Session["objUser"];
+            if (objuser == null) {
+                Response.Redirect("login.aspx");
+            }
+            objLabels = (DravaNo.Labels)Session["objLabels"];
+            Master.PageTitle = objLabels.GetLabel("UserPasswordTitle");
+            if (!IsPostBack) {
+                lblParagraph1.Text = objLabels.GetLabel("UserPasswordParagraph");
+                tblWarning1.Visible = false;
+            }
         }
         
         protected void btnSubmit1_Click(object sender, System.EventArgs e) {
+            if (!Page.IsValid) {
+                return;
+            }
+            // The new password waits in the session while the warning is shown.
+            Session["strNewPassword"] = txtPassword1.Text;
+            lblWarning1.Text = objLabels.GetLabel("UserPasswordWarning");
+            tblSysUser3.Visible = false;
+            tblSysUser4.Visible = false;
+            tblWarning1.Visible = true;
         }
         
         protected void btnCancel1_Click(object sender, System.EventArgs e) {
+            Response.Redirect("download.aspx");
         }
         
         protected void btnSubmitWarning1_Click(object sender, System.EventArgs e) {
+            objDBAccess = new DravaNo.DBAccess();
+            dbcConn1 = objDBAccess.OpenDBConnection(new SqlConnection(ConfigurationManager.ConnectionStrings["LordeRia"].ConnectionString));
+            objuser.ChangePassword(dbcConn1, objDBAccess, (string)Session["strNewPassword"]);
+            objDBAccess.CloseDBConnection(dbcConn1);
+            Session.Remove("strNewPassword");
+            lblParagraph1.Text = objLabels.GetLabel("UserPasswordChanged");
+            tblSysUser3.Visible = false;
+            tblSysUser4.Visible = false;
+            tblWarning1.Visible = false;
         }
         
         protected void btnCancelWarning1_Click(object sender, System.EventArgs e) {
+            Session.Remove("strNewPassword");
+            tblSysUser3.Visible = true;
+            tblSysUser4.Visible = true;
+            tblWarning1.Visible = false;
         }
         
+        // A password has at least 8 characters.
         protected void CheckPasswordLength(object source, System.Web.UI.WebControls.ServerValidateEventArgs args) {
+            args.IsValid = args.Value.Length >= 8;
         }
         
+        // A password is none of the user's last passwords.
         protected void CheckPasswordHistory(object source, System.Web.UI.WebControls.ServerValidateEventArgs args) {
+            objDBAccess = new DravaNo.DBAccess();
+            dbcConn1 = objDBAccess.OpenDBConnection(new SqlConnection(ConfigurationManager.ConnectionStrings["LordeRia"].ConnectionString));
+            args.IsValid = !objuser.IsPasswordInHistory(dbcConn1, objDBAccess, args.Value);
+            objDBAccess.CloseDBConnection(dbcConn1);
         }
         
+        // A password has a lower-case letter, an upper-case letter and a digit.
         protected void CheckPasswordComplexity(object source, System.Web.UI.WebControls.ServerValidateEventArgs args) {
+            args.IsValid = System.Text.RegularExpressions.Regex.IsMatch(args.Value, "^(?=.*[a-z])(?=.*[A-Z])(?=.*[0-9])");
         }
     }
 }

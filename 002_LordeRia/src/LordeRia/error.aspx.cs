@@ -15,10 +15,16 @@ namespace LordeRia
 		protected System.Web.UI.WebControls.Label lblErrorTitle1;
 		protected System.Web.UI.WebControls.Label lblErrorMessage1;
 
+		/// <summary>
+		/// Shows the error that Global.Application_Error handed over.
+		/// </summary>
 		protected void Page_Load(object sender, System.EventArgs e)
 		{
-			
-			
+			Exception ex = Context.Items["LastError"] as Exception;
+			errorText = ex == null ? "" : (ex.InnerException ?? ex).Message;
+			Master.PageTitle = "Error";
+			lblErrorTitle1.Text = "An error occurred while processing your request.";
+			lblErrorMessage1.Text = HttpUtility.HtmlEncode(errorText);
 		}
 		
 		/// <summary>

@@ -37,15 +37,36 @@ namespace LordeRia
 		
 		protected void Page_Load(object sender, System.EventArgs e)
 		{
-			
+			currentUser = (DravaNo.User)Session["objUser"];
+			if (currentUser == null)
+			{
+				Response.Redirect("login.aspx");
+			}
+			objLabels = (DravaNo.Labels)Session["objLabels"];
+			Master.PageTitle = objLabels.GetLabel("HelpTitle");
+			lblIntro1.Text = objLabels.GetLabel("HelpIntro");
+			lblFileUploadTitle1.Text = objLabels.GetLabel("HelpFileUploadTitle");
+			lblFileDownloadTitle1.Text = objLabels.GetLabel("HelpFileDownloadTitle");
+			lblEntityTitle1.Text = objLabels.GetLabel("HelpEntityTitle");
+			lblEntityGroupTitle1.Text = objLabels.GetLabel("HelpEntityGroupTitle");
+			lblUserTitle1.Text = objLabels.GetLabel("HelpUserTitle");
+			lblUserGroupTitle1.Text = objLabels.GetLabel("HelpUserGroupTitle");
+			lblReportTitle1.Text = objLabels.GetLabel("HelpReportTitle");
+			lblContactInfo1.Text = BuildContactInfo();
 		}
 		
         /// <summary>
-        /// Always returns the same constant string, whatever the current user or labels hold.
+        /// The contact for questions: the administrator's name, e-mail address and telephone from
+        /// the labels, for a user who is not one; a system administrator is told so.
         /// </summary>
         private string BuildContactInfo()
 		{
-			return "";
+			if (currentUser.IsSystemAdmin == 1)
+			{
+				return objLabels.GetLabel("HelpContactAdmin");
+			}
+			string strEmail = objLabels.GetLabel("HelpContactEmail");
+			return objLabels.GetLabel("HelpContactName") + "<br /><a href=\"mailto:" + strEmail + "\">" + strEmail + "</a><br />" + objLabels.GetLabel("HelpContactPhone");
 		}
 	}
 }

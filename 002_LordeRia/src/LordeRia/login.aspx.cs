@@ -39,61 +39,98 @@ namespace LordeRia
 
 		protected void Page_Load(object sender, System.EventArgs e)
 		{
-			
+			connectionString = System.Configuration.ConfigurationManager.ConnectionStrings["LordeRia"].ConnectionString;
+			dbAccess = new DravaNo.DBAccess();
+			connection = dbAccess.OpenDBConnection(new System.Data.SqlClient.SqlConnection(connectionString));
+			labels = new DravaNo.Labels();
+			labels.GetData(connection, dbAccess);
+			SetLabels();
+			if (!IsPostBack && Request.Cookies["UserName"] != null)
+			{
+				// Remember me: the user name of the last sign-in on this browser.
+				txtUserName1.Text = Request.Cookies["UserName"].Value;
+				cbxCheckBox1.Checked = true;
+			}
 		}
 
 		protected void btnLogin1_Click(object sender, EventArgs e)
 		{
-			
+			if (!Page.IsValid)
+			{
+				return;
+			}
+			ServerValidateEventArgs args = new ServerValidateEventArgs(txtUserName1.Text, true);
+			CheckForValidUser(btnLogin1, args);
+			if (!args.IsValid)
+			{
+				ShowLoginError();
+				return;
+			}
+			HttpCookie cookie = new HttpCookie("UserName", txtUserName1.Text);
+			cookie.Expires = cbxCheckBox1.Checked ? DateTime.Now.AddDays(30) : DateTime.Now.AddDays(-1);
+			Response.Cookies.Add(cookie);
+			Session["objUser"] = currentUser;
+			Session["objLabels"] = labels;
+			Response.Redirect(currentUser.AgreedToMSA == 1 ? "download.aspx" : "msa.aspx");
 		}
 		
 		/// <summary>
-		/// Server-side validator callback. It leaves args.IsValid untouched, so the validator keeps
-		/// its default result.
+		/// Server-side validator callback: valid when the user name and password match a user, who
+		/// is then currentUser.
 		/// </summary>
 		protected void CheckForValidUser(Object source, ServerValidateEventArgs args)
 		{
-			
+			currentUser = new DravaNo.User();
+			currentUser.UserName = txtUserName1.Text;
+			args.IsValid = currentUser.Login(connection, dbAccess, txtPassword1.Text);
 		}
 		
         private void SetLabels()
 		{
-			
+			Master.PageTitle = labels.GetLabel("LoginTitle");
+			vUserName1.ErrorMessage = labels.GetLabel("LoginUserNameRequired");
+			vregxUserName1.ErrorMessage = labels.GetLabel("LoginUserNameInvalid");
+			vPassword1.ErrorMessage = labels.GetLabel("LoginPasswordRequired");
+			vregxPassword1.ErrorMessage = labels.GetLabel("LoginPasswordInvalid");
+			cbxCheckBox1.Text = labels.GetLabel("LoginRememberMe");
+			btnLogin1.Text = labels.GetLabel("LoginButton");
 		}
 		
+        /// <summary>
+        /// Shows the wrong-password message in the validation summary.
+        /// </summary>
         private void ShowLoginError()
 		{
-			
+			CustomValidator vLoginError = new CustomValidator();
+			vLoginError.IsValid = false;
+			vLoginError.ErrorMessage = labels.GetLabel("LoginError");
+			Page.Validators.Add(vLoginError);
 		}
 
-		/// <summary>
-		/// Overrides OnInit without calling base.OnInit, so the base class's Init handling does not
-		/// run here.
-		/// </summary>
 		protected override void OnInit(EventArgs e)
 		{
-			
-			
+			InitializeComponent();
+			base.OnInit(e);
 		}
 
         private void InitializeComponent()
 		{
-			
+			this.Load += new System.EventHandler(this.Page_Load);
+			this.btnLogin1.Click += new System.EventHandler(this.btnLogin1_Click);
 		}
 
-		/// <summary>
-		/// Overrides OnUnload without calling base.OnUnload, so the base unload step is skipped for
-		/// this page.
-		/// </summary>
 		protected override void OnUnload(EventArgs e)
 		{
-			
-			
+			ReleaseResources();
+			base.OnUnload(e);
 		}
 
         private void ReleaseResources()
 		{
-			
+			if (connection != null)
+			{
+				dbAccess.CloseDBConnection(connection);
+			}
 		}
 	}
 }

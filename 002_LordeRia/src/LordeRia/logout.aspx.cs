@@ -12,7 +12,8 @@ namespace LordeRia
 	{		
 		protected void Page_Load(object sender, System.EventArgs e)
 		{
-			
+			Session.Abandon();
+			Response.Redirect("login.aspx");
 		}
 	}
 }

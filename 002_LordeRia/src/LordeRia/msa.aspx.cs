@@ -25,6 +25,17 @@ namespace LordeRia
 
         protected void Page_Load(object sender, EventArgs e)
         {
+            if (Session["objUser"] == null)
+            {
+                Response.Redirect("login.aspx");
+            }
+            objLabels = (DravaNo.Labels)Session["objLabels"];
+            Master.PageTitle = objLabels.GetLabel("MSATitle");
+            lblDesc1.Text = objLabels.GetLabel("MSADesc");
+            txtMSA1.Text = objLabels.GetLabel("MSAText");
+            lblAgree1.Text = objLabels.GetLabel("MSAAgree");
+            btnSubmit1.Text = objLabels.GetLabel("MSAAgreeButton");
+            btnCancel1.Text = objLabels.GetLabel("MSACancelButton");
         }
 
         /// <summary>
@@ -37,14 +48,21 @@ namespace LordeRia
         }
 
         /// <summary>
-        /// Submit and cancel have empty bodies, so accepting the agreement records nothing.
+        /// Agreeing records it for the signed-in user and goes on to the home page; cancelling
+        /// signs the user out.
         /// </summary>
         protected void btnSubmit1_Click(object sender, EventArgs e)
         {
+            objDBAccess = new DravaNo.DBAccess();
+            dbcConn1 = objDBAccess.OpenDBConnection(new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["LordeRia"].ConnectionString));
+            ((DravaNo.User)Session["objUser"]).AgreeToMSA(dbcConn1, objDBAccess);
+            objDBAccess.CloseDBConnection(dbcConn1);
+            Response.Redirect("download.aspx");
         }
 
         protected void btnCancel1_Click(object sender, EventArgs e)
         {
+            Response.Redirect("logout.aspx");
         }
     }
 }

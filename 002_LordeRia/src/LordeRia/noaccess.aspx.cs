@@ -19,10 +19,19 @@ namespace LordeRia
         protected System.Web.UI.WebControls.Label lblDesc1;
 
         /// <summary>
-        /// Page_Load is empty, so objUser and objLabels stay null and no session check runs here.
+        /// Sends a user who is not signed in to login; tells a signed-in one that the page asked
+        /// for is not theirs to open.
         /// </summary>
         protected void Page_Load(object sender, EventArgs e)
         {
+            objUser = (DravaNo.User)Session["objUser"];
+            if (objUser == null)
+            {
+                Response.Redirect("login.aspx");
+            }
+            objLabels = (DravaNo.Labels)Session["objLabels"];
+            Master.PageTitle = objLabels.GetLabel("NoAccessTitle");
+            lblDesc1.Text = objLabels.GetLabel("NoAccessDesc");
         }
 
         public _default Master

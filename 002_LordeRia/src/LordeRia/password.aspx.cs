@@ -46,31 +46,79 @@ namespace LordeRia
         private string strValidationError;
 
 
+        /// <summary>
+        /// A system administrator sets the password of the user whose UserID the query string
+        /// gives; the user is kept in the hidden fields.
+        /// </summary>
         protected void Page_Load(object sender, EventArgs e)
         {
+            objUser = (DravaNo.User)Session["objUser"];
+            if (objUser == null)
+            {
+                Response.Redirect("login.aspx");
+            }
+            if (objUser.IsSystemAdmin != 1)
+            {
+                Response.Redirect("noaccess.aspx");
+            }
+            objLabels = (DravaNo.Labels)Session["objLabels"];
+            Master.PageTitle = objLabels.GetLabel("PasswordTitle");
+            if (!IsPostBack)
+            {
+                DravaNo.User objSysUser = new DravaNo.User();
+                objSysUser.UserID = Convert.ToInt32(Request.QueryString["UserID"]);
+                objDBAccess = new DBAccess();
+                dbcConn1 = objDBAccess.OpenDBConnection(new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["LordeRia"].ConnectionString));
+                bool boolFound = objSysUser.GetData(dbcConn1, objDBAccess);
+                objDBAccess.CloseDBConnection(dbcConn1);
+                if (!boolFound)
+                {
+                    Response.Redirect("users.aspx");
+                }
+                hidSysUserID1.Value = objSysUser.UserID.ToString();
+                hidFirstName1.Value = objSysUser.FirstName;
+                hidLastName1.Value = objSysUser.LastName;
+                lblParagraph1.Text = String.Format(objLabels.GetLabel("PasswordParagraph"), HttpUtility.HtmlEncode(hidFirstName1.Value), HttpUtility.HtmlEncode(hidLastName1.Value));
+            }
         }
 
         protected void btnSubmit1_Click(object sender, EventArgs e)
         {
+            if (!Page.IsValid)
+            {
+                return;
+            }
+            DravaNo.User objSysUser = new DravaNo.User();
+            objSysUser.UserID = Convert.ToInt32(hidSysUserID1.Value);
+            objDBAccess = new DBAccess();
+            dbcConn1 = objDBAccess.OpenDBConnection(new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["LordeRia"].ConnectionString));
+            objSysUser.ChangePassword(dbcConn1, objDBAccess, txtPassword1.Text);
+            objDBAccess.CloseDBConnection(dbcConn1);
+            lblParagraph1.Text = String.Format(objLabels.GetLabel("PasswordChanged"), HttpUtility.HtmlEncode(hidFirstName1.Value), HttpUtility.HtmlEncode(hidLastName1.Value));
+            tblSysUser3.Visible = false;
+            tblSysUser4.Visible = false;
         }
 
         protected void btnCancel1_Click(object sender, EventArgs e)
         {
+            Response.Redirect("users.aspx");
         }
 
    
         /// <summary>
-        /// Because the body never sets args.IsValid, the length check always passes.
+        /// A password has at least 8 characters.
         /// </summary>
         protected void CheckPasswordLength(Object source, ServerValidateEventArgs args)
         {
+            args.IsValid = args.Value.Length >= 8;
         }
 
         /// <summary>
-        /// Because the body never sets args.IsValid, the complexity check always passes.
+        /// A password has a lower-case letter, an upper-case letter and a digit.
         /// </summary>
         protected void CheckPasswordComplexity(Object source, ServerValidateEventArgs args)
         {
+            args.IsValid = System.Text.RegularExpressions.Regex.IsMatch(args.Value, "^(?=.*[a-z])(?=.*[A-Z])(?=.*[0-9])");
         }
 
         public _default Master

@@ -1,0 +1,107 @@
+-- The signed-in user (DravaNo.User) and the site's texts (DravaNo.Labels): their tables, one
+-- function for each stored procedure they call, and the first account. Loaded after schema.sql.
+-- A password is kept as the SHA-256 of the lower-case user name, ':' and the password.
+
+CREATE TABLE sysuser (
+  userid serial PRIMARY KEY,
+  username varchar(50) NOT NULL UNIQUE,
+  password text NOT NULL,
+  firstname varchar(50) NOT NULL DEFAULT '',
+  lastname varchar(50) NOT NULL DEFAULT '',
+  issystemadmin int NOT NULL DEFAULT 0,
+  agreedtomsa int NOT NULL DEFAULT 0
+);
+
+CREATE TABLE sysuserpasswordhistory (
+  userid int NOT NULL REFERENCES sysuser,
+  password text NOT NULL,
+  dateentered timestamp NOT NULL DEFAULT now()
+);
+
+CREATE TABLE labels (
+  labelname varchar(50) PRIMARY KEY,
+  labeltext text NOT NULL
+);
+
+CREATE FUNCTION passwordhash(p_username text, p_password text) RETURNS text AS
+$$ SELECT encode(sha256(convert_to(lower(p_username) || ':' || p_password, 'UTF8')), 'hex') $$ LANGUAGE sql;
+
+CREATE FUNCTION userlogin(p_username text, p_password text)
+RETURNS TABLE("UserID" int, "UserName" text, "FirstName" text, "LastName" text, "IsSystemAdmin" int, "AgreedToMSA" int) AS
+$$ SELECT userid, username, firstname, lastname, issystemadmin, agreedtomsa FROM sysuser
+   WHERE lower(username) = lower(p_username) AND password = passwordhash(p_username, p_password) $$ LANGUAGE sql;
+
+CREATE FUNCTION usergetdata(p_userid int)
+RETURNS TABLE("UserID" int, "UserName" text, "FirstName" text, "LastName" text, "IsSystemAdmin" int, "AgreedToMSA" int) AS
+$$ SELECT userid, username, firstname, lastname, issystemadmin, agreedtomsa FROM sysuser WHERE userid = p_userid $$ LANGUAGE sql;
+
+-- 0 when the password is changed, 1 when there is no such user.
+CREATE FUNCTION userchangepassword(p_userid int, p_password text, OUT return_value int) AS
+$$
+  WITH u AS (UPDATE sysuser SET password = passwordhash(username, p_password) WHERE userid = p_userid RETURNING userid, password),
+       h AS (INSERT INTO sysuserpasswordhistory (userid, password) SELECT userid, password FROM u RETURNING 1)
+  SELECT CASE WHEN count(*) = 1 THEN 0 ELSE 1 END FROM h
+$$ LANGUAGE sql;
+
+-- 1 when the password is one of the user's last 5 passwords, else 0.
+CREATE FUNCTION userispasswordinhistory(p_userid int, p_password text) RETURNS TABLE("InHistory" int) AS
+$$ SELECT count(*)::int FROM (SELECT h.password FROM sysuserpasswordhistory h WHERE h.userid = p_userid
+     ORDER BY h.dateentered DESC LIMIT 5) last5, sysuser u
+   WHERE u.userid = p_userid AND last5.password = passwordhash(u.username, p_password) $$ LANGUAGE sql;
+
+CREATE FUNCTION useragreetomsa(p_userid int, OUT return_value int) AS
+$$ UPDATE sysuser SET agreedtomsa = 1 WHERE userid = p_userid RETURNING 0 $$ LANGUAGE sql;
+
+CREATE FUNCTION labelsgetlist() RETURNS TABLE("LabelName" text, "LabelText" text) AS
+$$ SELECT labelname, labeltext FROM labels $$ LANGUAGE sql;
+
+-- The first account: user name admin, password Welcome1 (change it after signing in).
+INSERT INTO sysuser (username, password, firstname, lastname, issystemadmin)
+  VALUES ('admin', passwordhash('admin', 'Welcome1'), 'System', 'Administrator', 1);
+INSERT INTO sysuserpasswordhistory (userid, password) SELECT userid, password FROM sysuser;
+
+INSERT INTO labels (labelname, labeltext) VALUES
+  ('NavHome', 'Home'),
+  ('NavUpload', 'Upload'),
+  ('NavReports', 'Reports'),
+  ('NavManageUG', 'User Groups'),
+  ('NavReport1', 'File Uploads'),
+  ('NavReport2', 'Sign-ins'),
+  ('NavReport3', 'File Access'),
+  ('NavMSA', 'Agreement'),
+  ('LoginTitle', 'Sign In'),
+  ('LoginUserNameRequired', 'Enter your user name.'),
+  ('LoginUserNameInvalid', 'A user name has only letters, digits and the characters _ . @ -.'),
+  ('LoginPasswordRequired', 'Enter your password.'),
+  ('LoginPasswordInvalid', 'A password has at most 50 characters.'),
+  ('LoginRememberMe', 'Remember my user name'),
+  ('LoginButton', 'Sign In'),
+  ('LoginError', 'Invalid user name or password.'),
+  ('NoAccessTitle', 'No Access'),
+  ('NoAccessDesc', 'You do not have access to the page you asked for.'),
+  ('HelpTitle', 'Help'),
+  ('HelpIntro', 'Each page of the site, and whom to ask about it.'),
+  ('HelpFileUploadTitle', 'Uploading files'),
+  ('HelpFileDownloadTitle', 'Downloading files'),
+  ('HelpEntityTitle', 'Entities'),
+  ('HelpEntityGroupTitle', 'Entity groups'),
+  ('HelpUserTitle', 'Users'),
+  ('HelpUserGroupTitle', 'User groups'),
+  ('HelpReportTitle', 'Reports'),
+  ('HelpContactAdmin', 'You are a system administrator of this site.'),
+  ('HelpContactName', 'Your system administrator'),
+  ('HelpContactEmail', 'admin@localhost'),
+  ('HelpContactPhone', ''),
+  ('MSATitle', 'Agreement'),
+  ('MSADesc', 'Read the agreement for the use of this site.'),
+  ('MSAText', 'Files that you upload or download through this site are handled according to the rules of the organization that runs it.'),
+  ('MSAAgree', 'Choose Agree to accept the agreement, or Cancel to sign out.'),
+  ('MSAAgreeButton', 'Agree'),
+  ('MSACancelButton', 'Cancel'),
+  ('PasswordTitle', 'Change a User''s Password'),
+  ('PasswordParagraph', 'Enter the new password for {0} {1}.'),
+  ('PasswordChanged', 'The password of {0} {1} has been changed.'),
+  ('UserPasswordTitle', 'Change Your Password'),
+  ('UserPasswordParagraph', 'Enter your new password twice.'),
+  ('UserPasswordWarning', 'You will sign in with the new password from now on. Change your password?'),
+  ('UserPasswordChanged', 'Your password has been changed.');

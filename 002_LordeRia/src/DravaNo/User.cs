@@ -1,0 +1,164 @@
+using System.Data.SqlClient;
+
+namespace DravaNo
+{
+    /// <summary>
+    /// User is the signed-in user, kept in the session under "objUser" once Login has found it,
+    /// or a user loaded by UserID through GetData. Its passwords are checked and changed through
+    /// the User* stored procedures.
+    /// </summary>
+    public class User
+    {
+        #region Declarations
+        int intUserID;
+        string strUserName;
+        string strFirstName;
+        string strLastName;
+        int intIsSystemAdmin;
+        int intAgreedToMSA;
+        SqlDataReader objDataReader;
+        #endregion
+
+        #region Public Members
+        public int UserID
+        {
+            get { return intUserID; }
+            set { intUserID = value; }
+        }
+        public string UserName
+        {
+            get { return strUserName; }
+            set { strUserName = value; }
+        }
+        public string FirstName
+        {
+            get { return strFirstName; }
+        }
+        public string LastName
+        {
+            get { return strLastName; }
+        }
+        /// <summary>
+        /// 1 for a system administrator, who may open the administration pages.
+        /// </summary>
+        public int IsSystemAdmin
+        {
+            get { return intIsSystemAdmin; }
+        }
+        /// <summary>
+        /// 1 once the user has agreed to the agreement on msa.aspx.
+        /// </summary>
+        public int AgreedToMSA
+        {
+            get { return intAgreedToMSA; }
+        }
+
+        /// <summary>
+        /// Looks up UserName with the password given through UserLogin; true and the fields filled
+        /// when they match.
+        /// </summary>
+        public bool Login(SqlConnection dbcConn1, DBAccess objDBAccess, string strPassword)
+        {
+            SqlCommand sqlCommand = new SqlCommand();
+
+            sqlCommand.CommandText = "UserLogin";
+            sqlCommand.CommandType = System.Data.CommandType.StoredProcedure;
+            sqlCommand.Parameters.Add("@UserName", System.Data.SqlDbType.NVarChar, 50).Value = strUserName;
+            sqlCommand.Parameters.Add("@Password", System.Data.SqlDbType.NVarChar, 50).Value = strPassword;
+            sqlCommand.Connection = dbcConn1;
+
+            objDataReader = objDBAccess.GetDataReader(sqlCommand, objDataReader);
+            return this.PopulateDataFields();
+        }
+
+        /// <summary>
+        /// Loads the user of UserID through UserGetData; false when there is none.
+        /// </summary>
+        public bool GetData(SqlConnection dbcConn1, DBAccess objDBAccess)
+        {
+            SqlCommand sqlCommand = new SqlCommand();
+
+            sqlCommand.CommandText = "UserGetData";
+            sqlCommand.CommandType = System.Data.CommandType.StoredProcedure;
+            sqlCommand.Parameters.Add("@UserID", System.Data.SqlDbType.Int, 4).Value = intUserID;
+            sqlCommand.Connection = dbcConn1;
+
+            objDataReader = objDBAccess.GetDataReader(sqlCommand, objDataReader);
+            return this.PopulateDataFields();
+        }
+
+        /// <summary>
+        /// Sets the password of UserID and keeps it in the password history; returns the
+        /// procedure's return code, 0 for success.
+        /// </summary>
+        public int ChangePassword(SqlConnection dbcConn1, DBAccess objDBAccess, string strPassword)
+        {
+            SqlCommand sqlCommand = new SqlCommand();
+
+            sqlCommand.CommandText = "UserChangePassword";
+            sqlCommand.CommandType = System.Data.CommandType.StoredProcedure;
+            sqlCommand.Parameters.Add("@RETURN_VALUE", System.Data.SqlDbType.Int, 4);
+            sqlCommand.Parameters["@RETURN_VALUE"].Direction = System.Data.ParameterDirection.ReturnValue;
+            sqlCommand.Parameters.Add("@UserID", System.Data.SqlDbType.Int, 4).Value = intUserID;
+            sqlCommand.Parameters.Add("@Password", System.Data.SqlDbType.NVarChar, 50).Value = strPassword;
+            sqlCommand.Connection = dbcConn1;
+
+            objDBAccess.ExecuteInsertUpdateDeleteSP(sqlCommand);
+            return (int)sqlCommand.Parameters["@RETURN_VALUE"].Value;
+        }
+
+        /// <summary>
+        /// True when the password is one of the last passwords of UserID.
+        /// </summary>
+        public bool IsPasswordInHistory(SqlConnection dbcConn1, DBAccess objDBAccess, string strPassword)
+        {
+            SqlCommand sqlCommand = new SqlCommand();
+
+            sqlCommand.CommandText = "UserIsPasswordInHistory";
+            sqlCommand.CommandType = System.Data.CommandType.StoredProcedure;
+            sqlCommand.Parameters.Add("@UserID", System.Data.SqlDbType.Int, 4).Value = intUserID;
+            sqlCommand.Parameters.Add("@Password", System.Data.SqlDbType.NVarChar, 50).Value = strPassword;
+            sqlCommand.Connection = dbcConn1;
+
+            return objDBAccess.GetScalarInt(sqlCommand) > 0;
+        }
+
+        /// <summary>
+        /// Records that UserID has agreed to the agreement; returns the procedure's return code.
+        /// </summary>
+        public int AgreeToMSA(SqlConnection dbcConn1, DBAccess objDBAccess)
+        {
+            SqlCommand sqlCommand = new SqlCommand();
+
+            sqlCommand.CommandText = "UserAgreeToMSA";
+            sqlCommand.CommandType = System.Data.CommandType.StoredProcedure;
+            sqlCommand.Parameters.Add("@RETURN_VALUE", System.Data.SqlDbType.Int, 4);
+            sqlCommand.Parameters["@RETURN_VALUE"].Direction = System.Data.ParameterDirection.ReturnValue;
+            sqlCommand.Parameters.Add("@UserID", System.Data.SqlDbType.Int, 4).Value = intUserID;
+            sqlCommand.Connection = dbcConn1;
+
+            objDBAccess.ExecuteInsertUpdateDeleteSP(sqlCommand);
+            intAgreedToMSA = 1;
+            return (int)sqlCommand.Parameters["@RETURN_VALUE"].Value;
+        }
+        #endregion
+
+        #region Private Methods
+        private bool PopulateDataFields()
+        {
+            bool boolFound = objDataReader.Read();
+            if (boolFound)
+            {
+                intUserID = (int)objDataReader["UserID"];
+                strUserName = (string)objDataReader["UserName"];
+                strFirstName = (string)objDataReader["FirstName"];
+                strLastName = (string)objDataReader["LastName"];
+                intIsSystemAdmin = (int)objDataReader["IsSystemAdmin"];
+                intAgreedToMSA = (int)objDataReader["AgreedToMSA"];
+            }
+            objDataReader.Close();
+            return boolFound;
+        }
+        #endregion
+    }
+}
