@@ -24,8 +24,10 @@ namespace LordeRia
 
 		protected void Page_Load(object sender, EventArgs e)
 		{
-			DravaNo.User objUser = (DravaNo.User)Session["objUser"];
-			DravaNo.Labels objLabels = (DravaNo.Labels)Session["objLabels"];
+			// Context.Session is null where a request has no session, as for an error page
+			// shown in place of a page that was not found.
+			DravaNo.User objUser = Context.Session == null ? null : (DravaNo.User)Context.Session["objUser"];
+			DravaNo.Labels objLabels = objUser == null ? null : (DravaNo.Labels)Context.Session["objLabels"];
 			phSignedIn1.Visible = objUser != null;
 			if (objUser != null)
 			{
