@@ -1,14 +1,21 @@
 #!/usr/bin/env bash
-# Builds everything, starts the database (scripts/db-start.sh, stopped at the end) and runs all
-# tests; installs what a new machine lacks first.
+# Builds everything, starts the web program with its database (scripts/start-web.sh, stopped at
+# the end) and runs all tests; installs what a new machine lacks first.
 # Prints the xunit summary and a last line "N passed, N failed"; exits non-zero on any failure.
 set -u
 cd "$(dirname "$0")"
 bash scripts/install.sh || { echo "install failed"; exit 1; }
 export MONO_IOMAP=all
 dotnet build Solution.sln -nologo -v q || { echo "build failed"; echo "0 passed, 1 failed"; exit 1; }
-bash scripts/db-start.sh || { echo "database start failed"; echo "0 passed, 1 failed"; exit 1; }
-trap 'bash scripts/db-stop.sh' EXIT
+# The web program, started as its start command starts it (scripts/start-web.sh: the database, the
+# site behind nginx, the SMTP sink), for the data-layer and site tests; stopped at the end.
+bash scripts/start-web.sh >/tmp/lorderia-web-$$.log 2>&1 &
+web=$!
+trap 'kill $web; wait $web; rm -f /tmp/lorderia-web-$$.log' EXIT
+until grep -q "^Open http" /tmp/lorderia-web-$$.log; do
+  kill -0 $web 2>/dev/null || { cat /tmp/lorderia-web-$$.log; echo "web program start failed"; echo "0 passed, 1 failed"; exit 1; }
+  sleep 1
+done
 nuget=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 mono "$nuget/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" tests/bin/Debug/net48/Tests.dll -noshadow | tee /tmp/xunit-$$.log
 rc=${PIPESTATUS[0]}

@@ -2,18 +2,15 @@
 -- function for each stored procedure they call, and the first account. Loaded after schema.sql.
 -- A password is kept as the SHA-256 of the lower-case user name, ':' and the password.
 
-CREATE TABLE sysuser (
-  userid serial PRIMARY KEY,
-  username varchar(50) NOT NULL UNIQUE,
-  password text NOT NULL,
-  firstname varchar(50) NOT NULL DEFAULT '',
-  lastname varchar(50) NOT NULL DEFAULT '',
-  issystemadmin int NOT NULL DEFAULT 0,
-  agreedtomsa int NOT NULL DEFAULT 0
-);
+-- The users table of schema.sql, with what signing in needs.
+ALTER TABLE users
+  ADD COLUMN username text UNIQUE,
+  ADD COLUMN password text,
+  ADD COLUMN issystemadmin int NOT NULL DEFAULT 0,
+  ADD COLUMN agreedtomsa int NOT NULL DEFAULT 0;
 
-CREATE TABLE sysuserpasswordhistory (
-  userid int NOT NULL REFERENCES sysuser,
+CREATE TABLE userpasswordhistory (
+  userid int NOT NULL REFERENCES users,
   password text NOT NULL,
   dateentered timestamp NOT NULL DEFAULT now()
 );
@@ -28,37 +25,37 @@ $$ SELECT encode(sha256(convert_to(lower(p_username) || ':' || p_password, 'UTF8
 
 CREATE FUNCTION userlogin(p_username text, p_password text)
 RETURNS TABLE("UserID" int, "UserName" text, "FirstName" text, "LastName" text, "IsSystemAdmin" int, "AgreedToMSA" int) AS
-$$ SELECT userid, username, firstname, lastname, issystemadmin, agreedtomsa FROM sysuser
+$$ SELECT userid, username, firstname, lastname, issystemadmin, agreedtomsa FROM users
    WHERE lower(username) = lower(p_username) AND password = passwordhash(p_username, p_password) $$ LANGUAGE sql;
 
 CREATE FUNCTION usergetdata(p_userid int)
 RETURNS TABLE("UserID" int, "UserName" text, "FirstName" text, "LastName" text, "IsSystemAdmin" int, "AgreedToMSA" int) AS
-$$ SELECT userid, username, firstname, lastname, issystemadmin, agreedtomsa FROM sysuser WHERE userid = p_userid $$ LANGUAGE sql;
+$$ SELECT userid, coalesce(username, ''), firstname, lastname, issystemadmin, agreedtomsa FROM users WHERE userid = p_userid $$ LANGUAGE sql;
 
 -- 0 when the password is changed, 1 when there is no such user.
 CREATE FUNCTION userchangepassword(p_userid int, p_password text, OUT return_value int) AS
 $$
-  WITH u AS (UPDATE sysuser SET password = passwordhash(username, p_password) WHERE userid = p_userid RETURNING userid, password),
-       h AS (INSERT INTO sysuserpasswordhistory (userid, password) SELECT userid, password FROM u RETURNING 1)
+  WITH u AS (UPDATE users SET password = passwordhash(username, p_password) WHERE userid = p_userid RETURNING userid, password),
+       h AS (INSERT INTO userpasswordhistory (userid, password) SELECT userid, password FROM u RETURNING 1)
   SELECT CASE WHEN count(*) = 1 THEN 0 ELSE 1 END FROM h
 $$ LANGUAGE sql;
 
 -- 1 when the password is one of the user's last 5 passwords, else 0.
 CREATE FUNCTION userispasswordinhistory(p_userid int, p_password text) RETURNS TABLE("InHistory" int) AS
-$$ SELECT count(*)::int FROM (SELECT h.password FROM sysuserpasswordhistory h WHERE h.userid = p_userid
-     ORDER BY h.dateentered DESC LIMIT 5) last5, sysuser u
+$$ SELECT count(*)::int FROM (SELECT h.password FROM userpasswordhistory h WHERE h.userid = p_userid
+     ORDER BY h.dateentered DESC LIMIT 5) last5, users u
    WHERE u.userid = p_userid AND last5.password = passwordhash(u.username, p_password) $$ LANGUAGE sql;
 
 CREATE FUNCTION useragreetomsa(p_userid int, OUT return_value int) AS
-$$ UPDATE sysuser SET agreedtomsa = 1 WHERE userid = p_userid RETURNING 0 $$ LANGUAGE sql;
+$$ UPDATE users SET agreedtomsa = 1 WHERE userid = p_userid RETURNING 0 $$ LANGUAGE sql;
 
 CREATE FUNCTION labelsgetlist() RETURNS TABLE("LabelName" text, "LabelText" text) AS
 $$ SELECT labelname, labeltext FROM labels $$ LANGUAGE sql;
 
 -- The first account: user name admin, password Welcome1 (change it after signing in).
-INSERT INTO sysuser (username, password, firstname, lastname, issystemadmin)
+INSERT INTO users (username, password, firstname, lastname, issystemadmin)
   VALUES ('admin', passwordhash('admin', 'Welcome1'), 'System', 'Administrator', 1);
-INSERT INTO sysuserpasswordhistory (userid, password) SELECT userid, password FROM sysuser;
+INSERT INTO userpasswordhistory (userid, password) SELECT userid, password FROM users WHERE username = 'admin';
 
 INSERT INTO labels (labelname, labeltext) VALUES
   ('NavHome', 'Home'),

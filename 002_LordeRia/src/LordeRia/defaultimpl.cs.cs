@@ -383,7 +383,7 @@ namespace LordeRia {
         
         protected void btnSubmitWarning1_Click(object sender, System.EventArgs e) {
             objDBAccess = new DravaNo.DBAccess();
-            dbcConn1 = objDBAccess.OpenDBConnection(new SqlConnection(ConfigurationManager.ConnectionStrings["LordeRia"].ConnectionString));
+            dbcConn1 = objDBAccess.OpenDBConnection(dbcConn1);
             objuser.ChangePassword(dbcConn1, objDBAccess, (string)Session["strNewPassword"]);
             objDBAccess.CloseDBConnection(dbcConn1);
             Session.Remove("strNewPassword");
@@ -408,7 +408,7 @@ namespace LordeRia {
         // A password is none of the user's last passwords.
         protected void CheckPasswordHistory(object source, System.Web.UI.WebControls.ServerValidateEventArgs args) {
             objDBAccess = new DravaNo.DBAccess();
-            dbcConn1 = objDBAccess.OpenDBConnection(new SqlConnection(ConfigurationManager.ConnectionStrings["LordeRia"].ConnectionString));
+            dbcConn1 = objDBAccess.OpenDBConnection(dbcConn1);
             args.IsValid = !objuser.IsPasswordInHistory(dbcConn1, objDBAccess, args.Value);
             objDBAccess.CloseDBConnection(dbcConn1);
         }

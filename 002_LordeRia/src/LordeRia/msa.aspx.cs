@@ -54,7 +54,7 @@ namespace LordeRia
         protected void btnSubmit1_Click(object sender, EventArgs e)
         {
             objDBAccess = new DravaNo.DBAccess();
-            dbcConn1 = objDBAccess.OpenDBConnection(new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["LordeRia"].ConnectionString));
+            dbcConn1 = objDBAccess.OpenDBConnection(dbcConn1);
             ((DravaNo.User)Session["objUser"]).AgreeToMSA(dbcConn1, objDBAccess);
             objDBAccess.CloseDBConnection(dbcConn1);
             Response.Redirect("download.aspx");

@@ -68,7 +68,7 @@ namespace LordeRia
                 DravaNo.User objSysUser = new DravaNo.User();
                 objSysUser.UserID = Convert.ToInt32(Request.QueryString["UserID"]);
                 objDBAccess = new DBAccess();
-                dbcConn1 = objDBAccess.OpenDBConnection(new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["LordeRia"].ConnectionString));
+                dbcConn1 = objDBAccess.OpenDBConnection(dbcConn1);
                 bool boolFound = objSysUser.GetData(dbcConn1, objDBAccess);
                 objDBAccess.CloseDBConnection(dbcConn1);
                 if (!boolFound)
@@ -91,7 +91,7 @@ namespace LordeRia
             DravaNo.User objSysUser = new DravaNo.User();
             objSysUser.UserID = Convert.ToInt32(hidSysUserID1.Value);
             objDBAccess = new DBAccess();
-            dbcConn1 = objDBAccess.OpenDBConnection(new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["LordeRia"].ConnectionString));
+            dbcConn1 = objDBAccess.OpenDBConnection(dbcConn1);
             objSysUser.ChangePassword(dbcConn1, objDBAccess, txtPassword1.Text);
             objDBAccess.CloseDBConnection(dbcConn1);
             lblParagraph1.Text = String.Format(objLabels.GetLabel("PasswordChanged"), HttpUtility.HtmlEncode(hidFirstName1.Value), HttpUtility.HtmlEncode(hidLastName1.Value));
