@@ -24,7 +24,7 @@ trap stop INT TERM EXIT
 bash scripts/db-start.sh || exit 1
 python3 -m smtpd -n -c DebuggingServer 127.0.0.1:2525 2>/dev/null & pids="$pids $!"
 MONO_IOMAP=all fastcgi-mono-server4 /applications=/:"$site" /socket=tcp:127.0.0.1:9000 \
-  /logfile="$run/fastcgi.log" /loglevels=Error & pids="$pids $!"
+  /logfile="$run/fastcgi.log" /loglevels=Error >/dev/null & pids="$pids $!"
 for i in $(seq 100); do (echo >/dev/tcp/127.0.0.1/9000) 2>/dev/null && break; sleep 0.2; done
 cat > "$run/nginx.conf" <<CONF
 daemon off;
