@@ -5,6 +5,8 @@ using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using DravaNo;
+using Npgsql;
+using NpgsqlTypes;
 using Xunit;
 
 namespace Tests.LordeRia
@@ -41,11 +43,23 @@ namespace Tests.LordeRia
             return e;
         }
 
-        /// <summary>A user the access tests can grant; there is no procedure that adds users.</summary>
-        public static int NewUser(SqlConnection conn, string lastName)
+        /// <summary>
+        /// A user the tests can grant or sign in as; no procedure adds users, so it goes straight into
+        /// the PostgreSQL database behind the stand-in (scripts/db-start.sh).
+        /// </summary>
+        public static int NewUser(string lastName, string userName = null, string password = null)
         {
-            return int.Parse(new DBAccess().GetScalarString(conn,
-                "INSERT INTO users (lastname, firstname) VALUES ('" + lastName + "', 'Ann') RETURNING userid"));
+            using (var pg = new NpgsqlConnection("Host=127.0.0.1;Port=5432;Username=postgres;Database=lorderia"))
+            using (var cmd = new NpgsqlCommand("INSERT INTO users (lastname, firstname, username, password) " +
+                "VALUES (@last, @first, @user, passwordhash(@user, @password)) RETURNING userid", pg))
+            {
+                pg.Open();
+                cmd.Parameters.Add("last", NpgsqlDbType.Text).Value = lastName;
+                cmd.Parameters.Add("first", NpgsqlDbType.Text).Value = "Ann";
+                cmd.Parameters.Add("user", NpgsqlDbType.Text).Value = (object)userName ?? DBNull.Value;
+                cmd.Parameters.Add("password", NpgsqlDbType.Text).Value = (object)password ?? DBNull.Value;
+                return (int)cmd.ExecuteScalar();
+            }
         }
     }
 }

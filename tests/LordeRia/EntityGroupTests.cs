@@ -129,7 +129,7 @@ namespace Tests.LordeRia
                 var g = NewGroup(conn);
                 var e = Db.NewEntity(conn, Db.Unique("Ent"));
                 string last = Db.Unique("Usr");
-                int user = Db.NewUser(conn, last);
+                int user = Db.NewUser(last);
                 DataTable access = Db.Table("intEntityGroupID#", "intEntityID#", "intUserGroupID#", "intUserID#",
                     "bitFtpPostAccess#", "bitFtpGetAccess#", "bitHttpPostAccess#");
                 access.Rows.Add(g.EntityGroupID, e.EntityID, DBNull.Value, user, 1, 0, 1);

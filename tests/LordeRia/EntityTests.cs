@@ -122,7 +122,7 @@ namespace Tests.LordeRia
             {
                 var e = Db.NewEntity(conn, Db.Unique("Ent"));
                 string last = Db.Unique("Usr");
-                Db.NewUser(conn, last);
+                Db.NewUser(last);
                 DataTable users = e.GetUserAndUserGroupList(conn, dba, Db.Table("UserGroupID#", "UserID#", "Name"), last, "", 0, 10, "ASC", "Unassigned");
                 Assert.Equal(last + ", Ann", users.Rows[0]["Name"]);
                 Assert.Equal(0, e.AssignUUGAccess(conn, dba, users));
