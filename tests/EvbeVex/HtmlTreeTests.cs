@@ -65,5 +65,45 @@ namespace Tests.EvbeVexTests
             bytes.Clear();
             Assert.Empty(bytes.GetAsBytes());
         }
+
+
+        [Fact]
+        public void ReaderBuildsTheTreeOfAString()
+        {
+            HtmlTreeManager tree = new HtmlReader().ReadHTML("<html><body><p class=\"x\">One<i>two</i></p></body></html>");
+            HtmlTreeScan scan = new HtmlTreeScan();
+            scan.Start(tree.root);
+            StringBuilder seen = new StringBuilder();
+            while (scan.Next() != eHtmlTreeScanDirection.Stop)
+            {
+                if (scan.direction != eHtmlTreeScanDirection.MoveToParent) seen.Append(scan.cursor.name + " ");
+                if (scan.cursor.name == "p" && scan.direction != eHtmlTreeScanDirection.MoveToParent)
+                    Assert.Equal("x", ((AttributeClass)((HtmlTagNode)scan.cursor).Attributes[0]).v);
+            }
+            Assert.Equal("html body p One i two ", seen.ToString());
+        }
+
+        [Theory]
+        [InlineData("12pt", 12f)]
+        [InlineData("2em", 24f)]
+        [InlineData("2.54cm", 72f)]
+        [InlineData("25.4mm", 72f)]
+        [InlineData("30px", 30f)]
+        [InlineData("", 0f)]
+        public void SizeAsPxConvertsEachUnit(string size, float px)
+        {
+            Assert.Equal(px, Converter.SizeAsPx(size), 3);
+        }
+
+        [Fact]
+        public void SizeAsPxTakesPercentOfThePreviousValueAndListNumbersCount()
+        {
+            Assert.Equal(6f, Converter.SizeAsPx("50%", 12f), 3);
+            Assert.Equal("mcmxciv", Converter.ToRome(1994));
+            Assert.Equal("z", Converter.ToABC(26));
+            Assert.Equal("aa", Converter.ToABC(27));
+            Assert.Equal("ba", Converter.ToABC(53));
+            Assert.Equal("", Converter.ToABC(0));
+        }
     }
 }
