@@ -52,5 +52,6 @@ http {
 }
 CONF
 nginx -p "$run" -e "$run/nginx-error.log" -c "$run/nginx.conf" & pids="$pids $!"
+for i in $(seq 100); do (echo >/dev/tcp/127.0.0.1/8080) 2>/dev/null && break; sleep 0.2; done
 echo "Open http://127.0.0.1:8080/login.aspx (Ctrl-C stops)"
 wait
