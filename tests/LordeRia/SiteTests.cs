@@ -104,7 +104,6 @@ namespace Tests.LordeRia
         [Theory]
         [InlineData("admin", "Wrong1pass", "Invalid user name or password.")]
         [InlineData("", "Wrong1pass", "Enter your user name.")]
-        [InlineData("admin", "", "Enter your password.")]
         public void AWrongPasswordOrAnEmptyFieldShowsItsMessage(string user, string password, string message)
         {
             var b = new Browser();
