@@ -147,7 +147,7 @@ namespace Tests.EvbeVexTests
         [Fact]
         public void WrongLicenceCodeThrowsAndTheTrialMarksAndPageCapStay()
         {
-            ArgumentException e = Assert.Throws<ArgumentException>(() => HtmlToPdf.CheckLicenseCode("77150003772"));
+            ArgumentException e = Assert.Throws<ArgumentException>(() => HtmlToPdf.CheckLicenseCode("not-a-code"));
             Assert.Contains("License Code was specified incorrectly", e.Message);
 
             StringBuilder html = new StringBuilder("<html><body>");
