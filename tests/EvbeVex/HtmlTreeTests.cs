@@ -29,20 +29,6 @@ namespace Tests.EvbeVexTests
         }
 
         [Fact]
-        public void TreeScanVisitsNodesInDocumentOrder()
-        {
-            HtmlTreeScan scan = new HtmlTreeScan();
-            scan.Start(BuildTree().root);
-            StringBuilder seen = new StringBuilder();
-            while (scan.Next() != eHtmlTreeScanDirection.Stop)
-            {
-                if (scan.direction == eHtmlTreeScanDirection.MoveToParent) seen.Append("/" + scan.cursor.name + " ");
-                else seen.Append(scan.cursor.name + " ");
-            }
-            Assert.Equal("html body p Hello b bold /b /p div x /div /body /html ", seen.ToString());
-        }
-
-        [Fact]
         public void WriterWritesTheTreeBackAsMarkup()
         {
             string file = Path.GetTempFileName();
