@@ -15,27 +15,9 @@ namespace Briderix.PowerWEB.FileUpload
 namespace Briderix.PowerWEB.FileUpload
 {
     /// <summary>
-    /// The point, in pixels, where a mouse event of a live control happened.
+    /// The arguments of a live control's location events (LocationEventHandler).
     /// </summary>
     public class LocationEventArgs : System.EventArgs
     {
-        private int x;
-        private int y;
-
-        public LocationEventArgs(int x, int y)
-        {
-            this.x = x;
-            this.y = y;
-        }
-
-        public int X
-        {
-            get { return x; }
-        }
-
-        public int Y
-        {
-            get { return y; }
-        }
     }
 }

@@ -6,8 +6,6 @@ namespace Briderix.PowerWEB.FileUpload
     public class PostedFile
     {
         private string fileName;
-        private string savedFullName;
-        private string tempFullName;
         private string uniqueID;
         private int fileSize;
         private int bytesUploaded;
@@ -18,8 +16,6 @@ namespace Briderix.PowerWEB.FileUpload
         public PostedFile(string fileName, string savedFullName, string tempFullName, string id, int fileSize, int bytesUploaded, string controlID, string controlClientID)
         {
             this.fileName = fileName;
-            this.savedFullName = savedFullName;
-            this.tempFullName = tempFullName;
             this.uniqueID = id;
             this.fileSize = fileSize;
             this.bytesUploaded = bytesUploaded;
@@ -30,22 +26,6 @@ namespace Briderix.PowerWEB.FileUpload
         public string FileName
         {
             get { return fileName; }
-        }
-
-        /// <summary>
-        /// The full name the file was saved under.
-        /// </summary>
-        public string SavedFullName
-        {
-            get { return savedFullName; }
-        }
-
-        /// <summary>
-        /// The full name of the file in the temp path, when one was set.
-        /// </summary>
-        public string TempFullName
-        {
-            get { return tempFullName; }
         }
 
         public string UniqueID
