@@ -25,6 +25,14 @@ namespace Tests.BriderixTests
             Assert.Throws<LicenseException>(() => new UploadManager(key));
         }
 
+        class DerivedManager : UploadManager { }
+
+        [Fact]
+        public void DerivedUploadManagerWithoutLicenceThrows()
+        {
+            Assert.Throws<LicenseException>(() => new DerivedManager());
+        }
+
         /// <summary>
         /// Posts one file to the example's page, as the upload frame does, with the upload data
         /// encoded as UploadManager2 encodes it; returns the save path's directory.

@@ -18,7 +18,7 @@ namespace Designers
 
         internal static License eg(object instance)
         {
-            return System.ComponentModel.LicenseManager.Validate(instance.GetType(), instance);
+            return System.ComponentModel.LicenseManager.Validate(typeof(UploadManager), instance);
         }
     }
 
