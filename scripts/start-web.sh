@@ -2,7 +2,8 @@
 # Starts the web program and what it needs, all on 127.0.0.1: the database (scripts/db-start.sh:
 # PostgreSQL with the schema and the SQL Server stand-in), fastcgi-mono-server4 serving the site
 # root 002_LordeRia/src/LordeRia on port 9000, nginx on port 8080 in front of it and an SMTP sink on
-# port 2525 (mail the site sends is printed here). Prints the address to open; Ctrl-C stops all.
+# port 2525 (mail the site sends is printed here, and added to $MAILLOG, /tmp/lorderia-mail.log,
+# where the tests read it). Prints the address to open; Ctrl-C stops all.
 set -u
 cd "$(dirname "$0")/.."
 bash scripts/install.sh || exit 1
@@ -22,7 +23,7 @@ stop() {
 }
 trap stop INT TERM EXIT
 bash scripts/db-start.sh || exit 1
-python3 -m smtpd -n -c DebuggingServer 127.0.0.1:2525 2>/dev/null & pids="$pids $!"
+python3 -u -m smtpd -n -c DebuggingServer 127.0.0.1:2525 2>/dev/null > >(tee -a "${MAILLOG:-/tmp/lorderia-mail.log}") & pids="$pids $!"
 MONO_IOMAP=all fastcgi-mono-server4 /applications=/:"$site" /socket=tcp:127.0.0.1:9000 \
   /logfile="$run/fastcgi.log" /loglevels=Error >/dev/null & pids="$pids $!"
 for i in $(seq 100); do (echo >/dev/tcp/127.0.0.1/9000) 2>/dev/null && break; sleep 0.2; done
