@@ -32,27 +32,90 @@ namespace LordeRia
         private DataDynamics.ActiveReports.TextBox Access1;
 
 
-        /// <summary>
-        /// The constructor body is empty, so dt1 and dt2 keep DateTime.MinValue and
-        /// InitializeComponent is never called.
-        /// </summary>
         public RptFileAccess(DateTime objStartDate1, DateTime objEndDate1)
         {
+            dt1 = objStartDate1;
+            dt2 = objEndDate1;
+            InitializeComponent();
         }
         #region ActiveReport Designer generated code
         private void ActiveReport_ReportStart(object sender, EventArgs e)
         {
+            Label5.Text = "From " + dt1.ToShortDateString() + " to " + dt2.ToShortDateString();
         }
 
-        /// <summary>
-        /// This override does not call base.Dispose, so the base class cleanup is skipped.
-        /// </summary>
         protected override void Dispose(bool disposing)
         {
+            base.Dispose(disposing);
         }
 
         private void InitializeComponent()
         {
+            this.ReportHeader = new DataDynamics.ActiveReports.ReportHeader();
+            this.PageHeader = new DataDynamics.ActiveReports.PageHeader();
+            this.Detail = new DataDynamics.ActiveReports.Detail();
+            this.PageFooter = new DataDynamics.ActiveReports.PageFooter();
+            this.ReportFooter = new DataDynamics.ActiveReports.ReportFooter();
+            this.label2 = new DataDynamics.ActiveReports.Label();
+            this.Label5 = new DataDynamics.ActiveReports.Label();
+            this.Label1 = new DataDynamics.ActiveReports.Label();
+            this.TextBox8 = new DataDynamics.ActiveReports.Label();
+            this.Label4 = new DataDynamics.ActiveReports.Label();
+            this.Label6 = new DataDynamics.ActiveReports.Label();
+            this.Label7 = new DataDynamics.ActiveReports.Label();
+            this.OriginalFileName1 = new DataDynamics.ActiveReports.TextBox();
+            this.Lastname1 = new DataDynamics.ActiveReports.TextBox();
+            this.TransDate1 = new DataDynamics.ActiveReports.TextBox();
+            this.TransTime1 = new DataDynamics.ActiveReports.TextBox();
+            this.Access1 = new DataDynamics.ActiveReports.TextBox();
+            this.ReportInfo1 = new DataDynamics.ActiveReports.ReportInfo();
+            this.Label8 = new DataDynamics.ActiveReports.Label();
+            // ReportHeader
+            this.ReportHeader.Controls.AddRange(new DataDynamics.ActiveReports.ARControl[] {
+            this.label2,
+            this.Label5});
+            this.label2.Text = "File Access Report";
+            // PageHeader
+            this.PageHeader.Controls.AddRange(new DataDynamics.ActiveReports.ARControl[] {
+            this.Label1,
+            this.TextBox8,
+            this.Label4,
+            this.Label6,
+            this.Label7});
+            this.Label1.Text = "File Name";
+            this.TextBox8.Text = "Last Name";
+            this.Label4.Text = "Date";
+            this.Label6.Text = "Time";
+            this.Label7.Text = "Access";
+            // Detail
+            this.Detail.Controls.AddRange(new DataDynamics.ActiveReports.ARControl[] {
+            this.OriginalFileName1,
+            this.Lastname1,
+            this.TransDate1,
+            this.TransTime1,
+            this.Access1});
+            this.OriginalFileName1.DataField = "OriginalFileName";
+            this.Lastname1.DataField = "LastName";
+            this.TransDate1.DataField = "FileAccessDate";
+            this.TransDate1.OutputFormat = classes.RptFileAccess.txtAccessDate1_OutputFormat;
+            this.TransTime1.DataField = "FileAccessDate";
+            this.TransTime1.OutputFormat = "hh:mm tt";
+            this.Access1.DataField = "AccessType";
+            // PageFooter
+            this.PageFooter.Controls.AddRange(new DataDynamics.ActiveReports.ARControl[] {
+            this.ReportInfo1});
+            this.ReportInfo1.FormatString = "Run {RunDateTime}";
+            // ReportFooter
+            this.ReportFooter.Controls.AddRange(new DataDynamics.ActiveReports.ARControl[] {
+            this.Label8});
+            this.Label8.Text = "End of Report";
+            // RptFileAccess
+            this.Sections.Add(this.ReportHeader);
+            this.Sections.Add(this.PageHeader);
+            this.Sections.Add(this.Detail);
+            this.Sections.Add(this.PageFooter);
+            this.Sections.Add(this.ReportFooter);
+            this.ReportStart += new System.EventHandler(this.ActiveReport_ReportStart);
         }
         #endregion
     }

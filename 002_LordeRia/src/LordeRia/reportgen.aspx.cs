@@ -14,10 +14,6 @@ namespace LordeRia
     {
         protected System.Web.UI.HtmlControls.HtmlForm form1;
 
-        /// <summary>
-        /// Each of the three report objects matches one report type, but Page_Load is empty, so
-        /// none is ever created.
-        /// </summary>
         RptFileUpload objRev;
         RptFileAccess objRec;
         RptLogin objTra;
@@ -30,21 +26,87 @@ namespace LordeRia
         string strOrderBy;
         
 
+        /// <summary>
+        /// Makes the report that a report page left in the session (rows, type, dates, order and
+        /// format) and sends it as a file; for a format by e-mail (Server.Execute from the report
+        /// page) it leaves the file in Context.Items["objByte"] for the page to mail.
+        /// </summary>
         protected void Page_Load(object sender, EventArgs e)
         {
+            if (Session["objUser"] == null)
+            {
+                Response.Redirect("login.aspx");
+            }
+            dtData = (DataTable)Session["dtReportData"];
+            if (dtData == null)
+            {
+                Response.Redirect("reports.aspx");
+            }
+            strReportType = (string)Session["strReportType"];
+            dtStartDate = (DateTime)Session["dtReportStartDate"];
+            dtEndDate = (DateTime)Session["dtReportEndDate"];
+            strOrderBy = (string)Session["strReportOrderBy"];
+            string strFormat = (string)Session["strReportFormat"];
+            dtData.DefaultView.Sort = strOrderBy;
+            dtData = dtData.DefaultView.ToTable();
+            intTotalCount = dtData.Rows.Count;
+            if (strFormat.StartsWith("Excel"))
+            {
+                GenerateExcel();
+            }
+            else
+            {
+                GeneratePdf();
+            }
+            if (strFormat.EndsWith("Email"))
+            {
+                Context.Items["objByte"] = objByte;
+                return;
+            }
+            Response.Clear();
+            Response.ContentType = strFormat == "Excel" ? "application/vnd.ms-excel" : "application/pdf";
+            Response.AddHeader("Content-Disposition", "attachment; filename=" + strReportType + (strFormat == "Excel" ? ".xls" : ".pdf"));
+            Response.BinaryWrite(objByte);
+            Response.End();
         }
         
      
         
         /// <summary>
-        /// GenerateExcel and GeneratePdf are empty and never called, and objByte stays null.
+        /// Lays out the report of strReportType over dtData, as the ActiveReports object it runs.
         /// </summary>
+        private DataDynamics.ActiveReports.ActiveReport3 RunReport()
+        {
+            DataDynamics.ActiveReports.ActiveReport3 objReport;
+            if (strReportType == "FileUpload")
+            {
+                objReport = objRev = new RptFileUpload(dtStartDate, dtEndDate);
+            }
+            else if (strReportType == "FileAccess")
+            {
+                objReport = objRec = new RptFileAccess(dtStartDate, dtEndDate);
+            }
+            else
+            {
+                objReport = objTra = new RptLogin(dtStartDate, dtEndDate);
+            }
+            objReport.DataSource = dtData;
+            objReport.Run();
+            return objReport;
+        }
+
         private void GenerateExcel()
         {
+            System.IO.MemoryStream objStream = new System.IO.MemoryStream();
+            new DataDynamics.ActiveReports.Export.Xls.XlsExport().Export(RunReport().Document, objStream);
+            objByte = objStream.ToArray();
         }
         
         private void GeneratePdf()
         {
+            System.IO.MemoryStream objStream = new System.IO.MemoryStream();
+            new DataDynamics.ActiveReports.Export.Pdf.PdfExport().Export(RunReport().Document, objStream);
+            objByte = objStream.ToArray();
         }
     }
 }
