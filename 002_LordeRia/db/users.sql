@@ -63,8 +63,8 @@ INSERT INTO labels (labelname, labeltext) VALUES
   ('NavReports', 'Reports'),
   ('NavManageUG', 'User Groups'),
   ('NavReport1', 'File Uploads'),
-  ('NavReport2', 'Sign-ins'),
-  ('NavReport3', 'File Access'),
+  ('NavReport2', 'File Access'),
+  ('NavReport3', 'Sign-ins'),
   ('NavMSA', 'Agreement'),
   ('LoginTitle', 'Sign In'),
   ('LoginUserNameRequired', 'Enter your user name.'),
@@ -102,3 +102,17 @@ INSERT INTO labels (labelname, labeltext) VALUES
   ('UserPasswordParagraph', 'Enter your new password twice.'),
   ('UserPasswordWarning', 'You will sign in with the new password from now on. Change your password?'),
   ('UserPasswordChanged', 'Your password has been changed.');
+
+------------------------------------------------------------------------------------------------
+-- Reports: LordeRia.Report, the report pages (reports, managereport, report1 to report3) and the
+-- sign-in record that login.aspx keeps (DravaNo.User.AddLogin) for the sign-in report.
+
+-- Each sign-in through login.aspx, right (1) or wrong (0).
+CREATE TABLE userlogin (
+  userloginid serial PRIMARY KEY,
+  username text NOT NULL,
+  logindate timestamp NOT NULL DEFAULT localtimestamp,
+  loginstatus int NOT NULL);
+
+CREATE FUNCTION useraddlogin(p_username text, p_loginstatus int, OUT return_value int) AS
+$$ INSERT INTO userlogin (username, loginstatus) VALUES (p_username, p_loginstatus) RETURNING 0 $$ LANGUAGE sql;

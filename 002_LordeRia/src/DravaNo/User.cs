@@ -141,6 +141,26 @@ namespace DravaNo
             intAgreedToMSA = 1;
             return (int)sqlCommand.Parameters["@RETURN_VALUE"].Value;
         }
+
+        /// <summary>
+        /// Records a sign-in as UserName now, succeeded or failed, for the sign-in report; returns
+        /// the procedure's return code.
+        /// </summary>
+        public int AddLogin(SqlConnection dbcConn1, DBAccess objDBAccess, bool blnSucceeded)
+        {
+            SqlCommand sqlCommand = new SqlCommand();
+
+            sqlCommand.CommandText = "UserAddLogin";
+            sqlCommand.CommandType = System.Data.CommandType.StoredProcedure;
+            sqlCommand.Parameters.Add("@RETURN_VALUE", System.Data.SqlDbType.Int, 4);
+            sqlCommand.Parameters["@RETURN_VALUE"].Direction = System.Data.ParameterDirection.ReturnValue;
+            sqlCommand.Parameters.Add("@UserName", System.Data.SqlDbType.NVarChar, 50).Value = strUserName;
+            sqlCommand.Parameters.Add("@LoginStatus", System.Data.SqlDbType.Int, 4).Value = blnSucceeded ? 1 : 0;
+            sqlCommand.Connection = dbcConn1;
+
+            objDBAccess.ExecuteInsertUpdateDeleteSP(sqlCommand);
+            return (int)sqlCommand.Parameters["@RETURN_VALUE"].Value;
+        }
         #endregion
 
         #region Private Methods

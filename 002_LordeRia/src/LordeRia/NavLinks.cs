@@ -57,12 +57,12 @@ namespace LordeRia
 
         private void report2(DravaNo.Labels objLabels)
         {
-            sbContent.Append("<a href=\"report2.aspx\">" + RenameSLinks("Sign-ins", objLabels.GetLabel("NavReport2")) + "</a> | ");
+            sbContent.Append("<a href=\"report2.aspx\">" + RenameSLinks("File Access", objLabels.GetLabel("NavReport2")) + "</a> | ");
         }
 
         private void report3(DravaNo.Labels objLabels)
         {
-            sbContent.Append("<a href=\"report3.aspx\">" + RenameSLinks("File Access", objLabels.GetLabel("NavReport3")) + "</a> | ");
+            sbContent.Append("<a href=\"report3.aspx\">" + RenameSLinks("Sign-ins", objLabels.GetLabel("NavReport3")) + "</a> | ");
         }
 
         private void upload(DravaNo.Labels objLabels)

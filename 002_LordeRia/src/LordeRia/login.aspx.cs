@@ -61,6 +61,7 @@ namespace LordeRia
 			}
 			ServerValidateEventArgs args = new ServerValidateEventArgs(txtUserName1.Text, true);
 			CheckForValidUser(btnLogin1, args);
+			currentUser.AddLogin(connection, dbAccess, args.IsValid);
 			if (!args.IsValid)
 			{
 				ShowLoginError();
