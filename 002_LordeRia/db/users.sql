@@ -102,3 +102,40 @@ INSERT INTO labels (labelname, labeltext) VALUES
   ('UserPasswordParagraph', 'Enter your new password twice.'),
   ('UserPasswordWarning', 'You will sign in with the new password from now on. Change your password?'),
   ('UserPasswordChanged', 'Your password has been changed.');
+
+-- Users and user groups (LordeRia.UserGroup, DravaNo.User; users, usergroups, manageug, delete)
+-- and the reports (LordeRia.Report; reports, report1-3, managereport): a report's page is
+-- report<ReportID>.aspx.
+ALTER TABLE users
+  ADD COLUMN emailaddress text NOT NULL DEFAULT '',
+  ADD COLUMN isdeleted int NOT NULL DEFAULT 0;
+
+ALTER TABLE usergroup
+  ADD COLUMN description text NOT NULL DEFAULT '',
+  ADD COLUMN isdeleted int NOT NULL DEFAULT 0,
+  ADD COLUMN dateentered timestamp NOT NULL DEFAULT localtimestamp,
+  ADD COLUMN datelastmodified timestamp NOT NULL DEFAULT localtimestamp;
+
+CREATE TABLE usergroupuser (
+  usergroupid int NOT NULL REFERENCES usergroup,
+  userid int NOT NULL REFERENCES users,
+  PRIMARY KEY (usergroupid, userid));
+
+CREATE TABLE report (
+  reportid int PRIMARY KEY,
+  reportname text NOT NULL,
+  description text NOT NULL DEFAULT '',
+  isforadminsonly int NOT NULL DEFAULT 0);
+
+-- Who may run a report: a user or a user group in each row.
+CREATE TABLE reportusergroupaccess (
+  reportusergroupaccessid serial PRIMARY KEY,
+  reportid int NOT NULL REFERENCES report,
+  usergroupid int REFERENCES usergroup,
+  userid int REFERENCES users,
+  CHECK ((usergroupid IS NULL) <> (userid IS NULL)));
+
+INSERT INTO report (reportid, reportname, description, isforadminsonly) VALUES
+  (1, 'File Uploads', 'The files uploaded, by date, size, entity and user.', 0),
+  (2, 'File Access', 'Who downloaded or uploaded which files, and when.', 0),
+  (3, 'Sign-ins', 'Who signed in to the site, and when.', 1);
