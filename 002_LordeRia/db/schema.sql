@@ -522,3 +522,25 @@ RETURNS TABLE ("intUserGroupID" int, "strUserGroupName" text, "intUserID" int, "
     ELSE true END
   ORDER BY coalesce(l.ln, l.ugn), l.fn
 $$ LANGUAGE sql;
+
+------------------------------------------------------------------------------------------------
+-- Files: download.aspx, upload.aspx, Report.GetFileUploadReportData and DravaNo.FileAccessNTS.
+-- A file lies under its savedfilename in the folder that web.config's FilesFolder names (App_Data);
+-- each link of it to an entity is a filesxentities row, whose id the accesses are logged against.
+
+CREATE TABLE files (
+  fileid serial PRIMARY KEY,
+  originalfilename text NOT NULL,
+  savedfilename text NOT NULL,
+  filesize bigint NOT NULL,
+  description text NOT NULL DEFAULT '',
+  uploaddate timestamp NOT NULL DEFAULT localtimestamp,
+  userid int NOT NULL REFERENCES users);
+
+-- uploadtype (Enums.UploadType): 1 when the file was uploaded to the entity, 2 when copied to it.
+CREATE TABLE filesxentities (
+  filesxentitiesid serial PRIMARY KEY,
+  fileid int NOT NULL REFERENCES files,
+  entityid int NOT NULL REFERENCES entity,
+  uploadtype int NOT NULL DEFAULT 1,
+  isdeleted int NOT NULL DEFAULT 0);
