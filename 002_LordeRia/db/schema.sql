@@ -544,3 +544,51 @@ CREATE TABLE filesxentities (
   entityid int NOT NULL REFERENCES entity,
   uploadtype int NOT NULL DEFAULT 1,
   isdeleted int NOT NULL DEFAULT 0);
+
+-- The user-group members of the users issue (its users.sql makes them): made here until that is on main.
+CREATE TABLE IF NOT EXISTS usergroupuser (
+  usergroupid int NOT NULL REFERENCES usergroup,
+  userid int NOT NULL REFERENCES users,
+  PRIMARY KEY (usergroupid, userid));
+
+-- The live entities whose files the user reaches: access rows for the user or a group of the user,
+-- given for the entity or through an entity group that still holds it; with p_upload = 1 only those
+-- the user may upload to. In plpgsql, whose body is not checked before users.sql is loaded.
+CREATE FUNCTION userentities(p_userid int, p_upload int) RETURNS SETOF int AS $$
+BEGIN
+  RETURN QUERY SELECT DISTINCT a.entityid FROM entityusergroupaccess a JOIN entity e ON e.entityid = a.entityid AND e.isdeleted = 0
+  WHERE (a.userid = p_userid OR a.usergroupid IN (SELECT g.usergroupid FROM usergroupuser g WHERE g.userid = p_userid))
+    AND (a.entitygroupid IS NULL OR EXISTS (SELECT 1 FROM entityentitygroup x WHERE x.entitygroupid = a.entitygroupid AND x.entityid = a.entityid))
+    AND (coalesce(p_upload, 0) = 0 OR a.bithttppostaccess);
+END $$ LANGUAGE plpgsql STABLE;
+
+CREATE FUNCTION reportgetallowedentities(p_userid int, p_upload int)
+RETURNS TABLE ("EntityID" int, "EntityName" text, "Description" text) AS $$
+  SELECT entityid, trim(entityname1 || ' ' || entityname2), description FROM entity
+  WHERE entityid IN (SELECT userentities(p_userid, p_upload)) ORDER BY 2, 1
+$$ LANGUAGE sql;
+
+-- The live links of files to entities that match the criteria (Report.GetFileUploadReportData);
+-- p_tmp_uploadtype is TMP_UploadType (UploadType), empty for all. One text key sorts by any column.
+CREATE FUNCTION reportgetfileuploadreportdata(p_orderbycolumn text, p_originalfilename text, p_lastname text, p_firstname text,
+  p_entityname1 text, p_issystemadmin int, p_description text, p_tmp_entitylist jsonb, p_orderbydirection text DEFAULT 'ASC',
+  p_startuploaddate timestamp DEFAULT NULL, p_enduploaddate timestamp DEFAULT NULL, p_startfilesize bigint DEFAULT 0,
+  p_endfilesize bigint DEFAULT NULL, p_tmp_uploadtype jsonb DEFAULT NULL)
+RETURNS TABLE ("FilesXEntitiesID" int, "FileID" int, "OriginalFileName" text, "SavedFileName" text, "FileSize" bigint,
+  "Description" text, "UploadDate" timestamp, "UploadType" int, "EntityID" int, "EntityName" text, "LastName" text, "FirstName" text) AS $$
+  SELECT r.id, r.fileid, r.originalfilename, r.savedfilename, r.filesize, r.description, r.uploaddate, r.uploadtype, r.entityid, r.en, r.lastname, r.firstname
+  FROM (SELECT x.filesxentitiesid id, f.*, x.uploadtype, e.entityid, trim(e.entityname1 || ' ' || e.entityname2) en, u.lastname, u.firstname,
+      CASE lower(p_orderbycolumn) WHEN 'filesize' THEN lpad(f.filesize::text, 20, '0') WHEN 'uploaddate' THEN f.uploaddate::text
+        WHEN 'description' THEN lower(f.description) WHEN 'entityname' THEN lower(e.entityname1 || ' ' || e.entityname2)
+        WHEN 'lastname' THEN lower(u.lastname || ' ' || u.firstname) WHEN 'firstname' THEN lower(u.firstname)
+        WHEN 'uploadtype' THEN x.uploadtype::text ELSE lower(f.originalfilename) END k
+    FROM filesxentities x JOIN files f ON f.fileid = x.fileid JOIN entity e ON e.entityid = x.entityid JOIN users u ON u.userid = f.userid
+    WHERE x.isdeleted = 0 AND (p_issystemadmin = 1 OR x.entityid IN (SELECT tvpids(p_tmp_entitylist)))
+      AND namematch(f.originalfilename, p_originalfilename) AND namematch(u.lastname, p_lastname) AND namematch(u.firstname, p_firstname)
+      AND namematch(e.entityname1, p_entityname1) AND namematch(f.description, p_description)
+      AND (p_startuploaddate IS NULL OR f.uploaddate >= p_startuploaddate)
+      AND (p_enduploaddate IS NULL OR f.uploaddate::date <= p_enduploaddate::date)
+      AND f.filesize >= coalesce(p_startfilesize, 0) AND (p_endfilesize IS NULL OR f.filesize <= p_endfilesize)
+      AND (coalesce(jsonb_array_length(p_tmp_uploadtype), 0) = 0 OR x.uploadtype IN (SELECT tvpids(p_tmp_uploadtype)))) r
+  ORDER BY CASE WHEN isdesc(p_orderbydirection) THEN r.k END DESC, CASE WHEN NOT isdesc(p_orderbydirection) THEN r.k END, r.id
+$$ LANGUAGE sql;

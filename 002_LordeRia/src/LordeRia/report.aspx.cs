@@ -156,7 +156,15 @@ namespace LordeRia
 
 
         /// <summary>
-        /// Always returns null, regardless of the date range, size range or selected upload types.
+        /// Fills dtFiles with the links of files to entities that match every criterion: columns
+        /// FilesXEntitiesID, FileID, OriginalFileName, SavedFileName, FileSize (bytes), Description,
+        /// UploadDate, UploadType, EntityID, EntityName, LastName and FirstName (who uploaded it),
+        /// sorted by strOrderByColumn, one of these, in strOrderByDirection. An empty text matches
+        /// all; DateTime.MinValue or MaxValue sets no date bound, and the end date takes in its whole
+        /// day; the file is at least longStartFileSize and at most longEndFileSize bytes. A system
+        /// administrator gets the files of every entity, anyone else those of dtAllowedEntities
+        /// (TMP_EntityList, as GetAllowedEntities gives it); dtSelectedUploadTypes (TMP_UploadType:
+        /// one column UploadType, of Enums.UploadType) keeps only those types, or all when empty.
         /// </summary>
         public DataTable GetFileUploadReportData(SqlConnection dbcConn1, 
                                                       DravaNo.DBAccess objDBAccess,
@@ -177,12 +185,23 @@ namespace LordeRia
                                                       DataTable dtSelectedUploadTypes
                                                    )       // Method end
         {
-            return null;
+            SqlCommand sqlCommand = FileUploadCommand(dbcConn1, strOrderByColumn, strOriginalFileName, strLastName, strFirstName, strEntityName1, isSystemAdmin, strDescription, dtAllowedEntities);
+            sqlCommand.Parameters.Add("@OrderByDirection", SqlDbType.NVarChar, 20).Value = strOrderByDirection ?? "";
+            bool boolStart = dtStartUploadDate != DateTime.MinValue && dtStartUploadDate != DateTime.MaxValue;
+            bool boolEnd = dtEndUploadDate != DateTime.MinValue && dtEndUploadDate != DateTime.MaxValue;
+            sqlCommand.Parameters.Add("@StartUploadDate", SqlDbType.DateTime).Value = boolStart ? (object)dtStartUploadDate : DBNull.Value;
+            sqlCommand.Parameters.Add("@EndUploadDate", SqlDbType.DateTime).Value = boolEnd ? (object)dtEndUploadDate : DBNull.Value;
+            sqlCommand.Parameters.Add("@StartFileSize", SqlDbType.BigInt).Value = longStartFileSize;
+            sqlCommand.Parameters.Add("@EndFileSize", SqlDbType.BigInt).Value = longEndFileSize;
+            sqlCommand.Parameters.Add("@TMP_UploadType", SqlDbType.Structured).Value = dtSelectedUploadTypes;
+            sqlCommand.Parameters["@TMP_UploadType"].TypeName = "TMP_UploadType";
+            return objDBAccess.GetDataTable(sqlCommand, dtFiles);
         }
 
 
         /// <summary>
-        /// Returns a one-element array whose single entry is null.
+        /// The distinct values of the column strOrderByColumn (as the first overload names them) of
+        /// the files that match the criteria, for the search boxes' completion; one entry a value.
         /// </summary>
         public string[] GetFileUploadReportData(SqlConnection dbcConn1, 
                                                       DravaNo.DBAccess objDBAccess,
@@ -196,8 +215,47 @@ namespace LordeRia
                                                       DataTable dtAllowedEntities
                                                    )       //Method end
         {
-            string[] strFile = new string[1];
+            SqlCommand sqlCommand = FileUploadCommand(dbcConn1, strOrderByColumn, strOriginalFileName, strLastName, strFirstName, strEntityName1, intIsSystemAdmin, strDescription, dtAllowedEntities);
+            DataTable dtValues = objDBAccess.GetDataTable(sqlCommand, new DataTable()).DefaultView.ToTable(true, strOrderByColumn);
+            string[] strFile = new string[dtValues.Rows.Count];
+            for (int i = 0; i < strFile.Length; i++)
+                strFile[i] = dtValues.Rows[i][0].ToString();
             return strFile;
+        }
+
+
+        /// <summary>
+        /// The procedure call with the criteria both GetFileUploadReportData overloads share.
+        /// </summary>
+        private SqlCommand FileUploadCommand(SqlConnection dbcConn1, string strOrderByColumn, string strOriginalFileName, string strLastName, string strFirstName, string strEntityName1, int intIsSystemAdmin, string strDescription, DataTable dtAllowedEntities)
+        {
+            SqlCommand sqlCommand = new SqlCommand("ReportGetFileUploadReportData", dbcConn1);
+            sqlCommand.CommandType = CommandType.StoredProcedure;
+            sqlCommand.Parameters.Add("@OrderByColumn", SqlDbType.NVarChar, 50).Value = strOrderByColumn ?? "";
+            sqlCommand.Parameters.Add("@OriginalFileName", SqlDbType.NVarChar, 255).Value = strOriginalFileName ?? "";
+            sqlCommand.Parameters.Add("@LastName", SqlDbType.NVarChar, 50).Value = strLastName ?? "";
+            sqlCommand.Parameters.Add("@FirstName", SqlDbType.NVarChar, 50).Value = strFirstName ?? "";
+            sqlCommand.Parameters.Add("@EntityName1", SqlDbType.NVarChar, 100).Value = strEntityName1 ?? "";
+            sqlCommand.Parameters.Add("@IsSystemAdmin", SqlDbType.Int).Value = intIsSystemAdmin;
+            sqlCommand.Parameters.Add("@Description", SqlDbType.NVarChar, 255).Value = strDescription ?? "";
+            sqlCommand.Parameters.Add("@TMP_EntityList", SqlDbType.Structured).Value = dtAllowedEntities;
+            sqlCommand.Parameters["@TMP_EntityList"].TypeName = "TMP_EntityList";
+            return sqlCommand;
+        }
+
+
+        /// <summary>
+        /// Fills dtEntities (TMP_EntityList: EntityID, EntityName, Description) with the live entities
+        /// whose files the user may reach: assigned to the user or to a group of the user, directly or
+        /// through an entity group; with boolUpload only those the user may also upload to.
+        /// </summary>
+        public DataTable GetAllowedEntities(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, DataTable dtEntities, int intUserID, bool boolUpload)
+        {
+            SqlCommand sqlCommand = new SqlCommand("ReportGetAllowedEntities", dbcConn1);
+            sqlCommand.CommandType = CommandType.StoredProcedure;
+            sqlCommand.Parameters.Add("@UserID", SqlDbType.Int).Value = intUserID;
+            sqlCommand.Parameters.Add("@Upload", SqlDbType.Int).Value = boolUpload ? 1 : 0;
+            return objDBAccess.GetDataTable(sqlCommand, dtEntities);
         }
 
 
