@@ -103,6 +103,94 @@ INSERT INTO labels (labelname, labeltext) VALUES
   ('UserPasswordWarning', 'You will sign in with the new password from now on. Change your password?'),
   ('UserPasswordChanged', 'Your password has been changed.');
 
+-- The texts of entities.aspx, entdetails.aspx and delete.aspx.
+INSERT INTO labels (labelname, labeltext) VALUES
+  ('EntitiesTitle', 'Entities'),
+  ('EntitiesDesc', 'The entities that files go to. Search by the start of a name, or add one.'),
+  ('EntitiesNotFound', 'There are no entities yet.'),
+  ('EntitiesSearchNotFound', 'No entity''s name starts with "{0}".'),
+  ('EntitiesSearchButton', 'Search'),
+  ('EntitiesAddButton', 'Add Entity'),
+  ('EntitiesNameInvalid', 'Search by letters, digits, spaces and the characters . , '' & ( ) / -.'),
+  ('EntitiesPrevious', '< Previous'),
+  ('EntitiesNext', 'Next >'),
+  ('EntitiesColumnName', 'Name'),
+  ('EntitiesColumnDescription', 'Description'),
+  ('EntitiesEdit', 'Edit'),
+  ('EntitiesEmail', 'E-mail'),
+  ('EntitiesAccess', 'Access'),
+  ('EntitiesDelete', 'Delete'),
+  ('EntDetailsTitle', 'Entity'),
+  ('EntDetailsParagraphAdd', 'Enter the new entity.'),
+  ('EntDetailsParagraphEdit', 'Change the entity {0}.'),
+  ('EntDetailsEntityName1', 'Name:'),
+  ('EntDetailsEntityName2', 'Second name:'),
+  ('EntDetailsExternalID', 'External ID:'),
+  ('EntDetailsDescription', 'Description:'),
+  ('EntDetailsExpireFiles', 'Keep files (days):'),
+  ('EntDetailsMaxFileSize', 'Largest file:'),
+  ('EntDetailsMaxRequestSize', 'Largest upload:'),
+  ('EntDetailsEncryptFiles', 'Encrypt files:'),
+  ('EntDetailsEncryptionKeySize', 'Key size (bits):'),
+  ('EntDetailsNo', 'No'),
+  ('EntDetailsYes', 'Yes'),
+  ('EntDetailsEntityName1Required', 'Enter the name.'),
+  ('EntDetailsEntityName1Invalid', 'A name has letters, digits, spaces and the characters . , '' & ( ) / -.'),
+  ('EntDetailsEntityName2Required', 'Enter the second name.'),
+  ('EntDetailsEntityName2Invalid', 'A second name has letters, digits, spaces and the characters . , '' & ( ) / -.'),
+  ('EntDetailsExternalIDRequired', 'Enter the external ID.'),
+  ('EntDetailsExternalIDInvalid', 'An external ID has letters, digits and the characters _ . -.'),
+  ('EntDetailsDescriptionInvalid', 'A description has at most 100 characters, without < or >.'),
+  ('EntDetailsExpireFilesInvalid', 'Keep files for a whole number of days, 0 or more.'),
+  ('EntDetailsMaxFileSizeInvalid', 'The largest file is a number, 0 or more.'),
+  ('EntDetailsMaxRequestSizeInvalid', 'The largest upload is a number, 0 or more.'),
+  ('EntDetailsNotSaved', 'The entity was not saved (code {0}): an entity of the same names is there already, or the entity is gone.'),
+  ('EntDetailsSubmitButton', 'Save'),
+  ('EntDetailsCancelButton', 'Cancel'),
+  ('DeleteTitle', 'Delete'),
+  ('DeleteParagraph', 'Delete {0}?'),
+  ('DeleteCannotDelete', '{0} cannot be deleted while other items are linked to it.'),
+  ('DeleteFailed', '{0} was not deleted (code {1}).'),
+  ('DeleteSubmitButton', 'Delete'),
+  ('DeleteCancelButton', 'Cancel');
+
+-- Users and user groups (LordeRia.UserGroup, DravaNo.User; users, usergroups, manageug, delete)
+-- and the reports (LordeRia.Report; reports, report1-3, managereport): a report's page is
+-- report<ReportID>.aspx.
+ALTER TABLE users
+  ADD COLUMN emailaddress text NOT NULL DEFAULT '',
+  ADD COLUMN isdeleted int NOT NULL DEFAULT 0;
+
+ALTER TABLE usergroup
+  ADD COLUMN description text NOT NULL DEFAULT '',
+  ADD COLUMN isdeleted int NOT NULL DEFAULT 0,
+  ADD COLUMN dateentered timestamp NOT NULL DEFAULT localtimestamp,
+  ADD COLUMN datelastmodified timestamp NOT NULL DEFAULT localtimestamp;
+
+CREATE TABLE usergroupuser (
+  usergroupid int NOT NULL REFERENCES usergroup,
+  userid int NOT NULL REFERENCES users,
+  PRIMARY KEY (usergroupid, userid));
+
+CREATE TABLE report (
+  reportid int PRIMARY KEY,
+  reportname text NOT NULL,
+  description text NOT NULL DEFAULT '',
+  isforadminsonly int NOT NULL DEFAULT 0);
+
+-- Who may run a report: a user or a user group in each row.
+CREATE TABLE reportusergroupaccess (
+  reportusergroupaccessid serial PRIMARY KEY,
+  reportid int NOT NULL REFERENCES report,
+  usergroupid int REFERENCES usergroup,
+  userid int REFERENCES users,
+  CHECK ((usergroupid IS NULL) <> (userid IS NULL)));
+
+INSERT INTO report (reportid, reportname, description, isforadminsonly) VALUES
+  (1, 'File Uploads', 'The files uploaded, by date, size, entity and user.', 0),
+  (2, 'File Access', 'Who downloaded or uploaded which files, and when.', 0),
+  (3, 'Sign-ins', 'Who signed in to the site, and when.', 1);
+
 ------------------------------------------------------------------------------------------------
 -- Reports: LordeRia.Report, the report pages (reports, managereport, report1 to report3) and the
 -- sign-in record that login.aspx keeps (DravaNo.User.AddLogin) for the sign-in report.
