@@ -204,3 +204,158 @@ CREATE TABLE userlogin (
 
 CREATE FUNCTION useraddlogin(p_username text, p_loginstatus int, OUT return_value int) AS
 $$ INSERT INTO userlogin (username, loginstatus) VALUES (p_username, p_loginstatus) RETURNING 0 $$ LANGUAGE sql;
+
+CREATE FUNCTION usergetemailaddress(p_userid int) RETURNS TABLE ("EmailAddress" text) AS
+$$ SELECT emailaddress FROM users WHERE userid = p_userid $$ LANGUAGE sql;
+
+-- A report's order: its rows' key (a column value, or the row's date as sortable text) ascending or
+-- descending, then the date.
+CREATE FUNCTION reportkey(p_column text, p_pairs text[], p_date timestamp) RETURNS text AS $$
+  SELECT coalesce((SELECT lower(p_pairs[i + 1]) FROM generate_subscripts(p_pairs, 1) i
+    WHERE i % 2 = 1 AND lower(p_pairs[i]) = lower(p_column)), to_char(p_date, 'YYYYMMDDHH24MISSUS'))
+$$ LANGUAGE sql IMMUTABLE;
+
+-- The sign-ins from p_startdate to the end of p_enddate, by status ('Succeeded', 'Failed', else
+-- all) and the start of the user's last and first name, ordered by p_orderbycolumn.
+CREATE FUNCTION reportgetloginreportdata(p_orderbycolumn text DEFAULT NULL, p_orderbydirection text DEFAULT NULL,
+  p_lastname text DEFAULT NULL, p_firstname text DEFAULT NULL, p_startdate timestamp DEFAULT NULL,
+  p_enddate timestamp DEFAULT NULL, p_loginstatus text DEFAULT NULL)
+RETURNS TABLE ("UserName" text, "LastName" text, "FirstName" text, "LoginDate" timestamp, "LoginStatus" int) AS $$
+  SELECT un, ln, fn, ld, ls FROM (
+    SELECT h.username, coalesce(u.lastname, ''), coalesce(u.firstname, ''), h.logindate, h.loginstatus
+    FROM userlogin h LEFT JOIN users u ON lower(u.username) = lower(h.username)
+    WHERE (p_startdate IS NULL OR h.logindate >= p_startdate) AND (p_enddate IS NULL OR h.logindate < p_enddate + interval '1 day')
+      AND CASE lower(coalesce(p_loginstatus, '')) WHEN 'succeeded' THEN h.loginstatus = 1 WHEN 'failed' THEN h.loginstatus = 0 ELSE true END
+  ) l (un, ln, fn, ld, ls), reportkey(p_orderbycolumn, ARRAY['UserName', un, 'LastName', ln, 'FirstName', fn, 'LoginStatus', ls::text], ld) k
+  WHERE namematch(ln, p_lastname) AND namematch(fn, p_firstname)
+  ORDER BY CASE WHEN isdesc(p_orderbydirection) THEN k END DESC, CASE WHEN NOT isdesc(p_orderbydirection) THEN k END, ld
+$$ LANGUAGE sql;
+
+-- One report (Report.GetData), with the number of reports.
+CREATE FUNCTION reportgetdata(p_reportid int)
+RETURNS TABLE ("ReportID" int, "ReportName" text, "Description" text, "IsForAdminsOnly" int, "TotalItems" int) AS $$
+  SELECT r.reportid, r.reportname, r.description, r.isforadminsonly, (SELECT count(*)::int FROM report)
+  FROM report r WHERE r.reportid = p_reportid
+$$ LANGUAGE sql;
+
+-- 1 when the user, or a user group of the user, may run the report and it is not for administrators only.
+CREATE FUNCTION reportcanaccessreport(p_reportid int, p_userid int) RETURNS TABLE ("CanAccess" int) AS $$
+  SELECT count(*)::int FROM report r WHERE r.reportid = p_reportid AND r.isforadminsonly = 0
+    AND EXISTS (SELECT 1 FROM reportusergroupaccess a WHERE a.reportid = r.reportid AND (a.userid = p_userid
+      OR a.usergroupid IN (SELECT g.usergroupid FROM usergroupuser g WHERE g.userid = p_userid)))
+$$ LANGUAGE sql;
+
+-- Live users and user groups in one list; 'Assigned' are those who may run the report.
+CREATE FUNCTION reportuugfor(p_reportid int, p_lastname text, p_firstname text, p_querytype text)
+RETURNS TABLE (usergroupid int, userid int, name text) AS $$
+  SELECT * FROM (
+    SELECT g.usergroupid, NULL::int, g.usergroupname FROM usergroup g
+    WHERE g.isdeleted = 0 AND namematch(g.usergroupname, p_lastname) AND coalesce(trim(p_firstname), '') = ''
+    UNION ALL
+    SELECT NULL::int, u.userid, u.lastname || ', ' || u.firstname FROM users u
+    WHERE u.isdeleted = 0 AND namematch(u.lastname, p_lastname) AND namematch(u.firstname, p_firstname)) l (ug, u, n)
+  WHERE CASE lower(coalesce(p_querytype, ''))
+    WHEN 'assigned' THEN EXISTS (SELECT 1 FROM reportusergroupaccess a WHERE a.reportid = p_reportid
+      AND a.usergroupid IS NOT DISTINCT FROM l.ug AND a.userid IS NOT DISTINCT FROM l.u)
+    WHEN 'unassigned' THEN NOT EXISTS (SELECT 1 FROM reportusergroupaccess a WHERE a.reportid = p_reportid
+      AND a.usergroupid IS NOT DISTINCT FROM l.ug AND a.userid IS NOT DISTINCT FROM l.u)
+    ELSE true END
+$$ LANGUAGE sql;
+
+CREATE FUNCTION reportgetuserandusergrouplist(p_returnvalue int DEFAULT NULL, p_reportid int DEFAULT NULL,
+  p_lastname text DEFAULT NULL, p_firstname text DEFAULT NULL, p_startrowindex int DEFAULT 0, p_rowsperpage int DEFAULT 0,
+  p_orderbydirection text DEFAULT 'ASC', p_querytype text DEFAULT NULL, p_tmp_uug jsonb DEFAULT NULL)
+RETURNS TABLE ("UserGroupID" int, "UserID" int, "Name" text) AS $$
+  SELECT * FROM reportuugfor(p_reportid, p_lastname, p_firstname, p_querytype) l
+  ORDER BY CASE WHEN isdesc(p_orderbydirection) THEN l.name END DESC, CASE WHEN NOT isdesc(p_orderbydirection) THEN l.name END
+  OFFSET coalesce(p_startrowindex, 0) LIMIT pagelimit(p_rowsperpage)
+$$ LANGUAGE sql;
+
+CREATE FUNCTION reportgetuserandusergrouplistcount(p_reportid int, p_querytype text) RETURNS TABLE ("TotalItems" int) AS $$
+  SELECT count(*)::int FROM reportuugfor(p_reportid, NULL, NULL, p_querytype)
+$$ LANGUAGE sql;
+
+CREATE FUNCTION reportassignuugaccess(p_reportid int, p_tmp_uuglist jsonb, OUT return_value int) AS $$
+  INSERT INTO reportusergroupaccess (reportid, usergroupid, userid)
+    SELECT p_reportid, (r ->> 0)::int, (r ->> 1)::int FROM jsonb_array_elements(coalesce(p_tmp_uuglist, '[]')) r
+    WHERE NOT EXISTS (SELECT 1 FROM reportusergroupaccess a WHERE a.reportid = p_reportid
+      AND a.usergroupid IS NOT DISTINCT FROM (r ->> 0)::int AND a.userid IS NOT DISTINCT FROM (r ->> 1)::int);
+  SELECT 0
+$$ LANGUAGE sql;
+
+CREATE FUNCTION reportunassignuugaccess(p_reportid int, p_tmp_uuglist jsonb, OUT return_value int) AS $$
+  DELETE FROM reportusergroupaccess a USING jsonb_array_elements(coalesce(p_tmp_uuglist, '[]')) r
+  WHERE a.reportid = p_reportid AND a.usergroupid IS NOT DISTINCT FROM (r ->> 0)::int AND a.userid IS NOT DISTINCT FROM (r ->> 1)::int;
+  SELECT 0
+$$ LANGUAGE sql;
+
+-- The accesses to files (filesxentitiesaccess) that match the criteria, with the file, its entity and
+-- who accessed it; p_tmp_accesstype is TMP_AccessType (AccessType, of Enums.AccessType), empty for all.
+CREATE FUNCTION reportgetfileaccessreportdata(p_orderbycolumn text, p_originalfilename text, p_lastname text, p_firstname text,
+  p_entityname1 text, p_issystemadmin int, p_tmp_entitylist jsonb, p_orderbydirection text DEFAULT 'ASC',
+  p_startaccessdate timestamp DEFAULT NULL, p_endaccessdate timestamp DEFAULT NULL, p_tmp_accesstype jsonb DEFAULT NULL)
+RETURNS TABLE ("FileAccessID" int, "FileAccessDate" timestamp, "OriginalFileName" text, "EntityName" text, "LastName" text,
+  "FirstName" text, "AccessType" text) AS $$
+  SELECT id, ad, fn, en, ln, frn, at FROM (
+    SELECT a.fileaccessid, a.fileaccessdate, f.originalfilename, trim(e.entityname1 || ' ' || e.entityname2), u.lastname, u.firstname,
+      CASE a.accesstype WHEN 1 THEN 'Download' WHEN 2 THEN 'Delete' WHEN 3 THEN 'System Delete' ELSE a.accesstype::text END
+    FROM filesxentitiesaccess a JOIN filesxentities x ON x.filesxentitiesid = a.filesxentitiesid JOIN files f ON f.fileid = x.fileid
+      JOIN entity e ON e.entityid = x.entityid JOIN users u ON u.userid = a.userid
+    WHERE (p_issystemadmin = 1 OR x.entityid IN (SELECT tvpids(p_tmp_entitylist)))
+      AND namematch(f.originalfilename, p_originalfilename) AND namematch(u.lastname, p_lastname) AND namematch(u.firstname, p_firstname)
+      AND namematch(e.entityname1, p_entityname1)
+      AND (p_startaccessdate IS NULL OR a.fileaccessdate >= p_startaccessdate)
+      AND (p_endaccessdate IS NULL OR a.fileaccessdate < p_endaccessdate::date + 1)
+      AND (coalesce(jsonb_array_length(p_tmp_accesstype), 0) = 0 OR a.accesstype IN (SELECT tvpids(p_tmp_accesstype)))
+  ) l (id, ad, fn, en, ln, frn, at),
+    reportkey(p_orderbycolumn, ARRAY['OriginalFileName', fn, 'EntityName', en, 'LastName', ln, 'FirstName', frn, 'AccessType', at], ad) k
+  ORDER BY CASE WHEN isdesc(p_orderbydirection) THEN k END DESC, CASE WHEN NOT isdesc(p_orderbydirection) THEN k END, ad, id
+$$ LANGUAGE sql;
+
+-- The texts of the report pages (reports, managereport, report1 to report3).
+INSERT INTO labels (labelname, labeltext) VALUES
+  ('ReportNotFound', 'No rows match these criteria: no report was made.'),
+  ('ReportSent', 'The report has been sent to your e-mail address.'),
+  ('ReportNoEmail', 'You have no e-mail address to send the report to: ask your system administrator for one.'),
+  ('ReportsTitle', 'Reports'),
+  ('ReportsDesc', 'The reports you may run. Choose one to set its criteria.'),
+  ('ReportsNotFound', 'There are no reports that you may run.'),
+  ('ReportsSearchNotFound', 'No report''s name that you may run starts with "{0}".'),
+  ('ReportsSearchButton', 'Search'),
+  ('ReportsNameInvalid', 'Search by letters, digits, spaces and the characters . , '' & ( ) / -.'),
+  ('ReportsPrevious', '< Previous'),
+  ('ReportsNext', 'Next >'),
+  ('ReportsColumnName', 'Report'),
+  ('ReportsColumnDescription', 'Description'),
+  ('ReportsManage', 'Who may run it'),
+  ('ManageReportAssignedMasterPageTitle', 'Who May Run {0}'),
+  ('ManageReportUnassignedMasterPageTitle', 'Let Others Run {0}'),
+  ('ManageReportAssignedFound', 'The users and user groups who may run {0}. Check those to take it from.'),
+  ('ManageReportAssignedSearchFound', 'The users and user groups found who may run {0}.'),
+  ('ManageReportAssignedSearchNotFound', 'No user or user group of that name may run {0}.'),
+  ('ManageReportAssignedNotFound', 'No user or user group may run {0} yet.'),
+  ('ManageReportUnassignedFound', 'The users and user groups who may not run {0}. Check those to let run it.'),
+  ('ManageReportUnassignedSearchFound', 'The users and user groups found who may not run {0}.'),
+  ('ManageReportUnassignedSearchNotFound', 'No user or user group of that name is left to let run {0}.'),
+  ('ManageReportUnassignedNotFound', 'Every user and user group may run {0} already.'),
+  ('ManageReportAssignedListTitle', 'May run the report'),
+  ('ManageReportUnassignedListTitle', 'May not run the report'),
+  ('ManageReportCheckBoxAddHeader', 'Add'),
+  ('ManageReportCheckBoxRemoveHeader', 'Remove'),
+  ('ManageReportAddNewButton', 'Add Users or Groups'),
+  ('ManageReportAssignButton', 'Let Run'),
+  ('ManageReportUnassignButton', 'Take Away'),
+  ('ManageReportCancelButton', 'Cancel'),
+  ('ManageReportSearchButton', 'Search'),
+  ('ManageReportSuccessAssign', 'The checked users and user groups may now run {0}.'),
+  ('ManageReportSuccessUnassign', 'The checked users and user groups may no longer run {0}.'),
+  ('ManageReportNoneChecked', 'Check at least one user or user group.'),
+  ('ManageReportNameInvalid', 'Search by letters, digits, spaces and the characters . & '' ( ) -.'),
+  ('ManageReportPrevious', '< Previous'),
+  ('ManageReportNext', 'Next >'),
+  ('Report1Title', 'File Upload Report'),
+  ('Report1Desc', 'Choose the uploads to report, their order and the format of the report.'),
+  ('Report2Title', 'File Access Report'),
+  ('Report2Desc', 'Choose the accesses to files to report, their order and the format of the report.'),
+  ('Report3Title', 'Sign-in Report'),
+  ('Report3Desc', 'Choose the sign-ins to report, their order and the format of the report.');

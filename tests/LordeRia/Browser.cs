@@ -44,6 +44,19 @@ namespace Tests.LordeRia
             return Send(page, body.ToString());
         }
 
+        /// <summary>Gets what a page sends as bytes (a file).</summary>
+        public byte[] GetBytes(string page)
+        {
+            var request = (HttpWebRequest)WebRequest.Create(Site + page);
+            request.CookieContainer = cookies;
+            using (var response = request.GetResponse())
+            using (var m = new MemoryStream())
+            {
+                response.GetResponseStream().CopyTo(m);
+                return m.ToArray();
+            }
+        }
+
         /// <summary>Posts the login form; returns the page shown when it is not left.</summary>
         public string SignIn(string user, string password)
         {

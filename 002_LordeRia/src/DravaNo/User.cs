@@ -161,6 +161,22 @@ namespace DravaNo
             objDBAccess.ExecuteInsertUpdateDeleteSP(sqlCommand);
             return (int)sqlCommand.Parameters["@RETURN_VALUE"].Value;
         }
+
+        /// <summary>
+        /// The e-mail address of UserID, where the reports the user asks for by e-mail go; "" when
+        /// there is none.
+        /// </summary>
+        public string GetEmailAddress(SqlConnection dbcConn1, DBAccess objDBAccess)
+        {
+            SqlCommand sqlCommand = new SqlCommand();
+
+            sqlCommand.CommandText = "UserGetEmailAddress";
+            sqlCommand.CommandType = System.Data.CommandType.StoredProcedure;
+            sqlCommand.Parameters.Add("@UserID", System.Data.SqlDbType.Int, 4).Value = intUserID;
+            sqlCommand.Connection = dbcConn1;
+
+            return System.Convert.ToString(sqlCommand.ExecuteScalar());
+        }
         #endregion
 
         #region Private Methods

@@ -20,14 +20,12 @@ namespace LordeRia
         private DataDynamics.ActiveReports.Label lblDateRange1;
         private DataDynamics.ActiveReports.Label lblOriginalFileName1;
         private DataDynamics.ActiveReports.Label lblLastName1;
-        private DataDynamics.ActiveReports.Label lblEntityName1;
         private DataDynamics.ActiveReports.Label lblDescription1;
         private DataDynamics.ActiveReports.Label lblUploadDate1;
         private DataDynamics.ActiveReports.Label lblFileSize1;
         private DataDynamics.ActiveReports.Label lblAssigned1;
         private DataDynamics.ActiveReports.TextBox txtOriginalFileName1;
         private DataDynamics.ActiveReports.TextBox txtLastName1;
-        private DataDynamics.ActiveReports.TextBox txtEntityName1;
         private DataDynamics.ActiveReports.TextBox txtDescription1;
         private DataDynamics.ActiveReports.TextBox txtUploadDate1;
         private DataDynamics.ActiveReports.TextBox txtFileSize1;
@@ -64,14 +62,12 @@ namespace LordeRia
             this.lblDateRange1 = new DataDynamics.ActiveReports.Label();
             this.lblOriginalFileName1 = new DataDynamics.ActiveReports.Label();
             this.lblLastName1 = new DataDynamics.ActiveReports.Label();
-            this.lblEntityName1 = new DataDynamics.ActiveReports.Label();
             this.lblDescription1 = new DataDynamics.ActiveReports.Label();
             this.lblUploadDate1 = new DataDynamics.ActiveReports.Label();
             this.lblFileSize1 = new DataDynamics.ActiveReports.Label();
             this.lblAssigned1 = new DataDynamics.ActiveReports.Label();
             this.txtOriginalFileName1 = new DataDynamics.ActiveReports.TextBox();
             this.txtLastName1 = new DataDynamics.ActiveReports.TextBox();
-            this.txtEntityName1 = new DataDynamics.ActiveReports.TextBox();
             this.txtDescription1 = new DataDynamics.ActiveReports.TextBox();
             this.txtUploadDate1 = new DataDynamics.ActiveReports.TextBox();
             this.txtFileSize1 = new DataDynamics.ActiveReports.TextBox();
@@ -87,37 +83,33 @@ namespace LordeRia
             this.PageHeader.Controls.AddRange(new DataDynamics.ActiveReports.ARControl[] {
             this.lblOriginalFileName1,
             this.lblLastName1,
-            this.lblEntityName1,
             this.lblDescription1,
             this.lblUploadDate1,
             this.lblFileSize1,
             this.lblAssigned1});
             this.lblOriginalFileName1.Text = "File Name";
             this.lblLastName1.Text = "Last Name";
-            this.lblEntityName1.Text = "Entity";
             this.lblDescription1.Text = "Description";
             this.lblUploadDate1.Text = "Uploaded";
             this.lblFileSize1.Text = "Size";
-            this.lblAssigned1.Text = "Assigned";
+            this.lblAssigned1.Text = "Assigned To";
             // Detail
             this.Detail.Controls.AddRange(new DataDynamics.ActiveReports.ARControl[] {
             this.txtOriginalFileName1,
             this.txtLastName1,
-            this.txtEntityName1,
             this.txtDescription1,
             this.txtUploadDate1,
             this.txtFileSize1,
             this.txtAssigned1});
             this.txtOriginalFileName1.DataField = "OriginalFileName";
             this.txtLastName1.DataField = "LastName";
-            this.txtEntityName1.DataField = "EntityName";
             this.txtDescription1.DataField = "Description";
             this.txtDescription1.OutputFormat = classes.RptFileUpload.txtDescription1_OutputFormat;
             this.txtUploadDate1.DataField = "UploadDate";
             this.txtUploadDate1.OutputFormat = classes.RptFileUpload.txtUploadDate1_OutputFormat;
             this.txtFileSize1.DataField = "FileSize";
             this.txtFileSize1.OutputFormat = "#,##0";
-            this.txtAssigned1.DataField = "Assigned";
+            this.txtAssigned1.DataField = "EntityName";
             this.txtAssigned1.OutputFormat = classes.RptFileUpload.txtAssigned1_OutputFormat;
             // PageFooter
             this.PageFooter.Controls.AddRange(new DataDynamics.ActiveReports.ARControl[] {

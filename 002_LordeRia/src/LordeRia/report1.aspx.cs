@@ -78,52 +78,154 @@ namespace LordeRia
 
         
         /// <summary>
-        /// Page_Load, submit and the validators all have empty bodies, so no report is requested
-        /// from here.
+        /// The file-upload report's criteria, for a user whom CanAccessReport lets in.
         /// </summary>
         protected void Page_Load(object sender, EventArgs e)
         {
+            objUser = (DravaNo.User)Session["objUser"];
+            if (objUser == null)
+            {
+                Response.Redirect("login.aspx");
+            }
+            objReport = new Report();
+            if (!objReport.CanAccessReport(objUser, 1))
+            {
+                Response.Redirect("noaccess.aspx");
+            }
+            objLabels = (DravaNo.Labels)Session["objLabels"];
+            Master.PageTitle = objLabels.GetLabel("Report1Title");
+            if (!IsPostBack)
+            {
+                lblFilesDesc1.Text = objLabels.GetLabel("Report1Desc");
+                foreach (DravaNo.Enums.UploadType objType in Enum.GetValues(typeof(DravaNo.Enums.UploadType)))
+                {
+                    lbUploadType1.Items.Add(new ListItem(objType.ToString(), ((int)objType).ToString()));
+                }
+            }
+            objDBAccess = new DravaNo.DBAccess();
+            dbcConn1 = objDBAccess.OpenDBConnection(dbcConn1);
         }
         
+        /// <summary>
+        /// Gets the uploads asked for, in the entities the user may reach, and hands them to
+        /// reportgen.aspx, or mails the report. The size is in KB: over it, under it, or any.
+        /// </summary>
         protected void btnSubmit1_Click(object sender, EventArgs e)
         {
+            if (!Page.IsValid)
+            {
+                return;
+            }
+            DataTable dtAllowed = new DataTable();
+            dtAllowed.Columns.Add("EntityID", typeof(int));
+            dtAllowed.Columns.Add("EntityName", typeof(string));
+            dtAllowed.Columns.Add("Description", typeof(string));
+            if (objUser.IsSystemAdmin != 1)
+            {
+                objReport.GetAllowedEntities(dbcConn1, objDBAccess, dtAllowed, objUser.UserID, false);
+            }
+            DataTable dtTypes = new DataTable();
+            dtTypes.Columns.Add("UploadType", typeof(int));
+            foreach (ListItem objItem in lbUploadType1.Items)
+            {
+                if (objItem.Selected)
+                    dtTypes.Rows.Add(Convert.ToInt32(objItem.Value));
+            }
+            long longSize = sltFileRange1.SelectedValue == "Any" ? 0 : Convert.ToInt64(txtFileSize1.Text) * 1024;
+            DataTable dtData = objReport.GetFileUploadReportData(dbcConn1, objDBAccess, new DataTable(), sltOrderBy1.SelectedValue,
+                sltDirection1.SelectedValue, txtOriginalFileName1.Text, txtLastName1.Text, "", txtEntityName1.Text, dtStartDate1,
+                dtEndDate1, objUser.IsSystemAdmin, txtDescription1.Text, sltFileRange1.SelectedValue == "Over" ? longSize : 0,
+                sltFileRange1.SelectedValue == "Under" ? longSize : long.MaxValue, dtAllowed, dtTypes);
+            if (dtData.Rows.Count == 0)
+            {
+                lblFilesDesc1.Text = objLabels.GetLabel("ReportNotFound");
+                return;
+            }
+            reportgen.HandReport(this, dtData, "FileUpload", dtStartDate1, dtEndDate1, sltOrderBy1.SelectedValue + " " + sltDirection1.SelectedValue, sltReportFormat1.SelectedValue);
+            SendEmail(sltReportFormat1.SelectedValue);
+        }
+
+        protected override void OnInit(EventArgs e)
+        {
+            InitializeComponent();
+            base.OnInit(e);
         }
         
         private void InitializeComponent()
         {
+            this.Load += new System.EventHandler(this.Page_Load);
+            this.btnSubmit1.Click += new System.EventHandler(this.btnSubmit1_Click);
+            this.vcustoriginalfilename1.ServerValidate += new ServerValidateEventHandler(this.CheckFileName);
+            this.vcuststartuploaddate1.ServerValidate += new ServerValidateEventHandler(this.CheckStartDate);
+            this.vcustenduploaddate1.ServerValidate += new ServerValidateEventHandler(this.CheckEndDate);
+            this.vcustfilesize1.ServerValidate += new ServerValidateEventHandler(this.CheckFileSize);
+            this.vcustUploadTypes1.ServerValidate += new ServerValidateEventHandler(this.CheckUTList);
+        }
+
+        protected override void OnUnload(EventArgs e)
+        {
+            if (dbcConn1 != null)
+            {
+                objDBAccess.CloseDBConnection(dbcConn1);
+            }
+            base.OnUnload(e);
         }
 
 
         /// <summary>
-        /// None of these validators sets args.IsValid, so each one always passes.
+        /// The start of a file name: no character that a file name can't have.
         /// </summary>
         public void CheckFileName(Object source, System.Web.UI.WebControls.ServerValidateEventArgs args)
         {
+            args.IsValid = args.Value.Length <= 255 && args.Value.IndexOfAny("\\/:*?\"<>|".ToCharArray()) < 0;
         }
 
         
+        /// <summary>
+        /// The start date must be a date.
+        /// </summary>
         protected void CheckStartDate(Object source, ServerValidateEventArgs args)
         {
+            args.IsValid = DateTime.TryParse(args.Value, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out dtStartDate1);
         }
 
         
+        /// <summary>
+        /// The end date must be a date, not before the start date.
+        /// </summary>
         protected void CheckEndDate(Object source, ServerValidateEventArgs args)
         {
+            args.IsValid = DateTime.TryParse(args.Value, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out dtEndDate1) && dtEndDate1 >= dtStartDate1;
         }
 
 
+        /// <summary>
+        /// Over or under a size, the size is a whole number of KB.
+        /// </summary>
         public void CheckFileSize(Object source, System.Web.UI.WebControls.ServerValidateEventArgs args)
         {
+            long longKB;
+            args.IsValid = sltFileRange1.SelectedValue == "Any" || (long.TryParse(args.Value, out longKB) && longKB >= 0 && longKB < long.MaxValue / 1024);
         }
 
 
+        /// <summary>
+        /// At least one upload type must be chosen.
+        /// </summary>
         protected void CheckUTList(Object source, ServerValidateEventArgs args)
         {
+            args.IsValid = lbUploadType1.GetSelectedIndices().Length > 0;
         }
         
         
+        /// <summary>
+        /// Mails the report, made by reportgen.aspx in the format strRepFmt, to the signed-in user.
+        /// </summary>
         private void SendEmail(string strRepFmt)
         {
+            Server.Execute("reportgen.aspx", new System.IO.StringWriter());
+            bool blnSent = reportgen.SendReport(objUser.GetEmailAddress(dbcConn1, objDBAccess), (byte[])Context.Items["objByte"], strRepFmt, "FileUpload", objLabels.GetLabel("Report1Title"));
+            lblFilesDesc1.Text = objLabels.GetLabel(blnSent ? "ReportSent" : "ReportNoEmail");
         }
 
         

@@ -95,6 +95,44 @@ namespace LordeRia
             return objReport;
         }
 
+        /// <summary>
+        /// Hands a report page's rows, with the report's type, dates, order and format, to
+        /// reportgen.aspx through the session: for PDF or Excel the browser is sent there for the
+        /// file; for a format by e-mail the page goes on to mail it (SendEmail).
+        /// </summary>
+        public static void HandReport(System.Web.UI.Page objPage, DataTable dtData, string strReportType, DateTime dtStart, DateTime dtEnd, string strOrderBy, string strFormat)
+        {
+            objPage.Session["dtReportData"] = dtData;
+            objPage.Session["strReportType"] = strReportType;
+            objPage.Session["dtReportStartDate"] = dtStart;
+            objPage.Session["dtReportEndDate"] = dtEnd;
+            objPage.Session["strReportOrderBy"] = strOrderBy;
+            objPage.Session["strReportFormat"] = strFormat;
+            if (!strFormat.EndsWith("Email"))
+            {
+                objPage.Response.Redirect("reportgen.aspx");
+            }
+        }
+
+        /// <summary>
+        /// Mails a report file that reportgen.aspx made, in the format strRepFmt, to strTo through
+        /// web.config's mail settings; false, and nothing sent, when there is no address.
+        /// </summary>
+        public static bool SendReport(string strTo, byte[] objFile, string strRepFmt, string strReportType, string strSubject)
+        {
+            if (String.IsNullOrEmpty(strTo))
+            {
+                return false;
+            }
+            System.Net.Mail.MailMessage objMail = new System.Net.Mail.MailMessage();
+            objMail.To.Add(strTo);
+            objMail.Subject = strSubject;
+            objMail.Body = strSubject;
+            objMail.Attachments.Add(new System.Net.Mail.Attachment(new System.IO.MemoryStream(objFile), strReportType + (strRepFmt.StartsWith("Excel") ? ".xls" : ".pdf")));
+            new System.Net.Mail.SmtpClient().Send(objMail);
+            return true;
+        }
+
         private void GenerateExcel()
         {
             System.IO.MemoryStream objStream = new System.IO.MemoryStream();

@@ -30,6 +30,11 @@ namespace LordeRia
         protected System.Web.UI.WebControls.LinkButton lnkNext;
         protected System.Web.UI.WebControls.GridView gvReport1;
         protected System.Web.UI.WebControls.Table Table3;
+        protected System.Web.UI.HtmlControls.HtmlInputHidden hidStartPageNumber1;
+        protected System.Web.UI.HtmlControls.HtmlInputHidden hidLastSortColumn1;
+        protected System.Web.UI.HtmlControls.HtmlInputHidden hidLastSortDirection1;
+        protected System.Web.UI.HtmlControls.HtmlInputHidden hidLastSearchText1;
+        const int intPageSize = 10;
 
         /// <summary>
         /// Set to 0 explicitly, but no method shown on this page reads the value.
@@ -75,42 +80,144 @@ namespace LordeRia
         } 
 
         /// <summary>
-        /// Page_Load and all the grid methods have empty bodies, so gvReport1 is never bound.
+        /// The reports that the signed-in user may run, first sorted by name.
         /// </summary>
         protected void Page_Load(object sender, EventArgs e)
         {
+            objUser = (DravaNo.User)Session["objUser"];
+            if (objUser == null)
+            {
+                Response.Redirect("login.aspx");
+            }
+            objLabels = (DravaNo.Labels)Session["objLabels"];
+            Master.PageTitle = objLabels.GetLabel("ReportsTitle");
+            btnSearch1.Text = objLabels.GetLabel("ReportsSearchButton");
+            vregxreportname1.ErrorMessage = objLabels.GetLabel("ReportsNameInvalid");
+            lnkPrevious.Text = objLabels.GetLabel("ReportsPrevious");
+            lnkNext.Text = objLabels.GetLabel("ReportsNext");
+            gvReport1.Columns[0].HeaderText = objLabels.GetLabel("ReportsColumnName");
+            gvReport1.Columns[1].HeaderText = objLabels.GetLabel("ReportsColumnDescription");
+            objDBAccess = new DravaNo.DBAccess();
+            dbcConn1 = objDBAccess.OpenDBConnection(dbcConn1);
+            if (!IsPostBack)
+            {
+                StartPageNumber = "0";
+                LastSortColumn = "ReportName";
+                LastSortDirection = "ASC";
+                CreateGV(false);
+            }
+        }
+
+        protected override void OnUnload(EventArgs e)
+        {
+            if (dbcConn1 != null)
+            {
+                objDBAccess.CloseDBConnection(dbcConn1);
+            }
+            base.OnUnload(e);
         }
 
         protected void btnSearch1_Click(object sender, EventArgs e)
         {
+            if (!Page.IsValid)
+            {
+                return;
+            }
+            LastSearchText = txtReportName1.Text.Trim();
+            StartPageNumber = "0";
+            CreateGV(LastSearchText != "");
         }
         
         protected void ChangePage(object sender, CommandEventArgs e)
         {
+            StartPageNumber = Math.Max(0, Convert.ToInt32(StartPageNumber) + ((string)e.CommandArgument == "Next" ? 1 : -1)).ToString();
+            CreateGV(LastSearchText != "");
         }
 
+        /// <summary>
+        /// Puts in dtReport the reports that CanAccessReport lets the user run, those whose name
+        /// starts with the search text when blnSearch.
+        /// </summary>
         private void CreateGV1(bool blnSearch)
         {
+            dtReport = new DataTable();
+            dtReport.Columns.Add("ReportID", typeof(int));
+            dtReport.Columns.Add("ReportName", typeof(string));
+            dtReport.Columns.Add("Description", typeof(string));
+            Report objReport = new Report();
+            for (objReport.ReportID = 1; objReport.GetData(dbcConn1, objDBAccess) == 1; objReport.ReportID++)
+            {
+                if (objReport.CanAccessReport(objUser, objReport.ReportID)
+                    && (!blnSearch || objReport.ReportName.StartsWith(LastSearchText, StringComparison.CurrentCultureIgnoreCase)))
+                {
+                    dtReport.Rows.Add(objReport.ReportID, objReport.ReportName, objReport.Description);
+                }
+            }
         }
 
+        /// <summary>
+        /// Binds the page StartPageNumber of dtReport, with the paging links where there is a page
+        /// to go to, or says that nothing was found.
+        /// </summary>
         private void CreateGV2(bool blnSearch)
         {
+            int intStart = Convert.ToInt32(StartPageNumber) * intPageSize;
+            DataTable dtPage = dtReport.Clone();
+            for (intGVReportIndex = intStart; intGVReportIndex < dtReport.Rows.Count && intGVReportIndex < intStart + intPageSize; intGVReportIndex++)
+            {
+                dtPage.ImportRow(dtReport.Rows[intGVReportIndex]);
+            }
+            gvReport1.DataSource = dtPage;
+            gvReport1.DataBind();
+            gvReport1.Visible = dtPage.Rows.Count > 0;
+            lnkPrevious.Visible = gvReport1.Visible && intStart > 0;
+            lnkNext.Visible = gvReport1.Visible && intStart + intPageSize < dtReport.Rows.Count;
+            if (gvReport1.Visible)
+                lblReportDesc1.Text = objLabels.GetLabel("ReportsDesc");
+            else
+                lblReportDesc1.Text = blnSearch ? String.Format(objLabels.GetLabel("ReportsSearchNotFound"), HttpUtility.HtmlEncode(LastSearchText)) : objLabels.GetLabel("ReportsNotFound");
         }
 
         private void CreateGV(bool blnSearch)
         {
+            CreateGV1(blnSearch);
+            SortGV();
+            CreateGV2(blnSearch);
         }
 
+        /// <summary>
+        /// The same column again reverses the direction; another column sorts ascending.
+        /// </summary>
         protected void gvReport1_Sorting(object sender, GridViewSortEventArgs e)
         {
+            LastSortDirection = (e.SortExpression == LastSortColumn && LastSortDirection == "ASC") ? "DESC" : "ASC";
+            LastSortColumn = e.SortExpression;
+            StartPageNumber = "0";
+            CreateGV(LastSearchText != "");
         }
 
         private void SortGV()
         {
+            dtReport.DefaultView.Sort = LastSortColumn + " " + LastSortDirection;
+            dtReport = dtReport.DefaultView.ToTable();
         }
 
+        /// <summary>
+        /// The report's name opens its page (report<ReportID>.aspx); a system administrator also
+        /// gets a link to say who may run it.
+        /// </summary>
         protected void gvReport1_RowDataBound(Object sender, GridViewRowEventArgs e)
         {
+            if (e.Row.RowType != DataControlRowType.DataRow)
+            {
+                return;
+            }
+            DataRowView drvReport = (DataRowView)e.Row.DataItem;
+            e.Row.Cells[0].Text = "<a href=\"report" + drvReport["ReportID"] + ".aspx\">" + HttpUtility.HtmlEncode((string)drvReport["ReportName"]) + "</a>";
+            if (objUser.IsSystemAdmin == 1)
+            {
+                e.Row.Cells[2].Text = "<a href=\"managereport.aspx?id=" + drvReport["ReportID"] + "\">" + objLabels.GetLabel("ReportsManage") + "</a>";
+            }
         }
 
 
