@@ -545,12 +545,6 @@ CREATE TABLE filesxentities (
   uploadtype int NOT NULL DEFAULT 1,
   isdeleted int NOT NULL DEFAULT 0);
 
--- The user-group members of the users issue (its users.sql makes them): made here until that is on main.
-CREATE TABLE IF NOT EXISTS usergroupuser (
-  usergroupid int NOT NULL REFERENCES usergroup,
-  userid int NOT NULL REFERENCES users,
-  PRIMARY KEY (usergroupid, userid));
-
 -- The live entities whose files the user reaches: access rows for the user or a group of the user,
 -- given for the entity or through an entity group that still holds it; with p_upload = 1 only those
 -- the user may upload to. In plpgsql, whose body is not checked before users.sql is loaded.
