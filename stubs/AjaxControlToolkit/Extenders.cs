@@ -6,6 +6,7 @@ namespace AjaxControlToolkit
 
     public class AutoCompleteExtender : Control
     {
+        public string TargetControlID { get; set; }
     }
 
     public class CalendarExtender : Control
