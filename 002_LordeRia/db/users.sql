@@ -102,3 +102,34 @@ INSERT INTO labels (labelname, labeltext) VALUES
   ('UserPasswordParagraph', 'Enter your new password twice.'),
   ('UserPasswordWarning', 'You will sign in with the new password from now on. Change your password?'),
   ('UserPasswordChanged', 'Your password has been changed.');
+
+-- Texts of the entity group pages (entitygroups, entgroupdetails, manageeg, manageemail, managessg);
+-- the list and assign messages are named after the page and DravaNo.Enums' ILType, STGType, MGMType
+-- and CTMType members. {0} is the name of the entity group or entity managed.
+INSERT INTO labels (labelname, labeltext) VALUES
+  ('EntityGroupsAssignedPageAndMasterTitle', 'Entity Groups'),
+  ('EntityGroupsAssignedFound', 'Choose what to do with an entity group, or add a new one.'),
+  ('EntityGroupsAssignedSearchFound', 'The entity groups whose names begin with the text searched for.'),
+  ('EntityGroupsAssignedSearchNotFound', 'No entity group''s name begins with the text searched for.'),
+  ('EntityGroupsAssignedNotFound', 'There are no entity groups yet. Choose Add to add one.'),
+  ('EntityGroupsAddNewButton', 'Add'),
+  ('EntityGroupsColumnHeaderText1', 'Entity Group'),
+  ('EntityGroupsSearch', 'Search'),
+  ('EntityGroupsSearchInvalid', 'A group name has at most 50 letters, digits, spaces and the characters _ . & '' ( ) -.'),
+  ('EntityGroupsPrevious', 'Previous'),
+  ('EntityGroupsNext', 'Next'),
+  ('EntityGroupsEdit', 'Edit'),
+  ('EntityGroupsEntities', 'Entities'),
+  ('EntityGroupsEmail', 'E-mail Recipients'),
+  ('EntityGroupsAccess', 'Users and User Groups'),
+  ('EntityGroupsDelete', 'Delete'),
+  ('EntGroupDetailsAddTitle', 'Add an Entity Group'),
+  ('EntGroupDetailsEditTitle', 'Edit an Entity Group'),
+  ('EntGroupDetailsParagraph', 'Enter the name of the entity group and a description.'),
+  ('EntGroupDetailsName', 'Name:'),
+  ('EntGroupDetailsNameRequired', 'Enter the name of the entity group.'),
+  ('EntGroupDetailsNameInvalid', 'A group name has at most 50 letters, digits, spaces and the characters _ . & '' ( ) -.'),
+  ('EntGroupDetailsNameTaken', 'Another entity group has this name.'),
+  ('EntGroupDetailsDescriptionInvalid', 'A description has at most 255 characters, and no < or >.'),
+  ('EntGroupDetailsSubmit', 'Save'),
+  ('EntGroupDetailsCancel', 'Cancel');

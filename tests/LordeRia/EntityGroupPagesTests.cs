@@ -1,0 +1,75 @@
+using Npgsql;
+using Xunit;
+
+namespace Tests.LordeRia
+{
+    /// <summary>
+    /// The entity group jobs through the running site (entitygroups, entgroupdetails, manageeg,
+    /// manageemail, managessg), each change read back from the page and from the database.
+    /// </summary>
+    [Collection("Database")]
+    public class EntityGroupPagesTests
+    {
+        /// <summary>The first column of the first row of a query on the database behind the stand-in.</summary>
+        static object Sql(string sql, params object[] values)
+        {
+            using (var pg = new NpgsqlConnection("Host=127.0.0.1;Port=5432;Username=postgres;Database=lorderia"))
+            using (var cmd = new NpgsqlCommand(sql, pg))
+            {
+                pg.Open();
+                for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("p" + i, values[i]);
+                return cmd.ExecuteScalar();
+            }
+        }
+
+        static Browser Admin()
+        {
+            var b = new Browser();
+            b.SignIn("admin", Browser.AdminPassword);
+            return b;
+        }
+
+        /// <summary>Adds a group through entgroupdetails.aspx; returns its id.</summary>
+        static int AddGroup(Browser b, string name)
+        {
+            b.Post("entgroupdetails.aspx", b.Get("entgroupdetails.aspx"), "btnSubmit1", "txtEntityGroupName1", name, "txtDescription1", "about " + name);
+            Assert.EndsWith("entitygroups.aspx", b.Location);
+            return (int)Sql("SELECT entitygroupid FROM entitygroup WHERE entitygroupname = @p0", name);
+        }
+
+        [Fact]
+        public void GroupsAreAddedListedSearchedAndRenamed()
+        {
+            var b = Admin();
+            b.Post("entitygroups.aspx", b.Get("entitygroups.aspx"), "btnAdd1");
+            Assert.EndsWith("entgroupdetails.aspx", b.Location);
+            string name1 = Db.Unique("EG"), name2 = Db.Unique("EG");
+            int id1 = AddGroup(b, name1), id2 = AddGroup(b, name2);
+            string list = b.Post("entitygroups.aspx", b.Get("entitygroups.aspx"), "btnSearch1", "txtEntityGroupName1", name1);
+            Assert.Contains(name1, list);
+            Assert.DoesNotContain(name2, list);
+            Assert.Contains("manageeg.aspx?id=" + id1, list);
+            Assert.Contains("delete.aspx?id=" + id1 + "&amp;name=" + name1 + "&amp;type=2", list);
+            Assert.Contains("No entity group's name begins with", b.Post("entitygroups.aspx", list, "btnSearch1", "txtEntityGroupName1", name1 + "x"));
+
+            string details = b.Get("entgroupdetails.aspx?id=" + id2);
+            Assert.Contains("value=\"" + name2 + "\"", details);
+            b.Post("entgroupdetails.aspx?id=" + id2, details, "btnSubmit1", "txtEntityGroupName1", name2 + "R");
+            Assert.EndsWith("entitygroups.aspx", b.Location);
+            Assert.Equal(name2 + "R", Sql("SELECT entitygroupname FROM entitygroup WHERE entitygroupid = @p0", id2));
+            Assert.Contains(name2 + "R", b.Post("entitygroups.aspx", b.Get("entitygroups.aspx"), "btnSearch1", "txtEntityGroupName1", name2));
+        }
+
+        [Fact]
+        public void AGroupNameThatAnotherGroupHasIsRefused()
+        {
+            var b = Admin();
+            string name = Db.Unique("EG");
+            AddGroup(b, name);
+            string shown = b.Post("entgroupdetails.aspx", b.Get("entgroupdetails.aspx"), "btnSubmit1", "txtEntityGroupName1", name.ToUpper());
+            Assert.Contains("Another entity group has this name.", shown);
+            Assert.Null(b.Location);
+            Assert.Equal(1L, Sql("SELECT count(*) FROM entitygroup WHERE lower(entitygroupname) = lower(@p0)", name));
+        }
+    }
+}
