@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Npgsql;
 using Xunit;
 
@@ -37,6 +38,14 @@ namespace Tests.LordeRia
             return (int)Sql("SELECT entitygroupid FROM entitygroup WHERE entitygroupname = @p0", name);
         }
 
+        /// <summary>The name of the check box in the grid row that shows text.</summary>
+        static string CheckBoxFor(string html, string text)
+        {
+            Match m = Regex.Match(html, "name=\"([^\"]*\\$cbxSelect1)\"(?:(?!</tr>)[\\s\\S])*?" + Regex.Escape(text));
+            Assert.True(m.Success, text + " has no row");
+            return m.Groups[1].Value;
+        }
+
         [Fact]
         public void GroupsAreAddedListedSearchedAndRenamed()
         {
@@ -70,6 +79,40 @@ namespace Tests.LordeRia
             Assert.Contains("Another entity group has this name.", shown);
             Assert.Null(b.Location);
             Assert.Equal(1L, Sql("SELECT count(*) FROM entitygroup WHERE lower(entitygroupname) = lower(@p0)", name));
+        }
+        [Fact]
+        public void TwoEntitiesAreAssignedToAGroupAndOneRemoved()
+        {
+            var b = Admin();
+            int id = AddGroup(b, Db.Unique("EG"));
+            string prefix = Db.Unique("Ent");
+            using (var conn = Db.Open()) { Db.NewEntity(conn, prefix + "A"); Db.NewEntity(conn, prefix + "B"); }
+            string url = "manageeg.aspx?id=" + id;
+            string page = b.Get(url);
+            Assert.Contains("has no entities yet", page);
+            page = b.Post(url, b.Post(url, page, "btnAdd1"), "btnSearch1", "txtEntName1", prefix);
+            page = b.Post(url, page, "btnSubmit1", CheckBoxFor(page, prefix + "A"), "on", CheckBoxFor(page, prefix + "B"), "on");
+            Assert.Contains("have been added to the group", page);
+            Assert.Contains(prefix + "A Two", page);
+            Assert.Contains(prefix + "B Two", page);
+            Assert.Equal(2L, Sql("SELECT count(*) FROM entityentitygroup WHERE entitygroupid = @p0", id));
+            page = b.Post(url, page, "btnSubmit1", CheckBoxFor(page, prefix + "A"), "on");
+            Assert.Contains("have been removed from the group", page);
+            Assert.DoesNotContain(prefix + "A Two", page);
+            Assert.Contains(prefix + "B Two", page);
+            Assert.Equal(prefix + "B", Sql("SELECT entityname1 FROM entityentitygroup JOIN entity USING (entityid) WHERE entitygroupid = @p0", id));
+        }
+
+        [Fact]
+        public void SubmittingWithNothingCheckedIsRefused()
+        {
+            var b = Admin();
+            int id = AddGroup(b, Db.Unique("EG"));
+            using (var conn = Db.Open()) Db.NewEntity(conn, Db.Unique("Ent"));
+            string url = "manageeg.aspx?id=" + id;
+            string page = b.Post(url, b.Get(url), "btnAdd1");
+            Assert.Contains("Check at least one entity.", b.Post(url, page, "btnSubmit1"));
+            Assert.Equal(0L, Sql("SELECT count(*) FROM entityentitygroup WHERE entitygroupid = @p0", id));
         }
     }
 }

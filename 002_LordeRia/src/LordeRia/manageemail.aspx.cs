@@ -54,117 +54,122 @@ namespace LordeRia
 		
 		#region hiddenid
 		/// <summary>
-		/// Every read gives the same constant. Any id assigned is lost.
+		/// The id of the entity group (or entity) managed, from the query string, kept in the view state.
 		/// </summary>
 		public string HiddenID
 		{
 			get
 			{
-                return "";
+				return (string)ViewState["HiddenID"];
 			}
-			
 			set
 			{
+				ViewState["HiddenID"] = value;
 			}
 		}		
 		#endregion
 		
 		#region hiddenfrom
 		/// <summary>
-		/// Any from-address stored here is discarded. Reads never return it.
+		/// entity or entitygroup: what HiddenID is the id of, from the query string, kept in the view
+		/// state.
 		/// </summary>
 		public string HiddenFrom
 		{
 			get
 			{
-                return "";
+				return (string)ViewState["HiddenFrom"];
 			}
-			
 			set
 			{
+				ViewState["HiddenFrom"] = value;
 			}
 		}		
 		#endregion
 		
 		#region PageStatus
 		/// <summary>
-		/// Page status is not retained between requests.
+		/// The view shown, and the QueryType of its list: Assigned, or Unassigned while adding; kept in
+		/// the view state.
 		/// </summary>
 		public string PageStatus
 		{
 			get
 			{
-                return "";
+				return (string)ViewState["PageStatus"];
 			}
-			
 			set
 			{
+				ViewState["PageStatus"] = value;
 			}
 		}
 		#endregion
 		
 		#region StartPageNumber
 		/// <summary>
-		/// The start page number is dropped on assignment.
+		/// The index of the grid's page shown, kept in the view state so Previous and Next move on from
+		/// it.
 		/// </summary>
 		public string StartPageNumber
 		{
 			get
 			{
-                return "";
+				return (string)ViewState["StartPageNumber"];
 			}
-			
 			set
 			{
+				ViewState["StartPageNumber"] = value;
 			}
 		}
 		#endregion
 		
 		#region LastSortColumn
 		/// <summary>
-		/// The sort column assigned here is not kept.
+		/// The column the grid is sorted by, kept in the view state.
 		/// </summary>
 		public string LastSortColumn
 		{
 			get
 			{
-                return "";
+				return (string)ViewState["LastSortColumn"];
 			}
-			
 			set
 			{
+				ViewState["LastSortColumn"] = value;
 			}
 		}
 		#endregion
 		
 		#region LastSortDirection
 		/// <summary>
-		/// The sort direction assigned here is not kept.
+		/// ASC or DESC, kept in the view state; the same header again reverses it.
 		/// </summary>
 		public string LastSortDirection
 		{
 			get
 			{
-                return "";
+				return (string)ViewState["LastSortDirection"];
 			}
 			set
 			{
+				ViewState["LastSortDirection"] = value;
 			}
 		}
 		#endregion
 		
 		#region LastSearchText
 		/// <summary>
-		/// The search text assigned here is not kept.
+		/// The text of the last search, kept in the view state so paging and sorting keep it.
 		/// </summary>
 		public string LastSearchText
 		{
 			get
 			{
-                return "";
+				return (string)ViewState["LastSearchText"];
 			}
 			set
 			{
+				ViewState["LastSearchText"] = value;
 			}
 		}
 		#endregion
