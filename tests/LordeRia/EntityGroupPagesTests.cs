@@ -114,5 +114,40 @@ namespace Tests.LordeRia
             Assert.Contains("Check at least one entity.", b.Post(url, page, "btnSubmit1"));
             Assert.Equal(0L, Sql("SELECT count(*) FROM entityentitygroup WHERE entitygroupid = @p0", id));
         }
+        [Theory]
+        [InlineData("entity")]
+        [InlineData("entitygroup")]
+        public void ANewAddressIsAddedToAnEntityOrAGroupAndRemoved(string from)
+        {
+            var b = Admin();
+            int id;
+            if (from == "entity")
+                using (var conn = Db.Open()) id = Db.NewEntity(conn, Db.Unique("Ent")).EntityID;
+            else
+                id = AddGroup(b, Db.Unique("EG"));
+            string assigned = "SELECT count(*) FROM " + (from == "entity" ? "entityemail WHERE entityid" : "entitygroupemail WHERE entitygroupid")
+                + " = @p0 AND emailaddressid = (SELECT emailaddressid FROM emailaddress WHERE emailaddress = @p1)";
+            string address = Db.Unique("mail") + "@example.org", url = "manageemail.aspx?id=" + id + "&from=" + from;
+            string page = b.Post(url, b.Post(url, b.Get(url), "btnAdd1"), "btnSearch1", "txtEmailAddress1", address);
+            Assert.Matches("[Cc]hoose Add Checked", page);
+            page = b.Post(url, page, "btnSubmit1");
+            Assert.Contains("have been added to", page);
+            Assert.Contains(address, page);
+            Assert.Equal(1L, Sql(assigned, id, address));
+            page = b.Post(url, page, "btnSubmit1", CheckBoxFor(page, address), "on");
+            Assert.Contains("have been removed from", page);
+            Assert.DoesNotContain(address, page);
+            Assert.Equal(0L, Sql(assigned, id, address));
+        }
+
+        [Fact]
+        public void AnInvalidNewAddressIsRefused()
+        {
+            var b = Admin();
+            string url = "manageemail.aspx?id=" + AddGroup(b, Db.Unique("EG")) + "&from=entitygroup", address = Db.Unique("no address ");
+            string shown = b.Post(url, b.Post(url, b.Get(url), "btnAdd1"), "btnSubmit1", "txtEmailAddress1", address);
+            Assert.Contains("Enter a valid e-mail address", shown);
+            Assert.Equal(0L, Sql("SELECT count(*) FROM emailaddress WHERE emailaddress = @p0", address));
+        }
     }
 }

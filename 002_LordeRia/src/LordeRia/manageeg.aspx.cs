@@ -264,7 +264,7 @@ namespace LordeRia
 			LastSearchText = searchFilter = searchText;
 			recordCount = entityGroup.GetEntityListCount(connection, dbAccess, PageStatus);
 			resultsTable = entityGroup.GetEntityList(connection, dbAccess, new DataTable(), 0, 0, LastSortDirection, searchFilter, " ", PageStatus);
-			string found = resultsTable.Rows.Count > 0 ? (searchFilter == "" ? "Found" : "SearchFound") : (recordCount > 0 ? "SearchNotFound" : "NotFound");
+			string found = resultsTable.Rows.Count > 0 ? (searchFilter == "" ? "Found" : "SearchFound") : (recordCount > 0 && searchFilter != "" ? "SearchNotFound" : "NotFound");
 			lblEntGroupDesc1.Text = String.Format(labels.GetLabel("ManageEG" + PageStatus + found), HttpUtility.HtmlEncode(entityGroup.EntityGroupName));
 			sortExpression = LastSortColumn + " " + LastSortDirection;
 			resultsTable.DefaultView.Sort = sortExpression;
@@ -289,7 +289,6 @@ namespace LordeRia
         private void SetEditMode(bool editing, string searchText)
 		{
 			PageStatus = editing ? "Unassigned" : "Assigned";
-			Master.PageTitle = String.Format(labels.GetLabel("ManageEG" + PageStatus + "MasterPageTitle"), entityGroup.EntityGroupName);
 			btnAdd1.Visible = !editing;
 			btnCancel2.Visible = editing;
 			btnSubmit1.Text = labels.GetLabel(editing ? "ManageEGAssignButton" : "ManageEGUnassignButton");
@@ -359,6 +358,15 @@ namespace LordeRia
 			vcustGridview2.ErrorMessage = labels.GetLabel("ManageEGNothingChecked");
 			lnkPrevious.Text = labels.GetLabel("ManageEGPrevious");
 			lnkNext.Text = labels.GetLabel("ManageEGNext");
+		}
+
+        /// <summary>
+        /// The title names the view shown, after every post-back.
+        /// </summary>
+		protected override void OnPreRender(EventArgs e)
+		{
+			Master.PageTitle = String.Format(labels.GetLabel("ManageEG" + PageStatus + "MasterPageTitle"), entityGroup.EntityGroupName);
+			base.OnPreRender(e);
 		}
 
 		protected override void OnUnload(EventArgs e)
