@@ -149,5 +149,33 @@ namespace Tests.LordeRia
             Assert.Contains("Enter a valid e-mail address", shown);
             Assert.Equal(0L, Sql("SELECT count(*) FROM emailaddress WHERE emailaddress = @p0", address));
         }
+        [Theory]
+        [InlineData("entitygroup")]
+        [InlineData("entity")]
+        public void AUserGroupIsGivenAccessAndHasItTakenAway(string from)
+        {
+            var b = Admin();
+            int entityId, id;
+            using (var conn = Db.Open()) entityId = Db.NewEntity(conn, Db.Unique("Ent")).EntityID;
+            if (from == "entity")
+                id = entityId;
+            else
+                Sql("INSERT INTO entityentitygroup VALUES (@p0, @p1)", id = AddGroup(b, Db.Unique("EG")), entityId);
+            // The users issue writes the user group pages: the group goes straight into the database.
+            string userGroup = Db.Unique("UG");
+            int userGroupId = (int)Sql("INSERT INTO usergroup (usergroupname) VALUES (@p0) RETURNING usergroupid", userGroup);
+            string access = "SELECT count(*) FROM entityusergroupaccess WHERE usergroupid = @p0 AND entityid = @p1 AND entitygroupid IS "
+                + (from == "entity" ? "NULL" : "NOT NULL");
+            string url = "managessg.aspx?id=" + id + "&from=" + from;
+            string page = b.Post(url, b.Post(url, b.Get(url), "btnAdd1"), "btnSearch1", "txtUUGName1", userGroup);
+            page = b.Post(url, page, "btnSubmit1", CheckBoxFor(page, userGroup), "on");
+            Assert.Contains("may now reach the files of", page);
+            Assert.Contains(userGroup, page);
+            Assert.Equal(1L, Sql(access, userGroupId, entityId));
+            page = b.Post(url, page, "btnSubmit1", CheckBoxFor(page, userGroup), "on");
+            Assert.Contains("may no longer reach the files of", page);
+            Assert.DoesNotContain(userGroup, page);
+            Assert.Equal(0L, Sql(access, userGroupId, entityId));
+        }
     }
 }
