@@ -12,6 +12,7 @@ for p in 002_LordeRia/LordeRia.csproj stubs/SqlServer/SqlServer.csproj; do
 done
 site="$PWD/002_LordeRia/src/LordeRia"
 run=$(mktemp -d /tmp/lorderia-web.XXXXXX)
+chmod 755 "$run"  # nginx's workers keep a large post body in $run/body
 pids=""
 stop() {
   trap - INT TERM EXIT

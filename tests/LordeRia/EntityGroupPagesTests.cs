@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Text.RegularExpressions;
 using Npgsql;
 using Xunit;
@@ -67,6 +68,23 @@ namespace Tests.LordeRia
             Assert.EndsWith("entitygroups.aspx", b.Location);
             Assert.Equal(name2 + "R", Sql("SELECT entitygroupname FROM entitygroup WHERE entitygroupid = @p0", id2));
             Assert.Contains(name2 + "R", b.Post("entitygroups.aspx", b.Get("entitygroups.aspx"), "btnSearch1", "txtEntityGroupName1", name2));
+        }
+
+        [Fact]
+        public void TheGroupsArePagedByTenAndAHeaderReversesTheirOrder()
+        {
+            var b = Admin();
+            string prefix = Db.Unique("PG");
+            for (int i = 0; i < 11; i++)
+                Sql("INSERT INTO entitygroup (entitygroupname) VALUES (@p0)", prefix + i.ToString("00"));
+            string page = b.Post("entitygroups.aspx", b.Get("entitygroups.aspx"), "btnSearch1", "txtEntityGroupName1", prefix);
+            Assert.Equal(10, Regex.Matches(page, "<td>" + prefix).Count);
+            Assert.DoesNotContain("lnkPrevious", page);
+            page = b.Post("entitygroups.aspx", page, null, "__EVENTTARGET", "ctl00$ContentPlaceHolder1$lnkNext");
+            Assert.Equal(prefix + "10", Assert.Single(Regex.Matches(page, "<td>(" + prefix + "..)<").Cast<Match>()).Groups[1].Value);
+            Assert.DoesNotContain("lnkNext", page);
+            page = b.Post("entitygroups.aspx", page, null, "__EVENTTARGET", "ctl00$ContentPlaceHolder1$gvEntityGroups1", "__EVENTARGUMENT", "Sort$strEntityGroupName");
+            Assert.Matches("<td>" + prefix + "10<(.|\\n)*<td>" + prefix + "09<", page);
         }
 
         [Fact]
