@@ -58,8 +58,9 @@ namespace LordeRia
 		{
 			get
 			{
-				return (string)ViewState["StartPageNumber"];
+                return (string)ViewState["StartPageNumber"];
 			}
+			
 			set
 			{
 				ViewState["StartPageNumber"] = value;
@@ -75,7 +76,7 @@ namespace LordeRia
 		{
 			get
 			{
-				return (string)ViewState["LastSortColumn"];
+                return (string)ViewState["LastSortColumn"];
 			}
 			set
 			{
@@ -92,7 +93,7 @@ namespace LordeRia
 		{
 			get
 			{
-				return (string)ViewState["LastSortDirection"];
+                return (string)ViewState["LastSortDirection"];
 			}
 			set
 			{
@@ -109,7 +110,7 @@ namespace LordeRia
 		{
 			get
 			{
-				return (string)ViewState["LastSearchText"];
+                return (string)ViewState["LastSearchText"];
 			}
 			set
 			{

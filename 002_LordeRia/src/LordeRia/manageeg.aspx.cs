@@ -63,8 +63,9 @@ namespace LordeRia
 		{
 			get
 			{
-				return (string)ViewState["HiddenID"];
+                return (string)ViewState["HiddenID"];
 			}
+			
 			set
 			{
 				ViewState["HiddenID"] = value;
@@ -81,8 +82,9 @@ namespace LordeRia
 		{
 			get
 			{
-				return (string)ViewState["PageStatus"];
+                return (string)ViewState["PageStatus"];
 			}
+			
 			set
 			{
 				ViewState["PageStatus"] = value;
@@ -99,8 +101,9 @@ namespace LordeRia
 		{
 			get
 			{
-				return (string)ViewState["StartPageNumber"];
+                return (string)ViewState["StartPageNumber"];
 			}
+			
 			set
 			{
 				ViewState["StartPageNumber"] = value;
@@ -116,8 +119,9 @@ namespace LordeRia
 		{
 			get
 			{
-				return (string)ViewState["LastSortColumn"];
+                return (string)ViewState["LastSortColumn"];
 			}
+			
 			set
 			{
 				ViewState["LastSortColumn"] = value;
@@ -133,7 +137,7 @@ namespace LordeRia
 		{
 			get
 			{
-				return (string)ViewState["LastSortDirection"];
+                return (string)ViewState["LastSortDirection"];
 			}
 			set
 			{
@@ -150,7 +154,7 @@ namespace LordeRia
 		{
 			get
 			{
-				return (string)ViewState["LastSearchText"];
+                return (string)ViewState["LastSearchText"];
 			}
 			set
 			{

@@ -55,14 +55,16 @@ namespace LordeRia
 		
 		#region hiddenid
 		/// <summary>
-		/// The id of the entity group (or entity) managed, from the query string, kept in the view state.
+		/// The id of the entity or entity group managed, from the query string, kept in the view
+		/// state.
 		/// </summary>
 		public string HiddenID
 		{
 			get
 			{
-				return (string)ViewState["HiddenID"];
+                return (string)ViewState["HiddenID"];
 			}
+			
 			set
 			{
 				ViewState["HiddenID"] = value;
@@ -79,8 +81,9 @@ namespace LordeRia
 		{
 			get
 			{
-				return (string)ViewState["HiddenFrom"];
+                return (string)ViewState["HiddenFrom"];
 			}
+			
 			set
 			{
 				ViewState["HiddenFrom"] = value;
@@ -97,8 +100,9 @@ namespace LordeRia
 		{
 			get
 			{
-				return (string)ViewState["PageStatus"];
+                return (string)ViewState["PageStatus"];
 			}
+			
 			set
 			{
 				ViewState["PageStatus"] = value;
@@ -115,8 +119,9 @@ namespace LordeRia
 		{
 			get
 			{
-				return (string)ViewState["StartPageNumber"];
+                return (string)ViewState["StartPageNumber"];
 			}
+			
 			set
 			{
 				ViewState["StartPageNumber"] = value;
@@ -132,8 +137,9 @@ namespace LordeRia
 		{
 			get
 			{
-				return (string)ViewState["LastSortColumn"];
+                return (string)ViewState["LastSortColumn"];
 			}
+			
 			set
 			{
 				ViewState["LastSortColumn"] = value;
@@ -149,7 +155,7 @@ namespace LordeRia
 		{
 			get
 			{
-				return (string)ViewState["LastSortDirection"];
+                return (string)ViewState["LastSortDirection"];
 			}
 			set
 			{
@@ -166,7 +172,7 @@ namespace LordeRia
 		{
 			get
 			{
-				return (string)ViewState["LastSearchText"];
+                return (string)ViewState["LastSearchText"];
 			}
 			set
 			{

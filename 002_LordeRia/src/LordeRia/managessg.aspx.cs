@@ -56,14 +56,16 @@ namespace LordeRia
 		
 		#region hiddenid
 		/// <summary>
-		/// The id of the entity group (or entity) managed, from the query string, kept in the view state.
+		/// The id of the entity or entity group managed, from the query string, kept in the view
+		/// state.
 		/// </summary>
 		public string HiddenID
 		{
 			get
 			{
-				return (string)ViewState["HiddenID"];
+                return (string)ViewState["HiddenID"];
 			}
+			
 			set
 			{
 				ViewState["HiddenID"] = value;
@@ -80,8 +82,9 @@ namespace LordeRia
 		{
 			get
 			{
-				return (string)ViewState["HiddenFrom"];
+                return (string)ViewState["HiddenFrom"];
 			}
+			
 			set
 			{
 				ViewState["HiddenFrom"] = value;
@@ -98,8 +101,9 @@ namespace LordeRia
 		{
 			get
 			{
-				return (string)ViewState["PageStatus"];
+                return (string)ViewState["PageStatus"];
 			}
+			
 			set
 			{
 				ViewState["PageStatus"] = value;
@@ -114,10 +118,11 @@ namespace LordeRia
 		/// </summary>
 		public string StartPageNumber
 		{
-			get
+			get 
 			{
-				return (string)ViewState["StartPageNumber"];
+                return (string)ViewState["StartPageNumber"];
 			}
+			
 			set
 			{
 				ViewState["StartPageNumber"] = value;
@@ -133,8 +138,9 @@ namespace LordeRia
 		{
 			get
 			{
-				return (string)ViewState["LastSortColumn"];
+                return (string)ViewState["LastSortColumn"];
 			}
+			
 			set
 			{
 				ViewState["LastSortColumn"] = value;
@@ -150,8 +156,9 @@ namespace LordeRia
 		{
 			get
 			{
-				return (string)ViewState["LastSortDirection"];
+                return (string)ViewState["LastSortDirection"];
 			}
+			
 			set
 			{
 				ViewState["LastSortDirection"] = value;
@@ -164,11 +171,11 @@ namespace LordeRia
 		/// <summary>
 		/// The text of the last search, kept in the view state so paging and sorting keep it.
 		/// </summary>
-		public string LastSearchText
+        public string LastSearchText
 		{
 			get
 			{
-				return (string)ViewState["LastSearchText"];
+                return (string)ViewState["LastSearchText"];
 			}
 			set
 			{
