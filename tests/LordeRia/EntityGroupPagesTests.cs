@@ -88,6 +88,20 @@ namespace Tests.LordeRia
         }
 
         [Fact]
+        public void AUserWhoIsNoAdministratorIsSentToNoAccess()
+        {
+            string userName = Db.Unique("plain");
+            Db.NewUser("User", userName, "Plain1234");
+            var b = new Browser();
+            b.SignIn(userName, "Plain1234");
+            foreach (string page in new[] { "entitygroups.aspx", "entgroupdetails.aspx", "manageeg.aspx?id=1", "manageemail.aspx?id=1", "managessg.aspx?id=1" })
+            {
+                b.Get(page);
+                Assert.EndsWith("noaccess.aspx", b.Location);
+            }
+        }
+
+        [Fact]
         public void AGroupNameThatAnotherGroupHasIsRefused()
         {
             var b = Admin();
