@@ -545,15 +545,9 @@ CREATE TABLE filesxentities (
   uploadtype int NOT NULL DEFAULT 1,
   isdeleted int NOT NULL DEFAULT 0);
 
--- The user-group members of the users issue (its users.sql makes them): made here until that is on main.
-CREATE TABLE IF NOT EXISTS usergroupuser (
-  usergroupid int NOT NULL REFERENCES usergroup,
-  userid int NOT NULL REFERENCES users,
-  PRIMARY KEY (usergroupid, userid));
-
 -- The live entities whose files the user reaches: access rows for the user or a group of the user,
 -- given for the entity or through an entity group that still holds it; with p_upload = 1 only those
--- the user may upload to. In plpgsql, whose body is not checked before users.sql is loaded.
+-- the user may upload to. In plpgsql, whose body is not checked before users.sql (usergroupuser) is loaded.
 CREATE FUNCTION userentities(p_userid int, p_upload int) RETURNS SETOF int AS $$
 BEGIN
   RETURN QUERY SELECT DISTINCT a.entityid FROM entityusergroupaccess a JOIN entity e ON e.entityid = a.entityid AND e.isdeleted = 0
