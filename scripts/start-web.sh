@@ -12,6 +12,7 @@ for p in 002_LordeRia/LordeRia.csproj stubs/SqlServer/SqlServer.csproj; do
 done
 site="$PWD/002_LordeRia/src/LordeRia"
 run=$(mktemp -d /tmp/lorderia-web.XXXXXX)
+mkdir -p "$site/App_Data"  # the files' folder, web.config's FilesFolder
 pids=""
 stop() {
   trap - INT TERM EXIT
@@ -35,6 +36,7 @@ events {}
 http {
   access_log off;
   client_body_temp_path $run/body;
+  client_body_buffer_size 1m;  # post-backs stay in memory: the workers may not write into $run
   fastcgi_temp_path $run/fastcgi;
   proxy_temp_path $run/proxy;
   uwsgi_temp_path $run/uwsgi;

@@ -547,9 +547,13 @@ CREATE TABLE filesxentities (
 
 -- The live entities whose files the user reaches: access rows for the user or a group of the user,
 -- given for the entity or through an entity group that still holds it; with p_upload = 1 only those
--- the user may upload to. In plpgsql, whose body is not checked before users.sql (usergroupuser) is loaded.
+-- the user may upload to; a system administrator reaches every one. In plpgsql, whose body is not
+-- checked before users.sql (usergroupuser) is loaded.
 CREATE FUNCTION userentities(p_userid int, p_upload int) RETURNS SETOF int AS $$
 BEGIN
+  IF EXISTS (SELECT 1 FROM users WHERE userid = p_userid AND issystemadmin = 1) THEN
+    RETURN QUERY SELECT entityid FROM entity WHERE isdeleted = 0; RETURN;
+  END IF;
   RETURN QUERY SELECT DISTINCT a.entityid FROM entityusergroupaccess a JOIN entity e ON e.entityid = a.entityid AND e.isdeleted = 0
   WHERE (a.userid = p_userid OR a.usergroupid IN (SELECT g.usergroupid FROM usergroupuser g WHERE g.userid = p_userid))
     AND (a.entitygroupid IS NULL OR EXISTS (SELECT 1 FROM entityentitygroup x WHERE x.entitygroupid = a.entitygroupid AND x.entityid = a.entityid))
@@ -585,4 +589,18 @@ RETURNS TABLE ("FilesXEntitiesID" int, "FileID" int, "OriginalFileName" text, "S
       AND f.filesize >= coalesce(p_startfilesize, 0) AND (p_endfilesize IS NULL OR f.filesize <= p_endfilesize)
       AND (coalesce(jsonb_array_length(p_tmp_uploadtype), 0) = 0 OR x.uploadtype IN (SELECT tvpids(p_tmp_uploadtype)))) r
   ORDER BY CASE WHEN isdesc(p_orderbydirection) THEN r.k END DESC, CASE WHEN NOT isdesc(p_orderbydirection) THEN r.k END, r.id
+$$ LANGUAGE sql;
+
+-- download.aspx: the file of the link copied to the entity as a link of the upload type given, unless
+-- the file is there already; the link deleted (flagged).
+CREATE FUNCTION filesxentitiesassign(p_filesxentitiesid int, p_entityid int, p_uploadtype int, OUT return_value int) AS $$
+  INSERT INTO filesxentities (fileid, entityid, uploadtype)
+    SELECT fileid, p_entityid, p_uploadtype FROM filesxentities x WHERE filesxentitiesid = p_filesxentitiesid
+      AND NOT EXISTS (SELECT 1 FROM filesxentities y WHERE y.fileid = x.fileid AND y.entityid = p_entityid AND y.isdeleted = 0);
+  SELECT 0
+$$ LANGUAGE sql;
+
+CREATE FUNCTION filesxentitiesdelete(p_filesxentitiesid int, OUT return_value int) AS $$
+  UPDATE filesxentities SET isdeleted = 1 WHERE filesxentitiesid = p_filesxentitiesid;
+  SELECT 0
 $$ LANGUAGE sql;

@@ -190,3 +190,19 @@ INSERT INTO report (reportid, reportname, description, isforadminsonly) VALUES
   (1, 'File Uploads', 'The files uploaded, by date, size, entity and user.', 0),
   (2, 'File Access', 'Who downloaded or uploaded which files, and when.', 0),
   (3, 'Sign-ins', 'Who signed in to the site, and when.', 1);
+
+-- download.aspx
+INSERT INTO labels (labelname, labeltext) VALUES
+  ('DownloadTitle', 'Files'),
+  ('DownloadFilesFound', 'The files you may download: choose a file''s name to download it.'),
+  ('DownloadFilesNotFound', 'No files were found.'),
+  ('DownloadAssignSelect', 'Check the entities to give the files to, then choose Assign to Entities.'),
+  ('DownloadEntitiesNotFound', 'There is no entity you may give files to.'),
+  ('DownloadAssigned', 'The files were assigned.'),
+  ('DownloadDeleted', 'The files were deleted.'),
+  ('DownloadNameInvalid', 'Search by letters, digits, spaces and the characters _ . , '' & ( ) / -.'),
+  ('DownloadDateInvalid', 'Enter a date such as 2026-01-31.'),
+  ('DownloadEndBeforeStart', 'The end date is before the start date.'),
+  ('DownloadSizeInvalid', 'A size is a whole number of KB.'),
+  ('DownloadNoFileChecked', 'Check at least one file.'),
+  ('DownloadNoEntityChecked', 'Check at least one entity.');

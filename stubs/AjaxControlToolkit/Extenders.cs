@@ -11,5 +11,6 @@ namespace AjaxControlToolkit
 
     public class CalendarExtender : Control
     {
+        public string TargetControlID { get; set; }
     }
 }
