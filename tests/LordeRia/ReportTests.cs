@@ -194,6 +194,7 @@ namespace Tests.LordeRia
         [Fact]
         public void CanAccessReportLetsInAdministratorsAndThoseGivenANotAdminOnlyReport()
         {
+            ClientConfig.Restore();
             var report = new Report();
             var admin = new User { UserName = "admin" };
             using (var conn = Db.Open())

@@ -279,6 +279,11 @@ namespace LordeRia
 			resultsTable.Columns.Add("UserID", typeof(int));
 			resultsTable.Columns.Add("Name", typeof(string));
 			resultsTable = report.GetUserAndUserGroupList(connection, dbAccess, resultsTable, searchFilter, "", 0, 0, LastSortDirection, PageStatus);
+			// A row is a user group or a user: the other id, null, is kept as 0 in the grid's keys.
+			foreach (DataRow row in resultsTable.Rows)
+			{
+				row[row.IsNull("UserGroupID") ? "UserGroupID" : "UserID"] = 0;
+			}
 			string found = resultsTable.Rows.Count > 0 ? (searchFilter == "" ? "Found" : "SearchFound") : (recordCount > 0 && searchFilter != "" ? "SearchNotFound" : "NotFound");
 			lblReportDesc1.Text = String.Format(labels.GetLabel("ManageReport" + PageStatus + found), HttpUtility.HtmlEncode(report.ReportName));
 			sortExpression = LastSortColumn + " " + LastSortDirection;
@@ -348,7 +353,7 @@ namespace LordeRia
 				if (((CheckBox)row.FindControl("cbxSelect1")).Checked)
 				{
 					DataKey key = gvReport1.DataKeys[row.RowIndex];
-					uug.Rows.Add(key["UserGroupID"], key["UserID"], row.Cells[1].Text);
+					uug.Rows.Add((int)key["UserGroupID"] == 0 ? DBNull.Value : key["UserGroupID"], (int)key["UserID"] == 0 ? DBNull.Value : key["UserID"], row.Cells[1].Text);
 				}
 			}
 			return uug;
