@@ -153,6 +153,10 @@ namespace Tests.LordeRia
                 Assert.DoesNotContain("Succeeded", text);
                 Assert.DoesNotContain(other, text);
             }
+            string page = b.Post("report3.aspx", b.Get("report3.aspx"), "btnSubmit1", "txtStartAccessDate1", today,
+                "txtEndAccessDate1", today, "sltLoginStatus1", "Succeeded", "txtLastName1", Db.Unique("Nobody"));
+            Assert.Contains("No rows match these criteria: no report was made.", page);
+            Assert.Null(b.Location);
         }
 
         [Theory]

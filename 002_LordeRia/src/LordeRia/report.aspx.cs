@@ -12,7 +12,7 @@ namespace LordeRia
 {
     /// <summary>
     /// Plain data holder for a report row, plus helpers that take the caller's connection and
-    /// DBAccess instead of opening their own.
+    /// DBAccess instead of opening their own (CanAccessReport, given none, opens its own).
     /// </summary>
     public class Report
     {

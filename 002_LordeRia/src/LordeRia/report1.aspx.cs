@@ -21,8 +21,7 @@ namespace LordeRia
         string strValidationError;
         DataTable dtUUG;
         /// <summary>
-        /// Until a handler assigns them, both dates keep DateTime.MinValue, because Page_Load and
-        /// the validators are empty.
+        /// The dates of the criteria, which the date validators read.
         /// </summary>
         DateTime dtStartDate1;
         DateTime dtEndDate1;

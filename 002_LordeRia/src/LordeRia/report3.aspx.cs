@@ -21,8 +21,7 @@ namespace LordeRia
         string strValidationError;
         DataTable dtUUG;
         /// <summary>
-        /// The start and end dates stay DateTime.MinValue, because no method on this page assigns
-        /// them.
+        /// The dates of the criteria, which the date validators read.
         /// </summary>
         DateTime dtStartDate1;
         DateTime dtEndDate1;
