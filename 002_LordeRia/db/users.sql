@@ -139,3 +139,197 @@ INSERT INTO report (reportid, reportname, description, isforadminsonly) VALUES
   (1, 'File Uploads', 'The files uploaded, by date, size, entity and user.', 0),
   (2, 'File Access', 'Who downloaded or uploaded which files, and when.', 0),
   (3, 'Sign-ins', 'Who signed in to the site, and when.', 1);
+
+-- The stored procedures of LordeRia.UserGroup (usp_*; the lists page from p_intstartrowindex,
+-- p_intmaximumrows of them (0: all), each row with the whole count in "totalItems") and of
+-- DravaNo.User's adding and deleting of users (User*).
+
+-- A deleted user no longer signs in.
+CREATE OR REPLACE FUNCTION userlogin(p_username text, p_password text)
+RETURNS TABLE("UserID" int, "UserName" text, "FirstName" text, "LastName" text, "IsSystemAdmin" int, "AgreedToMSA" int) AS
+$$ SELECT userid, username, firstname, lastname, issystemadmin, agreedtomsa FROM users
+   WHERE lower(username) = lower(p_username) AND password = passwordhash(p_username, p_password) AND isdeleted = 0 $$ LANGUAGE sql;
+
+-- 0 and the new UserID, or 1 when the user name is taken.
+CREATE FUNCTION useradd(INOUT p_userid int, p_username text, p_lastname text, OUT return_value int) AS $$
+BEGIN
+  IF EXISTS (SELECT 1 FROM users WHERE lower(username) = lower(trim(p_username))) THEN
+    p_userid := NULL; return_value := 1; RETURN;
+  END IF;
+  INSERT INTO users (username, lastname) VALUES (trim(p_username), trim(p_lastname)) RETURNING userid INTO p_userid;
+  return_value := 0;
+END $$ LANGUAGE plpgsql;
+
+CREATE FUNCTION usercandelete(p_userid int) RETURNS TABLE ("CanDelete" int) AS
+$$ SELECT count(*)::int FROM users WHERE userid = p_userid AND isdeleted = 0 $$ LANGUAGE sql;
+
+-- Flags the user deleted and takes them out of their groups and access rows: 0, or 1 when there
+-- is no live user of that id.
+CREATE FUNCTION userdelete(p_userid int, OUT return_value int) AS $$
+BEGIN
+  UPDATE users SET isdeleted = 1 WHERE userid = p_userid AND isdeleted = 0;
+  IF NOT FOUND THEN return_value := 1; RETURN; END IF;
+  DELETE FROM usergroupuser WHERE userid = p_userid;
+  DELETE FROM entityusergroupaccess WHERE userid = p_userid;
+  DELETE FROM reportusergroupaccess WHERE userid = p_userid;
+  return_value := 0;
+END $$ LANGUAGE plpgsql;
+
+CREATE FUNCTION usp_getusergroups(p_intusergroupid int)
+RETURNS TABLE ("intUserGroupID" int, "strUserGroupName" text, "strDescription" text, "isDeleted" int,
+  "dateEntered" timestamp, "dateLastModified" timestamp, "totalUsers" int) AS $$
+  SELECT g.usergroupid, g.usergroupname, g.description, g.isdeleted, g.dateentered, g.datelastmodified,
+    (SELECT count(*)::int FROM usergroupuser x WHERE x.usergroupid = g.usergroupid)
+  FROM usergroup g WHERE g.usergroupid = p_intusergroupid AND g.isdeleted = 0
+$$ LANGUAGE sql;
+
+CREATE FUNCTION usp_getusergroupbyusergroupname(p_strusergroupname text) RETURNS TABLE ("intUserGroupID" int) AS $$
+  SELECT usergroupid FROM usergroup WHERE isdeleted = 0 AND lower(usergroupname) = lower(trim(p_strusergroupname))
+$$ LANGUAGE sql;
+
+-- 0 and the new id, or 1 when a live group of that name is there already.
+CREATE FUNCTION usp_addusergroup(INOUT p_intusergroupid int, p_strusergroupname text, p_strdescription text,
+  OUT return_value int) AS $$
+BEGIN
+  IF EXISTS (SELECT 1 FROM usp_getusergroupbyusergroupname(p_strusergroupname)) THEN
+    p_intusergroupid := NULL; return_value := 1; RETURN;
+  END IF;
+  INSERT INTO usergroup (usergroupname, description) VALUES (trim(p_strusergroupname), coalesce(p_strdescription, ''))
+  RETURNING usergroupid INTO p_intusergroupid;
+  return_value := 0;
+END $$ LANGUAGE plpgsql;
+
+-- 0, or 1 when there is no such live group or another live group has the name.
+CREATE FUNCTION usp_updateusergroup(p_intusergroupid int, p_strusergroupname text, p_strdescription text,
+  OUT return_value int) AS $$
+BEGIN
+  UPDATE usergroup SET usergroupname = trim(p_strusergroupname), description = coalesce(p_strdescription, ''),
+    datelastmodified = localtimestamp
+  WHERE usergroupid = p_intusergroupid AND isdeleted = 0
+    AND NOT EXISTS (SELECT 1 FROM usp_getusergroupbyusergroupname(p_strusergroupname) n WHERE n."intUserGroupID" <> p_intusergroupid);
+  return_value := CASE WHEN FOUND THEN 0 ELSE 1 END;
+END $$ LANGUAGE plpgsql;
+
+-- The members that keep the group from being deleted.
+CREATE FUNCTION usp_candeleteusergroup(p_intusergroupid int) RETURNS TABLE ("intUserID" int) AS $$
+  SELECT userid FROM usergroupuser WHERE usergroupid = p_intusergroupid
+$$ LANGUAGE sql;
+
+-- Flags the group deleted and drops its access rows: 0, or 1 when there is no live group of that id.
+CREATE FUNCTION usp_deleteusergroup(p_intusergroupid int, OUT return_value int) AS $$
+BEGIN
+  UPDATE usergroup SET isdeleted = 1, datelastmodified = localtimestamp WHERE usergroupid = p_intusergroupid AND isdeleted = 0;
+  IF NOT FOUND THEN return_value := 1; RETURN; END IF;
+  DELETE FROM entityusergroupaccess WHERE usergroupid = p_intusergroupid;
+  DELETE FROM reportusergroupaccess WHERE usergroupid = p_intusergroupid;
+  return_value := 0;
+END $$ LANGUAGE plpgsql;
+
+-- The live groups whose name starts with p_strusergroupname, by name.
+CREATE FUNCTION usp_getusergrouplist(p_strusergroupname text, p_intstartrowindex int DEFAULT 0, p_intmaximumrows int DEFAULT 0,
+  p_strorderbydirection text DEFAULT 'ASC')
+RETURNS TABLE ("intUserGroupID" int, "strUserGroupName" text, "strDescription" text, "totalUsers" int, "totalItems" int) AS $$
+  SELECT g.usergroupid, g.usergroupname, g.description,
+    (SELECT count(*)::int FROM usergroupuser x WHERE x.usergroupid = g.usergroupid), (count(*) OVER ())::int
+  FROM usergroup g WHERE g.isdeleted = 0 AND namematch(g.usergroupname, p_strusergroupname)
+  ORDER BY CASE WHEN isdesc(p_strorderbydirection) THEN g.usergroupname END DESC,
+    CASE WHEN NOT isdesc(p_strorderbydirection) THEN g.usergroupname END, g.usergroupid
+  OFFSET coalesce(p_intstartrowindex, 0) LIMIT pagelimit(p_intmaximumrows)
+$$ LANGUAGE sql;
+
+-- Live users in the group ('Assigned'), not in it ('Unassigned'), or all, by user name and last
+-- name, sorted by the column named.
+CREATE FUNCTION usp_getuserlistbyusernamelastname(p_intusergroupid int, p_strusername text, p_strlastname text,
+  p_strquerytype text, p_intstartrowindex int DEFAULT 0, p_intmaximumrows int DEFAULT 0,
+  p_strsortcolumn text DEFAULT NULL, p_strorderbydirection text DEFAULT 'ASC')
+RETURNS TABLE ("intUserID" int, "strUserName" text, "strFirstName" text, "strLastName" text, "intIsSystemAdmin" int,
+  "strEmailAddress" text, "totalItems" int) AS $$
+  SELECT userid, coalesce(username, ''), firstname, lastname, issystemadmin, emailaddress, (count(*) OVER ())::int FROM (
+    SELECT u.*, CASE lower(coalesce(p_strsortcolumn, '')) WHEN 'strusername' THEN lower(coalesce(u.username, ''))
+      WHEN 'strfirstname' THEN lower(u.firstname) WHEN 'intissystemadmin' THEN u.issystemadmin::text
+      ELSE lower(u.lastname) END s
+    FROM users u WHERE u.isdeleted = 0 AND namematch(coalesce(u.username, ''), p_strusername) AND namematch(u.lastname, p_strlastname)
+      AND CASE lower(coalesce(p_strquerytype, ''))
+        WHEN 'assigned' THEN EXISTS (SELECT 1 FROM usergroupuser x WHERE x.userid = u.userid AND x.usergroupid = p_intusergroupid)
+        WHEN 'unassigned' THEN NOT EXISTS (SELECT 1 FROM usergroupuser x WHERE x.userid = u.userid AND x.usergroupid = p_intusergroupid)
+        ELSE true END) u
+  ORDER BY CASE WHEN isdesc(p_strorderbydirection) THEN s END DESC, CASE WHEN NOT isdesc(p_strorderbydirection) THEN s END, userid
+  OFFSET coalesce(p_intstartrowindex, 0) LIMIT pagelimit(p_intmaximumrows)
+$$ LANGUAGE sql;
+
+CREATE FUNCTION usp_addusergroupuser(p_intusergroupid int, p_intuserid int, OUT return_value int) AS $$
+  INSERT INTO usergroupuser VALUES (p_intusergroupid, p_intuserid) ON CONFLICT DO NOTHING;
+  SELECT 0
+$$ LANGUAGE sql;
+
+CREATE FUNCTION usp_deleteusergroupuser(p_intusergroupid int, p_intuserid int, OUT return_value int) AS $$
+  DELETE FROM usergroupuser WHERE usergroupid = p_intusergroupid AND userid = p_intuserid;
+  SELECT 0
+$$ LANGUAGE sql;
+
+-- Entities (by their two names) and entity groups (by the first name only) whose files the group
+-- may reach ('Assigned': an access row of the group for the entity, or for the entity group),
+-- may not ('Unassigned'), or all.
+CREATE FUNCTION usp_getentityandentitygrouplist(p_intusergroupid int, p_strsearchname text, p_strsearchname2 text,
+  p_strquerytype text, p_intstartrowindex int DEFAULT 0, p_intmaximumrows int DEFAULT 0, p_strorderbydirection text DEFAULT 'ASC')
+RETURNS TABLE ("intEntityID" int, "intEntityGroupID" int, "strName" text, "totalItems" int) AS $$
+  SELECT e, g, n, (count(*) OVER ())::int FROM (
+    SELECT e.entityid, NULL::int, trim(e.entityname1 || ' ' || e.entityname2), EXISTS (SELECT 1 FROM entityusergroupaccess a
+      WHERE a.entityid = e.entityid AND a.entitygroupid IS NULL AND a.usergroupid = p_intusergroupid)
+    FROM entity e WHERE e.isdeleted = 0 AND namematch(e.entityname1, p_strsearchname) AND namematch(e.entityname2, p_strsearchname2)
+    UNION ALL
+    SELECT NULL, g.entitygroupid, g.entitygroupname, EXISTS (SELECT 1 FROM entityusergroupaccess a
+      WHERE a.entitygroupid = g.entitygroupid AND a.usergroupid = p_intusergroupid)
+    FROM entitygroup g WHERE g.isdeleted = 0 AND namematch(g.entitygroupname, p_strsearchname)
+      AND coalesce(trim(p_strsearchname2), '') = '') l (e, g, n, assigned)
+  WHERE CASE lower(coalesce(p_strquerytype, '')) WHEN 'assigned' THEN assigned WHEN 'unassigned' THEN NOT assigned ELSE true END
+  ORDER BY CASE WHEN isdesc(p_strorderbydirection) THEN n END DESC, CASE WHEN NOT isdesc(p_strorderbydirection) THEN n END, g, e
+  OFFSET coalesce(p_intstartrowindex, 0) LIMIT pagelimit(p_intmaximumrows)
+$$ LANGUAGE sql;
+
+-- Access of the group to an entity, or to each entity of an entity group, as managessg gives it.
+CREATE FUNCTION usp_addusergroupfileaccess(p_intusergroupid int, p_intentityid int, p_intentitygroupid int,
+  OUT return_value int) AS $$
+  INSERT INTO entityusergroupaccess (entitygroupid, entityid, usergroupid)
+    SELECT p_intentitygroupid, x.entityid, p_intusergroupid
+    FROM (SELECT p_intentityid WHERE p_intentitygroupid IS NULL
+          UNION SELECT entityid FROM entityentitygroup WHERE entitygroupid = p_intentitygroupid) x (entityid)
+    WHERE NOT EXISTS (SELECT 1 FROM entityusergroupaccess a WHERE a.usergroupid = p_intusergroupid
+      AND a.entityid = x.entityid AND a.entitygroupid IS NOT DISTINCT FROM p_intentitygroupid);
+  SELECT 0
+$$ LANGUAGE sql;
+
+CREATE FUNCTION usp_deleteusergroupfileaccess(p_intusergroupid int, p_intentityid int, p_intentitygroupid int,
+  OUT return_value int) AS $$
+  DELETE FROM entityusergroupaccess WHERE usergroupid = p_intusergroupid AND CASE WHEN p_intentitygroupid IS NULL
+    THEN entitygroupid IS NULL AND entityid = p_intentityid ELSE entitygroupid = p_intentitygroupid END;
+  SELECT 0
+$$ LANGUAGE sql;
+
+-- Reports that the group may run ('Assigned'), may not ('Unassigned'), or all, by name.
+CREATE FUNCTION usp_getreportlist(p_intusergroupid int, p_strreportname text, p_strquerytype text,
+  p_intstartrowindex int DEFAULT 0, p_intmaximumrows int DEFAULT 0, p_strorderbydirection text DEFAULT 'ASC')
+RETURNS TABLE ("intReportID" int, "strReportName" text, "strDescription" text, "isForAdminsOnly" int, "totalItems" int) AS $$
+  SELECT r.reportid, r.reportname, r.description, r.isforadminsonly, (count(*) OVER ())::int FROM report r
+  WHERE namematch(r.reportname, p_strreportname) AND CASE lower(coalesce(p_strquerytype, ''))
+    WHEN 'assigned' THEN EXISTS (SELECT 1 FROM reportusergroupaccess a WHERE a.reportid = r.reportid AND a.usergroupid = p_intusergroupid)
+    WHEN 'unassigned' THEN NOT EXISTS (SELECT 1 FROM reportusergroupaccess a WHERE a.reportid = r.reportid AND a.usergroupid = p_intusergroupid)
+    ELSE true END
+  ORDER BY CASE WHEN isdesc(p_strorderbydirection) THEN r.reportname END DESC,
+    CASE WHEN NOT isdesc(p_strorderbydirection) THEN r.reportname END, r.reportid
+  OFFSET coalesce(p_intstartrowindex, 0) LIMIT pagelimit(p_intmaximumrows)
+$$ LANGUAGE sql;
+
+CREATE FUNCTION usp_addusergroupreportaccess(p_intusergroupid int, p_intreportid int, OUT return_value int) AS $$
+  INSERT INTO reportusergroupaccess (reportid, usergroupid) SELECT p_intreportid, p_intusergroupid
+  WHERE NOT EXISTS (SELECT 1 FROM reportusergroupaccess WHERE reportid = p_intreportid AND usergroupid = p_intusergroupid);
+  SELECT 0
+$$ LANGUAGE sql;
+
+CREATE FUNCTION usp_deleteusergroupreportaccess(p_intusergroupid int, p_intreportid int, OUT return_value int) AS $$
+  DELETE FROM reportusergroupaccess WHERE reportid = p_intreportid AND usergroupid = p_intusergroupid;
+  SELECT 0
+$$ LANGUAGE sql;
+
+-- The first administrator's address, for the mail that manageug sends to the administrators.
+UPDATE users SET emailaddress = 'admin@localhost' WHERE username = 'admin';

@@ -37,6 +37,7 @@ namespace DravaNo
         public string LastName
         {
             get { return strLastName; }
+            set { strLastName = value; }
         }
         /// <summary>
         /// 1 for a system administrator, who may open the administration pages.
@@ -139,6 +140,64 @@ namespace DravaNo
 
             objDBAccess.ExecuteInsertUpdateDeleteSP(sqlCommand);
             intAgreedToMSA = 1;
+            return (int)sqlCommand.Parameters["@RETURN_VALUE"].Value;
+        }
+
+        /// <summary>
+        /// Adds a user of UserName and LastName, who has no password until an administrator sets
+        /// one; returns 0 and UserID is the new user's, or 1 when the user name is taken.
+        /// </summary>
+        public int Add(SqlConnection dbcConn1, DBAccess objDBAccess)
+        {
+            SqlCommand sqlCommand = new SqlCommand();
+
+            sqlCommand.CommandText = "UserAdd";
+            sqlCommand.CommandType = System.Data.CommandType.StoredProcedure;
+            sqlCommand.Parameters.Add("@RETURN_VALUE", System.Data.SqlDbType.Int, 4);
+            sqlCommand.Parameters["@RETURN_VALUE"].Direction = System.Data.ParameterDirection.ReturnValue;
+            sqlCommand.Parameters.Add("@UserID", System.Data.SqlDbType.Int, 4).Value = System.DBNull.Value;
+            sqlCommand.Parameters["@UserID"].Direction = System.Data.ParameterDirection.InputOutput;
+            sqlCommand.Parameters.Add("@UserName", System.Data.SqlDbType.NVarChar, 50).Value = strUserName;
+            sqlCommand.Parameters.Add("@LastName", System.Data.SqlDbType.NVarChar, 50).Value = strLastName;
+            sqlCommand.Connection = dbcConn1;
+
+            objDBAccess.ExecuteInsertUpdateDeleteSP(sqlCommand);
+            if ((int)sqlCommand.Parameters["@RETURN_VALUE"].Value == 0)
+                intUserID = (int)sqlCommand.Parameters["@UserID"].Value;
+            return (int)sqlCommand.Parameters["@RETURN_VALUE"].Value;
+        }
+
+        /// <summary>
+        /// True when UserID is a user who is not deleted.
+        /// </summary>
+        public bool CanDelete(SqlConnection dbcConn1, DBAccess objDBAccess)
+        {
+            SqlCommand sqlCommand = new SqlCommand();
+
+            sqlCommand.CommandText = "UserCanDelete";
+            sqlCommand.CommandType = System.Data.CommandType.StoredProcedure;
+            sqlCommand.Parameters.Add("@UserID", System.Data.SqlDbType.Int, 4).Value = intUserID;
+            sqlCommand.Connection = dbcConn1;
+
+            return objDBAccess.GetScalarInt(sqlCommand) > 0;
+        }
+
+        /// <summary>
+        /// Flags UserID deleted, so the user no longer signs in, and takes the user out of their
+        /// user groups and access rows; returns the procedure's return code, 0 for success.
+        /// </summary>
+        public int Delete(SqlConnection dbcConn1, DBAccess objDBAccess)
+        {
+            SqlCommand sqlCommand = new SqlCommand();
+
+            sqlCommand.CommandText = "UserDelete";
+            sqlCommand.CommandType = System.Data.CommandType.StoredProcedure;
+            sqlCommand.Parameters.Add("@RETURN_VALUE", System.Data.SqlDbType.Int, 4);
+            sqlCommand.Parameters["@RETURN_VALUE"].Direction = System.Data.ParameterDirection.ReturnValue;
+            sqlCommand.Parameters.Add("@UserID", System.Data.SqlDbType.Int, 4).Value = intUserID;
+            sqlCommand.Connection = dbcConn1;
+
+            objDBAccess.ExecuteInsertUpdateDeleteSP(sqlCommand);
             return (int)sqlCommand.Parameters["@RETURN_VALUE"].Value;
         }
         #endregion

@@ -10,6 +10,10 @@ namespace LordeRia {
     using System.Web.UI;
     using System.Web.UI.WebControls;
     
+    // A user group, its members, and the entities, entity groups and reports whose access it
+    // holds, through the usp_ procedures. Codes as EntityGroup's: 0 for success, 1190 no such
+    // group, 2001 a name that is taken, 2201 not updated, 2130 a group that still has users,
+    // 2231 not deleted.
     public class UserGroup {
         public int UserGroupID {get; set;}
         public string UserGroupName {get; set;}
@@ -25,99 +29,204 @@ namespace LordeRia {
         
         public int GetData(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess) 
         {
-            return 0;
+            int intReturnCode = 1190;
+            dtrUserGroup = objDBAccess.GetDataReader(dbcConn1, "usp_GetUserGroups", 0, new SqlParameter[] { new SqlParameter("@intUserGroupID", UserGroupID) });
+            if (dtrUserGroup.Read()) {
+                UserGroupName = dtrUserGroup["strUserGroupName"].ToString();
+                Description = dtrUserGroup["strDescription"].ToString();
+                IsDeleted = Convert.ToInt32(dtrUserGroup["isDeleted"]);
+                DateEntered = Convert.ToDateTime(dtrUserGroup["dateEntered"]);
+                DateLastModified = Convert.ToDateTime(dtrUserGroup["dateLastModified"]);
+                TotalUsers = Convert.ToInt32(dtrUserGroup["totalUsers"]);
+                intReturnCode = 0;
+            }
+            objDBAccess.CloseDataReader(dtrUserGroup);
+            return intReturnCode;
         }
 
+        // True when no live group has UserGroupName, whatever the case.
         public bool IsUserGroupNameUnique(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess) {
-            return true;
+            dtrUserGroup = objDBAccess.GetDataReader(dbcConn1, "usp_GetUserGroupByUserGroupName", 0, new SqlParameter[] { new SqlParameter("@strUserGroupName", UserGroupName) });
+            bool blnUnique = !dtrUserGroup.Read();
+            objDBAccess.CloseDataReader(dtrUserGroup);
+            return blnUnique;
         }
 
+        // Adds the group of UserGroupName and Description; UserGroupID is then the new group's.
         public int Add(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess) {
+            SqlParameter sqlID = new SqlParameter("@intUserGroupID", SqlDbType.Int);
+            sqlID.Direction = ParameterDirection.InputOutput;
+            sqlID.Value = DBNull.Value;
+            int intReturnCode = objDBAccess.ExecuteSQL(dbcConn1, "usp_AddUserGroup", new SqlParameter[] { sqlID,
+                new SqlParameter("@strUserGroupName", UserGroupName), new SqlParameter("@strDescription", Description ?? "") });
+            if (intReturnCode != 0)
+                return 2001;
+            UserGroupID = (int)sqlID.Value;
             return 0;
         }
 
         public int Update(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess) {
-            return 0;
+            int intReturnCode = objDBAccess.ExecuteSQL(dbcConn1, "usp_UpdateUserGroup", new SqlParameter[] { new SqlParameter("@intUserGroupID", UserGroupID),
+                new SqlParameter("@strUserGroupName", UserGroupName), new SqlParameter("@strDescription", Description ?? "") });
+            return intReturnCode == 0 ? 0 : 2201;
         }
 
+        // A group that still has users can't be deleted.
         public bool CanDelete(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess) {
-            return true;
+            dtrUserGroup = objDBAccess.GetDataReader(dbcConn1, "usp_CanDeleteUserGroup", 0, new SqlParameter[] { new SqlParameter("@intUserGroupID", UserGroupID) });
+            bool blnCanDelete = !dtrUserGroup.Read();
+            objDBAccess.CloseDataReader(dtrUserGroup);
+            return blnCanDelete;
         }
 
         public int Delete(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess) {
-            return 0;
+            if (!CanDelete(dbcConn1, objDBAccess))
+                return 2130;
+            int intReturnCode = objDBAccess.ExecuteSQL(dbcConn1, "usp_DeleteUserGroup", new SqlParameter[] { new SqlParameter("@intUserGroupID", UserGroupID) });
+            return intReturnCode == 0 ? 0 : 2231;
         }
 
+        // One page of the groups whose name starts with UserGroupName (all when it is empty), with
+        // their number of users (totalUsers); TotalItems is how many there are in all.
         public DataTable GetList(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, DataTable dtUserGroups, int intStartRowIndex, int intMaximumRows, string strOrderByDirection) {
-            return null;
+            return GetTable(dbcConn1, objDBAccess, dtUserGroups, "usp_GetUserGroupList", new SqlParameter("@strUserGroupName", UserGroupName ?? ""),
+                new SqlParameter("@intStartRowIndex", intStartRowIndex), new SqlParameter("@intMaximumRows", intMaximumRows), new SqlParameter("@strOrderByDirection", strOrderByDirection ?? "ASC"));
         }
 
         public string[] GetList(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess) {
-            return null;
+            return GetNames(dbcConn1, objDBAccess, "strUserGroupName", "usp_GetUserGroupList", new SqlParameter("@strUserGroupName", UserGroupName ?? ""));
         }
 
         public int GetListCount(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess) {
-            return 0;
+            return GetList(dbcConn1, objDBAccess, new DataTable(), 0, 1, "ASC").Rows.Count == 0 ? 0 : TotalItems;
         }
 
         public DataTable GetEntityAndEntityGroupList(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, DataTable dtEnt, string strSearchName, string strSearchName2, int intStartRowIndex, int intMaximumRows, string strOrderByDirection, string strQueryType) {
-            return null;
+            return GetTable(dbcConn1, objDBAccess, dtEnt, "usp_GetEntityAndEntityGroupList", new SqlParameter("@intUserGroupID", UserGroupID),
+                new SqlParameter("@strSearchName", strSearchName ?? ""), new SqlParameter("@strSearchName2", strSearchName2 ?? ""), new SqlParameter("@strQueryType", strQueryType ?? ""),
+                new SqlParameter("@intStartRowIndex", intStartRowIndex), new SqlParameter("@intMaximumRows", intMaximumRows), new SqlParameter("@strOrderByDirection", strOrderByDirection ?? "ASC"));
         }
 
         public string[] GetEntityAndEntityGroupList(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, string strSearchName, string strSearchName2, string strQueryType) {
-            return null;
+            return GetNames(dbcConn1, objDBAccess, "strName", "usp_GetEntityAndEntityGroupList", new SqlParameter("@intUserGroupID", UserGroupID),
+                new SqlParameter("@strSearchName", strSearchName ?? ""), new SqlParameter("@strSearchName2", strSearchName2 ?? ""), new SqlParameter("@strQueryType", strQueryType ?? ""));
         }
 
         public int GetEntityAndEntityGroupListCount(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, string strQueryType) {
-            return 0;
+            return GetEntityAndEntityGroupList(dbcConn1, objDBAccess, new DataTable(), "", "", 0, 1, "ASC", strQueryType).Rows.Count == 0 ? 0 : TotalItems;
         }
 
         public DataTable GetReportList(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, DataTable dtReport, string strSearchName, int intStartRowIndex, int intMaximumRows, string strOrderByDirection, string strQueryType) {
-            return null;
+            return GetTable(dbcConn1, objDBAccess, dtReport, "usp_GetReportList", new SqlParameter("@intUserGroupID", UserGroupID),
+                new SqlParameter("@strReportName", strSearchName ?? ""), new SqlParameter("@strQueryType", strQueryType ?? ""),
+                new SqlParameter("@intStartRowIndex", intStartRowIndex), new SqlParameter("@intMaximumRows", intMaximumRows), new SqlParameter("@strOrderByDirection", strOrderByDirection ?? "ASC"));
         }
 
         public string[] GetReportList(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, string strSearchName, string strQueryType) {
-            return null;
+            return GetNames(dbcConn1, objDBAccess, "strReportName", "usp_GetReportList", new SqlParameter("@intUserGroupID", UserGroupID),
+                new SqlParameter("@strReportName", strSearchName ?? ""), new SqlParameter("@strQueryType", strQueryType ?? ""));
         }
 
         public int GetReportListCount(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, string strQueryType) {
-            return 0;
+            return GetReportList(dbcConn1, objDBAccess, new DataTable(), "", 0, 1, "ASC", strQueryType).Rows.Count == 0 ? 0 : TotalItems;
         }
 
+        // One page of the live users in the group (strQueryType "Assigned"), not in it
+        // ("Unassigned"), or all, whose user name and last name start with those given, sorted by
+        // the column named (strUserName, strFirstName, strLastName or intIsSystemAdmin).
         public DataTable GetUserList(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, DataTable dtUsers, int intStartRowIndex, int intMaximumRows, string strOrderByColumn, string strOrderByDirection, string strUserName, string strLastName, string strQueryType) {
-            return null;
+            return GetTable(dbcConn1, objDBAccess, dtUsers, "usp_GetUserListByUserNameLastName", new SqlParameter("@intUserGroupID", UserGroupID),
+                new SqlParameter("@strUserName", strUserName ?? ""), new SqlParameter("@strLastName", strLastName ?? ""), new SqlParameter("@strQueryType", strQueryType ?? ""),
+                new SqlParameter("@intStartRowIndex", intStartRowIndex), new SqlParameter("@intMaximumRows", intMaximumRows),
+                new SqlParameter("@strSortColumn", strOrderByColumn ?? ""), new SqlParameter("@strOrderByDirection", strOrderByDirection ?? "ASC"));
         }
 
+        // The values of the column strDesiredField (as strUserName or strLastName) of those users.
         public string[] GetUserList(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, string strOrderByColumn, string strUserName, string strLastName, string strDesiredField, string strQueryType) {
-            return null;
+            return GetNames(dbcConn1, objDBAccess, strDesiredField, "usp_GetUserListByUserNameLastName", new SqlParameter("@intUserGroupID", UserGroupID),
+                new SqlParameter("@strUserName", strUserName ?? ""), new SqlParameter("@strLastName", strLastName ?? ""), new SqlParameter("@strQueryType", strQueryType ?? ""),
+                new SqlParameter("@strSortColumn", strOrderByColumn ?? ""));
         }
 
         public int GetUserListCount(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, string strQueryType) {
-            return 0;
+            return GetUserList(dbcConn1, objDBAccess, new DataTable(), 0, 1, "", "ASC", "", "", strQueryType).Rows.Count == 0 ? 0 : TotalItems;
         }
 
+        // dtEnt's rows name an entity (intEntityID) or an entity group (intEntityGroupID).
         public int AssignFileAccess(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, DataTable dtEnt) {
-            return 0;
+            return ExecuteForRows(dbcConn1, objDBAccess, "usp_AddUserGroupFileAccess", dtEnt, "intEntityID", "intEntityGroupID");
         }
 
         public int RemoveFileAccess(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, DataTable dtEnt) {
-            return 0;
+            return ExecuteForRows(dbcConn1, objDBAccess, "usp_DeleteUserGroupFileAccess", dtEnt, "intEntityID", "intEntityGroupID");
         }
 
+        // The rows name a report (intReportID).
         public int AssignReportAccess(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, DataTable dtReportsToBeAssigned) {
-            return 0;
+            return ExecuteForRows(dbcConn1, objDBAccess, "usp_AddUserGroupReportAccess", dtReportsToBeAssigned, "intReportID");
         }
 
         public int RemoveReportAccess(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, DataTable dtReportsToBeUnassigned) {
-            return 0;
+            return ExecuteForRows(dbcConn1, objDBAccess, "usp_DeleteUserGroupReportAccess", dtReportsToBeUnassigned, "intReportID");
         }
 
+        // The rows name a user (intUserID).
         public int AssignUsers(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, DataTable dtUsersToBeAssigned) {
-            return 0;
+            return ExecuteForRows(dbcConn1, objDBAccess, "usp_AddUserGroupUser", dtUsersToBeAssigned, "intUserID");
         }
 
         public int UnassignUsers(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, DataTable dtUsersToBeUnassigned) {
-            return 0;
+            return ExecuteForRows(dbcConn1, objDBAccess, "usp_DeleteUserGroupUser", dtUsersToBeUnassigned, "intUserID");
+        }
+
+        // The procedure's rows added to dt (its columns made where missing); TotalItems is the
+        // rows' totalItems, the count of them all before paging.
+        private DataTable GetTable(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, DataTable dt, string sqlCmd, params SqlParameter[] sqlParams1) {
+            SqlCommand sqlCommand = new SqlCommand(sqlCmd, dbcConn1);
+            sqlCommand.CommandType = CommandType.StoredProcedure;
+            sqlCommand.Parameters.AddRange(sqlParams1);
+            objDBAccess.GetDataTable(sqlCommand, dt);
+            TotalItems = dt.Rows.Count == 0 ? 0 : Convert.ToInt32(dt.Rows[dt.Rows.Count - 1]["totalItems"]);
+            return dt;
+        }
+
+        // The distinct values of the procedure's column strField.
+        private string[] GetNames(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, string strField, string sqlCmd, params SqlParameter[] sqlParams1) {
+            string[] strNames = new string[0];
+            dtrUserGroup = objDBAccess.GetDataReader(dbcConn1, sqlCmd, 0, sqlParams1);
+            while (dtrUserGroup.Read())
+                if (!objDBAccess.InSQLArray(dtrUserGroup[strField].ToString(), ref strNames))
+                    objDBAccess.AddSQLArray(dtrUserGroup[strField].ToString(), ref strNames);
+            objDBAccess.CloseDataReader(dtrUserGroup);
+            return strNames;
+        }
+
+        // Runs the procedure for each row with this group's id and the row's ids of the columns
+        // named (an empty one as null), all in one transaction: 0, or else the first code that is
+        // not, and nothing is kept.
+        private int ExecuteForRows(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, string sqlCmd, DataTable dtRows, params string[] strColumns) {
+            int intReturnCode = 0;
+            trnUserGroup = dbcConn1.BeginTransaction(IsolationLevel.Serializable);
+            try {
+                foreach (DataRow dr in dtRows.Rows) {
+                    SqlParameter[] sqlParams1 = new SqlParameter[strColumns.Length + 1];
+                    sqlParams1[0] = new SqlParameter("@intUserGroupID", UserGroupID);
+                    for (int i = 0; i < strColumns.Length; i++)
+                        sqlParams1[i + 1] = new SqlParameter("@" + strColumns[i], dtRows.Columns.Contains(strColumns[i]) && dr[strColumns[i]].ToString() != "" ? (object)Convert.ToInt32(dr[strColumns[i]]) : DBNull.Value);
+                    intReturnCode = objDBAccess.SpinExecuteSQL(dbcConn1, trnUserGroup, sqlCmd, sqlParams1);
+                    if (intReturnCode != 0)
+                        break;
+                }
+                if (intReturnCode == 0)
+                    trnUserGroup.Commit();
+                else
+                    trnUserGroup.Rollback();
+            }
+            catch (Exception) {
+                trnUserGroup.Rollback();
+                throw;
+            }
+            return intReturnCode;
         }
     }
 }
