@@ -35,6 +35,7 @@ events {}
 http {
   access_log off;
   client_body_temp_path $run/body;
+  client_body_buffer_size 1m;
   fastcgi_temp_path $run/fastcgi;
   proxy_temp_path $run/proxy;
   uwsgi_temp_path $run/uwsgi;

@@ -323,34 +323,241 @@ namespace LordeRia {
             }
         }
         
+        // The user groups, searched by name, paged and sorted; an administrator adds a group here,
+        // edits its description in its row, sees the reports it may run, and reaches its members
+        // (manageug) and its deletion.
         protected void Page_Load(object sender, System.EventArgs e) {
+            objuser = (DravaNo.User)Session["objUser"];
+            if (objuser == null) {
+                Response.Redirect("login.aspx");
+            }
+            if (objuser.IsSystemAdmin != 1) {
+                Response.Redirect("noaccess.aspx");
+            }
+            objLabels = (DravaNo.Labels)Session["objLabels"];
+            objDBAccess = new DravaNo.DBAccess();
+            dbcConn1 = objDBAccess.OpenDBConnection(dbcConn1);
+            intMaximumRows = 10;
+            Master.PageTitle = objLabels.GetLabel("UserGroupsAssignedPageAndMasterTitle");
+            // The rows' links post back through __doPostBack, which this registers.
+            ClientScript.GetPostBackEventReference(this, "");
+            if (!IsPostBack) {
+                lblUserGroupsDesc1.Text = objLabels.GetLabel("UserGroupsDesc");
+                btnSearch1.Text = objLabels.GetLabel("UserGroupsSearchButton");
+                btnAdd1.Text = objLabels.GetLabel("UserGroupsAddNewButton");
+                vregxusergroupname1.ErrorMessage = objLabels.GetLabel("UserGroupsNameInvalid");
+                lnkPrevious.Text = objLabels.GetLabel("UserGroupsPrevious");
+                lnkNext.Text = objLabels.GetLabel("UserGroupsNext");
+                string[] strHeaders = { "", "UserGroupsColumnName", "UserGroupsColumnDescription", "UserGroupsColumnUsers", "UserGroupsColumnReports", "" };
+                for (int i = 0; i < strHeaders.Length; i++) {
+                    gvUserGroups1.Columns[i].HeaderText = objLabels.GetLabel(strHeaders[i]);
+                }
+                StartPageNumber = "0";
+                LastSortDirection = "ASC";
+                LastSearchText = "";
+                CreateGV();
+                return;
+            }
+            switch (Request.Form["__EVENTTARGET"]) {
+                case "editDescription":
+                    editDescription(true);
+                    break;
+                case "saveDescription":
+                    editDescription(false);
+                    break;
+                case "viewReport":
+                    viewReport(true);
+                    break;
+                case "hideReport":
+                    viewReport(false);
+                    break;
+                case "deleteAll":
+                    btnDeleteAll_Click();
+                    break;
+            }
         }
         
         protected void btnSearch1_Click(object sender, System.EventArgs e) {
+            if (!Page.IsValid) {
+                return;
+            }
+            LastSearchText = txtUserGroupName1.Text.Trim();
+            StartPageNumber = "0";
+            CreateGV();
         }
         
         protected void btnAdd1_Click(object sender, System.EventArgs e) {
+            addUserGroup(Page.IsValid);
         }
         
+        // Adds a group of the name typed (a: the box passed its validator); an empty or taken
+        // name is refused with a message.
         private void addUserGroup(bool a) {
+            if (!a) {
+                return;
+            }
+            UserGroup objUserGroup = new UserGroup();
+            objUserGroup.UserGroupName = txtUserGroupName1.Text.Trim();
+            objUserGroup.Description = "";
+            if (objUserGroup.UserGroupName == "") {
+                ShowError(objLabels.GetLabel("UserGroupsNameRequired"));
+                return;
+            }
+            if (!objUserGroup.IsUserGroupNameUnique(dbcConn1, objDBAccess) || objUserGroup.Add(dbcConn1, objDBAccess) != 0) {
+                ShowError(String.Format(objLabels.GetLabel("UserGroupsNameTaken"), HttpUtility.HtmlEncode(objUserGroup.UserGroupName)));
+                return;
+            }
+            LastSearchText = objUserGroup.UserGroupName;
+            StartPageNumber = "0";
+            CreateGV();
+            ShowMessage(String.Format(objLabels.GetLabel("UserGroupsAdded"), HttpUtility.HtmlEncode(objUserGroup.UserGroupName)));
         }
         
+        // a: the description of the row chosen (__EVENTARGUMENT) becomes a box; otherwise the
+        // description typed in that box is saved with Update.
         private void editDescription(bool a) {
+            if (a) {
+                ViewState["EditID"] = Convert.ToInt32(Request.Form["__EVENTARGUMENT"]);
+            }
+            else {
+                UserGroup objUserGroup = new UserGroup();
+                objUserGroup.UserGroupID = Convert.ToInt32(ViewState["EditID"]);
+                if (objUserGroup.GetData(dbcConn1, objDBAccess) == 0) {
+                    objUserGroup.Description = Request.Form["txtDescription"] ?? "";
+                    objUserGroup.Update(dbcConn1, objDBAccess);
+                }
+                ViewState.Remove("EditID");
+            }
+            CreateGV();
         }
         
+        // a: the reports that the group of the row chosen may run are shown in its row;
+        // otherwise they are hidden.
         private void viewReport(bool a) {
+            if (a) {
+                ViewState["ReportID"] = Convert.ToInt32(Request.Form["__EVENTARGUMENT"]);
+            }
+            else {
+                ViewState.Remove("ReportID");
+            }
+            CreateGV();
         }
         
         protected void ChangePage(object sender, System.Web.UI.WebControls.CommandEventArgs e) {
+            StartPageNumber = (Convert.ToInt32(StartPageNumber) + ((string)e.CommandArgument == "Previous" ? -1 : 1)).ToString();
+            CreateGV();
         }
         
         protected void gvUserGroups1_RowDataBound(object sender, System.Web.UI.WebControls.GridViewRowEventArgs e) {
+            if (e.Row.RowType == DataControlRowType.Header) {
+                e.Row.Cells[0].Text = "<a href=\"javascript:__doPostBack('deleteAll','')\">" + objLabels.GetLabel("UserGroupsDeleteChecked") + "</a>";
+            }
+            if (e.Row.RowType != DataControlRowType.DataRow) {
+                return;
+            }
+            DataRowView drvUserGroup = (DataRowView)e.Row.DataItem;
+            int intID = Convert.ToInt32(drvUserGroup["intUserGroupID"]);
+            string strName = drvUserGroup["strUserGroupName"].ToString();
+            e.Row.Cells[0].Text = "<input type=\"checkbox\" name=\"chkUserGroup_" + intID + "\" value=\"on\" />";
+            if (ViewState["EditID"] != null && (int)ViewState["EditID"] == intID) {
+                e.Row.Cells[2].Text = "<input type=\"text\" name=\"txtDescription\" maxlength=\"200\" value=\"" + HttpUtility.HtmlAttributeEncode(drvUserGroup["strDescription"].ToString()) + "\" /> "
+                    + "<a href=\"javascript:__doPostBack('saveDescription','" + intID + "')\">" + objLabels.GetLabel("UserGroupsSaveDescription") + "</a>";
+            }
+            else {
+                e.Row.Cells[2].Text = HttpUtility.HtmlEncode(drvUserGroup["strDescription"].ToString()) + " <a href=\"javascript:__doPostBack('editDescription','" + intID + "')\">" + objLabels.GetLabel("UserGroupsEditDescription") + "</a>";
+            }
+            if (ViewState["ReportID"] != null && (int)ViewState["ReportID"] == intID) {
+                UserGroup objUserGroup = new UserGroup();
+                objUserGroup.UserGroupID = intID;
+                string[] strReports = objUserGroup.GetReportList(dbcConn1, objDBAccess, "", "Assigned");
+                e.Row.Cells[4].Text = HttpUtility.HtmlEncode(strReports.Length == 0 ? objLabels.GetLabel("UserGroupsNoReports") : String.Join(", ", strReports))
+                    + " <a href=\"javascript:__doPostBack('hideReport','')\">" + objLabels.GetLabel("UserGroupsHideReports") + "</a>";
+            }
+            else {
+                e.Row.Cells[4].Text = "<a href=\"javascript:__doPostBack('viewReport','" + intID + "')\">" + objLabels.GetLabel("UserGroupsViewReports") + "</a>";
+            }
+            e.Row.Cells[5].Text = "<a href=\"manageug.aspx?id=" + intID + "\">" + objLabels.GetLabel("UserGroupsManageUsers") + "</a> | "
+                + "<a href=\"delete.aspx?ID=" + intID + "&amp;Type=" + (int)DravaNo.Enums.ObjectType.UserGroup + "&amp;Name=" + HttpUtility.UrlEncode(strName) + "\">"
+                + objLabels.GetLabel("UserGroupsDelete") + "</a>";
         }
         
+        // The name's header sorts by name; again, the other way.
         protected void gvUserGroups1_Sorting(object sender, System.Web.UI.WebControls.GridViewSortEventArgs e) {
+            LastSortDirection = LastSortDirection == "ASC" ? "DESC" : "ASC";
+            StartPageNumber = "0";
+            CreateGV();
         }
         
+        // Deletes the checked groups that CanDelete allows and names those it could not.
         private void btnDeleteAll_Click() {
+            string strDeleted = "", strRefused = "";
+            foreach (string strKey in Request.Form.AllKeys) {
+                if (strKey == null || !strKey.StartsWith("chkUserGroup_")) {
+                    continue;
+                }
+                UserGroup objUserGroup = new UserGroup();
+                objUserGroup.UserGroupID = Convert.ToInt32(strKey.Substring("chkUserGroup_".Length));
+                if (objUserGroup.GetData(dbcConn1, objDBAccess) != 0) {
+                    continue;
+                }
+                if (objUserGroup.Delete(dbcConn1, objDBAccess) == 0) {
+                    strDeleted += (strDeleted == "" ? "" : ", ") + objUserGroup.UserGroupName;
+                }
+                else {
+                    strRefused += (strRefused == "" ? "" : ", ") + objUserGroup.UserGroupName;
+                }
+            }
+            StartPageNumber = "0";
+            CreateGV();
+            if (strRefused != "") {
+                ShowError(String.Format(objLabels.GetLabel("UserGroupsNotDeleted"), HttpUtility.HtmlEncode(strRefused)));
+            }
+            if (strDeleted != "") {
+                ShowMessage(String.Format(objLabels.GetLabel("UserGroupsDeleted"), HttpUtility.HtmlEncode(strDeleted)));
+            }
+        }
+        
+        // Binds the page of groups that StartPageNumber, the last search and the sort give.
+        private void CreateGV() {
+            UserGroup objUserGroup = new UserGroup();
+            objUserGroup.UserGroupName = LastSearchText;
+            intStartRowIndex = Convert.ToInt32(StartPageNumber) * intMaximumRows;
+            dtItems = objUserGroup.GetList(dbcConn1, objDBAccess, new DataTable(), intStartRowIndex, intMaximumRows, LastSortDirection);
+            intRowCount = objUserGroup.TotalItems;
+            bool blnSearch = LastSearchText != "";
+            if (intRowCount == 0) {
+                ShowMessage(objLabels.GetLabel(blnSearch ? "UserGroupsAssignedSearchNotFound" : "UserGroupsAssignedNotFound"));
+            }
+            else {
+                ShowMessage(String.Format(objLabels.GetLabel(blnSearch ? "UserGroupsAssignedSearchFound" : "UserGroupsAssignedFound"), intRowCount));
+            }
+            gvUserGroups1.Visible = intRowCount > 0;
+            gvUserGroups1.DataSource = dtItems;
+            gvUserGroups1.DataBind();
+            lnkPrevious.Visible = intStartRowIndex > 0;
+            lnkNext.Visible = intStartRowIndex + intMaximumRows < intRowCount;
+        }
+        
+        private void ShowMessage(string strMessage) {
+            Table3.Rows.Clear();
+            Table3.Rows.Add(new TableRow());
+            Table3.Rows[0].Cells.Add(new TableCell());
+            Table3.Rows[0].Cells[0].Text = strMessage;
+        }
+        
+        // Shows the message in the validation summary.
+        private void ShowError(string strMessage) {
+            CustomValidator vError = new CustomValidator();
+            vError.IsValid = false;
+            vError.ErrorMessage = strMessage;
+            Page.Validators.Add(vError);
+        }
+        
+        protected override void OnUnload(System.EventArgs e) {
+            if (objDBAccess != null) {
+                objDBAccess.CloseDBConnection(dbcConn1);
+            }
+            base.OnUnload(e);
         }
     }
 }
@@ -660,34 +867,164 @@ namespace LordeRia {
             }
         }
         
+        // All users, searched by last name and user name, paged and sorted; an administrator adds
+        // a user here and reaches each user's password and deletion from the user's row.
         protected void Page_Load(object sender, System.EventArgs e) {
+            objuser = (DravaNo.User)Session["objUser"];
+            if (objuser == null) {
+                Response.Redirect("login.aspx");
+            }
+            if (objuser.IsSystemAdmin != 1) {
+                Response.Redirect("noaccess.aspx");
+            }
+            objLabels = (DravaNo.Labels)Session["objLabels"];
+            objDBAccess = new DravaNo.DBAccess();
+            dbcConn1 = objDBAccess.OpenDBConnection(dbcConn1);
+            intMaximumRows = 10;
+            Master.PageTitle = objLabels.GetLabel("UsersAssignedPageAndMasterTitle");
+            // The rows' links post back through __doPostBack, which this registers.
+            ClientScript.GetPostBackEventReference(this, "");
+            if (!IsPostBack) {
+                lblUsersDesc1.Text = objLabels.GetLabel("UsersDesc");
+                lblLastName1.Text = objLabels.GetLabel("UsersLastName");
+                lblUserName1.Text = objLabels.GetLabel("UsersUserName");
+                btnSearch1.Text = objLabels.GetLabel("UsersSearchButton");
+                btnAdd1.Text = objLabels.GetLabel("UsersAddNewButton");
+                vregxlastname1.ErrorMessage = objLabels.GetLabel("UsersLastNameInvalid");
+                vregxusername1.ErrorMessage = objLabels.GetLabel("UsersUserNameInvalid");
+                lnkPrevious.Text = objLabels.GetLabel("UsersPrevious");
+                lnkNext.Text = objLabels.GetLabel("UsersNext");
+                string[] strHeaders = { "UsersColumnUserName", "UsersColumnFirstName", "UsersColumnLastName", "UsersColumnSystemAdmin", "" };
+                for (int i = 0; i < strHeaders.Length; i++) {
+                    gvUsers1.Columns[i].HeaderText = objLabels.GetLabel(strHeaders[i]);
+                }
+                StartPageNumber = "0";
+                LastSortColumn = "strLastName";
+                LastSortDirection = "ASC";
+                LastLNSearchText = "";
+                LastUNSearchText = "";
+                CreateGV();
+            }
+            else if (Request.Form["__EVENTTARGET"] == "changePassword") {
+                changePassword(Convert.ToInt32(Request.Form["__EVENTARGUMENT"]) == objuser.UserID);
+            }
         }
         
         protected void btnSearch1_Click(object sender, System.EventArgs e) {
+            if (!Page.IsValid) {
+                return;
+            }
+            LastLNSearchText = txtLastName1.Text.Trim();
+            LastUNSearchText = txtUserName1.Text.Trim();
+            StartPageNumber = "0";
+            CreateGV();
         }
         
         protected void btnAdd1_Click(object sender, System.EventArgs e) {
+            addUser(Page.IsValid);
         }
         
+        // Adds the user of the user name and last name typed (a: the boxes passed their
+        // validators), then lists the new user.
         private void addUser(bool a) {
+            if (!a) {
+                return;
+            }
+            DravaNo.User objNewUser = new DravaNo.User();
+            objNewUser.UserName = txtUserName1.Text.Trim();
+            objNewUser.LastName = txtLastName1.Text.Trim();
+            if (objNewUser.UserName == "" || objNewUser.LastName == "") {
+                ShowError(objLabels.GetLabel("UsersAddRequired"));
+                return;
+            }
+            if (objNewUser.Add(dbcConn1, objDBAccess) != 0) {
+                ShowError(String.Format(objLabels.GetLabel("UsersUserNameTaken"), HttpUtility.HtmlEncode(objNewUser.UserName)));
+                return;
+            }
+            LastLNSearchText = "";
+            LastUNSearchText = objNewUser.UserName;
+            StartPageNumber = "0";
+            CreateGV();
+            ShowMessage(String.Format(objLabels.GetLabel("UsersAdded"), HttpUtility.HtmlEncode(objNewUser.UserName)));
         }
         
+        // To the password page of the user whose row was chosen; the signed-in user (a) changes
+        // their own on userpassword.aspx.
         private void changePassword(bool a) {
+            Response.Redirect(a ? "userpassword.aspx" : "password.aspx?UserID=" + Convert.ToInt32(Request.Form["__EVENTARGUMENT"]));
         }
         
         private void editDescription(bool a) {
         }
         
         protected void ChangePage(object sender, System.Web.UI.WebControls.CommandEventArgs e) {
+            StartPageNumber = (Convert.ToInt32(StartPageNumber) + ((string)e.CommandArgument == "Previous" ? -1 : 1)).ToString();
+            CreateGV();
         }
         
         protected void gvUsers1_RowDataBound(object sender, System.Web.UI.WebControls.GridViewRowEventArgs e) {
+            if (e.Row.RowType != DataControlRowType.DataRow) {
+                return;
+            }
+            DataRowView drvUser = (DataRowView)e.Row.DataItem;
+            e.Row.Cells[3].Text = objLabels.GetLabel(Convert.ToInt32(drvUser["intIsSystemAdmin"]) == 1 ? "UsersYes" : "UsersNo");
+            e.Row.Cells[4].Text = "<a href=\"javascript:__doPostBack('changePassword','" + drvUser["intUserID"] + "')\">" + objLabels.GetLabel("UsersChangePassword") + "</a> | "
+                + "<a href=\"delete.aspx?ID=" + drvUser["intUserID"] + "&amp;Type=" + (int)DravaNo.Enums.ObjectType.User
+                + "&amp;Name=" + HttpUtility.UrlEncode(drvUser["strFirstName"].ToString()) + "&amp;LastName=" + HttpUtility.UrlEncode(drvUser["strLastName"].ToString()) + "\">"
+                + objLabels.GetLabel("UsersDelete") + "</a>";
         }
         
+        // A header sorts by its column; the same header again reverses the direction.
         protected void gvUsers1_Sorting(object sender, System.Web.UI.WebControls.GridViewSortEventArgs e) {
+            LastSortDirection = (e.SortExpression == LastSortColumn && LastSortDirection == "ASC") ? "DESC" : "ASC";
+            LastSortColumn = e.SortExpression;
+            StartPageNumber = "0";
+            CreateGV();
         }
         
         private void btnDeleteAll_Click() {
+        }
+        
+        // Binds the page of users that StartPageNumber, the last search and the last sort give.
+        private void CreateGV() {
+            UserGroup objUserGroup = new UserGroup();
+            intStartRowIndex = Convert.ToInt32(StartPageNumber) * intMaximumRows;
+            dtItems = objUserGroup.GetUserList(dbcConn1, objDBAccess, new DataTable(), intStartRowIndex, intMaximumRows, LastSortColumn, LastSortDirection, LastUNSearchText, LastLNSearchText, "");
+            intRowCount = objUserGroup.TotalItems;
+            bool blnSearch = LastLNSearchText != "" || LastUNSearchText != "";
+            if (intRowCount == 0) {
+                ShowMessage(objLabels.GetLabel(blnSearch ? "UsersAssignedSearchNotFound" : "UsersAssignedNotFound"));
+            }
+            else {
+                ShowMessage(String.Format(objLabels.GetLabel(blnSearch ? "UsersAssignedSearchFound" : "UsersAssignedFound"), intRowCount));
+            }
+            gvUsers1.Visible = intRowCount > 0;
+            gvUsers1.DataSource = dtItems;
+            gvUsers1.DataBind();
+            lnkPrevious.Visible = intStartRowIndex > 0;
+            lnkNext.Visible = intStartRowIndex + intMaximumRows < intRowCount;
+        }
+        
+        private void ShowMessage(string strMessage) {
+            Table3.Rows.Clear();
+            Table3.Rows.Add(new TableRow());
+            Table3.Rows[0].Cells.Add(new TableCell());
+            Table3.Rows[0].Cells[0].Text = strMessage;
+        }
+        
+        // Shows the message in the validation summary.
+        private void ShowError(string strMessage) {
+            CustomValidator vError = new CustomValidator();
+            vError.IsValid = false;
+            vError.ErrorMessage = strMessage;
+            Page.Validators.Add(vError);
+        }
+        
+        protected override void OnUnload(System.EventArgs e) {
+            if (objDBAccess != null) {
+                objDBAccess.CloseDBConnection(dbcConn1);
+            }
+            base.OnUnload(e);
         }
         
         public _default Master {
