@@ -414,7 +414,7 @@ INSERT INTO labels (labelname, labeltext) VALUES
   ('UsersAssignedNotFound', 'There are no users.'),
   ('UsersAssignedSearchNotFound', 'No user matches the search.'),
   ('UserGroupsAssignedPageAndMasterTitle', 'User Groups'),
-  ('UserGroupsDesc', 'Search the user groups by name, or type a new name and choose Add User Group. Choose Users to put users in a group or take them out.'),
+  ('UserGroupsDesc', 'Search the user groups by name, or type a new name and choose Add User Group. Choose Users to put users in a group or take them out; users are added on the <a href="users.aspx">Users</a> page.'),
   ('UserGroupsSearchButton', 'Search'),
   ('UserGroupsAddNewButton', 'Add User Group'),
   ('UserGroupsNameInvalid', 'A user group name has only letters, digits, spaces and the characters . , '' & ( ) -.'),
@@ -478,4 +478,5 @@ INSERT INTO labels (labelname, labeltext) VALUES
   ('ManageUGMailAdminUnassign', '{0} took these users out of the user group {1}: {2}.'),
   ('ManageUGMailUserAssign', '{0} put you in the user group {1}.'),
   ('ManageUGMailUserUnassign', '{0} took you out of the user group {1}.'),
-  ('ManageUGMailFailed', 'The mail to {0} could not be sent.');
+  ('ManageUGMailFailed', 'The mail to {0} could not be sent.'),
+  ('DeleteUserSelf', 'You cannot delete yourself.');

@@ -68,7 +68,20 @@ namespace Tests.LordeRia
             Assert.Equal(2, MailLines("Subject: User group " + group + " changed", 2));
             Assert.Equal(2, MailLines("Subject: Your user group " + group, 2));
             Assert.Equal(2, MailLines("To: " + ann + "@localhost", 2));
+
+            // Bob, the last member, is deleted, then the group that is empty now; the administrator can't delete themself.
+            string link = Delete(b.Post("users.aspx", b.Get("users.aspx"), "btnSearch1", "txtUserName1", bob), bobId);
+            b.Post(link, b.Get(link), "btnSubmit1");
+            Assert.EndsWith("users.aspx", b.Location);
+            Assert.Contains("No user matches the search.", b.Post("users.aspx", b.Get("users.aspx"), "btnSearch1", "txtUserName1", bob));
+            link = Delete(b.Post("usergroups.aspx", b.Get("usergroups.aspx"), "btnSearch1", "txtUserGroupName1", group), groupId);
+            b.Post(link, b.Get(link), "btnSubmit1");
+            Assert.EndsWith("usergroups.aspx", b.Location);
+            Assert.Contains("No user group matches the search.", b.Post("usergroups.aspx", b.Get("usergroups.aspx"), "btnSearch1", "txtUserGroupName1", group));
+            Assert.Contains("You cannot delete yourself.", b.Post("delete.aspx?id=1&type=1", b.Get("delete.aspx?id=1&type=1"), "btnSubmit1"));
         }
+
+        static string Delete(string html, string id) { return System.Net.WebUtility.HtmlDecode(Regex.Match(html, "delete.aspx\\?id=" + id + "&[^\"]*").Value); }
 
         [Fact]
         public void A_user_who_is_no_administrator_is_sent_to_noaccess()

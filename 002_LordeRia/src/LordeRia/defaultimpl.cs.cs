@@ -477,7 +477,7 @@ namespace LordeRia {
                 e.Row.Cells[4].Text = "<a href=\"javascript:__doPostBack('viewReport','" + intID + "')\">" + objLabels.GetLabel("UserGroupsViewReports") + "</a>";
             }
             e.Row.Cells[5].Text = "<a href=\"manageug.aspx?id=" + intID + "\">" + objLabels.GetLabel("UserGroupsManageUsers") + "</a> | "
-                + "<a href=\"delete.aspx?ID=" + intID + "&amp;Type=" + (int)DravaNo.Enums.ObjectType.UserGroup + "&amp;Name=" + HttpUtility.UrlEncode(strName) + "\">"
+                + "<a href=\"delete.aspx?id=" + intID + "&amp;type=" + (int)DravaNo.Enums.ObjectType.UserGroup + "&amp;name=" + HttpUtility.UrlEncode(strName) + "\">"
                 + objLabels.GetLabel("UserGroupsDelete") + "</a>";
         }
         
@@ -969,8 +969,8 @@ namespace LordeRia {
             DataRowView drvUser = (DataRowView)e.Row.DataItem;
             e.Row.Cells[3].Text = objLabels.GetLabel(Convert.ToInt32(drvUser["intIsSystemAdmin"]) == 1 ? "UsersYes" : "UsersNo");
             e.Row.Cells[4].Text = "<a href=\"javascript:__doPostBack('changePassword','" + drvUser["intUserID"] + "')\">" + objLabels.GetLabel("UsersChangePassword") + "</a> | "
-                + "<a href=\"delete.aspx?ID=" + drvUser["intUserID"] + "&amp;Type=" + (int)DravaNo.Enums.ObjectType.User
-                + "&amp;Name=" + HttpUtility.UrlEncode(drvUser["strFirstName"].ToString()) + "&amp;LastName=" + HttpUtility.UrlEncode(drvUser["strLastName"].ToString()) + "\">"
+                + "<a href=\"delete.aspx?id=" + drvUser["intUserID"] + "&amp;type=" + (int)DravaNo.Enums.ObjectType.User
+                + "&amp;name=" + HttpUtility.UrlEncode(drvUser["strFirstName"].ToString()) + "&amp;lastname=" + HttpUtility.UrlEncode(drvUser["strLastName"].ToString()) + "\">"
                 + objLabels.GetLabel("UsersDelete") + "</a>";
         }
         

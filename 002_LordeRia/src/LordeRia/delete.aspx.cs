@@ -20,6 +20,8 @@ namespace LordeRia
         // The instance that vcustID1 ran CanDelete on, which btnSubmit1 then deletes.
         DravaNo.Entity objEntity;
         EntityGroup objEntityGroup;
+        DravaNo.User objDeleteUser;
+        UserGroup objUserGroup;
 
         private Enums.ObjectType ObjectType
         {
@@ -70,6 +72,10 @@ namespace LordeRia
                     return "entities.aspx";
                 case Enums.ObjectType.EntityGroup:
                     return "entitygroups.aspx";
+                case Enums.ObjectType.User:
+                    return "users.aspx";
+                case Enums.ObjectType.UserGroup:
+                    return "usergroups.aspx";
                 default:
                     return "download.aspx";
             }
@@ -93,6 +99,21 @@ namespace LordeRia
                     objEntityGroup.EntityGroupID = intID;
                     args.IsValid = objEntityGroup.CanDelete(dbcConn1, objDBAccess);
                     break;
+                case Enums.ObjectType.User:
+                    // The signed-in user can't delete themself.
+                    objDeleteUser = new DravaNo.User();
+                    objDeleteUser.UserID = intID;
+                    args.IsValid = intID != objUser.UserID && objDeleteUser.CanDelete(dbcConn1, objDBAccess);
+                    if (intID == objUser.UserID)
+                    {
+                        vcustID1.ErrorMessage = objLabels.GetLabel("DeleteUserSelf");
+                    }
+                    break;
+                case Enums.ObjectType.UserGroup:
+                    objUserGroup = new UserGroup();
+                    objUserGroup.UserGroupID = intID;
+                    args.IsValid = objUserGroup.CanDelete(dbcConn1, objDBAccess);
+                    break;
                 default:
                     args.IsValid = false;
                     break;
@@ -115,6 +136,12 @@ namespace LordeRia
                     // CanDelete ran on this instance, so Delete does not run it again inside its
                     // transaction.
                     intReturnCode = objEntityGroup.Delete(dbcConn1, objDBAccess);
+                    break;
+                case Enums.ObjectType.User:
+                    intReturnCode = objDeleteUser.Delete(dbcConn1, objDBAccess);
+                    break;
+                case Enums.ObjectType.UserGroup:
+                    intReturnCode = objUserGroup.Delete(dbcConn1, objDBAccess);
                     break;
             }
             if (intReturnCode != 0)
