@@ -382,6 +382,43 @@ CREATE FUNCTION usp_deleteusergroupreportaccess(p_intusergroupid int, p_intrepor
   SELECT 0
 $$ LANGUAGE sql;
 
+-- schema.sql's lists of users and user groups (for an entity, for an entity group), without
+-- the deleted ones.
+CREATE OR REPLACE FUNCTION uugfor(p_entityid int, p_lastname text, p_firstname text, p_querytype text)
+RETURNS TABLE (usergroupid int, userid int, name text) AS $$
+  SELECT * FROM (
+    SELECT g.usergroupid, NULL::int, g.usergroupname FROM usergroup g
+    WHERE g.isdeleted = 0 AND namematch(g.usergroupname, p_lastname) AND coalesce(trim(p_firstname), '') = ''
+    UNION ALL
+    SELECT NULL::int, u.userid, u.lastname || ', ' || u.firstname FROM users u
+    WHERE u.isdeleted = 0 AND namematch(u.lastname, p_lastname) AND namematch(u.firstname, p_firstname)) l (ug, u, n)
+  WHERE CASE lower(coalesce(p_querytype, ''))
+    WHEN 'assigned' THEN EXISTS (SELECT 1 FROM entityusergroupaccess a WHERE a.entityid = p_entityid
+      AND a.usergroupid IS NOT DISTINCT FROM l.ug AND a.userid IS NOT DISTINCT FROM l.u)
+    WHEN 'unassigned' THEN NOT EXISTS (SELECT 1 FROM entityusergroupaccess a WHERE a.entityid = p_entityid
+      AND a.usergroupid IS NOT DISTINCT FROM l.ug AND a.userid IS NOT DISTINCT FROM l.u)
+    ELSE true END
+$$ LANGUAGE sql;
+
+CREATE OR REPLACE FUNCTION usp_getuserandusergrouplistbyuserlastnamefirstname(p_intentitygroupid int, p_strlastname text,
+  p_strfirstname text, p_strquerytype text, p_intstartrowindex int DEFAULT NULL, p_strsortcolumn text DEFAULT NULL)
+RETURNS TABLE ("intUserGroupID" int, "strUserGroupName" text, "intUserID" int, "strUserLastName" text, "strUserFirstName" text,
+  "strUserMiddleName" text, "strInstitutionalIdentifier" text, "intUserAndUserGroupCount" int) AS $$
+  SELECT l.*, (count(*) OVER ())::int FROM (
+    SELECT g.usergroupid, g.usergroupname, NULL::int, NULL, NULL, NULL, NULL FROM usergroup g
+    WHERE g.isdeleted = 0 AND namematch(g.usergroupname, p_strlastname) AND coalesce(trim(p_strfirstname), '') = ''
+    UNION ALL
+    SELECT NULL, NULL, u.userid, u.lastname, u.firstname, u.middlename, u.institutionalidentifier FROM users u
+    WHERE u.isdeleted = 0 AND namematch(u.lastname, p_strlastname) AND namematch(u.firstname, p_strfirstname)) l (ug, ugn, u, ln, fn, mn, ii)
+  WHERE CASE lower(coalesce(p_strquerytype, ''))
+    WHEN 'assigned' THEN EXISTS (SELECT 1 FROM entityusergroupaccess a WHERE a.entitygroupid = p_intentitygroupid
+      AND a.usergroupid IS NOT DISTINCT FROM l.ug AND a.userid IS NOT DISTINCT FROM l.u)
+    WHEN 'unassigned' THEN NOT EXISTS (SELECT 1 FROM entityusergroupaccess a WHERE a.entitygroupid = p_intentitygroupid
+      AND a.usergroupid IS NOT DISTINCT FROM l.ug AND a.userid IS NOT DISTINCT FROM l.u)
+    ELSE true END
+  ORDER BY coalesce(l.ln, l.ugn), l.fn
+$$ LANGUAGE sql;
+
 -- The first administrator's address, for the mail that manageug sends to the administrators.
 UPDATE users SET emailaddress = 'admin@localhost' WHERE username = 'admin';
 
