@@ -6,10 +6,10 @@
 <asp:TableRow><asp:TableCell ColumnSpan="2"><asp:ValidationSummary ID="validationsummary1" runat="server" /><asp:ValidationSummary ID="validationsummary2" runat="server" ValidationGroup="Submit" /></asp:TableCell></asp:TableRow>
 <asp:TableRow><asp:TableCell><asp:Label ID="lblLastName1" runat="server" /></asp:TableCell><asp:TableCell><asp:TextBox ID="txtLastName1" runat="server" MaxLength="50" />
 <asp:RegularExpressionValidator ID="vregxlastname1" runat="server" ControlToValidate="txtLastName1" Display="None" ValidationExpression="[\w .,'-]{0,50}" />
-<ajaxToolkit:AutoCompleteExtender ID="autoComplete1" runat="server" /></asp:TableCell></asp:TableRow>
+<ajaxToolkit:AutoCompleteExtender ID="autoComplete1" runat="server" TargetControlID="txtLastName1" /></asp:TableCell></asp:TableRow>
 <asp:TableRow><asp:TableCell><asp:Label ID="lblUserName1" runat="server" /></asp:TableCell><asp:TableCell><asp:TextBox ID="txtUserName1" runat="server" MaxLength="50" />
 <asp:RegularExpressionValidator ID="vregxusername1" runat="server" ControlToValidate="txtUserName1" Display="None" ValidationExpression="[\w.@-]{0,50}" />
-<ajaxToolkit:AutoCompleteExtender ID="autoComplete2" runat="server" /></asp:TableCell></asp:TableRow>
+<ajaxToolkit:AutoCompleteExtender ID="autoComplete2" runat="server" TargetControlID="txtUserName1" /></asp:TableCell></asp:TableRow>
 <asp:TableRow><asp:TableCell ColumnSpan="2"><asp:Button ID="btnSearch1" runat="server" OnClick="btnSearch1_Click" /><asp:Label ID="lblSpacer1" runat="server" Text=" " /><asp:Button ID="btnAdd1" runat="server" OnClick="btnAdd1_Click" CausesValidation="false" /> <asp:Button ID="btnCancel2" runat="server" OnClick="btnCancel1_Click" CausesValidation="false" />
 <asp:CustomValidator ID="vcustGridview2" runat="server" Display="None" ValidationGroup="Submit" OnServerValidate="CheckOnAssign" /></asp:TableCell></asp:TableRow>
 </asp:Table>

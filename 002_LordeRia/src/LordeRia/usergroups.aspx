@@ -6,7 +6,7 @@
 <asp:TableRow><asp:TableCell><asp:ValidationSummary ID="validationsummary1" runat="server" /></asp:TableCell></asp:TableRow>
 <asp:TableRow><asp:TableCell><asp:TextBox ID="txtUserGroupName1" runat="server" MaxLength="50" />
 <asp:RegularExpressionValidator ID="vregxusergroupname1" runat="server" ControlToValidate="txtUserGroupName1" Display="None" ValidationExpression="[\w .,'&()-]{0,50}" />
-<ajaxToolkit:AutoCompleteExtender ID="autoComplete1" runat="server" />
+<ajaxToolkit:AutoCompleteExtender ID="autoComplete1" runat="server" TargetControlID="txtUserGroupName1" />
 <asp:Button ID="btnSearch1" runat="server" OnClick="btnSearch1_Click" /><asp:Label ID="lblSpacer1" runat="server" Text=" " /><asp:Button ID="btnAdd1" runat="server" OnClick="btnAdd1_Click" /></asp:TableCell></asp:TableRow>
 </asp:Table>
 <asp:Table ID="Table3" runat="server" />
