@@ -191,6 +191,333 @@ INSERT INTO report (reportid, reportname, description, isforadminsonly) VALUES
   (2, 'File Access', 'Who downloaded or uploaded which files, and when.', 0),
   (3, 'Sign-ins', 'Who signed in to the site, and when.', 1);
 
+-- The stored procedures of LordeRia.UserGroup (usp_*; the lists page from p_intstartrowindex,
+-- p_intmaximumrows of them (0: all), each row with the whole count in "totalItems") and of
+-- DravaNo.User's adding and deleting of users (User*).
+
+-- A deleted user no longer signs in.
+CREATE OR REPLACE FUNCTION userlogin(p_username text, p_password text)
+RETURNS TABLE("UserID" int, "UserName" text, "FirstName" text, "LastName" text, "IsSystemAdmin" int, "AgreedToMSA" int) AS
+$$ SELECT userid, username, firstname, lastname, issystemadmin, agreedtomsa FROM users
+   WHERE lower(username) = lower(p_username) AND password = passwordhash(p_username, p_password) AND isdeleted = 0 $$ LANGUAGE sql;
+
+-- 0 and the new UserID, or 1 when the user name is taken.
+CREATE FUNCTION useradd(INOUT p_userid int, p_username text, p_lastname text, OUT return_value int) AS $$
+BEGIN
+  IF EXISTS (SELECT 1 FROM users WHERE lower(username) = lower(trim(p_username))) THEN
+    p_userid := NULL; return_value := 1; RETURN;
+  END IF;
+  INSERT INTO users (username, lastname) VALUES (trim(p_username), trim(p_lastname)) RETURNING userid INTO p_userid;
+  return_value := 0;
+END $$ LANGUAGE plpgsql;
+
+CREATE FUNCTION usercandelete(p_userid int) RETURNS TABLE ("CanDelete" int) AS
+$$ SELECT count(*)::int FROM users WHERE userid = p_userid AND isdeleted = 0 $$ LANGUAGE sql;
+
+-- Flags the user deleted and takes them out of their groups and access rows: 0, or 1 when there
+-- is no live user of that id.
+CREATE FUNCTION userdelete(p_userid int, OUT return_value int) AS $$
+BEGIN
+  UPDATE users SET isdeleted = 1 WHERE userid = p_userid AND isdeleted = 0;
+  IF NOT FOUND THEN return_value := 1; RETURN; END IF;
+  DELETE FROM usergroupuser WHERE userid = p_userid;
+  DELETE FROM entityusergroupaccess WHERE userid = p_userid;
+  DELETE FROM reportusergroupaccess WHERE userid = p_userid;
+  return_value := 0;
+END $$ LANGUAGE plpgsql;
+
+CREATE FUNCTION usp_getusergroups(p_intusergroupid int)
+RETURNS TABLE ("intUserGroupID" int, "strUserGroupName" text, "strDescription" text, "isDeleted" int,
+  "dateEntered" timestamp, "dateLastModified" timestamp, "totalUsers" int) AS $$
+  SELECT g.usergroupid, g.usergroupname, g.description, g.isdeleted, g.dateentered, g.datelastmodified,
+    (SELECT count(*)::int FROM usergroupuser x WHERE x.usergroupid = g.usergroupid)
+  FROM usergroup g WHERE g.usergroupid = p_intusergroupid AND g.isdeleted = 0
+$$ LANGUAGE sql;
+
+CREATE FUNCTION usp_getusergroupbyusergroupname(p_strusergroupname text) RETURNS TABLE ("intUserGroupID" int) AS $$
+  SELECT usergroupid FROM usergroup WHERE isdeleted = 0 AND lower(usergroupname) = lower(trim(p_strusergroupname))
+$$ LANGUAGE sql;
+
+-- 0 and the new id, or 1 when a live group of that name is there already.
+CREATE FUNCTION usp_addusergroup(INOUT p_intusergroupid int, p_strusergroupname text, p_strdescription text,
+  OUT return_value int) AS $$
+BEGIN
+  IF EXISTS (SELECT 1 FROM usp_getusergroupbyusergroupname(p_strusergroupname)) THEN
+    p_intusergroupid := NULL; return_value := 1; RETURN;
+  END IF;
+  INSERT INTO usergroup (usergroupname, description) VALUES (trim(p_strusergroupname), coalesce(p_strdescription, ''))
+  RETURNING usergroupid INTO p_intusergroupid;
+  return_value := 0;
+END $$ LANGUAGE plpgsql;
+
+-- 0, or 1 when there is no such live group or another live group has the name.
+CREATE FUNCTION usp_updateusergroup(p_intusergroupid int, p_strusergroupname text, p_strdescription text,
+  OUT return_value int) AS $$
+BEGIN
+  UPDATE usergroup SET usergroupname = trim(p_strusergroupname), description = coalesce(p_strdescription, ''),
+    datelastmodified = localtimestamp
+  WHERE usergroupid = p_intusergroupid AND isdeleted = 0
+    AND NOT EXISTS (SELECT 1 FROM usp_getusergroupbyusergroupname(p_strusergroupname) n WHERE n."intUserGroupID" <> p_intusergroupid);
+  return_value := CASE WHEN FOUND THEN 0 ELSE 1 END;
+END $$ LANGUAGE plpgsql;
+
+-- The members that keep the group from being deleted.
+CREATE FUNCTION usp_candeleteusergroup(p_intusergroupid int) RETURNS TABLE ("intUserID" int) AS $$
+  SELECT userid FROM usergroupuser WHERE usergroupid = p_intusergroupid
+$$ LANGUAGE sql;
+
+-- Flags the group deleted and drops its access rows: 0, or 1 when there is no live group of that id.
+CREATE FUNCTION usp_deleteusergroup(p_intusergroupid int, OUT return_value int) AS $$
+BEGIN
+  UPDATE usergroup SET isdeleted = 1, datelastmodified = localtimestamp WHERE usergroupid = p_intusergroupid AND isdeleted = 0;
+  IF NOT FOUND THEN return_value := 1; RETURN; END IF;
+  DELETE FROM entityusergroupaccess WHERE usergroupid = p_intusergroupid;
+  DELETE FROM reportusergroupaccess WHERE usergroupid = p_intusergroupid;
+  return_value := 0;
+END $$ LANGUAGE plpgsql;
+
+-- The live groups whose name starts with p_strusergroupname, by name.
+CREATE FUNCTION usp_getusergrouplist(p_strusergroupname text, p_intstartrowindex int DEFAULT 0, p_intmaximumrows int DEFAULT 0,
+  p_strorderbydirection text DEFAULT 'ASC')
+RETURNS TABLE ("intUserGroupID" int, "strUserGroupName" text, "strDescription" text, "totalUsers" int, "totalItems" int) AS $$
+  SELECT g.usergroupid, g.usergroupname, g.description,
+    (SELECT count(*)::int FROM usergroupuser x WHERE x.usergroupid = g.usergroupid), (count(*) OVER ())::int
+  FROM usergroup g WHERE g.isdeleted = 0 AND namematch(g.usergroupname, p_strusergroupname)
+  ORDER BY CASE WHEN isdesc(p_strorderbydirection) THEN g.usergroupname END DESC,
+    CASE WHEN NOT isdesc(p_strorderbydirection) THEN g.usergroupname END, g.usergroupid
+  OFFSET coalesce(p_intstartrowindex, 0) LIMIT pagelimit(p_intmaximumrows)
+$$ LANGUAGE sql;
+
+-- Live users in the group ('Assigned'), not in it ('Unassigned'), or all, by user name and last
+-- name, sorted by the column named.
+CREATE FUNCTION usp_getuserlistbyusernamelastname(p_intusergroupid int, p_strusername text, p_strlastname text,
+  p_strquerytype text, p_intstartrowindex int DEFAULT 0, p_intmaximumrows int DEFAULT 0,
+  p_strsortcolumn text DEFAULT NULL, p_strorderbydirection text DEFAULT 'ASC')
+RETURNS TABLE ("intUserID" int, "strUserName" text, "strFirstName" text, "strLastName" text, "intIsSystemAdmin" int,
+  "strEmailAddress" text, "totalItems" int) AS $$
+  SELECT userid, coalesce(username, ''), firstname, lastname, issystemadmin, emailaddress, (count(*) OVER ())::int FROM (
+    SELECT u.*, CASE lower(coalesce(p_strsortcolumn, '')) WHEN 'strusername' THEN lower(coalesce(u.username, ''))
+      WHEN 'strfirstname' THEN lower(u.firstname) WHEN 'intissystemadmin' THEN u.issystemadmin::text
+      ELSE lower(u.lastname) END s
+    FROM users u WHERE u.isdeleted = 0 AND namematch(coalesce(u.username, ''), p_strusername) AND namematch(u.lastname, p_strlastname)
+      AND CASE lower(coalesce(p_strquerytype, ''))
+        WHEN 'assigned' THEN EXISTS (SELECT 1 FROM usergroupuser x WHERE x.userid = u.userid AND x.usergroupid = p_intusergroupid)
+        WHEN 'unassigned' THEN NOT EXISTS (SELECT 1 FROM usergroupuser x WHERE x.userid = u.userid AND x.usergroupid = p_intusergroupid)
+        ELSE true END) u
+  ORDER BY CASE WHEN isdesc(p_strorderbydirection) THEN s END DESC, CASE WHEN NOT isdesc(p_strorderbydirection) THEN s END, userid
+  OFFSET coalesce(p_intstartrowindex, 0) LIMIT pagelimit(p_intmaximumrows)
+$$ LANGUAGE sql;
+
+CREATE FUNCTION usp_addusergroupuser(p_intusergroupid int, p_intuserid int, OUT return_value int) AS $$
+  INSERT INTO usergroupuser VALUES (p_intusergroupid, p_intuserid) ON CONFLICT DO NOTHING;
+  SELECT 0
+$$ LANGUAGE sql;
+
+CREATE FUNCTION usp_deleteusergroupuser(p_intusergroupid int, p_intuserid int, OUT return_value int) AS $$
+  DELETE FROM usergroupuser WHERE usergroupid = p_intusergroupid AND userid = p_intuserid;
+  SELECT 0
+$$ LANGUAGE sql;
+
+-- Entities (by their two names) and entity groups (by the first name only) whose files the group
+-- may reach ('Assigned': an access row of the group for the entity, or for the entity group),
+-- may not ('Unassigned'), or all.
+CREATE FUNCTION usp_getentityandentitygrouplist(p_intusergroupid int, p_strsearchname text, p_strsearchname2 text,
+  p_strquerytype text, p_intstartrowindex int DEFAULT 0, p_intmaximumrows int DEFAULT 0, p_strorderbydirection text DEFAULT 'ASC')
+RETURNS TABLE ("intEntityID" int, "intEntityGroupID" int, "strName" text, "totalItems" int) AS $$
+  SELECT e, g, n, (count(*) OVER ())::int FROM (
+    SELECT e.entityid, NULL::int, trim(e.entityname1 || ' ' || e.entityname2), EXISTS (SELECT 1 FROM entityusergroupaccess a
+      WHERE a.entityid = e.entityid AND a.entitygroupid IS NULL AND a.usergroupid = p_intusergroupid)
+    FROM entity e WHERE e.isdeleted = 0 AND namematch(e.entityname1, p_strsearchname) AND namematch(e.entityname2, p_strsearchname2)
+    UNION ALL
+    SELECT NULL, g.entitygroupid, g.entitygroupname, EXISTS (SELECT 1 FROM entityusergroupaccess a
+      WHERE a.entitygroupid = g.entitygroupid AND a.usergroupid = p_intusergroupid)
+    FROM entitygroup g WHERE g.isdeleted = 0 AND namematch(g.entitygroupname, p_strsearchname)
+      AND coalesce(trim(p_strsearchname2), '') = '') l (e, g, n, assigned)
+  WHERE CASE lower(coalesce(p_strquerytype, '')) WHEN 'assigned' THEN assigned WHEN 'unassigned' THEN NOT assigned ELSE true END
+  ORDER BY CASE WHEN isdesc(p_strorderbydirection) THEN n END DESC, CASE WHEN NOT isdesc(p_strorderbydirection) THEN n END, g, e
+  OFFSET coalesce(p_intstartrowindex, 0) LIMIT pagelimit(p_intmaximumrows)
+$$ LANGUAGE sql;
+
+-- Access of the group to an entity, or to each entity of an entity group, as managessg gives it.
+CREATE FUNCTION usp_addusergroupfileaccess(p_intusergroupid int, p_intentityid int, p_intentitygroupid int,
+  OUT return_value int) AS $$
+  INSERT INTO entityusergroupaccess (entitygroupid, entityid, usergroupid)
+    SELECT p_intentitygroupid, x.entityid, p_intusergroupid
+    FROM (SELECT p_intentityid WHERE p_intentitygroupid IS NULL
+          UNION SELECT entityid FROM entityentitygroup WHERE entitygroupid = p_intentitygroupid) x (entityid)
+    WHERE NOT EXISTS (SELECT 1 FROM entityusergroupaccess a WHERE a.usergroupid = p_intusergroupid
+      AND a.entityid = x.entityid AND a.entitygroupid IS NOT DISTINCT FROM p_intentitygroupid);
+  SELECT 0
+$$ LANGUAGE sql;
+
+CREATE FUNCTION usp_deleteusergroupfileaccess(p_intusergroupid int, p_intentityid int, p_intentitygroupid int,
+  OUT return_value int) AS $$
+  DELETE FROM entityusergroupaccess WHERE usergroupid = p_intusergroupid AND CASE WHEN p_intentitygroupid IS NULL
+    THEN entitygroupid IS NULL AND entityid = p_intentityid ELSE entitygroupid = p_intentitygroupid END;
+  SELECT 0
+$$ LANGUAGE sql;
+
+-- Reports that the group may run ('Assigned'), may not ('Unassigned'), or all, by name.
+CREATE FUNCTION usp_getreportlist(p_intusergroupid int, p_strreportname text, p_strquerytype text,
+  p_intstartrowindex int DEFAULT 0, p_intmaximumrows int DEFAULT 0, p_strorderbydirection text DEFAULT 'ASC')
+RETURNS TABLE ("intReportID" int, "strReportName" text, "strDescription" text, "isForAdminsOnly" int, "totalItems" int) AS $$
+  SELECT r.reportid, r.reportname, r.description, r.isforadminsonly, (count(*) OVER ())::int FROM report r
+  WHERE namematch(r.reportname, p_strreportname) AND CASE lower(coalesce(p_strquerytype, ''))
+    WHEN 'assigned' THEN EXISTS (SELECT 1 FROM reportusergroupaccess a WHERE a.reportid = r.reportid AND a.usergroupid = p_intusergroupid)
+    WHEN 'unassigned' THEN NOT EXISTS (SELECT 1 FROM reportusergroupaccess a WHERE a.reportid = r.reportid AND a.usergroupid = p_intusergroupid)
+    ELSE true END
+  ORDER BY CASE WHEN isdesc(p_strorderbydirection) THEN r.reportname END DESC,
+    CASE WHEN NOT isdesc(p_strorderbydirection) THEN r.reportname END, r.reportid
+  OFFSET coalesce(p_intstartrowindex, 0) LIMIT pagelimit(p_intmaximumrows)
+$$ LANGUAGE sql;
+
+CREATE FUNCTION usp_addusergroupreportaccess(p_intusergroupid int, p_intreportid int, OUT return_value int) AS $$
+  INSERT INTO reportusergroupaccess (reportid, usergroupid) SELECT p_intreportid, p_intusergroupid
+  WHERE NOT EXISTS (SELECT 1 FROM reportusergroupaccess WHERE reportid = p_intreportid AND usergroupid = p_intusergroupid);
+  SELECT 0
+$$ LANGUAGE sql;
+
+CREATE FUNCTION usp_deleteusergroupreportaccess(p_intusergroupid int, p_intreportid int, OUT return_value int) AS $$
+  DELETE FROM reportusergroupaccess WHERE reportid = p_intreportid AND usergroupid = p_intusergroupid;
+  SELECT 0
+$$ LANGUAGE sql;
+
+-- schema.sql's lists of users and user groups (for an entity, for an entity group), without
+-- the deleted ones.
+CREATE OR REPLACE FUNCTION uugfor(p_entityid int, p_lastname text, p_firstname text, p_querytype text)
+RETURNS TABLE (usergroupid int, userid int, name text) AS $$
+  SELECT * FROM (
+    SELECT g.usergroupid, NULL::int, g.usergroupname FROM usergroup g
+    WHERE g.isdeleted = 0 AND namematch(g.usergroupname, p_lastname) AND coalesce(trim(p_firstname), '') = ''
+    UNION ALL
+    SELECT NULL::int, u.userid, u.lastname || ', ' || u.firstname FROM users u
+    WHERE u.isdeleted = 0 AND namematch(u.lastname, p_lastname) AND namematch(u.firstname, p_firstname)) l (ug, u, n)
+  WHERE CASE lower(coalesce(p_querytype, ''))
+    WHEN 'assigned' THEN EXISTS (SELECT 1 FROM entityusergroupaccess a WHERE a.entityid = p_entityid
+      AND a.usergroupid IS NOT DISTINCT FROM l.ug AND a.userid IS NOT DISTINCT FROM l.u)
+    WHEN 'unassigned' THEN NOT EXISTS (SELECT 1 FROM entityusergroupaccess a WHERE a.entityid = p_entityid
+      AND a.usergroupid IS NOT DISTINCT FROM l.ug AND a.userid IS NOT DISTINCT FROM l.u)
+    ELSE true END
+$$ LANGUAGE sql;
+
+CREATE OR REPLACE FUNCTION usp_getuserandusergrouplistbyuserlastnamefirstname(p_intentitygroupid int, p_strlastname text,
+  p_strfirstname text, p_strquerytype text, p_intstartrowindex int DEFAULT NULL, p_strsortcolumn text DEFAULT NULL)
+RETURNS TABLE ("intUserGroupID" int, "strUserGroupName" text, "intUserID" int, "strUserLastName" text, "strUserFirstName" text,
+  "strUserMiddleName" text, "strInstitutionalIdentifier" text, "intUserAndUserGroupCount" int) AS $$
+  SELECT l.*, (count(*) OVER ())::int FROM (
+    SELECT g.usergroupid, g.usergroupname, NULL::int, NULL, NULL, NULL, NULL FROM usergroup g
+    WHERE g.isdeleted = 0 AND namematch(g.usergroupname, p_strlastname) AND coalesce(trim(p_strfirstname), '') = ''
+    UNION ALL
+    SELECT NULL, NULL, u.userid, u.lastname, u.firstname, u.middlename, u.institutionalidentifier FROM users u
+    WHERE u.isdeleted = 0 AND namematch(u.lastname, p_strlastname) AND namematch(u.firstname, p_strfirstname)) l (ug, ugn, u, ln, fn, mn, ii)
+  WHERE CASE lower(coalesce(p_strquerytype, ''))
+    WHEN 'assigned' THEN EXISTS (SELECT 1 FROM entityusergroupaccess a WHERE a.entitygroupid = p_intentitygroupid
+      AND a.usergroupid IS NOT DISTINCT FROM l.ug AND a.userid IS NOT DISTINCT FROM l.u)
+    WHEN 'unassigned' THEN NOT EXISTS (SELECT 1 FROM entityusergroupaccess a WHERE a.entitygroupid = p_intentitygroupid
+      AND a.usergroupid IS NOT DISTINCT FROM l.ug AND a.userid IS NOT DISTINCT FROM l.u)
+    ELSE true END
+  ORDER BY coalesce(l.ln, l.ugn), l.fn
+$$ LANGUAGE sql;
+
+-- The first administrator's address, for the mail that manageug sends to the administrators.
+UPDATE users SET emailaddress = 'admin@localhost' WHERE username = 'admin';
+
+-- The texts of users, usergroups, manageug and delete's user and user group cases (ILType and
+-- STGType name the list and assign messages).
+INSERT INTO labels (labelname, labeltext) VALUES
+  ('UsersAssignedPageAndMasterTitle', 'Users'),
+  ('UsersDesc', 'Search the users by last name and user name, or type a user name and a last name and choose Add User. A new user signs in once you have set their password.'),
+  ('UsersLastName', 'Last name:'),
+  ('UsersUserName', 'User name:'),
+  ('UsersSearchButton', 'Search'),
+  ('UsersAddNewButton', 'Add User'),
+  ('UsersLastNameInvalid', 'A last name has only letters, digits, spaces and the characters . , '' -.'),
+  ('UsersUserNameInvalid', 'A user name has only letters, digits and the characters _ . @ -.'),
+  ('UsersPrevious', 'Previous'),
+  ('UsersNext', 'Next'),
+  ('UsersColumnUserName', 'User Name'),
+  ('UsersColumnFirstName', 'First Name'),
+  ('UsersColumnLastName', 'Last Name'),
+  ('UsersColumnSystemAdmin', 'System Administrator'),
+  ('UsersYes', 'Yes'),
+  ('UsersNo', 'No'),
+  ('UsersChangePassword', 'Change password'),
+  ('UsersDelete', 'Delete'),
+  ('UsersAddRequired', 'Type both a user name and a last name to add a user.'),
+  ('UsersUserNameTaken', 'The user name {0} is taken.'),
+  ('UsersAdded', 'The user {0} has been added: set their password with Change password.'),
+  ('UsersAssignedFound', '{0} users.'),
+  ('UsersAssignedSearchFound', '{0} users match the search.'),
+  ('UsersAssignedNotFound', 'There are no users.'),
+  ('UsersAssignedSearchNotFound', 'No user matches the search.'),
+  ('UserGroupsAssignedPageAndMasterTitle', 'User Groups'),
+  ('UserGroupsDesc', 'Search the user groups by name, or type a new name and choose Add User Group. Choose Users to put users in a group or take them out; users are added on the <a href="users.aspx">Users</a> page.'),
+  ('UserGroupsSearchButton', 'Search'),
+  ('UserGroupsAddNewButton', 'Add User Group'),
+  ('UserGroupsNameInvalid', 'A user group name has only letters, digits, spaces and the characters . , '' & ( ) -.'),
+  ('UserGroupsPrevious', 'Previous'),
+  ('UserGroupsNext', 'Next'),
+  ('UserGroupsColumnName', 'User Group'),
+  ('UserGroupsColumnDescription', 'Description'),
+  ('UserGroupsColumnUsers', 'Users'),
+  ('UserGroupsColumnReports', 'Reports'),
+  ('UserGroupsDeleteChecked', 'Delete checked'),
+  ('UserGroupsEditDescription', 'Edit'),
+  ('UserGroupsSaveDescription', 'Save'),
+  ('UserGroupsViewReports', 'View reports'),
+  ('UserGroupsHideReports', 'Hide'),
+  ('UserGroupsNoReports', 'No reports.'),
+  ('UserGroupsManageUsers', 'Users'),
+  ('UserGroupsDelete', 'Delete'),
+  ('UserGroupsNameRequired', 'Type the name of the user group to add.'),
+  ('UserGroupsNameTaken', 'There is a user group named {0} already.'),
+  ('UserGroupsAdded', 'The user group {0} has been added.'),
+  ('UserGroupsDeleted', 'Deleted: {0}.'),
+  ('UserGroupsNotDeleted', 'These user groups still have users and were not deleted: {0}.'),
+  ('UserGroupsAssignedFound', '{0} user groups.'),
+  ('UserGroupsAssignedSearchFound', '{0} user groups match the search.'),
+  ('UserGroupsAssignedNotFound', 'There are no user groups.'),
+  ('UserGroupsAssignedSearchNotFound', 'No user group matches the search.'),
+  ('ManageUGLastName', 'Last name:'),
+  ('ManageUGUserName', 'User name:'),
+  ('ManageUGSearchButton', 'Search'),
+  ('ManageUGAddNewButton', 'Add Users'),
+  ('ManageUGSubmitButton', 'Submit'),
+  ('ManageUGCancelButton', 'Cancel'),
+  ('ManageUGLastNameInvalid', 'A last name has only letters, digits, spaces and the characters . , '' -.'),
+  ('ManageUGUserNameInvalid', 'A user name has only letters, digits and the characters _ . @ -.'),
+  ('ManageUGNoneChecked', 'Check at least one user.'),
+  ('ManageUGPrevious', 'Previous'),
+  ('ManageUGNext', 'Next'),
+  ('ManageUGColumnUserName', 'User Name'),
+  ('ManageUGColumnFirstName', 'First Name'),
+  ('ManageUGColumnLastName', 'Last Name'),
+  ('ManageUGCheckBoxRemoveHeader', 'Remove'),
+  ('ManageUGCheckBoxAddHeader', 'Add'),
+  ('ManageUGAssignedMasterPageTitle', 'Users in {0}'),
+  ('ManageUGUnassignedMasterPageTitle', 'Add Users to {0}'),
+  ('ManageUGAssignedListTitle', 'The users in the user group {0}: check those to take out and choose Submit, or choose Add Users.'),
+  ('ManageUGUnassignedListTitle', 'The users not in the user group {0}: check those to put in and choose Submit.'),
+  ('ManageUGAssignedFound', '{0} users.'),
+  ('ManageUGAssignedSearchFound', '{0} users match the search.'),
+  ('ManageUGAssignedNotFound', 'The group has no users.'),
+  ('ManageUGAssignedSearchNotFound', 'No user in the group matches the search.'),
+  ('ManageUGUnassignedFound', '{0} users.'),
+  ('ManageUGUnassignedSearchFound', '{0} users match the search.'),
+  ('ManageUGUnassignedNotFound', 'Every user is in the group.'),
+  ('ManageUGUnassignedSearchNotFound', 'No user outside the group matches the search.'),
+  ('ManageUGSuccessAssign', 'Put in the group: {0}.'),
+  ('ManageUGSuccessUnassign', 'Taken out of the group: {0}.'),
+  ('ManageUGFailed', 'The users could not be changed.'),
+  ('ManageUGMailAdminSubject', 'User group {0} changed'),
+  ('ManageUGMailUserSubject', 'Your user group {0}'),
+  ('ManageUGMailAdminAssign', '{0} put these users in the user group {1}: {2}.'),
+  ('ManageUGMailAdminUnassign', '{0} took these users out of the user group {1}: {2}.'),
+  ('ManageUGMailUserAssign', '{0} put you in the user group {1}.'),
+  ('ManageUGMailUserUnassign', '{0} took you out of the user group {1}.'),
+  ('ManageUGMailFailed', 'The mail to {0} could not be sent.'),
+  ('DeleteUserSelf', 'You cannot delete yourself.');
+
 -- download.aspx
 INSERT INTO labels (labelname, labeltext) VALUES
   ('DownloadTitle', 'Files'),

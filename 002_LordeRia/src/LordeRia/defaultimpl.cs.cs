@@ -10,6 +10,10 @@ namespace LordeRia {
     using System.Web.UI;
     using System.Web.UI.WebControls;
     
+    // A user group, its members, and the entities, entity groups and reports whose access it
+    // holds, through the usp_ procedures. Codes as EntityGroup's: 0 for success, 1190 no such
+    // group, 2001 a name that is taken, 2201 not updated, 2130 a group that still has users,
+    // 2231 not deleted.
     public class UserGroup {
         public int UserGroupID {get; set;}
         public string UserGroupName {get; set;}
@@ -25,99 +29,204 @@ namespace LordeRia {
         
         public int GetData(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess) 
         {
-            return 0;
+            int intReturnCode = 1190;
+            dtrUserGroup = objDBAccess.GetDataReader(dbcConn1, "usp_GetUserGroups", 0, new SqlParameter[] { new SqlParameter("@intUserGroupID", UserGroupID) });
+            if (dtrUserGroup.Read()) {
+                UserGroupName = dtrUserGroup["strUserGroupName"].ToString();
+                Description = dtrUserGroup["strDescription"].ToString();
+                IsDeleted = Convert.ToInt32(dtrUserGroup["isDeleted"]);
+                DateEntered = Convert.ToDateTime(dtrUserGroup["dateEntered"]);
+                DateLastModified = Convert.ToDateTime(dtrUserGroup["dateLastModified"]);
+                TotalUsers = Convert.ToInt32(dtrUserGroup["totalUsers"]);
+                intReturnCode = 0;
+            }
+            objDBAccess.CloseDataReader(dtrUserGroup);
+            return intReturnCode;
         }
 
+        // True when no live group has UserGroupName, whatever the case.
         public bool IsUserGroupNameUnique(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess) {
-            return true;
+            dtrUserGroup = objDBAccess.GetDataReader(dbcConn1, "usp_GetUserGroupByUserGroupName", 0, new SqlParameter[] { new SqlParameter("@strUserGroupName", UserGroupName) });
+            bool blnUnique = !dtrUserGroup.Read();
+            objDBAccess.CloseDataReader(dtrUserGroup);
+            return blnUnique;
         }
 
+        // Adds the group of UserGroupName and Description; UserGroupID is then the new group's.
         public int Add(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess) {
+            SqlParameter sqlID = new SqlParameter("@intUserGroupID", SqlDbType.Int);
+            sqlID.Direction = ParameterDirection.InputOutput;
+            sqlID.Value = DBNull.Value;
+            int intReturnCode = objDBAccess.ExecuteSQL(dbcConn1, "usp_AddUserGroup", new SqlParameter[] { sqlID,
+                new SqlParameter("@strUserGroupName", UserGroupName), new SqlParameter("@strDescription", Description ?? "") });
+            if (intReturnCode != 0)
+                return 2001;
+            UserGroupID = (int)sqlID.Value;
             return 0;
         }
 
         public int Update(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess) {
-            return 0;
+            int intReturnCode = objDBAccess.ExecuteSQL(dbcConn1, "usp_UpdateUserGroup", new SqlParameter[] { new SqlParameter("@intUserGroupID", UserGroupID),
+                new SqlParameter("@strUserGroupName", UserGroupName), new SqlParameter("@strDescription", Description ?? "") });
+            return intReturnCode == 0 ? 0 : 2201;
         }
 
+        // A group that still has users can't be deleted.
         public bool CanDelete(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess) {
-            return true;
+            dtrUserGroup = objDBAccess.GetDataReader(dbcConn1, "usp_CanDeleteUserGroup", 0, new SqlParameter[] { new SqlParameter("@intUserGroupID", UserGroupID) });
+            bool blnCanDelete = !dtrUserGroup.Read();
+            objDBAccess.CloseDataReader(dtrUserGroup);
+            return blnCanDelete;
         }
 
         public int Delete(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess) {
-            return 0;
+            if (!CanDelete(dbcConn1, objDBAccess))
+                return 2130;
+            int intReturnCode = objDBAccess.ExecuteSQL(dbcConn1, "usp_DeleteUserGroup", new SqlParameter[] { new SqlParameter("@intUserGroupID", UserGroupID) });
+            return intReturnCode == 0 ? 0 : 2231;
         }
 
+        // One page of the groups whose name starts with UserGroupName (all when it is empty), with
+        // their number of users (totalUsers); TotalItems is how many there are in all.
         public DataTable GetList(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, DataTable dtUserGroups, int intStartRowIndex, int intMaximumRows, string strOrderByDirection) {
-            return null;
+            return GetTable(dbcConn1, objDBAccess, dtUserGroups, "usp_GetUserGroupList", new SqlParameter("@strUserGroupName", UserGroupName ?? ""),
+                new SqlParameter("@intStartRowIndex", intStartRowIndex), new SqlParameter("@intMaximumRows", intMaximumRows), new SqlParameter("@strOrderByDirection", strOrderByDirection ?? "ASC"));
         }
 
         public string[] GetList(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess) {
-            return null;
+            return GetNames(dbcConn1, objDBAccess, "strUserGroupName", "usp_GetUserGroupList", new SqlParameter("@strUserGroupName", UserGroupName ?? ""));
         }
 
         public int GetListCount(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess) {
-            return 0;
+            return GetList(dbcConn1, objDBAccess, new DataTable(), 0, 1, "ASC").Rows.Count == 0 ? 0 : TotalItems;
         }
 
         public DataTable GetEntityAndEntityGroupList(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, DataTable dtEnt, string strSearchName, string strSearchName2, int intStartRowIndex, int intMaximumRows, string strOrderByDirection, string strQueryType) {
-            return null;
+            return GetTable(dbcConn1, objDBAccess, dtEnt, "usp_GetEntityAndEntityGroupList", new SqlParameter("@intUserGroupID", UserGroupID),
+                new SqlParameter("@strSearchName", strSearchName ?? ""), new SqlParameter("@strSearchName2", strSearchName2 ?? ""), new SqlParameter("@strQueryType", strQueryType ?? ""),
+                new SqlParameter("@intStartRowIndex", intStartRowIndex), new SqlParameter("@intMaximumRows", intMaximumRows), new SqlParameter("@strOrderByDirection", strOrderByDirection ?? "ASC"));
         }
 
         public string[] GetEntityAndEntityGroupList(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, string strSearchName, string strSearchName2, string strQueryType) {
-            return null;
+            return GetNames(dbcConn1, objDBAccess, "strName", "usp_GetEntityAndEntityGroupList", new SqlParameter("@intUserGroupID", UserGroupID),
+                new SqlParameter("@strSearchName", strSearchName ?? ""), new SqlParameter("@strSearchName2", strSearchName2 ?? ""), new SqlParameter("@strQueryType", strQueryType ?? ""));
         }
 
         public int GetEntityAndEntityGroupListCount(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, string strQueryType) {
-            return 0;
+            return GetEntityAndEntityGroupList(dbcConn1, objDBAccess, new DataTable(), "", "", 0, 1, "ASC", strQueryType).Rows.Count == 0 ? 0 : TotalItems;
         }
 
         public DataTable GetReportList(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, DataTable dtReport, string strSearchName, int intStartRowIndex, int intMaximumRows, string strOrderByDirection, string strQueryType) {
-            return null;
+            return GetTable(dbcConn1, objDBAccess, dtReport, "usp_GetReportList", new SqlParameter("@intUserGroupID", UserGroupID),
+                new SqlParameter("@strReportName", strSearchName ?? ""), new SqlParameter("@strQueryType", strQueryType ?? ""),
+                new SqlParameter("@intStartRowIndex", intStartRowIndex), new SqlParameter("@intMaximumRows", intMaximumRows), new SqlParameter("@strOrderByDirection", strOrderByDirection ?? "ASC"));
         }
 
         public string[] GetReportList(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, string strSearchName, string strQueryType) {
-            return null;
+            return GetNames(dbcConn1, objDBAccess, "strReportName", "usp_GetReportList", new SqlParameter("@intUserGroupID", UserGroupID),
+                new SqlParameter("@strReportName", strSearchName ?? ""), new SqlParameter("@strQueryType", strQueryType ?? ""));
         }
 
         public int GetReportListCount(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, string strQueryType) {
-            return 0;
+            return GetReportList(dbcConn1, objDBAccess, new DataTable(), "", 0, 1, "ASC", strQueryType).Rows.Count == 0 ? 0 : TotalItems;
         }
 
+        // One page of the live users in the group (strQueryType "Assigned"), not in it
+        // ("Unassigned"), or all, whose user name and last name start with those given, sorted by
+        // the column named (strUserName, strFirstName, strLastName or intIsSystemAdmin).
         public DataTable GetUserList(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, DataTable dtUsers, int intStartRowIndex, int intMaximumRows, string strOrderByColumn, string strOrderByDirection, string strUserName, string strLastName, string strQueryType) {
-            return null;
+            return GetTable(dbcConn1, objDBAccess, dtUsers, "usp_GetUserListByUserNameLastName", new SqlParameter("@intUserGroupID", UserGroupID),
+                new SqlParameter("@strUserName", strUserName ?? ""), new SqlParameter("@strLastName", strLastName ?? ""), new SqlParameter("@strQueryType", strQueryType ?? ""),
+                new SqlParameter("@intStartRowIndex", intStartRowIndex), new SqlParameter("@intMaximumRows", intMaximumRows),
+                new SqlParameter("@strSortColumn", strOrderByColumn ?? ""), new SqlParameter("@strOrderByDirection", strOrderByDirection ?? "ASC"));
         }
 
+        // The values of the column strDesiredField (as strUserName or strLastName) of those users.
         public string[] GetUserList(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, string strOrderByColumn, string strUserName, string strLastName, string strDesiredField, string strQueryType) {
-            return null;
+            return GetNames(dbcConn1, objDBAccess, strDesiredField, "usp_GetUserListByUserNameLastName", new SqlParameter("@intUserGroupID", UserGroupID),
+                new SqlParameter("@strUserName", strUserName ?? ""), new SqlParameter("@strLastName", strLastName ?? ""), new SqlParameter("@strQueryType", strQueryType ?? ""),
+                new SqlParameter("@strSortColumn", strOrderByColumn ?? ""));
         }
 
         public int GetUserListCount(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, string strQueryType) {
-            return 0;
+            return GetUserList(dbcConn1, objDBAccess, new DataTable(), 0, 1, "", "ASC", "", "", strQueryType).Rows.Count == 0 ? 0 : TotalItems;
         }
 
+        // dtEnt's rows name an entity (intEntityID) or an entity group (intEntityGroupID).
         public int AssignFileAccess(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, DataTable dtEnt) {
-            return 0;
+            return ExecuteForRows(dbcConn1, objDBAccess, "usp_AddUserGroupFileAccess", dtEnt, "intEntityID", "intEntityGroupID");
         }
 
         public int RemoveFileAccess(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, DataTable dtEnt) {
-            return 0;
+            return ExecuteForRows(dbcConn1, objDBAccess, "usp_DeleteUserGroupFileAccess", dtEnt, "intEntityID", "intEntityGroupID");
         }
 
+        // The rows name a report (intReportID).
         public int AssignReportAccess(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, DataTable dtReportsToBeAssigned) {
-            return 0;
+            return ExecuteForRows(dbcConn1, objDBAccess, "usp_AddUserGroupReportAccess", dtReportsToBeAssigned, "intReportID");
         }
 
         public int RemoveReportAccess(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, DataTable dtReportsToBeUnassigned) {
-            return 0;
+            return ExecuteForRows(dbcConn1, objDBAccess, "usp_DeleteUserGroupReportAccess", dtReportsToBeUnassigned, "intReportID");
         }
 
+        // The rows name a user (intUserID).
         public int AssignUsers(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, DataTable dtUsersToBeAssigned) {
-            return 0;
+            return ExecuteForRows(dbcConn1, objDBAccess, "usp_AddUserGroupUser", dtUsersToBeAssigned, "intUserID");
         }
 
         public int UnassignUsers(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, DataTable dtUsersToBeUnassigned) {
-            return 0;
+            return ExecuteForRows(dbcConn1, objDBAccess, "usp_DeleteUserGroupUser", dtUsersToBeUnassigned, "intUserID");
+        }
+
+        // The procedure's rows added to dt (its columns made where missing); TotalItems is the
+        // rows' totalItems, the count of them all before paging.
+        private DataTable GetTable(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, DataTable dt, string sqlCmd, params SqlParameter[] sqlParams1) {
+            SqlCommand sqlCommand = new SqlCommand(sqlCmd, dbcConn1);
+            sqlCommand.CommandType = CommandType.StoredProcedure;
+            sqlCommand.Parameters.AddRange(sqlParams1);
+            objDBAccess.GetDataTable(sqlCommand, dt);
+            TotalItems = dt.Rows.Count == 0 ? 0 : Convert.ToInt32(dt.Rows[dt.Rows.Count - 1]["totalItems"]);
+            return dt;
+        }
+
+        // The distinct values of the procedure's column strField.
+        private string[] GetNames(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, string strField, string sqlCmd, params SqlParameter[] sqlParams1) {
+            string[] strNames = new string[0];
+            dtrUserGroup = objDBAccess.GetDataReader(dbcConn1, sqlCmd, 0, sqlParams1);
+            while (dtrUserGroup.Read())
+                if (!objDBAccess.InSQLArray(dtrUserGroup[strField].ToString(), ref strNames))
+                    objDBAccess.AddSQLArray(dtrUserGroup[strField].ToString(), ref strNames);
+            objDBAccess.CloseDataReader(dtrUserGroup);
+            return strNames;
+        }
+
+        // Runs the procedure for each row with this group's id and the row's ids of the columns
+        // named (an empty one as null), all in one transaction: 0, or else the first code that is
+        // not, and nothing is kept.
+        private int ExecuteForRows(SqlConnection dbcConn1, DravaNo.DBAccess objDBAccess, string sqlCmd, DataTable dtRows, params string[] strColumns) {
+            int intReturnCode = 0;
+            trnUserGroup = dbcConn1.BeginTransaction(IsolationLevel.Serializable);
+            try {
+                foreach (DataRow dr in dtRows.Rows) {
+                    SqlParameter[] sqlParams1 = new SqlParameter[strColumns.Length + 1];
+                    sqlParams1[0] = new SqlParameter("@intUserGroupID", UserGroupID);
+                    for (int i = 0; i < strColumns.Length; i++)
+                        sqlParams1[i + 1] = new SqlParameter("@" + strColumns[i], dtRows.Columns.Contains(strColumns[i]) && dr[strColumns[i]].ToString() != "" ? (object)Convert.ToInt32(dr[strColumns[i]]) : DBNull.Value);
+                    intReturnCode = objDBAccess.SpinExecuteSQL(dbcConn1, trnUserGroup, sqlCmd, sqlParams1);
+                    if (intReturnCode != 0)
+                        break;
+                }
+                if (intReturnCode == 0)
+                    trnUserGroup.Commit();
+                else
+                    trnUserGroup.Rollback();
+            }
+            catch (Exception) {
+                trnUserGroup.Rollback();
+                throw;
+            }
+            return intReturnCode;
         }
     }
 }
@@ -214,34 +323,241 @@ namespace LordeRia {
             }
         }
         
+        // The user groups, searched by name, paged and sorted; an administrator adds a group here,
+        // edits its description in its row, sees the reports it may run, and reaches its members
+        // (manageug) and its deletion.
         protected void Page_Load(object sender, System.EventArgs e) {
+            objuser = (DravaNo.User)Session["objUser"];
+            if (objuser == null) {
+                Response.Redirect("login.aspx");
+            }
+            if (objuser.IsSystemAdmin != 1) {
+                Response.Redirect("noaccess.aspx");
+            }
+            objLabels = (DravaNo.Labels)Session["objLabels"];
+            objDBAccess = new DravaNo.DBAccess();
+            dbcConn1 = objDBAccess.OpenDBConnection(dbcConn1);
+            intMaximumRows = 10;
+            Master.PageTitle = objLabels.GetLabel("UserGroupsAssignedPageAndMasterTitle");
+            // The rows' links post back through __doPostBack, which this registers.
+            ClientScript.GetPostBackEventReference(this, "");
+            if (!IsPostBack) {
+                lblUserGroupsDesc1.Text = objLabels.GetLabel("UserGroupsDesc");
+                btnSearch1.Text = objLabels.GetLabel("UserGroupsSearchButton");
+                btnAdd1.Text = objLabels.GetLabel("UserGroupsAddNewButton");
+                vregxusergroupname1.ErrorMessage = objLabels.GetLabel("UserGroupsNameInvalid");
+                lnkPrevious.Text = objLabels.GetLabel("UserGroupsPrevious");
+                lnkNext.Text = objLabels.GetLabel("UserGroupsNext");
+                string[] strHeaders = { "", "UserGroupsColumnName", "UserGroupsColumnDescription", "UserGroupsColumnUsers", "UserGroupsColumnReports", "" };
+                for (int i = 0; i < strHeaders.Length; i++) {
+                    gvUserGroups1.Columns[i].HeaderText = objLabels.GetLabel(strHeaders[i]);
+                }
+                StartPageNumber = "0";
+                LastSortDirection = "ASC";
+                LastSearchText = "";
+                CreateGV();
+                return;
+            }
+            switch (Request.Form["__EVENTTARGET"]) {
+                case "editDescription":
+                    editDescription(true);
+                    break;
+                case "saveDescription":
+                    editDescription(false);
+                    break;
+                case "viewReport":
+                    viewReport(true);
+                    break;
+                case "hideReport":
+                    viewReport(false);
+                    break;
+                case "deleteAll":
+                    btnDeleteAll_Click();
+                    break;
+            }
         }
         
         protected void btnSearch1_Click(object sender, System.EventArgs e) {
+            if (!Page.IsValid) {
+                return;
+            }
+            LastSearchText = txtUserGroupName1.Text.Trim();
+            StartPageNumber = "0";
+            CreateGV();
         }
         
         protected void btnAdd1_Click(object sender, System.EventArgs e) {
+            addUserGroup(Page.IsValid);
         }
         
+        // Adds a group of the name typed (a: the box passed its validator); an empty or taken
+        // name is refused with a message.
         private void addUserGroup(bool a) {
+            if (!a) {
+                return;
+            }
+            UserGroup objUserGroup = new UserGroup();
+            objUserGroup.UserGroupName = txtUserGroupName1.Text.Trim();
+            objUserGroup.Description = "";
+            if (objUserGroup.UserGroupName == "") {
+                ShowError(objLabels.GetLabel("UserGroupsNameRequired"));
+                return;
+            }
+            if (!objUserGroup.IsUserGroupNameUnique(dbcConn1, objDBAccess) || objUserGroup.Add(dbcConn1, objDBAccess) != 0) {
+                ShowError(String.Format(objLabels.GetLabel("UserGroupsNameTaken"), HttpUtility.HtmlEncode(objUserGroup.UserGroupName)));
+                return;
+            }
+            LastSearchText = objUserGroup.UserGroupName;
+            StartPageNumber = "0";
+            CreateGV();
+            ShowMessage(String.Format(objLabels.GetLabel("UserGroupsAdded"), HttpUtility.HtmlEncode(objUserGroup.UserGroupName)));
         }
         
+        // a: the description of the row chosen (__EVENTARGUMENT) becomes a box; otherwise the
+        // description typed in that box is saved with Update.
         private void editDescription(bool a) {
+            if (a) {
+                ViewState["EditID"] = Convert.ToInt32(Request.Form["__EVENTARGUMENT"]);
+            }
+            else {
+                UserGroup objUserGroup = new UserGroup();
+                objUserGroup.UserGroupID = Convert.ToInt32(ViewState["EditID"]);
+                if (objUserGroup.GetData(dbcConn1, objDBAccess) == 0) {
+                    objUserGroup.Description = Request.Form["txtDescription"] ?? "";
+                    objUserGroup.Update(dbcConn1, objDBAccess);
+                }
+                ViewState.Remove("EditID");
+            }
+            CreateGV();
         }
         
+        // a: the reports that the group of the row chosen may run are shown in its row;
+        // otherwise they are hidden.
         private void viewReport(bool a) {
+            if (a) {
+                ViewState["ReportID"] = Convert.ToInt32(Request.Form["__EVENTARGUMENT"]);
+            }
+            else {
+                ViewState.Remove("ReportID");
+            }
+            CreateGV();
         }
         
         protected void ChangePage(object sender, System.Web.UI.WebControls.CommandEventArgs e) {
+            StartPageNumber = (Convert.ToInt32(StartPageNumber) + ((string)e.CommandArgument == "Previous" ? -1 : 1)).ToString();
+            CreateGV();
         }
         
         protected void gvUserGroups1_RowDataBound(object sender, System.Web.UI.WebControls.GridViewRowEventArgs e) {
+            if (e.Row.RowType == DataControlRowType.Header) {
+                e.Row.Cells[0].Text = "<a href=\"javascript:__doPostBack('deleteAll','')\">" + objLabels.GetLabel("UserGroupsDeleteChecked") + "</a>";
+            }
+            if (e.Row.RowType != DataControlRowType.DataRow) {
+                return;
+            }
+            DataRowView drvUserGroup = (DataRowView)e.Row.DataItem;
+            int intID = Convert.ToInt32(drvUserGroup["intUserGroupID"]);
+            string strName = drvUserGroup["strUserGroupName"].ToString();
+            e.Row.Cells[0].Text = "<input type=\"checkbox\" name=\"chkUserGroup_" + intID + "\" value=\"on\" />";
+            if (ViewState["EditID"] != null && (int)ViewState["EditID"] == intID) {
+                e.Row.Cells[2].Text = "<input type=\"text\" name=\"txtDescription\" maxlength=\"200\" value=\"" + HttpUtility.HtmlAttributeEncode(drvUserGroup["strDescription"].ToString()) + "\" /> "
+                    + "<a href=\"javascript:__doPostBack('saveDescription','" + intID + "')\">" + objLabels.GetLabel("UserGroupsSaveDescription") + "</a>";
+            }
+            else {
+                e.Row.Cells[2].Text = HttpUtility.HtmlEncode(drvUserGroup["strDescription"].ToString()) + " <a href=\"javascript:__doPostBack('editDescription','" + intID + "')\">" + objLabels.GetLabel("UserGroupsEditDescription") + "</a>";
+            }
+            if (ViewState["ReportID"] != null && (int)ViewState["ReportID"] == intID) {
+                UserGroup objUserGroup = new UserGroup();
+                objUserGroup.UserGroupID = intID;
+                string[] strReports = objUserGroup.GetReportList(dbcConn1, objDBAccess, "", "Assigned");
+                e.Row.Cells[4].Text = HttpUtility.HtmlEncode(strReports.Length == 0 ? objLabels.GetLabel("UserGroupsNoReports") : String.Join(", ", strReports))
+                    + " <a href=\"javascript:__doPostBack('hideReport','')\">" + objLabels.GetLabel("UserGroupsHideReports") + "</a>";
+            }
+            else {
+                e.Row.Cells[4].Text = "<a href=\"javascript:__doPostBack('viewReport','" + intID + "')\">" + objLabels.GetLabel("UserGroupsViewReports") + "</a>";
+            }
+            e.Row.Cells[5].Text = "<a href=\"manageug.aspx?id=" + intID + "\">" + objLabels.GetLabel("UserGroupsManageUsers") + "</a> | "
+                + "<a href=\"delete.aspx?id=" + intID + "&amp;type=" + (int)DravaNo.Enums.ObjectType.UserGroup + "&amp;name=" + HttpUtility.UrlEncode(strName) + "\">"
+                + objLabels.GetLabel("UserGroupsDelete") + "</a>";
         }
         
+        // The name's header sorts by name; again, the other way.
         protected void gvUserGroups1_Sorting(object sender, System.Web.UI.WebControls.GridViewSortEventArgs e) {
+            LastSortDirection = LastSortDirection == "ASC" ? "DESC" : "ASC";
+            StartPageNumber = "0";
+            CreateGV();
         }
         
+        // Deletes the checked groups that CanDelete allows and names those it could not.
         private void btnDeleteAll_Click() {
+            string strDeleted = "", strRefused = "";
+            foreach (string strKey in Request.Form.AllKeys) {
+                if (strKey == null || !strKey.StartsWith("chkUserGroup_")) {
+                    continue;
+                }
+                UserGroup objUserGroup = new UserGroup();
+                objUserGroup.UserGroupID = Convert.ToInt32(strKey.Substring("chkUserGroup_".Length));
+                if (objUserGroup.GetData(dbcConn1, objDBAccess) != 0) {
+                    continue;
+                }
+                if (objUserGroup.Delete(dbcConn1, objDBAccess) == 0) {
+                    strDeleted += (strDeleted == "" ? "" : ", ") + objUserGroup.UserGroupName;
+                }
+                else {
+                    strRefused += (strRefused == "" ? "" : ", ") + objUserGroup.UserGroupName;
+                }
+            }
+            StartPageNumber = "0";
+            CreateGV();
+            if (strRefused != "") {
+                ShowError(String.Format(objLabels.GetLabel("UserGroupsNotDeleted"), HttpUtility.HtmlEncode(strRefused)));
+            }
+            if (strDeleted != "") {
+                ShowMessage(String.Format(objLabels.GetLabel("UserGroupsDeleted"), HttpUtility.HtmlEncode(strDeleted)));
+            }
+        }
+        
+        // Binds the page of groups that StartPageNumber, the last search and the sort give.
+        private void CreateGV() {
+            UserGroup objUserGroup = new UserGroup();
+            objUserGroup.UserGroupName = LastSearchText;
+            intStartRowIndex = Convert.ToInt32(StartPageNumber) * intMaximumRows;
+            dtItems = objUserGroup.GetList(dbcConn1, objDBAccess, new DataTable(), intStartRowIndex, intMaximumRows, LastSortDirection);
+            intRowCount = objUserGroup.TotalItems;
+            bool blnSearch = LastSearchText != "";
+            if (intRowCount == 0) {
+                ShowMessage(objLabels.GetLabel(blnSearch ? "UserGroupsAssignedSearchNotFound" : "UserGroupsAssignedNotFound"));
+            }
+            else {
+                ShowMessage(String.Format(objLabels.GetLabel(blnSearch ? "UserGroupsAssignedSearchFound" : "UserGroupsAssignedFound"), intRowCount));
+            }
+            gvUserGroups1.Visible = intRowCount > 0;
+            gvUserGroups1.DataSource = dtItems;
+            gvUserGroups1.DataBind();
+            lnkPrevious.Visible = intStartRowIndex > 0;
+            lnkNext.Visible = intStartRowIndex + intMaximumRows < intRowCount;
+        }
+        
+        private void ShowMessage(string strMessage) {
+            Table3.Rows.Clear();
+            Table3.Rows.Add(new TableRow());
+            Table3.Rows[0].Cells.Add(new TableCell());
+            Table3.Rows[0].Cells[0].Text = strMessage;
+        }
+        
+        // Shows the message in the validation summary.
+        private void ShowError(string strMessage) {
+            CustomValidator vError = new CustomValidator();
+            vError.IsValid = false;
+            vError.ErrorMessage = strMessage;
+            Page.Validators.Add(vError);
+        }
+        
+        protected override void OnUnload(System.EventArgs e) {
+            if (objDBAccess != null) {
+                objDBAccess.CloseDBConnection(dbcConn1);
+            }
+            base.OnUnload(e);
         }
     }
 }
@@ -551,34 +867,164 @@ namespace LordeRia {
             }
         }
         
+        // All users, searched by last name and user name, paged and sorted; an administrator adds
+        // a user here and reaches each user's password and deletion from the user's row.
         protected void Page_Load(object sender, System.EventArgs e) {
+            objuser = (DravaNo.User)Session["objUser"];
+            if (objuser == null) {
+                Response.Redirect("login.aspx");
+            }
+            if (objuser.IsSystemAdmin != 1) {
+                Response.Redirect("noaccess.aspx");
+            }
+            objLabels = (DravaNo.Labels)Session["objLabels"];
+            objDBAccess = new DravaNo.DBAccess();
+            dbcConn1 = objDBAccess.OpenDBConnection(dbcConn1);
+            intMaximumRows = 10;
+            Master.PageTitle = objLabels.GetLabel("UsersAssignedPageAndMasterTitle");
+            // The rows' links post back through __doPostBack, which this registers.
+            ClientScript.GetPostBackEventReference(this, "");
+            if (!IsPostBack) {
+                lblUsersDesc1.Text = objLabels.GetLabel("UsersDesc");
+                lblLastName1.Text = objLabels.GetLabel("UsersLastName");
+                lblUserName1.Text = objLabels.GetLabel("UsersUserName");
+                btnSearch1.Text = objLabels.GetLabel("UsersSearchButton");
+                btnAdd1.Text = objLabels.GetLabel("UsersAddNewButton");
+                vregxlastname1.ErrorMessage = objLabels.GetLabel("UsersLastNameInvalid");
+                vregxusername1.ErrorMessage = objLabels.GetLabel("UsersUserNameInvalid");
+                lnkPrevious.Text = objLabels.GetLabel("UsersPrevious");
+                lnkNext.Text = objLabels.GetLabel("UsersNext");
+                string[] strHeaders = { "UsersColumnUserName", "UsersColumnFirstName", "UsersColumnLastName", "UsersColumnSystemAdmin", "" };
+                for (int i = 0; i < strHeaders.Length; i++) {
+                    gvUsers1.Columns[i].HeaderText = objLabels.GetLabel(strHeaders[i]);
+                }
+                StartPageNumber = "0";
+                LastSortColumn = "strLastName";
+                LastSortDirection = "ASC";
+                LastLNSearchText = "";
+                LastUNSearchText = "";
+                CreateGV();
+            }
+            else if (Request.Form["__EVENTTARGET"] == "changePassword") {
+                changePassword(Convert.ToInt32(Request.Form["__EVENTARGUMENT"]) == objuser.UserID);
+            }
         }
         
         protected void btnSearch1_Click(object sender, System.EventArgs e) {
+            if (!Page.IsValid) {
+                return;
+            }
+            LastLNSearchText = txtLastName1.Text.Trim();
+            LastUNSearchText = txtUserName1.Text.Trim();
+            StartPageNumber = "0";
+            CreateGV();
         }
         
         protected void btnAdd1_Click(object sender, System.EventArgs e) {
+            addUser(Page.IsValid);
         }
         
+        // Adds the user of the user name and last name typed (a: the boxes passed their
+        // validators), then lists the new user.
         private void addUser(bool a) {
+            if (!a) {
+                return;
+            }
+            DravaNo.User objNewUser = new DravaNo.User();
+            objNewUser.UserName = txtUserName1.Text.Trim();
+            objNewUser.LastName = txtLastName1.Text.Trim();
+            if (objNewUser.UserName == "" || objNewUser.LastName == "") {
+                ShowError(objLabels.GetLabel("UsersAddRequired"));
+                return;
+            }
+            if (objNewUser.Add(dbcConn1, objDBAccess) != 0) {
+                ShowError(String.Format(objLabels.GetLabel("UsersUserNameTaken"), HttpUtility.HtmlEncode(objNewUser.UserName)));
+                return;
+            }
+            LastLNSearchText = "";
+            LastUNSearchText = objNewUser.UserName;
+            StartPageNumber = "0";
+            CreateGV();
+            ShowMessage(String.Format(objLabels.GetLabel("UsersAdded"), HttpUtility.HtmlEncode(objNewUser.UserName)));
         }
         
+        // To the password page of the user whose row was chosen; the signed-in user (a) changes
+        // their own on userpassword.aspx.
         private void changePassword(bool a) {
+            Response.Redirect(a ? "userpassword.aspx" : "password.aspx?UserID=" + Convert.ToInt32(Request.Form["__EVENTARGUMENT"]));
         }
         
         private void editDescription(bool a) {
         }
         
         protected void ChangePage(object sender, System.Web.UI.WebControls.CommandEventArgs e) {
+            StartPageNumber = (Convert.ToInt32(StartPageNumber) + ((string)e.CommandArgument == "Previous" ? -1 : 1)).ToString();
+            CreateGV();
         }
         
         protected void gvUsers1_RowDataBound(object sender, System.Web.UI.WebControls.GridViewRowEventArgs e) {
+            if (e.Row.RowType != DataControlRowType.DataRow) {
+                return;
+            }
+            DataRowView drvUser = (DataRowView)e.Row.DataItem;
+            e.Row.Cells[3].Text = objLabels.GetLabel(Convert.ToInt32(drvUser["intIsSystemAdmin"]) == 1 ? "UsersYes" : "UsersNo");
+            e.Row.Cells[4].Text = "<a href=\"javascript:__doPostBack('changePassword','" + drvUser["intUserID"] + "')\">" + objLabels.GetLabel("UsersChangePassword") + "</a> | "
+                + "<a href=\"delete.aspx?id=" + drvUser["intUserID"] + "&amp;type=" + (int)DravaNo.Enums.ObjectType.User
+                + "&amp;name=" + HttpUtility.UrlEncode(drvUser["strFirstName"].ToString()) + "&amp;lastname=" + HttpUtility.UrlEncode(drvUser["strLastName"].ToString()) + "\">"
+                + objLabels.GetLabel("UsersDelete") + "</a>";
         }
         
+        // A header sorts by its column; the same header again reverses the direction.
         protected void gvUsers1_Sorting(object sender, System.Web.UI.WebControls.GridViewSortEventArgs e) {
+            LastSortDirection = (e.SortExpression == LastSortColumn && LastSortDirection == "ASC") ? "DESC" : "ASC";
+            LastSortColumn = e.SortExpression;
+            StartPageNumber = "0";
+            CreateGV();
         }
         
         private void btnDeleteAll_Click() {
+        }
+        
+        // Binds the page of users that StartPageNumber, the last search and the last sort give.
+        private void CreateGV() {
+            UserGroup objUserGroup = new UserGroup();
+            intStartRowIndex = Convert.ToInt32(StartPageNumber) * intMaximumRows;
+            dtItems = objUserGroup.GetUserList(dbcConn1, objDBAccess, new DataTable(), intStartRowIndex, intMaximumRows, LastSortColumn, LastSortDirection, LastUNSearchText, LastLNSearchText, "");
+            intRowCount = objUserGroup.TotalItems;
+            bool blnSearch = LastLNSearchText != "" || LastUNSearchText != "";
+            if (intRowCount == 0) {
+                ShowMessage(objLabels.GetLabel(blnSearch ? "UsersAssignedSearchNotFound" : "UsersAssignedNotFound"));
+            }
+            else {
+                ShowMessage(String.Format(objLabels.GetLabel(blnSearch ? "UsersAssignedSearchFound" : "UsersAssignedFound"), intRowCount));
+            }
+            gvUsers1.Visible = intRowCount > 0;
+            gvUsers1.DataSource = dtItems;
+            gvUsers1.DataBind();
+            lnkPrevious.Visible = intStartRowIndex > 0;
+            lnkNext.Visible = intStartRowIndex + intMaximumRows < intRowCount;
+        }
+        
+        private void ShowMessage(string strMessage) {
+            Table3.Rows.Clear();
+            Table3.Rows.Add(new TableRow());
+            Table3.Rows[0].Cells.Add(new TableCell());
+            Table3.Rows[0].Cells[0].Text = strMessage;
+        }
+        
+        // Shows the message in the validation summary.
+        private void ShowError(string strMessage) {
+            CustomValidator vError = new CustomValidator();
+            vError.IsValid = false;
+            vError.ErrorMessage = strMessage;
+            Page.Validators.Add(vError);
+        }
+        
+        protected override void OnUnload(System.EventArgs e) {
+            if (objDBAccess != null) {
+                objDBAccess.CloseDBConnection(dbcConn1);
+            }
+            base.OnUnload(e);
         }
         
         public _default Master {
