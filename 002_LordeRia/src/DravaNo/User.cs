@@ -144,6 +144,26 @@ namespace DravaNo
         }
 
         /// <summary>
+        /// Records a sign-in as UserName now, succeeded or failed, for the sign-in report; returns
+        /// the procedure's return code.
+        /// </summary>
+        public int AddLogin(SqlConnection dbcConn1, DBAccess objDBAccess, bool blnSucceeded)
+        {
+            SqlCommand sqlCommand = new SqlCommand();
+
+            sqlCommand.CommandText = "UserAddLogin";
+            sqlCommand.CommandType = System.Data.CommandType.StoredProcedure;
+            sqlCommand.Parameters.Add("@RETURN_VALUE", System.Data.SqlDbType.Int, 4);
+            sqlCommand.Parameters["@RETURN_VALUE"].Direction = System.Data.ParameterDirection.ReturnValue;
+            sqlCommand.Parameters.Add("@UserName", System.Data.SqlDbType.NVarChar, 50).Value = strUserName;
+            sqlCommand.Parameters.Add("@LoginStatus", System.Data.SqlDbType.Int, 4).Value = blnSucceeded ? 1 : 0;
+            sqlCommand.Connection = dbcConn1;
+
+            objDBAccess.ExecuteInsertUpdateDeleteSP(sqlCommand);
+            return (int)sqlCommand.Parameters["@RETURN_VALUE"].Value;
+        }
+
+        /// <summary>
         /// Adds a user of UserName and LastName, who has no password until an administrator sets
         /// one; returns 0 and UserID is the new user's, or 1 when the user name is taken.
         /// </summary>
@@ -199,6 +219,22 @@ namespace DravaNo
 
             objDBAccess.ExecuteInsertUpdateDeleteSP(sqlCommand);
             return (int)sqlCommand.Parameters["@RETURN_VALUE"].Value;
+        }
+
+        /// <summary>
+        /// The e-mail address of UserID, where the reports the user asks for by e-mail go; "" when
+        /// there is none.
+        /// </summary>
+        public string GetEmailAddress(SqlConnection dbcConn1, DBAccess objDBAccess)
+        {
+            SqlCommand sqlCommand = new SqlCommand();
+
+            sqlCommand.CommandText = "UserGetEmailAddress";
+            sqlCommand.CommandType = System.Data.CommandType.StoredProcedure;
+            sqlCommand.Parameters.Add("@UserID", System.Data.SqlDbType.Int, 4).Value = intUserID;
+            sqlCommand.Connection = dbcConn1;
+
+            return System.Convert.ToString(sqlCommand.ExecuteScalar());
         }
         #endregion
 
