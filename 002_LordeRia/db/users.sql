@@ -561,6 +561,7 @@ INSERT INTO labels (labelname, labeltext) VALUES
   ('EntGroupDetailsNameRequired', 'Enter the name of the entity group.'),
   ('EntGroupDetailsNameInvalid', 'A group name has at most 50 letters, digits, spaces and the characters _ . & '' ( ) -.'),
   ('EntGroupDetailsNameTaken', 'Another entity group has this name.'),
+  ('EntGroupDetailsDescription', 'Description:'),
   ('EntGroupDetailsDescriptionInvalid', 'A description has at most 255 characters, and no < or >.'),
   ('EntGroupDetailsSubmit', 'Save'),
   ('EntGroupDetailsCancel', 'Cancel'),

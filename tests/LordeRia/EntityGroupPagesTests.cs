@@ -64,6 +64,7 @@ namespace Tests.LordeRia
 
             string details = b.Get("entgroupdetails.aspx?id=" + id2);
             Assert.Contains("value=\"" + name2 + "\"", details);
+            Assert.Contains("Description:", details);
             b.Post("entgroupdetails.aspx?id=" + id2, details, "btnSubmit1", "txtEntityGroupName1", name2 + "R");
             Assert.EndsWith("entitygroups.aspx", b.Location);
             Assert.Equal(name2 + "R", Sql("SELECT entitygroupname FROM entitygroup WHERE entitygroupid = @p0", id2));
@@ -193,7 +194,6 @@ namespace Tests.LordeRia
                 id = entityId;
             else
                 Sql("INSERT INTO entityentitygroup VALUES (@p0, @p1)", id = AddGroup(b, Db.Unique("EG")), entityId);
-            // The users issue writes the user group pages: the group goes straight into the database.
             string userGroup = Db.Unique("UG");
             int userGroupId = (int)Sql("INSERT INTO usergroup (usergroupname) VALUES (@p0) RETURNING usergroupid", userGroup);
             string access = "SELECT count(*) FROM entityusergroupaccess WHERE usergroupid = @p0 AND entityid = @p1 AND entitygroupid IS "

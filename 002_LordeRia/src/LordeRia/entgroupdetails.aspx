@@ -10,7 +10,7 @@
 <asp:RequiredFieldValidator ID="vEntityGroupName1" runat="server" ControlToValidate="txtEntityGroupName1" Display="None" />
 <asp:RegularExpressionValidator ID="vregxEntityGroupName1" runat="server" ControlToValidate="txtEntityGroupName1" ValidationExpression="^[\w .&'()-]{1,50}$" Display="None" />
 <asp:CustomValidator ID="vcustEntityGroupName1" runat="server" ControlToValidate="txtEntityGroupName1" OnServerValidate="CheckEntityGroupName" Display="None" /></asp:TableCell></asp:TableRow>
-<asp:TableRow><asp:TableCell>Description:</asp:TableCell><asp:TableCell><asp:TextBox ID="txtDescription1" runat="server" TextMode="MultiLine" Rows="3" Columns="50" />
+<asp:TableRow><asp:TableCell><%= labels.GetLabel("EntGroupDetailsDescription") %></asp:TableCell><asp:TableCell><asp:TextBox ID="txtDescription1" runat="server" TextMode="MultiLine" Rows="3" Columns="50" />
 <asp:RegularExpressionValidator ID="vregxDescription1" runat="server" ControlToValidate="txtDescription1" ValidationExpression="^[^<>]{0,255}$" Display="None" /></asp:TableCell></asp:TableRow>
 </asp:Table>
 <asp:Table ID="Table3" runat="server">

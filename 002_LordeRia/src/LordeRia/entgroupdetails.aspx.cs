@@ -12,7 +12,8 @@ namespace LordeRia
 		private DravaNo.User currentUser;
 		private System.Data.SqlClient.SqlConnection connection;
 		private DravaNo.DBAccess dbAccess;
-		private DravaNo.Labels labels;
+		// Read by the page's markup for the text of the description, which has no label of its own.
+		protected DravaNo.Labels labels;
 
 		public LordeRia._default Master
 		{
