@@ -408,10 +408,10 @@ RETURNS TABLE ("intEntityGroupID" int, "strEntityGroupName" text) AS $$
   WHERE isdeleted = 0 AND lower(entitygroupname) = lower(p_strentitygroupname)
 $$ LANGUAGE sql;
 
--- The rows that keep the group from being deleted: its entities and access rows.
+-- The rows that keep the group from being deleted: its live entities and their access rows.
 CREATE FUNCTION usp_candeleteentitygroup(p_intentitygroupid int) RETURNS TABLE ("intEntityID" int) AS $$
-  SELECT entityid FROM entityentitygroup WHERE entitygroupid = p_intentitygroupid
-  UNION ALL SELECT entityid FROM entityusergroupaccess WHERE entitygroupid = p_intentitygroupid
+  SELECT entityid FROM entityentitygroup JOIN entity USING (entityid) WHERE entitygroupid = p_intentitygroupid AND isdeleted = 0
+  UNION ALL SELECT entityid FROM entityusergroupaccess JOIN entity USING (entityid) WHERE entitygroupid = p_intentitygroupid AND isdeleted = 0
 $$ LANGUAGE sql;
 
 CREATE FUNCTION usp_deleteentitygroup(p_intentitygroupid int, OUT return_value int) AS $$

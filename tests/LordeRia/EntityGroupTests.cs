@@ -54,16 +54,20 @@ namespace Tests.LordeRia
         }
 
         [Fact]
-        public void A_group_with_entities_cannot_be_deleted_an_empty_one_can()
+        public void A_group_with_live_entities_cannot_be_deleted_an_empty_one_can()
         {
             using (var conn = Db.Open())
             {
                 var g = NewGroup(conn);
                 var e = Db.NewEntity(conn, Db.Unique("Ent"));
+                var deleted = Db.NewEntity(conn, Db.Unique("Ent"));
                 DataTable ents = Db.Table("intEntityID");
                 ents.Rows.Add(e.EntityID.ToString());
+                ents.Rows.Add(deleted.EntityID.ToString());
                 g.AssignEntities(conn, dba, ents);
                 Assert.False(g.CanDelete(conn, dba));
+                Assert.Equal(0, deleted.Delete(conn, dba));
+                ents.Rows.RemoveAt(1);
                 Assert.Equal(0, g.UnassignEntities(conn, dba, ents));
                 Assert.True(g.CanDelete(conn, dba));
                 Assert.Equal(0, g.Delete(conn, dba));

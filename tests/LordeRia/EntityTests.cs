@@ -51,7 +51,7 @@ namespace Tests.LordeRia
             {
                 var e = Db.NewEntity(conn, Db.Unique("Ent"));
                 var twin = new Entity { EntityName1 = e.EntityName1, EntityName2 = e.EntityName2, Description = "", ExternalID = "" };
-                Assert.Throws<InvalidCastException>(() => twin.Add(conn, dba));
+                Assert.Equal(1, twin.Add(conn, dba));
                 var missing = new Entity { EntityID = int.MaxValue, EntityName1 = "n", EntityName2 = "", ExternalID = "", Description = "" };
                 Assert.Equal(1, missing.Update(conn, dba));
                 Assert.Equal(1, missing.Delete(conn, dba));

@@ -259,9 +259,9 @@ namespace DravaNo
 
             objDBAccess.ExecuteInsertUpdateDeleteSP(sqlCommand);
 
-            // Throws InvalidCastException if the procedure leaves @EntityID NULL, for example when
-            // the insert did not happen.
-            intEntityID = (int)sqlCommand.Parameters["@EntityID"].Value;
+            // @EntityID stays NULL when the procedure refuses the insert; its return code says why.
+            if (sqlCommand.Parameters["@EntityID"].Value != DBNull.Value)
+                intEntityID = (int)sqlCommand.Parameters["@EntityID"].Value;
 
             return (int)sqlCommand.Parameters["@RETURN_VALUE"].Value;
         }

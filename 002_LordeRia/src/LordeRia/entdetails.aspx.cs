@@ -97,16 +97,7 @@ namespace LordeRia
             int intReturnCode;
             if (hidID1.Value == "")
             {
-                try
-                {
-                    intReturnCode = objEntity.Add(dbcConn1, objDBAccess);
-                }
-                catch (InvalidCastException)
-                {
-                    // EntityAdd refuses a second entity of the same names with 1 and no EntityID,
-                    // which Add then fails to read.
-                    intReturnCode = 1;
-                }
+                intReturnCode = objEntity.Add(dbcConn1, objDBAccess);
             }
             else
             {
