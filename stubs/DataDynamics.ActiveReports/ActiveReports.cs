@@ -107,8 +107,6 @@ namespace DataDynamics.ActiveReports
 
     public class ARControl : Component
     {
-        public string Name { get; set; }
-
         public virtual string Text { get; set; }
     }
 
