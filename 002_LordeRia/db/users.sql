@@ -712,7 +712,7 @@ RETURNS TABLE (usergroupid int, userid int, name text) AS $$
     ELSE true END
 $$ LANGUAGE sql;
 
-CREATE FUNCTION reportgetuserandusergrouplist(p_returnvalue int DEFAULT NULL, p_reportid int DEFAULT NULL,
+CREATE FUNCTION reportgetuserandusergrouplist(p_reportid int DEFAULT NULL,
   p_lastname text DEFAULT NULL, p_firstname text DEFAULT NULL, p_startrowindex int DEFAULT 0, p_rowsperpage int DEFAULT 0,
   p_orderbydirection text DEFAULT 'ASC', p_querytype text DEFAULT NULL, p_tmp_uug jsonb DEFAULT NULL)
 RETURNS TABLE ("UserGroupID" int, "UserID" int, "Name" text) AS $$
