@@ -49,7 +49,6 @@ namespace LordeRia
             string strFormat = (string)Session["strReportFormat"];
             dtData.DefaultView.Sort = strOrderBy;
             dtData = dtData.DefaultView.ToTable();
-            intTotalCount = dtData.Rows.Count;
             if (strFormat.StartsWith("Excel"))
             {
                 GenerateExcel();
