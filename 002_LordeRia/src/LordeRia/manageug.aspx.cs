@@ -227,7 +227,6 @@ namespace LordeRia
             }
             dtUUG = new DataTable();
             dtUUG.Columns.Add("intUserID", typeof(int));
-            dtUUG.Columns.Add("strName");
             dtUUG.Columns.Add("strEmailAddress");
             string strNames = "";
             foreach (GridViewRow gvrUser in gvUsers1.Rows)
@@ -236,7 +235,7 @@ namespace LordeRia
                 if (Request.Form["chkUser_" + dkUser["intUserID"]] == "on")
                 {
                     string strName = (dkUser["strFirstName"] + " " + dkUser["strLastName"]).Trim() + " (" + dkUser["strUserName"] + ")";
-                    dtUUG.Rows.Add(dkUser["intUserID"], strName, dkUser["strEmailAddress"]);
+                    dtUUG.Rows.Add(dkUser["intUserID"], dkUser["strEmailAddress"]);
                     strNames += (strNames == "" ? "" : ", ") + strName;
                 }
             }
