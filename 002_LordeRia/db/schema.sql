@@ -524,7 +524,7 @@ RETURNS TABLE ("intUserGroupID" int, "strUserGroupName" text, "intUserID" int, "
 $$ LANGUAGE sql;
 
 ------------------------------------------------------------------------------------------------
--- Files: download.aspx, upload.aspx, Report.GetFileUploadReportData and DravaNo.FileAccessNTS.
+-- Files: download.aspx, Report.GetFileUploadReportData and GetAllowedEntities, DravaNo.FileAccessNTS.
 -- A file lies under its savedfilename in the folder that web.config's FilesFolder names (App_Data);
 -- each link of it to an entity is a filesxentities row, whose id the accesses are logged against.
 
