@@ -46,7 +46,10 @@ namespace Tests.LordeRia
             using (var pg = new NpgsqlConnection("Host=127.0.0.1;Port=5432;Username=postgres;Database=lorderia"))
             {
                 pg.Open();
-                new NpgsqlCommand("UPDATE users SET emailaddress = '" + ann + "@localhost' WHERE userid = " + int.Parse(annId), pg).ExecuteNonQuery();
+                var cmd = new NpgsqlCommand("UPDATE users SET emailaddress = @address WHERE userid = @id", pg);
+                cmd.Parameters.AddWithValue("address", ann + "@localhost");
+                cmd.Parameters.AddWithValue("id", int.Parse(annId));
+                cmd.ExecuteNonQuery();
             }
 
             page = b.Post("usergroups.aspx", b.Get("usergroups.aspx"), "btnAdd1", "txtUserGroupName1", group);
