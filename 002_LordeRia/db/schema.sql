@@ -278,7 +278,8 @@ CREATE FUNCTION entityunassignuugaccess(p_entityid int, p_tmp_uuglist jsonb, OUT
   SELECT 0
 $$ LANGUAGE sql;
 
--- Users and user groups in one list; 'Assigned' are those with access to the entity.
+-- Users and user groups in one list; 'Assigned' are those given access to the entity itself (access
+-- through an entity group is the group's, changed on its page).
 CREATE FUNCTION uugfor(p_entityid int, p_lastname text, p_firstname text, p_querytype text)
 RETURNS TABLE (usergroupid int, userid int, name text) AS $$
   SELECT * FROM (
@@ -288,9 +289,9 @@ RETURNS TABLE (usergroupid int, userid int, name text) AS $$
     SELECT NULL::int, u.userid, u.lastname || ', ' || u.firstname FROM users u
     WHERE namematch(u.lastname, p_lastname) AND namematch(u.firstname, p_firstname)) l (ug, u, n)
   WHERE CASE lower(coalesce(p_querytype, ''))
-    WHEN 'assigned' THEN EXISTS (SELECT 1 FROM entityusergroupaccess a WHERE a.entityid = p_entityid
+    WHEN 'assigned' THEN EXISTS (SELECT 1 FROM entityusergroupaccess a WHERE a.entityid = p_entityid AND a.entitygroupid IS NULL
       AND a.usergroupid IS NOT DISTINCT FROM l.ug AND a.userid IS NOT DISTINCT FROM l.u)
-    WHEN 'unassigned' THEN NOT EXISTS (SELECT 1 FROM entityusergroupaccess a WHERE a.entityid = p_entityid
+    WHEN 'unassigned' THEN NOT EXISTS (SELECT 1 FROM entityusergroupaccess a WHERE a.entityid = p_entityid AND a.entitygroupid IS NULL
       AND a.usergroupid IS NOT DISTINCT FROM l.ug AND a.userid IS NOT DISTINCT FROM l.u)
     ELSE true END
 $$ LANGUAGE sql;

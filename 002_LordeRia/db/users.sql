@@ -393,9 +393,9 @@ RETURNS TABLE (usergroupid int, userid int, name text) AS $$
     SELECT NULL::int, u.userid, u.lastname || ', ' || u.firstname FROM users u
     WHERE u.isdeleted = 0 AND namematch(u.lastname, p_lastname) AND namematch(u.firstname, p_firstname)) l (ug, u, n)
   WHERE CASE lower(coalesce(p_querytype, ''))
-    WHEN 'assigned' THEN EXISTS (SELECT 1 FROM entityusergroupaccess a WHERE a.entityid = p_entityid
+    WHEN 'assigned' THEN EXISTS (SELECT 1 FROM entityusergroupaccess a WHERE a.entityid = p_entityid AND a.entitygroupid IS NULL
       AND a.usergroupid IS NOT DISTINCT FROM l.ug AND a.userid IS NOT DISTINCT FROM l.u)
-    WHEN 'unassigned' THEN NOT EXISTS (SELECT 1 FROM entityusergroupaccess a WHERE a.entityid = p_entityid
+    WHEN 'unassigned' THEN NOT EXISTS (SELECT 1 FROM entityusergroupaccess a WHERE a.entityid = p_entityid AND a.entitygroupid IS NULL
       AND a.usergroupid IS NOT DISTINCT FROM l.ug AND a.userid IS NOT DISTINCT FROM l.u)
     ELSE true END
 $$ LANGUAGE sql;

@@ -139,6 +139,7 @@ namespace Tests.LordeRia
                 access.Rows.Add(g.EntityGroupID, e.EntityID, DBNull.Value, user, 1, 0, 1);
                 Assert.Equal(0, g.AssignUUGAccess(conn, dba, access));
                 Assert.Equal(1, g.GetUserAndUserGroupListCount(conn, dba, "Assigned"));
+                Assert.Equal(0, e.GetUserAndUserGroupListCount(conn, dba, "Assigned"));  // the group's access, not the entity's own
                 Assert.Equal(new[] { last + ", Ann", last + ", Ann " }, g.GetUserAndUserGroupList(conn, dba, last, " ", "Assigned"));
                 DataTable listed = g.GetUserAndUserGroupList(conn, dba, new DataTable(), last, " ", 0, 0, "ASC", "Assigned");
                 Assert.Equal(user.ToString(), Assert.Single(listed.Rows.Cast<DataRow>())["intUserID"]);
