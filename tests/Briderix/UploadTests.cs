@@ -37,7 +37,7 @@ namespace Tests.BriderixTests
         /// Posts one file to the example's page, as the upload frame does, with the upload data
         /// encoded as UploadManager2 encodes it; returns the save path's directory.
         /// </summary>
-        static string PostFile(string fileName, byte[] content, long maxFileSizeKb, FileExistsBehavior behavior, string[] extensions, string existing)
+        static string PostFile(string fileName, byte[] content, long maxFileSizeKb, FileExistsBehavior behavior, string[] extensions, string existing, string pattern = "%f%(%n%)%x%")
         {
             string folder = "uploads/" + Guid.NewGuid().ToString("N");
             string directory = Path.Combine(ExampleRoot, folder);
@@ -47,7 +47,7 @@ namespace Tests.BriderixTests
                 File.WriteAllText(Path.Combine(directory, fileName), existing);
             }
 
-            string data = UploadManager2.EncodeIdentifier(extensions, maxFileSizeKb, 0, folder, "", behavior, "%f%(%n%)%x%");
+            string data = UploadManager2.EncodeIdentifier(extensions, maxFileSizeKb, 0, folder, "", behavior, pattern);
             string boundary = "----pw" + Guid.NewGuid().ToString("N");
             MemoryStream body = new MemoryStream();
             byte[] head = Encoding.UTF8.GetBytes("--" + boundary + "\r\nContent-Disposition: form-data; name=\"pwFileUploadData\"\r\n\r\n" + data + "\r\n--" + boundary
@@ -94,9 +94,10 @@ namespace Tests.BriderixTests
         [InlineData(0, FileExistsBehavior.Fail, null, "old", "a.txt", "old", 1)]
         [InlineData(0, FileExistsBehavior.Overwrite, null, "old", "a.txt", "new", 1)]
         [InlineData(0, FileExistsBehavior.Rename, null, "old", "a(001).txt", "new", 2)]
-        public void ModuleMeetsLimitsAndExistingFilesAsSettingsSay(long maxKb, FileExistsBehavior behavior, string extension, string existing, string expectedName, string expectedText, int expectedFiles)
+        [InlineData(0, FileExistsBehavior.Rename, null, "old", "a(001).txt", "new", 2, "")] // the empty identifier's pattern
+        public void ModuleMeetsLimitsAndExistingFilesAsSettingsSay(long maxKb, FileExistsBehavior behavior, string extension, string existing, string expectedName, string expectedText, int expectedFiles, string pattern = "%f%(%n%)%x%")
         {
-            string directory = PostFile("a.txt", Encoding.ASCII.GetBytes("new" + new string(' ', 2000)), maxKb, behavior, extension == null ? null : new[] { extension }, existing);
+            string directory = PostFile("a.txt", Encoding.ASCII.GetBytes("new" + new string(' ', 2000)), maxKb, behavior, extension == null ? null : new[] { extension }, existing, pattern);
             string path = Path.Combine(directory, expectedName);
             Assert.Equal(expectedText, File.Exists(path) ? File.ReadAllText(path).TrimEnd() : null);
             Assert.Equal(expectedFiles, Directory.Exists(directory) ? Directory.GetFiles(directory).Length : 0);
@@ -113,6 +114,13 @@ namespace Tests.BriderixTests
         }
 
         [Fact]
+        public void HandlerWritesUploadIdIntoScriptAsString()
+        {
+            string html = new WebClient().DownloadString(Example + "pwiframe.html?uploadid=O%27Neil&managerid=Manager");
+            Assert.Contains("upload = window.parent.pwGetUpload('O\\u0027Neil_Upload');", html);
+        }
+
+        [Fact]
         public void UploadDesignerGivesStaticPreview()
         {
             Upload upload = new Upload();
@@ -123,6 +131,11 @@ namespace Tests.BriderixTests
             Assert.Contains("<input type=\"text\"", html);
             Assert.Contains(">Browse</a>", html);
             Assert.Contains("width:200px", html);
+
+            // Without a width or height the preview's box takes its content's size.
+            string plain = UploadDesigner.RenderDesignHtml(new Upload());
+            Assert.DoesNotContain("width:0px", plain);
+            Assert.DoesNotContain("height:0px", plain);
         }
     }
 }

@@ -62,9 +62,11 @@ namespace Designers
 		
 			// The panel grows by the border on both sides. A 200px wide control with a 4px border
 			// gives a 208px panel. The unit's number is reused as pixels whatever unit it was
-			// given in.
-			panel.Width = Unit.Pixel( (((int) panel.Width.Value + (borderHorizontalSize*2))));
-			panel.Height = Unit.Pixel( (((int ) panel.Height.Value + (borderVerticalSize*2))));
+			// given in. A width or height that is not set stays unset.
+			if (!panel.Width.IsEmpty)
+				panel.Width = Unit.Pixel( (((int) panel.Width.Value + (borderHorizontalSize*2))));
+			if (!panel.Height.IsEmpty)
+				panel.Height = Unit.Pixel( (((int ) panel.Height.Value + (borderVerticalSize*2))));
 
 			// Build the non-active version of the control
 			Table layoutTable = new Table();

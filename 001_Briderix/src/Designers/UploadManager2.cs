@@ -866,7 +866,9 @@ namespace Designers
 			{
 				if (usePattern)
 				{
-					string s = m_RenamePattern.Replace("%f%", m_baseName);
+					// no pattern, or one without the sequence number, takes the default pattern
+					string pattern = (m_RenamePattern != null && m_RenamePattern.IndexOf("%n%") >= 0) ? m_RenamePattern : "%f%(%n%)%x%";
+					string s = pattern.Replace("%f%", m_baseName);
 					if (version > 0)
 						s = s.Replace("%n%", version.ToString().PadLeft(3, '0'));
 					else
@@ -1017,10 +1019,13 @@ namespace Designers
 				}
 				if (!File.Exists(fn))
 					return null;
+				// write out what the open file writer still buffers
+				if (this.mStream != null && this.mStream.CanWrite)
+					this.fileWriter.Flush();
 				FileStream fs = new FileStream(fn, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 				BinaryReader br = new BinaryReader(fs);
 				fs.Position = bytesCollected - bytesStreamed;
-				br.Read(bytes, 0, (int)this.bytesStreamed);
+				bytes = br.ReadBytes((int)this.bytesStreamed);
 				br.Close();
 				// delete temp file if writing to disk and not uploading to memory
 				if (this.m_TempDirectory != null && this.m_SaveDirectory == null && Complete)

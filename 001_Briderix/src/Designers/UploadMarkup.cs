@@ -182,11 +182,11 @@ namespace Designers
             string ucIFrameHTMLPage = 
                 UploadResources.GetString( "pwiframe.html", null );
             string url = ucIFrameHTMLPage
-                + "&postbackUrl=" + postbackUrl
+                + "&postbackUrl=" + HttpContext.Current.Server.UrlEncode(postbackUrl)
                 + "&uploadid=" + uploadId 
                 + "&managerid=" + managerId
                 + "&text=" + HttpContext.Current.Server.UrlEncode(text) 
-                + "&tooltip=" + tooltip.Replace("'", "\\'") 
+                + "&tooltip=" + HttpContext.Current.Server.UrlEncode(tooltip) 
                 + "&buttonimageurl=" + buttonImageUrl 
                 + "&buttonstyle=" + HttpContext.Current.Server.UrlEncode(buttonStyle) 
                 + "&textboxstyle=" + HttpContext.Current.Server.UrlEncode(textBoxStyle) 
@@ -223,6 +223,7 @@ namespace Designers
             bool isIE 
             )
         {
+            string scriptId = HttpUtility.JavaScriptStringEncode(uploadId);
             string form = 
                 "<!DOCTYPE HTML PUBLIC \"-//W3C//DTD HTML 4.01 Transitional//EN\"><html>\n" +      
                 "<head>\n" + 
@@ -248,7 +249,7 @@ namespace Designers
                 "	 pwSetFilupPos(cur.x, cur.y); \n" +                             
                 " } \n" +  
                 "function pwSetFilupPos(posX, posY){ \n" + 
-                "    var objFile = document.getElementById('" + ToUploadId(uploadId) + "'); \n" + 
+                "    var objFile = document.getElementById('" + ToUploadId(scriptId) + "'); \n" + 
                 "    if (!objFile) return; \n" + 
                 "    var wid = objFile.offsetWidth; \n" + 
                 "    if (!wid) return; \n" + 
@@ -263,8 +264,8 @@ namespace Designers
                 "}\n" + 
 				"var upload;\n" +
                 "function initUpload(){ \n" +
-				"	var btn = document.getElementById('" + ToButtonId(uploadId) + "'); \n" +
-				"	var textbox = document.getElementById('" + ToTextBoxId(uploadId) + "'); \n" +
+				"	var btn = document.getElementById('" + ToButtonId(scriptId) + "'); \n" +
+				"	var textbox = document.getElementById('" + ToTextBoxId(scriptId) + "'); \n" +
 				"	var horzPadding = 0; \n" +
 				"	var vertPadding = 0; \n" +
 				"	var showTextBox = " + showTextBox.ToString().ToLower() + "; \n" +
@@ -283,11 +284,11 @@ namespace Designers
 				"   	window.frameElement.width = btnWidth + textboxWidth + horzPadding; \n" +  
 				"	if(window.frameElement.height == 0) \n" +
 				"   	window.frameElement.height = btnHeight + vertPadding; \n" +
-				"   upload = window.parent.pwGetUpload('" + ToUploadId(uploadId) + "'); \n" +
+				"   upload = window.parent.pwGetUpload('" + ToUploadId(scriptId) + "'); \n" +
 				"   upload.pwDoSubmitForm = pwDoSubmitForm; \n" +
 				"   formSubmitted = !upload.enabled; \n" +
 				"   upload.textbox = textbox; \n" +
-				"   upload.uploadCtl = document.getElementById('" + ToUploadId(uploadId) + "'); \n" +
+				"   upload.uploadCtl = document.getElementById('" + ToUploadId(scriptId) + "'); \n" +
 				"   upload.button = btn; \n" +
 				"   upload.childForm = document.forms[0]; \n" +
 				"   if(document.all) \n" +
@@ -302,7 +303,7 @@ namespace Designers
 				"pwSetFilupPos(0,0); \n" +
 				"} \n" +
 				"var wp = window.parent; \n" +
-				"function pwBindFlash(uploadID){if(wp){wp.pwBindFlash(uploadID, window." + uploadId + "_Flash);}} \n" +
+				"function pwBindFlash(uploadID){if(wp){wp.pwBindFlash(uploadID, window['" + scriptId + "_Flash']);}} \n" +
 				"function pwFlashDebug(debugMsg){ if(wp){alert(debugMsg);}} \n" +
 				"function pwIsUploadEnabled(uploadID){ if(wp) return wp.pwIsUploadEnabled(uploadID);} \n" +
                 "function pwToggleUploadControls(buttonState){ if(wp) return wp.pwToggleUploadControls(buttonState);} \n" +
@@ -312,7 +313,7 @@ namespace Designers
 				"function pwUploadComplete(uploadID){ if(wp){wp.pwUploadComplete(uploadID);}} \n" +
                 "function pwReportFileCount(uploadID, count){ if(wp){wp.pwReportFileCount(uploadID, count);}} \n" +
                 "function pwStartManagerProgress(){ if(wp){wp.pwStartManagerProgress();}} \n" +
-				"function dialogSelect(obj){ if(wp){wp.pwOnDialogSelect('" + ToUploadId(uploadId) + "',obj.value);}} \n" +
+				"function dialogSelect(obj){ if(wp){wp.pwOnDialogSelect('" + ToUploadId(scriptId) + "',obj.value);}} \n" +
 				"function handleClick() {if (formSubmitted || !upload.enabled || upload.suppressed || upload.manager.isPolling) return false; else return true;} \n" +
 				"</script> \n" +
                 "<style> \n" +
@@ -467,12 +468,13 @@ namespace Designers
 
 			path		+= "&uploadUrl=" + postbackUrl + System.Web.HttpUtility.UrlEncode(argString); 
             string flashVPMediaKey = ToFlashId(uploadId);
+            string scriptKey = HttpUtility.JavaScriptStringEncode(flashVPMediaKey);
 			string protocol = System.Web.HttpContext.Current.Request.Url.Scheme;
             string objectSrcHTML = 
-                "<script language='javascript'>window." + flashVPMediaKey + " = new Object();</script>";
-			string namePart = "name=\"" + flashVPMediaKey + "\"";
-			string pluginNamePart = "id=\"" + flashVPMediaKey + "\"";
-			string scriptObject = "document.getElementById('" + flashVPMediaKey + "')";
+                "<script language='javascript'>window['" + scriptKey + "'] = new Object();</script>";
+			string namePart = "name=\"" + HttpUtility.HtmlAttributeEncode(flashVPMediaKey) + "\"";
+			string pluginNamePart = "id=\"" + HttpUtility.HtmlAttributeEncode(flashVPMediaKey) + "\"";
+			string scriptObject = "document.getElementById('" + scriptKey + "')";
 
 			string wrapClass = "class=\"pwOverlay\"";
 			
@@ -487,7 +489,7 @@ namespace Designers
 				string tmp = namePart;
 				namePart = pluginNamePart;
 				pluginNamePart = tmp;
-				scriptObject = "document.forms[0]." + flashVPMediaKey;
+				scriptObject = "document.forms[0]['" + scriptKey + "']";
 			}
             string file = 
 				"<div " + wrapClass + " >" + objectSrcHTML + "<object " + namePart + 
@@ -505,8 +507,8 @@ namespace Designers
 						"<embed " + wrapClass + " " + pluginNamePart + " src=\"" + HttpUtility.HtmlAttributeEncode(path) + "\" quality=\"high\" align=\"middle\" allowScriptAccess=\"sameDomain\" " +
 						"type=\"application/x-shockwave-flash\" swliveconnect=\"true\" pluginspage=\"" + protocol + "://www.macromedia.com/go/getflashplayer\" " +
 						"width=\"2880\" height=\"2880\" wmode=\"transparent\" " +
-						"title=\"" + HttpUtility.HtmlAttributeEncode(tooltip) + "\" /></object><script language='javascript'>window." + flashVPMediaKey + 
-                    " = " + scriptObject + ";</script></div>";
+						"title=\"" + HttpUtility.HtmlAttributeEncode(tooltip) + "\" /></object><script language='javascript'>window['" + scriptKey + 
+                    "'] = " + scriptObject + ";</script></div>";
             return file;
         }
 

@@ -179,7 +179,7 @@ namespace Briderix.PowerWEB.FileUpload
         /// </summary>
         internal void rc(string uniqueID, string fileName, int progress)
         {
-            BufferedScript.Write("pwUpdateFileProgress('" + ClientID + "', '" + uniqueID + "', '" + fileName.Replace("'", "\\'") + "'," + progress + ");");
+            BufferedScript.Write("pwUpdateFileProgress('" + ClientID + "', '" + uniqueID + "', '" + System.Web.HttpUtility.JavaScriptStringEncode(fileName) + "'," + progress + ");");
         }
 
         public object GetViewState()

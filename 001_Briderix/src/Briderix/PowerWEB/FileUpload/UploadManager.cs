@@ -74,16 +74,15 @@ using System.Xml.Serialization;
         {
             get
             {
-                // Throws if the setter was given null, because that leaves the backing list null.
                 return (string[])this.extensions.ToArray(typeof(string));
             }
 
             set
             {
-                // A null value leaves the backing list null rather than empty.
+                // A null value empties the list.
                 if (value == null)
                 {
-                    this.extensions = null ;
+                    this.extensions.Clear();
                     return;
                 }
 
@@ -404,7 +403,10 @@ using System.Xml.Serialization;
                         UploadManager2 status = UploadManager2.FindInCache(decodeString);
                         
                         // FindInCache may return null when no cached entry matches the key.
-                        status.Cancel();
+                        if (status != null)
+                        {
+                            status.Cancel();
+                        }
                     }
                 }
             }
@@ -542,7 +544,6 @@ using System.Xml.Serialization;
             ViewState["UploadIDs"] = fileIDs;
 
             string extensionStr = "";
-            // Throws if Extensions was set to null, because the getter reads the backing list.
             foreach (string ext in Extensions)
             {
                 extensionStr += ext + ",";
@@ -580,12 +581,13 @@ using System.Xml.Serialization;
                 if (o != null)
                 {
                     string extensions = (string)o;
+                    // Replaces the current list, so values set in markup are not added again on
+                    // each postback.
+                    this.extensions.Clear();
                     foreach (string ext in extensions.Split(','))
                     {
                         if (ext.Trim() != "")
                         {
-                            // Appends to the current list rather than replacing it, and this path
-                            // skips the setter's duplicate check.
                             this.extensions.Add(ext.Trim());
                         }
                     }
@@ -945,7 +947,7 @@ using System.Xml.Serialization;
                         {
                             progressPanel.StatusText = progressPanel.StatusTextFailed;
                         }
-                        progressPanel.BufferedScript.Write("pwReportFileFailed('" + e.FailedUpload.FailedFile.ControlClientID + "_Upload');");
+                        progressPanel.BufferedScript.Write("pwReportFileFailed('" + HttpUtility.JavaScriptStringEncode(e.FailedUpload.FailedFile.ControlClientID) + "_Upload');");
                     }
                 }
             }
@@ -979,9 +981,8 @@ using System.Xml.Serialization;
                         {
                             progressPanel.Show();
                         }
-                        // Single quotes in the file name are escaped to keep the script string
-                        // literal intact.
-                        progressPanel.BufferedScript.Write("pwUpdateFileProgress('" + progressPanel.ClientID + "', '" + e.PostedFile.UniqueID + "', '" + e.PostedFile.FileName.Replace("'", "\\'") + "',100);");
+                        // The file name is encoded to keep the script string literal intact.
+                        progressPanel.BufferedScript.Write("pwUpdateFileProgress('" + progressPanel.ClientID + "', '" + e.PostedFile.UniqueID + "', '" + HttpUtility.JavaScriptStringEncode(e.PostedFile.FileName) + "',100);");
                         progressPanel.BufferedScript.Write("pwReportFileComplete(" + completedFiles + ", " + failedFiles + ");");
                     }
                 }
@@ -1121,8 +1122,8 @@ using System.Xml.Serialization;
                     }
 
                     // The completion script goes only to the first panel that is in a callback,
-                    // and it is written again on each later panel pass.
-                    if (firstLiveControl != null)
+                    // once, on that panel's pass.
+                    if (firstLiveControl == progressPanel)
                     {
                         firstLiveControl.BufferedScript.Write("pwProgressSetComplete();");
                     }
@@ -1235,7 +1236,7 @@ namespace Designers
 
         public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
         {
-            if (destinationType == typeof(string) || destinationType == typeof(InstanceDescriptor))
+            if (destinationType == typeof(string))
             {
                 return true;
             }
