@@ -77,6 +77,37 @@ namespace Tests.LordeRia
         }
 
         [Fact]
+        public void Refused_changes_leave_no_transaction_open_and_Delete_checks_in_its_own()
+        {
+            using (var conn = Db.Open())
+            {
+                var g = NewGroup(conn);
+                var gone = NewGroup(conn);
+                Assert.Equal(0, new EntityGroup { EntityGroupID = gone.EntityGroupID, EntityGroupName = "x" }.Delete(conn, dba));
+                DataTable ents = Db.Table("intEntityID");
+                ents.Rows.Add(Db.NewEntity(conn, Db.Unique("Ent")).EntityID.ToString());
+                Assert.Equal(0, g.AssignEntities(conn, dba, ents));
+                Action usable = () => Assert.Equal(0, new EntityGroup { EntityGroupID = g.EntityGroupID }.GetData(conn, dba));
+                Func<int>[] refused = {
+                    () => new EntityGroup().Update(conn, dba),
+                    () => new EntityGroup().Delete(conn, dba),
+                    () => new EntityGroup { EntityGroupID = g.EntityGroupID, EntityGroupName = "x" }.Delete(conn, dba),
+                    () => new EntityGroup().AddAndAssignEmailAddress(conn, dba, Db.Unique("g") + "@example.org"),
+                    () => g.AddAndAssignEmailAddress(conn, dba, " "),
+                };
+                foreach (Func<int> change in refused)
+                {
+                    Assert.Throws<Exception>(() => change());
+                    usable();
+                }
+                Assert.Equal(2201, new EntityGroup { EntityGroupID = gone.EntityGroupID, EntityGroupName = "x" }.Update(conn, dba));
+                usable();
+                Assert.Equal(2231, new EntityGroup { EntityGroupID = gone.EntityGroupID, EntityGroupName = "x" }.Delete(conn, dba));
+                usable();
+            }
+        }
+
+        [Fact]
         public void Lists_and_counts_of_groups()
         {
             using (var conn = Db.Open())
@@ -113,7 +144,7 @@ namespace Tests.LordeRia
             {
                 var g = NewGroup(conn);
                 string address = Db.Unique("g") + "@example.org";
-                Assert.Equal(2771, g.AddAndAssignEmailAddress(conn, dba, address));
+                Assert.Equal(0, g.AddAndAssignEmailAddress(conn, dba, address));
                 using (var other = Db.Open())
                     Assert.Equal(new[] { address }, new EntityGroup { EntityGroupID = g.EntityGroupID }.GetEmailAddresses(other, dba, " ", "Assigned"));
                 Assert.Equal(1, g.GetEmailAddressesCount(conn, dba, "Assigned"));

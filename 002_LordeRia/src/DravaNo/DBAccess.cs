@@ -208,6 +208,17 @@ namespace DravaNo
         }
 
         /// <summary>
+        /// Gets a data reader over the procedure's rows in the transaction, if it is still live; the
+        /// caller closes it.
+        /// </summary>
+        public SqlDataReader GetDataReader(SqlConnection dbcConn1, SqlTransaction dbtSQLTrans1, string strProcedure, int intTimeout, SqlParameter[] sqlParams1)
+        {
+            SqlCommand sqlCommand = GetProcedureCommand(dbcConn1, dbtSQLTrans1, strProcedure, sqlParams1);
+            sqlCommand.CommandTimeout = intTimeout;
+            return sqlCommand.ExecuteReader();
+        }
+
+        /// <summary>
         /// Runs the procedure in the transaction, if it is still live, and returns 0 for success,
         /// otherwise the procedure's return code.
         /// </summary>

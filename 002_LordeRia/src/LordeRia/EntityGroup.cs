@@ -286,13 +286,16 @@ namespace LordeRia
                     //	Execute the UPDATE to the BD						
                     intReturnCode = objDBAccess.SpinExecuteSQL(dbcConn1, dbtSQLTrans1, sqlCmd, sqlParams1);
                     // Commit happens only when SpinExecuteSQL returned 0. A nonzero result is
-                    // reported to the caller as 2201.
+                    // rolled back and reported to the caller as 2201.
                     if (intReturnCode != 0)
+                    {
                         intReturnCode = 2201;
+                        dbtSQLTrans1.Rollback();
+                    }
                     else
                         dbtSQLTrans1.Commit();
                 }
-                catch (SystemException SysE)
+                catch (Exception SysE)
                 {
                     if (dbtSQLTrans1 != null)
                         dbtSQLTrans1.Rollback();
@@ -409,7 +412,8 @@ namespace LordeRia
                 #endregion parameter validation
 
                 sqlParams1[0] = new SqlParameter("@intEntityGroupID", intEntityGroupID);
-                dbrReader1 = objDBAccess.GetDataReader(dbcConn1, sqlCmd, 0, sqlParams1);
+                // Run from Delete, the reader joins Delete's pending transaction.
+                dbrReader1 = objDBAccess.GetDataReader(dbcConn1, dbtSQLTrans1, sqlCmd, 0, sqlParams1);
 
                 //Get the first record if there is one
                 if (dbrReader1.Read())
@@ -491,14 +495,17 @@ namespace LordeRia
                     
                     //Execute the DELETE to the DB
                     intReturnCode = objDBAccess.SpinExecuteSQL(dbcConn1, dbtSQLTrans1, sqlCmd, sqlParams1);
-                    // The delete is committed only when SpinExecuteSQL returned 0. Otherwise the
-                    // caller gets 2231.
+                    // The delete is committed only when SpinExecuteSQL returned 0. Otherwise it is
+                    // rolled back and the caller gets 2231.
                     if (intReturnCode != 0)                    
+                    {
                         intReturnCode = 2231;                    
+                        dbtSQLTrans1.Rollback();
+                    }
                     else
                         dbtSQLTrans1.Commit();
                 }
-                catch (SystemException SysE)
+                catch (Exception SysE)
                 {
                     if (dbtSQLTrans1 != null)
                         dbtSQLTrans1.Rollback();
@@ -686,7 +693,7 @@ namespace LordeRia
             }
             catch (SystemException SysE)
             {
-                if (dbrReader1.IsClosed == false)
+                if (dbrReader1 != null && dbrReader1.IsClosed == false)
                     dbrReader1.Close();
 
                 throw new System.Exception(SysE.Message);
@@ -875,7 +882,7 @@ namespace LordeRia
             }
             catch (SystemException SysE)
             {
-                if (dbrReader1.IsClosed == false)
+                if (dbrReader1 != null && dbrReader1.IsClosed == false)
                     dbrReader1.Close();
 
                 throw new System.Exception(SysE.Message);
@@ -1054,7 +1061,7 @@ namespace LordeRia
             }
             catch (SystemException SysE)
             {
-                if (dbrReader1.IsClosed == false)
+                if (dbrReader1 != null && dbrReader1.IsClosed == false)
                     dbrReader1.Close();
 
                 throw new System.Exception(SysE.Message);
@@ -1180,13 +1187,11 @@ namespace LordeRia
 
                     //Execute the INSERT to the BD
                     intReturnCode = objDBAccess.SpinExecuteSQL(dbcConn1, dbtSQLTrans1, sqlCmd, sqlParams1);
-                    // Both 0 and 2771 from usp_AddEmailX come out as 2771, and every other code
-                    // becomes 8200. Commit is then tied to the mapped value, so a change to this
-                    // mapping changes when the insert is committed.
+                    // 0 from usp_AddEmailX stays 0, 2771 stays 2771, and every other code
+                    // becomes 8200.
                     switch (intReturnCode)
                     {
                         case 0:
-                            intReturnCode = 2771;
                             break;
                         case 2771:
                             intReturnCode = 2771;
@@ -1196,11 +1201,14 @@ namespace LordeRia
                             break;
                     }
 
-                    // The transaction is committed only when the mapped code is 2771.
-                    if (intReturnCode == 2771)
+                    // The transaction is committed only when the procedure returned 0, and
+                    // rolled back otherwise.
+                    if (intReturnCode == 0)
                         dbtSQLTrans1.Commit();
+                    else
+                        dbtSQLTrans1.Rollback();
                 }
-                catch (SystemException SysE)
+                catch (Exception SysE)
                 {
                     if (dbtSQLTrans1 != null)
                         dbtSQLTrans1.Rollback();
@@ -1809,7 +1817,7 @@ namespace LordeRia
             }
             catch (SystemException SysE)
             {
-                if (dbrReader1.IsClosed == false)
+                if (dbrReader1 != null && dbrReader1.IsClosed == false)
                     dbrReader1.Close();
                 
                 throw new System.Exception(SysE.Message);
