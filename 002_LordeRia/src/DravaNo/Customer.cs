@@ -347,8 +347,9 @@ namespace DravaNo
 
             objDBAccess.ExecuteInsertUpdateDeleteSP(sqlCommand);
 
-            // These casts throw InvalidCastException if the procedure returns NULL for a
-            // parameter, so every output must come back non-null.
+            // These int casts throw InvalidCastException if the procedure returns NULL for a
+            // parameter; a text field the procedure returns NULL for, such as an unset one, is
+            // read back as null.
             int intCustomerID = (int)sqlCommand.Parameters["@CustomerID"].Value;
             intOrganizationID = (int)sqlCommand.Parameters["@OrganizationID"].Value;
             intIndividualID = (int)sqlCommand.Parameters["@IndividualID"].Value;
@@ -357,23 +358,23 @@ namespace DravaNo
             intCategoryID = (int)sqlCommand.Parameters["@CategoryID"].Value;
             // String fields are overwritten with the returned text. If the procedure changes a
             // value, the object afterwards holds the changed version, not the caller's input.
-            strFirstName = (string)sqlCommand.Parameters["@FirstName"].Value;
-            strLastName = (string)sqlCommand.Parameters["@LastName"].Value;
-            strAddress1 = (string)sqlCommand.Parameters["@Address1"].Value;
-            strAddress2 = (string)sqlCommand.Parameters["@Address2"].Value;
-            strCity = (string)sqlCommand.Parameters["@City"].Value;
-            strState = (string)sqlCommand.Parameters["@State"].Value;
-            strPostalCode = (string)sqlCommand.Parameters["@PostalCode"].Value;
-            strBusinessEmail = (string)sqlCommand.Parameters["@BusinessEmail"].Value;
-            strBusinessPhone = (string)sqlCommand.Parameters["@BusinessPhone"].Value;
-            strCompanyName = (string)sqlCommand.Parameters["@CompanyName"].Value;
+            strFirstName = sqlCommand.Parameters["@FirstName"].Value as string;
+            strLastName = sqlCommand.Parameters["@LastName"].Value as string;
+            strAddress1 = sqlCommand.Parameters["@Address1"].Value as string;
+            strAddress2 = sqlCommand.Parameters["@Address2"].Value as string;
+            strCity = sqlCommand.Parameters["@City"].Value as string;
+            strState = sqlCommand.Parameters["@State"].Value as string;
+            strPostalCode = sqlCommand.Parameters["@PostalCode"].Value as string;
+            strBusinessEmail = sqlCommand.Parameters["@BusinessEmail"].Value as string;
+            strBusinessPhone = sqlCommand.Parameters["@BusinessPhone"].Value as string;
+            strCompanyName = sqlCommand.Parameters["@CompanyName"].Value as string;
             intCustomClientSelectField1 = (int)sqlCommand.Parameters["@CustomClientSelectField1"].Value;
             intCustomClientSelectField2 = (int)sqlCommand.Parameters["@CustomClientSelectField2"].Value;
             intCustomClientSelectField3 = (int)sqlCommand.Parameters["@CustomClientSelectField3"].Value;
             intCustomClientSelectField4 = (int)sqlCommand.Parameters["@CustomClientSelectField4"].Value;
             intCustomClientSelectField5 = (int)sqlCommand.Parameters["@CustomClientSelectField5"].Value;
             intCustomClientSelectField6 = (int)sqlCommand.Parameters["@CustomClientSelectField6"].Value;
-            strCustomClientField5 = (string)sqlCommand.Parameters["@CustomClientField5"].Value;
+            strCustomClientField5 = sqlCommand.Parameters["@CustomClientField5"].Value as string;
             // Outside an ASP.NET request HttpContext.Current is null and this line throws a
             // NullReferenceException. By then the insert has already run.
             HttpContext.Current.Session["currentCustomerID"] = intCustomerID;
@@ -426,8 +427,8 @@ namespace DravaNo
             intOrganizationID = (int)sqlCommand.Parameters["@OrganizationID"].Value;
             intIndividualID = (int)sqlCommand.Parameters["@IndividualID"].Value;
             intAddedBy = (int)sqlCommand.Parameters["@AddedBy"].Value;
-            strSummary = (string)sqlCommand.Parameters["@Summary"].Value;
-            strNote = (string)sqlCommand.Parameters["@Note"].Value;
+            strSummary = sqlCommand.Parameters["@Summary"].Value as string;
+            strNote = sqlCommand.Parameters["@Note"].Value as string;
             return (int)sqlCommand.Parameters["@RETURN_VALUE"].Value;
         }
         #region Interaction Registration
