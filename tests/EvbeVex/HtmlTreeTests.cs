@@ -69,6 +69,64 @@ namespace Tests.EvbeVexTests
             Assert.Equal("html body p One i two ", seen.ToString());
         }
 
+        static string Names(HtmlTreeManager tree)
+        {
+            HtmlTreeScan scan = new HtmlTreeScan();
+            scan.Start(tree.root);
+            StringBuilder seen = new StringBuilder();
+            while (scan.Next() != eHtmlTreeScanDirection.Stop)
+                if (scan.direction != eHtmlTreeScanDirection.MoveToParent) seen.Append(scan.cursor.name + " ");
+            return seen.ToString();
+        }
+
+        [Theory]
+        [InlineData("<p>a &tim", "a &#38;tim")]
+        [InlineData("<p>a &dat", "a &#38;dat")]
+        [InlineData("<p>a &#12", "a &#12;")]
+        [InlineData("<p>a</p><b \n", "a")]
+        [InlineData("<p>a</p><b x=1 \n", "a")]
+        [InlineData("<p>a</p><!-- note", "a")]
+        [InlineData("<p>a</p><!-- note --", "a")]
+        [InlineData("<p>a</p><script>x</scrip", "a")]
+        public void ReaderReadsInputThatEndsInsideAReferenceOrTag(string html, string text)
+        {
+            Assert.StartsWith("html body p " + text + " ", Names(new HtmlReader().ReadHTML(html)));
+        }
+
+        [Fact]
+        public void ReaderKeepsNonAsciiTextAndReadsItToTheEnd()
+        {
+            HtmlTreeManager tree = new HtmlReader().ReadHTML("<p title=\"caf\u00e9\">caf\u00e9 na\u00efve \u2019s</p><p>end</p>");
+            Assert.Equal("html body p caf\u00e9 na\u00efve \u2019s p end ", Names(tree));
+            HtmlTagNode p = (HtmlTagNode)((HtmlTagNode)((HtmlTagNode)tree.root.Childs[0]).Childs[0]).Childs[0];
+            Assert.Equal("caf\u00e9", p.GetAttribute("title").v);
+        }
+
+        [Fact]
+        public void AddBeforeLinksTheNodeInPlaceAndAScanOfALeafStaysInIt()
+        {
+            HtmlTreeManager tree = new HtmlReader().ReadHTML("<p>x</p><div>y</div>");
+            HtmlTagNode body = (HtmlTagNode)((HtmlTagNode)tree.root.Childs[0]).Childs[0];
+            tree.marker = (HtmlTagNode)body.Childs[1];
+            tree.AddBefore(new HtmlTagNode("h1"));
+            Assert.Equal("html body p x h1 div y ", Names(tree));
+            Assert.Equal("h1", ((HtmlTagNode)body.Childs[1]).name);
+
+            HtmlTreeScan scan = new HtmlTreeScan();
+            scan.Start((HtmlTagNode)body.Childs[1]);
+            Assert.Equal(eHtmlTreeScanDirection.Stop, scan.Next());
+        }
+
+        [Fact]
+        public void WriterClosesEmptyElementsThatAreNotVoid()
+        {
+            string file = Path.GetTempFileName();
+            new HtmlWriter().WriteHtmlFile(file, new HtmlReader().ReadHTML("<div></div><p>x<br></p><table><tr><td></td></tr></table>"));
+            string html = File.ReadAllText(file).Replace("\r", "").Replace("\n", "").Replace(" ", "");
+            File.Delete(file);
+            Assert.Contains("<div></div><p>x<br/></p><table><tr><td></td></tr></table>", html);
+        }
+
         [Theory]
         [InlineData("12pt", 12f)]
         [InlineData("2em", 24f)]

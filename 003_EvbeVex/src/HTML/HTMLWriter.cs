@@ -62,11 +62,18 @@ namespace EvbeVex.HTML
                     htmlfile.Write(WriteIndent(treescan.cursor, treescan.direction));
                     htmlfile.Write("<" + treescan.cursor.name + WriteAttributes((HtmlTagNode)treescan.cursor));
 
-                    // A tag with no children is written self-closed; the scan then reaches it only
-                    // once, so no separate closing tag follows it.
+                    // The scan reaches a tag with no children only once, so an empty element is
+                    // written self-closed when it is void and with its closing tag otherwise.
                     if (((HtmlTagNode)treescan.cursor).Childs.Count == 0)
                     {
-                        htmlfile.Write(" /");
+                        if (Array.IndexOf(new string[] { "area", "base", "br", "col", "embed", "hr", "img", "input", "link", "meta", "param", "source", "track", "wbr" }, treescan.cursor.name.ToLower()) >= 0)
+                        {
+                            htmlfile.Write(" /");
+                        }
+                        else
+                        {
+                            htmlfile.Write("></" + treescan.cursor.name);
+                        }
                     }
 
                     htmlfile.Write(">");

@@ -68,14 +68,14 @@ internal class HtmlClass {
 		CheckFile(HtmlFile);
 
 		// The file is decoded with SourceEncoding and then encoded back to bytes. htmlLength
-		// counts characters, which can differ from the byte count in multibyte encodings.
+		// counts those bytes, which can be more than the characters in multibyte encodings.
 		StreamReader File = new StreamReader(HtmlFile, HtmlReader.SourceEncoding);
 
 		string html = File.ReadToEnd();
 		File.Close();
 
 		htmlFileName = HtmlFile;
-		htmlLength = html.Length;
+		htmlLength = HtmlReader.SourceEncoding.GetByteCount(html);
 		if ( htmlLength < 1 ) {
 			string s = "No data will be written. " +
 								"Please check the file path again.";
@@ -119,7 +119,7 @@ internal class HtmlClass {
 			}
 
 		htmlUrlAddress = HtmlUrlAddress.OriginalString;
-		htmlLength = html.Length;
+		htmlLength = HtmlReader.SourceEncoding.GetByteCount(html);
 
 		htmlByte = HtmlReader.SourceEncoding.GetBytes(html);
 		}
@@ -135,7 +135,7 @@ internal class HtmlClass {
 
 			// The empty-stream exception is thrown inside the try, so the catch replaces it with
 			// the read-failure message.
-			htmlLength = html.Length;
+			htmlLength = HtmlReader.SourceEncoding.GetByteCount(html);
 			if ( htmlLength < 1 ) {
 				string s = "No data will be written. Stream has no data.";
 				throw new ArgumentException(s);
@@ -153,7 +153,7 @@ internal class HtmlClass {
 	/// Reads the HTML string for operation.
 	public void OpenString(string HtmlString) {
 		// A null HtmlString throws here. An empty one is rejected.
-		htmlLength = HtmlString.Length;
+		htmlLength = HtmlReader.SourceEncoding.GetByteCount(HtmlString);
 		if ( htmlLength < 1 ) {
 			string s = "No data will be written. String is empty.";
 			throw new ArgumentException(s);
@@ -236,7 +236,7 @@ internal class HtmlClass {
 									&& htmlByte[htmlpos] == '-' 
 									&& htmlByte[htmlpos + 1] == '>'); ) {
 						htmlpos = htmlpos + 1;
-						if ( htmlpos > htmlLength - 1 ) break;
+						if ( htmlpos >= htmlLength - 1 ) break;
 						}
 					} // if
 
@@ -251,7 +251,7 @@ internal class HtmlClass {
 												&& htmlByte[htmlpos + 3] == 'I' && htmlByte[htmlpos + 4] == 'P' 
 												&& htmlByte[htmlpos + 5] == 'T');  ) {
 						htmlpos = htmlpos + 1;
-						if ( htmlpos > htmlLength - 5 ) break;
+						if ( htmlpos > htmlLength - 6 ) break;
 						}
 					} // if
 
@@ -264,9 +264,10 @@ internal class HtmlClass {
 				if ( htmlpos >= htmlLength - 1 ) break;
 				}
 			
-			// save the attribute name and attribute value
+			// save the attribute name and attribute value; the value, read a byte to a character,
+			// becomes the characters that SourceEncoding gave those bytes
 			if ( attr_name.Length > 0 && eread == eRead.attributevalue ) {
-				tsubtag.AddAttribute(attr_name, attr_value);
+				tsubtag.AddAttribute(attr_name, HtmlReader.SourceEncoding.GetString(Encoding.GetEncoding("iso-8859-1").GetBytes(attr_value)));
 				attr_name = "";
 				attr_value = "";
 				}
@@ -274,11 +275,11 @@ internal class HtmlClass {
 			// Separator bytes are collected so the code can tell whether an '=' came between a
 			// name and the next token.
 			string s = "";
-			while ( htmlByte[htmlpos] == ' ' 
+			while ( htmlpos < htmlLength && ( htmlByte[htmlpos] == ' ' 
 							|| htmlByte[htmlpos] == '=' 
 							|| htmlByte[htmlpos] == '/'
 							|| htmlByte[htmlpos] == (int) 10		// LF
-							|| htmlByte[htmlpos] == (int) 13 )	// CR
+							|| htmlByte[htmlpos] == (int) 13 ) )	// CR
 				{
 				s = s + (char) htmlByte[htmlpos];
 				htmlpos = htmlpos+1;

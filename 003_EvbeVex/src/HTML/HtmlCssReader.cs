@@ -24,7 +24,7 @@ namespace EvbeVex.HTML
 
 		public void ReadCssFile(string CssFileName)
 		{
-			if (CssFileName.IndexOf("http") >= 0)
+			if (CssFileName.StartsWith("http://") || CssFileName.StartsWith("https://"))
 			{
 				OpenUrl(CssFileName);
 				return;
@@ -36,7 +36,7 @@ namespace EvbeVex.HTML
 		{
 			cssLength = CssString.Length;
 
-			cssByte = Encoding.ASCII.GetBytes(CssString);
+			cssByte = Encoding.GetEncoding("iso-8859-1").GetBytes(CssString);
 		}
 
 		public void OpenFile(string CssFileName)
@@ -55,7 +55,7 @@ namespace EvbeVex.HTML
 
 				cssFileName = CssFileName;
 				cssLength = cssstring.Length;
-				cssByte = Encoding.ASCII.GetBytes(cssstring);
+				cssByte = Encoding.GetEncoding("iso-8859-1").GetBytes(cssstring);
 
 			}
 		}
@@ -86,7 +86,7 @@ namespace EvbeVex.HTML
 
 				cssUrlAddress = CssUrlAddress;
 				cssLength = cssstring.Length;
-				cssByte = Encoding.ASCII.GetBytes(cssstring);
+				cssByte = Encoding.GetEncoding("iso-8859-1").GetBytes(cssstring);
 
 			}
 

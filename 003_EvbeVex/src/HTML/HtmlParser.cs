@@ -80,10 +80,11 @@ namespace EvbeVex.HTML
 						if (htmlBytes[htmlpos + 1] == '#')
 						{
 							// Copies up to seven bytes of a numeric reference, starting with the
-							// '&'. Since the ';' is added back, "&#169;" is kept as written.
-							for (htmlsymbol = 0; htmlsymbol < 7; ++htmlsymbol)
+							// '&', up to its ';' or the first byte that can't belong to it. Since the ';'
+							// is added back, "&#169;" is kept as written.
+							for (htmlsymbol = 0; htmlsymbol < 7 && htmlpos + htmlsymbol < htmlBytes.Length; ++htmlsymbol)
 							{
-								if (htmlBytes[htmlpos + htmlsymbol] == ';')
+								if (htmlBytes[htmlpos + htmlsymbol] == ';' || (htmlsymbol > 1 && !Uri.IsHexDigit((char)htmlBytes[htmlpos + htmlsymbol]) && htmlBytes[htmlpos + htmlsymbol] != 'x' && htmlBytes[htmlpos + htmlsymbol] != 'X'))
 								{
 									break;
 								}
@@ -92,8 +93,12 @@ namespace EvbeVex.HTML
 							this.text = this.text + symbol + ";";
 							chapter_has_text = ";";
 							// Moves past the copied characters; the loop's htmlpos+1 then steps
-							// over the ';'.
+							// over the ';', or onto the byte after the reference when it has none.
 							htmlpos = htmlpos + symbol.Length;
+							if (htmlpos >= htmlBytes.Length || htmlBytes[htmlpos] != ';')
+							{
+								htmlpos = htmlpos - 1;
+							}
 						}
 						else
 						{
@@ -129,11 +134,11 @@ namespace EvbeVex.HTML
                                 {
                                     text += "&";
                                 }
-                                else if (htmlBytes[htmlpos + 1] == 't' && htmlBytes[htmlpos + 2] == 'i' && htmlBytes[htmlpos + 3] == 'm' && htmlBytes[htmlpos + 4] == 'e')
+                                else if (htmlpos + 4 < htmlBytes.Length && htmlBytes[htmlpos + 1] == 't' && htmlBytes[htmlpos + 2] == 'i' && htmlBytes[htmlpos + 3] == 'm' && htmlBytes[htmlpos + 4] == 'e')
                                 {
                                     text += "&";
                                 }
-                                else if (htmlBytes[htmlpos + 1] == 'd' && htmlBytes[htmlpos + 2] == 'a' && htmlBytes[htmlpos + 3] == 't' && htmlBytes[htmlpos + 4] == 'e')
+                                else if (htmlpos + 4 < htmlBytes.Length && htmlBytes[htmlpos + 1] == 'd' && htmlBytes[htmlpos + 2] == 'a' && htmlBytes[htmlpos + 3] == 't' && htmlBytes[htmlpos + 4] == 'e')
                                 {
                                     text += "&";
                                 }
@@ -149,8 +154,12 @@ namespace EvbeVex.HTML
 								text = text + "&#" + Symbols.SymbolToInt(symbol).ToString() + ";";
 								chapter_has_text = ";";
 								// Skips the name and the '&'; the loop increment then skips the
-								// ';'.
+								// ';', or steps onto the byte after the name when it has none.
 								htmlpos = htmlpos + (symbol.Length + 1);
+								if (htmlpos >= htmlBytes.Length || htmlBytes[htmlpos] != ';')
+								{
+									htmlpos = htmlpos - 1;
+								}
 							}
 						}
 						store_text = false;
@@ -190,6 +199,9 @@ namespace EvbeVex.HTML
 					}
 					if (add_text)
 					{
+						// The text was gathered a byte to a character; it becomes the characters
+						// that SourceEncoding gave those bytes.
+						text = HtmlReader.SourceEncoding.GetString(System.Text.Encoding.GetEncoding("iso-8859-1").GetBytes(text));
 						if (htmltree.ancestry.InThePath("title") > 0)
 						{
 							htmltree.AddNode(new HtmlTextNode(this.text));

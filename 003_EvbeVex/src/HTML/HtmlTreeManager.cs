@@ -60,9 +60,14 @@ namespace EvbeVex.HTML
             htmlnode.id = GetNewId();
             htmlnode.level = marker.level;
             System.Collections.ArrayList items = ((HtmlTagNode)marker.parent).Childs;
-            // Inserts at index 0 of the parent's children, not directly before marker's own
-            // position.
-            items.Insert(0, htmlnode);
+            // Inserts directly before marker's own position, linked after the sibling before it.
+            int at = items.IndexOf(marker);
+            items.Insert(at, htmlnode);
+            if (at > 0)
+            {
+                htmlnode.previous = (HtmlCustomNode)items[at - 1];
+                htmlnode.previous.next = htmlnode;
+            }
             htmlnode.parent = marker.parent;
             htmlnode.next = marker;
             marker.previous = htmlnode;

@@ -68,8 +68,8 @@ namespace EvbeVex.HTML
 			}
 			else
 			{
-				// if next element at this level, ok
-				if (cursor.next != null)
+				// if next element at this level, ok; the start node's own siblings lie outside the scan
+				if (cursor.next != null && cursor.level > startlevel)
 				{
 					cursor = (HtmlCustomNode)cursor.next;
 					direction = eHtmlTreeScanDirection.MoveToNext;
