@@ -102,7 +102,7 @@ namespace EvbeVex
 
 		public static int px2tw(float px)
 		{
-			return (int)px * 20;
+			return (int)(px * 20);
 		}
 
 		public const double in2cm = 2.54;
@@ -150,6 +150,14 @@ namespace EvbeVex
 			else if (size.Contains("mm"))
 			{
 				return mm2px(sz);
+			}
+			else if (size.Contains("in"))
+			{
+				return in2px(sz);
+			}
+			else if (size.Contains("pc"))
+			{
+				return pc2px(sz);
 			}
 			else
 			{

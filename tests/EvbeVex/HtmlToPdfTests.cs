@@ -5,6 +5,8 @@ using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
 using EvbeVex;
+using EvbeVex.FO;
+using EvbeVex.PDF;
 using Xunit;
 
 namespace Tests.EvbeVexTests
@@ -159,6 +161,75 @@ namespace Tests.EvbeVexTests
             string last = PdfText(pdf, 33);
             Assert.Contains("This trial version converts only first three pages.", last);
             Assert.DoesNotContain("Page 34", PdfText(pdf));
+        }
+
+        [Fact]
+        public void TablesWithRowSpansAndShrunkColumnsAreLaidOut()
+        {
+            // A later row's cell lands beside a row span, past the columns the first row made; then a
+            // row span past the table's last row.
+            string pdf = Convert("<html><body><table border=\"1\"><tr><td rowspan=\"2\">span</td></tr><tr><td>beside</td></tr></table>" +
+                "<table border=\"1\"><tr><td rowspan=\"2\">over</td></tr></table>" +
+                // Both columns ask for 400pt on a 540pt page; the second reaches its minimum (one long word)
+                // in the first round of shrinking, so the first shrinks twice. The centred table is 540pt
+                // wide, so its first cell stays at the margin.
+                "<center><table border=\"1\"><tr><td width=\"400\">a</td><td width=\"400\">" + new string('W', 32) + "</td></tr></table></center></body></html>", "tables");
+            Assert.Contains("span beside over a " + new string('W', 32), Words(PdfText(pdf).Replace(License.TrialPageText, "")));
+            string raw = File.ReadAllText(pdf, Encoding.GetEncoding("iso-8859-1"));
+            Assert.DoesNotMatch(@"RG [\d.]+ w -|NaN", raw);
+            Assert.Contains("RG 0.5 w 36 ", raw.Substring(raw.IndexOf("(a)Tj")));
+        }
+
+        [Fact]
+        public void TextIsPlacedByInchesPicasAndJustification()
+        {
+            string pdf = Convert("<html><body><p style=\"margin-left: 1in\">Inch</p><p style=\"margin-left: 6pc\">Pica</p>" +
+                "<div align=\"justify\">Word <br>more</div></body></html>", "units");
+            string raw = File.ReadAllText(pdf, Encoding.GetEncoding("iso-8859-1"));
+            Assert.Matches(@"1 0 0 1 108 [\d.]+ Tm \(Inch\)Tj", raw);
+            Assert.Matches(@"1 0 0 1 108 [\d.]+ Tm \(Pica\)Tj", raw);
+            Assert.Matches(@"1 0 0 1 36 [\d.]+ Tm \(Word\)Tj", raw);
+            Assert.DoesNotMatch(@"Infinity|NaN|\u221E", raw);
+        }
+
+        [Fact]
+        public void SymbolFontsKeepTheirStandardNames()
+        {
+            string pdf = Convert("<html><body><p><font face=\"Symbol\">abc</font> <font face=\"ZapfDingbats\">abc</font> <b><font face=\"Symbol\">abc</font></b></p></body></html>", "symbol");
+            string raw = File.ReadAllText(pdf, Encoding.GetEncoding("iso-8859-1"));
+            Assert.Contains("/BaseFont /Symbol\n", raw);
+            Assert.Contains("/BaseFont /ZapfDingbats\n", raw);
+            Assert.DoesNotMatch(@"/BaseFont /(Symbol|ZapfDingbats)-", raw);
+        }
+
+        [Fact]
+        public void TopLevelFoBlocksTakeTheirSpaceAndPageBreaks()
+        {
+            // The flow's own blocks, as FO input: one with space-before and page-break-after, then another.
+            FoTreeManager fo = new FoTreeManager();
+            fo.Add(new FoTagNode("fo:root"));
+            FoTagNode sequence = new FoTagNode("fo:page-sequence");
+            sequence.AddAttribute("master-reference", "0");
+            fo.Add(sequence);
+            fo.Add(new FoTagNode("fo:flow"));
+            FoTagNode first = new FoTagNode("fo:block");
+            first.AddAttribute("space-before", "6pt");
+            first.AddAttribute("page-break-after", "always");
+            fo.Add(first);
+            fo.Add(new FoTextNode("One"));
+            fo.CloseNode("/fo:block");
+            fo.Add(new FoTagNode("fo:block"));
+            fo.Add(new FoTextNode("Two"));
+            fo.CloseNode("/fo:root");
+            PdfDocument document = new PdfDocument();
+            new FoToPdf().BuildPdf(fo, document);
+            string pdf = Path.Combine(dir, "fo.pdf");
+            Directory.CreateDirectory(dir);
+            new PdfWriter().WritePDF(pdf, document);
+            Assert.Equal(2, PageCount(pdf));
+            Assert.Contains("One", PdfText(pdf, 1));
+            Assert.DoesNotContain("Two", PdfText(pdf, 1));
+            Assert.Contains("Two", PdfText(pdf, 2));
         }
 
         [Fact]

@@ -207,8 +207,8 @@ namespace EvbeVex.FO {
 								value = Converter.SizeAsPx(attr.v);
 								// space-before grows the parent by the gap and moves this block
 								// down by the same amount. The block's own available height
-								// shrinks accordingly.
-								block.parent.add_height(value);			// Parent add_height!
+								// shrinks accordingly. A root block has no parent to grow.
+								if (block.parent != null) block.parent.add_height(value);			// Parent add_height!
 								block.y -= value;
 								block.text_format.area_height -= value;
 							}
@@ -255,8 +255,8 @@ namespace EvbeVex.FO {
 									// children are skipped. The break also ignores every attribute
 									// after visibility.
 									foscaner.direction = eFoTreeScanDirection.MoveToParent;
+									break;
 								}
-								break;
 							}
 
 							if (attr.n.ToLower() == "page-break-before") {
@@ -277,8 +277,15 @@ namespace EvbeVex.FO {
 					#region pdf.block.after
 					case "/fo:block":
 						// page break after.
+						AttributeClass attr1 = (AttributeClass)((FoTagNode)foscaner.cursor).GetAttribute("page-break-after");
 						if (block.parent == null) {
-							page.stream.Add(block.BlockAsByteClass());
+							// A new page writes the root block to the page it leaves.
+							if (attr1 != null && attr1.v.ToLower() == "always") {
+								CreateNewPage(foscaner);
+							}
+							else {
+								page.stream.Add(block.BlockAsByteClass());
+							}
 						}
 
 						if (block.parent == null) {
@@ -291,7 +298,6 @@ namespace EvbeVex.FO {
 							block = null;
 						}
 						else {
-							AttributeClass attr1 = (AttributeClass)((FoTagNode)foscaner.cursor).GetAttribute("page-break-after");
 							if (attr1 != null) {
 								if (attr1.v.ToLower() == "always") {
 									CreateNewPage(foscaner);
@@ -759,7 +765,7 @@ namespace EvbeVex.FO {
 								pdftable.width = pdftable.width_attribute;
 							}
 							if (attr.n.ToLower() == "height") {
-								pdftable.height_attribute = Converter.SizeAsPx(attr.v, pdftable.text_format.area_width);
+								pdftable.height_attribute = Converter.SizeAsPx(attr.v, pdftable.text_format.area_height);
 							}
 							if (attr.n.ToLower() == "background-color") {
 								pdftable.background_color = new ColorType(attr.v);
@@ -1246,7 +1252,9 @@ namespace EvbeVex.FO {
 			text_format.cury = 0;
 			text_format.area_width = page_info.page_width - page_info.margin_left - page_info.margin_right;
 			text_format.area_height = page_info.page_height - page_info.margin_top - page_info.margin_bottom;
-			root_block = new EvbeVex.PDF.PdfBlockContainer(page.pageinfo.margin_left, page.pageinfo.page_height - page.pageinfo.margin_top, text_format, document.catalog.pages.resources);
+			// The root block is rebuilt at its x with its text format, so its indent is kept.
+			root_block = new EvbeVex.PDF.PdfBlockContainer(root_block.x, page.pageinfo.page_height - page.pageinfo.margin_top, root_block.text_format, document.catalog.pages.resources);
+			root_block.text_format.area_height = text_format.area_height;
 			block = root_block;
 			// The chain is rebuilt outermost first. Tables keep their object, with position,
 			// height and row heights reset so rows are measured again for the new page. Other

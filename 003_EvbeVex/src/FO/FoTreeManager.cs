@@ -84,11 +84,12 @@ namespace EvbeVex.FO
 			fonode.id = this.GetNewId();
 			fonode.level = this.marker.level;
 			ArrayList a=((FoTagNode)this.marker.parent).Childs;
-			// Inserts at the front of the parent's child list even though it is linked only to the
-			// marker as its next node.
-			a.Insert(0,fonode);
+			// Inserts just before the marker, in the child list and in the sibling links.
+			a.Insert(a.IndexOf(this.marker),fonode);
 			
 			fonode.parent = (FoTagNode)this.marker.parent;
+			fonode.previous = this.marker.previous;
+			if (this.marker.previous != null) this.marker.previous.next = fonode;
 			fonode.next = (FoCustomNode)this.marker;
 			this.marker.previous = fonode;
 

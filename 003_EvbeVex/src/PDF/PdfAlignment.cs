@@ -91,8 +91,8 @@ namespace EvbeVex.PDF
 				case TextAlignment.Justify:
 					// The last line of a paragraph and the first word keep their x. Word k moves
 					// by gap*k/(n-1): with a gap of 60 and 4 words the offsets are 0, 20, 40, 60.
-					// With only one counted word n-1 is zero.
-					if (!line.Equals(line.parent.lines[line.parent.lines.Count-1] ) && WordIndex>0)
+					// With only one counted word n-1 is zero, so such a line keeps its x.
+					if (!line.Equals(line.parent.lines[line.parent.lines.Count-1] ) && WordIndex>0 && actualwords>1)
 					newWord.x +=(area_width - words_width)*WordIndex/(actualwords-1); break;
 
 			}

@@ -80,6 +80,11 @@ namespace EvbeVex.PDF
 					case 11: extname="-BoldOblique";break;
 				}
 			}
+			// Symbol and ZapfDingbats have no style variants, so they take no suffix.
+			if ((basename.ToLower().IndexOf("symbol")>=0) || (basename.ToLower().IndexOf("zapf")>=0))
+			{
+				extname="";
+			}
 			return this.basename+extname;
 			
 		}

@@ -45,14 +45,14 @@ namespace EvbeVex.PDF
 
 		public void WriteImageContent()
 		{
+			Image img = null;
+			WebResponse response = null;
 			try
 			{
-				Image img;
-
 				if (imagefile.Scheme.Contains("http"))
 				{
 					HttpWebRequest request = (HttpWebRequest)WebRequest.Create(imagefile);
-					WebResponse response = request.GetResponse();
+					response = request.GetResponse();
 					Stream stream = response.GetResponseStream();
 					img = Image.FromStream(stream);
 
@@ -92,6 +92,12 @@ namespace EvbeVex.PDF
 			}
 			catch
 			{
+			}
+			finally
+			{
+				// The image is read from the response's stream, so both are let go only now.
+				if (img != null) img.Dispose();
+				if (response != null) response.Close();
 			}
 
 		}

@@ -73,6 +73,18 @@ namespace EvbeVex.PDF
 						if (((PdfTableRow)childs[row]).childs[cell] is PdfTableCell) {
 							PdfTableCell tablecell = (PdfTableCell)((PdfTableRow)childs[row]).childs[cell];
 
+							// Columns still covered by a rowspan from an earlier row are skipped.
+							// Each pass counts their remaining span down by one, so the cell lands
+							// in the first free column. Columns are added after this, where it lands.
+							if (row > 0) {
+								try {
+									for ( ; ((PdfTableColumn)columns[col]).rowspan > 1; col++) {
+										((PdfTableColumn)columns[col]).rowspan--;
+									}
+								}
+								catch { }
+							}
+
 							// When a cell runs past the known columns, colspan new columns are
 							// added. That can be more than needed, for example 3 columns, col 2
 							// and colspan 2 gives 5 columns.
@@ -83,19 +95,6 @@ namespace EvbeVex.PDF
 									}
 									catch { }
 								}
-							}
-
-
-							// Columns still covered by a rowspan from an earlier row are skipped.
-							// Each pass counts their remaining span down by one, so the cell lands
-							// in the first free column.
-							if (row > 0) {
-								try {
-									for ( ; ((PdfTableColumn)columns[col]).rowspan > 1; col++) {
-										((PdfTableColumn)columns[col]).rowspan--;
-									}
-								}
-								catch { }
 							}
 
 							// Marks the columns under this cell with its rowspan so that later
@@ -403,6 +402,8 @@ namespace EvbeVex.PDF
 								PdfTableColumn tablecolumn = ((PdfTableColumn)columns[col]);
 								float decrement = tablecolumn.width * difference / tota_width;
 								if ((tablecolumn.width_attribute == 0) && (tablecolumn.width > tablecolumn.width_min)) {
+									// A column shrunk in an earlier round is counted once, at its new width.
+									sum = sum - tablecolumn.width_computed;
 									float allowed_difference = tablecolumn.width - tablecolumn.width_min;
 									if (allowed_difference >= Math.Abs(decrement)) {
 										tablecolumn.width_computed = tablecolumn.width + decrement;
@@ -432,6 +433,7 @@ namespace EvbeVex.PDF
 								PdfTableColumn tablecolumn = ((PdfTableColumn)columns[col]);
 								float decrement = tablecolumn.width * difference / tota_width;
 								if (tablecolumn.width > tablecolumn.width_min) {
+									sum = sum - tablecolumn.width_computed;
 									float allowed_difference = tablecolumn.width - tablecolumn.width_min;
 									if (allowed_difference >= Math.Abs(decrement)) {
 										tablecolumn.width_computed = tablecolumn.width + decrement;
@@ -575,7 +577,8 @@ namespace EvbeVex.PDF
 									for (int i = 0; i < tablecell.rowspan; i++) {
 										try {
 											PdfTableRow tablerowspan = (PdfTableRow)childs[row + i];
-											tablerowspan.height_max = tablerowspan.height_max + (tablerowspan.height_max * difference / row_height_max);
+											// Rows with no max height yet share it by their heights.
+											tablerowspan.height_max = tablerowspan.height_max + (row_height_max > 0 ? tablerowspan.height_max * difference / row_height_max : tablerowspan.height * difference / row_height);
 										}
 										catch { }
 									}
