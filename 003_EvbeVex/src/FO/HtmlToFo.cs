@@ -131,7 +131,7 @@ namespace EvbeVex.FO
 					break;
 				case "style":
 					foreach (HtmlCustomNode child in h.Childs)
-						new HtmlCssParser().CssGetStyles(Encoding.ASCII.GetBytes(Decode(child.name)), styles);
+						new HtmlCssParser().CssGetStyles(Encoding.GetEncoding("iso-8859-1").GetBytes(Decode(child.name)), styles);
 					break;
 				case "link":
 					if (("" + Attr(h, "rel")).ToLower() == "stylesheet" && Attr(h, "href") != null)
