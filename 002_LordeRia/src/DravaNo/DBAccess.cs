@@ -202,9 +202,7 @@ namespace DravaNo
         /// <param name="sqlParams1">The parameters; empty slots are skipped.</param>
         public SqlDataReader GetDataReader(SqlConnection dbcConn1, string strProcedure, int intTimeout, SqlParameter[] sqlParams1)
         {
-            SqlCommand sqlCommand = GetProcedureCommand(dbcConn1, null, strProcedure, sqlParams1);
-            sqlCommand.CommandTimeout = intTimeout;
-            return sqlCommand.ExecuteReader();
+            return GetDataReader(dbcConn1, null, strProcedure, intTimeout, sqlParams1);
         }
 
         /// <summary>
