@@ -11,7 +11,7 @@ namespace Designers
 	/// The designer produces only a static HTML preview of the Upload control; the live control is
 	/// never rendered here.
 	/// </summary>
-	internal class UploadDesigner : r.ComponentDesigner
+	internal class UploadDesigner : ControlDesigner
 	{
 		public static string RenderDesignHtml( Briderix.PowerWEB.FileUpload.Upload upload )
 		{

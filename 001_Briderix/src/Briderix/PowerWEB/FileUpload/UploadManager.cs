@@ -1215,7 +1215,7 @@ namespace Designers
     using System.Xml.Serialization;
     using System.Web.Configuration;
 
-    internal class UploadManagerDesigner : r.ComponentDesigner
+    internal class UploadManagerDesigner : ControlDesigner
     {
         public override string GetDesignTimeHtml()
         {
