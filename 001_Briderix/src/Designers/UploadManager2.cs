@@ -171,9 +171,9 @@ namespace Designers
 				{
 					// check limits
 					if ((MaxRequestSize > 0) && ((TotalBytesUploaded + bytes.Length) > (MaxRequestSize*1024)))
-						fileInfo.Exception = new Exception(ResourceText.hf("MaxRequestSizeExceeded"));
+						fileInfo.Exception = new Exception(ResourceText.GetString("MaxRequestSizeExceeded"));
 					else if ((MaxFileSize > 0) && ((fileInfo.BytesUploaded + bytes.Length) > (MaxFileSize*1024)))
-						fileInfo.Exception = new Exception(ResourceText.hf("MaxFileSizeExceeded"));
+						fileInfo.Exception = new Exception(ResourceText.GetString("MaxFileSizeExceeded"));
 					if (fileInfo.Exception != null)
 						throw fileInfo.Exception;
 					// lock object 
@@ -604,7 +604,7 @@ namespace Designers
 					if (!Directory.Exists(savePath))
 					{
 						try {Directory.CreateDirectory(savePath);}
-						catch{Exception = new ArgumentException(ResourceText.hf("SavePathNotFound"));}
+						catch{Exception = new ArgumentException(ResourceText.GetString("SavePathNotFound"));}
 					}
 					if (Exception==null)
 					{
@@ -619,7 +619,7 @@ namespace Designers
 					if (!Directory.Exists(tempPath))
 					{
 						try {Directory.CreateDirectory(tempPath);}
-						catch{Exception = new ArgumentException(ResourceText.hf("TempPathNotFound"));}
+						catch{Exception = new ArgumentException(ResourceText.GetString("TempPathNotFound"));}
 					}
 					if (Exception==null)
 					{

@@ -32,7 +32,7 @@ namespace Designers
     /// </summary>
     internal class ResourceText
     {
-        internal static string hf(string key)
+        internal static string GetString(string key)
         {
             return key;
         }
@@ -44,7 +44,7 @@ namespace Designers
     [AttributeUsage(AttributeTargets.All)]
     internal class BriderixDescriptionAttribute : DescriptionAttribute
     {
-        public BriderixDescriptionAttribute(string key) : base(ResourceText.hf(key))
+        public BriderixDescriptionAttribute(string key) : base(ResourceText.GetString(key))
         {
         }
     }

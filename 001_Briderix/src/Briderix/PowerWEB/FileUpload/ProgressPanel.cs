@@ -105,7 +105,7 @@ namespace Briderix.PowerWEB.FileUpload
             get
             {
                 object o = ViewState["StatusTextComplete"];
-                return o == null ? ResourceText.hf("ProgressPanel_StatusTextComplete") : (string)o;
+                return o == null ? ResourceText.GetString("ProgressPanel_StatusTextComplete") : (string)o;
             }
             set { ViewState["StatusTextComplete"] = value; }
         }
@@ -115,7 +115,7 @@ namespace Briderix.PowerWEB.FileUpload
             get
             {
                 object o = ViewState["StatusTextFailed"];
-                return o == null ? ResourceText.hf("ProgressPanel_StatusTextFailed") : (string)o;
+                return o == null ? ResourceText.GetString("ProgressPanel_StatusTextFailed") : (string)o;
             }
             set { ViewState["StatusTextFailed"] = value; }
         }
@@ -125,7 +125,7 @@ namespace Briderix.PowerWEB.FileUpload
             get
             {
                 object o = ViewState["StatusTextCancelled"];
-                return o == null ? ResourceText.hf("ProgressPanel_StatusTextCancelled") : (string)o;
+                return o == null ? ResourceText.GetString("ProgressPanel_StatusTextCancelled") : (string)o;
             }
             set { ViewState["StatusTextCancelled"] = value; }
         }

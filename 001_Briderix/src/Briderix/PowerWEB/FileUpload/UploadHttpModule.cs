@@ -89,7 +89,7 @@ namespace Briderix.PowerWEB.FileUpload
             file.SourcePath = fileName;
             if (status.AllowedExtensions != null && Array.IndexOf(status.AllowedExtensions, (file.Extension ?? "").ToLower()) < 0)
             {
-                file.Exception = new Exception(ResourceText.hf("InvalidExtension"));
+                file.Exception = new Exception(ResourceText.GetString("InvalidExtension"));
             }
 
             for (int done = 0; done < length; done += SegmentSize)

@@ -486,7 +486,7 @@ using System.Xml.Serialization;
                     // A second manager with a different ID throws; the same ID does not.
                     if (control.ID != this.ID)
                     {
-                        throw new Exception(ResourceText.hf("DuplicateUploadManager"));
+                        throw new Exception(ResourceText.GetString("DuplicateUploadManager"));
                     }
                 }
             }
@@ -1219,7 +1219,7 @@ namespace Designers
     {
         public override string GetDesignTimeHtml()
         {
-            return CreatePlaceHolderDesignTimeHtml(ResourceText.hf("UploadManager_DesignTimeHtml"));
+            return CreatePlaceHolderDesignTimeHtml(ResourceText.GetString("UploadManager_DesignTimeHtml"));
         }
     }
 
