@@ -35,7 +35,7 @@ namespace Tests.BriderixTests
 
         /// <summary>
         /// Posts one file to the example's page, as the upload frame does, with the upload data
-        /// encoded as UploadManager2 encodes it; returns the save path's directory.
+        /// encoded as UploadStatus encodes it; returns the save path's directory.
         /// </summary>
         static string PostFile(string fileName, byte[] content, long maxFileSizeKb, FileExistsBehavior behavior, string[] extensions, string existing, string pattern = "%f%(%n%)%x%")
         {
@@ -47,7 +47,7 @@ namespace Tests.BriderixTests
                 File.WriteAllText(Path.Combine(directory, fileName), existing);
             }
 
-            string data = UploadManager2.EncodeIdentifier(extensions, maxFileSizeKb, 0, folder, "", behavior, pattern);
+            string data = UploadStatus.EncodeIdentifier(extensions, maxFileSizeKb, 0, folder, "", behavior, pattern);
             string boundary = "----pw" + Guid.NewGuid().ToString("N");
             MemoryStream body = new MemoryStream();
             byte[] head = Encoding.UTF8.GetBytes("--" + boundary + "\r\nContent-Disposition: form-data; name=\"pwFileUploadData\"\r\n\r\n" + data + "\r\n--" + boundary

@@ -512,7 +512,7 @@ namespace Designers
             return file;
         }
 
-        internal static PostedFile ToPostedFile (UploadManager2 manager, UploadManager2.UploadFile afs)
+        internal static PostedFile ToPostedFile (UploadStatus manager, UploadStatus.UploadFile afs)
         {
             PostedFile postedFile = new PostedFile(
                 afs.FileName,

@@ -8,7 +8,7 @@ namespace Briderix.PowerWEB.FileUpload
 {
     /// <summary>
     /// Receives the files of a multipart post that carries the pwFileUploadData field (in the form,
-    /// before the files, or in the query): it builds the upload's UploadManager2 from that field and
+    /// before the files, or in the query): it builds the upload's UploadStatus from that field and
     /// writes each file into it, before the page runs and raises the upload's events.
     /// </summary>
     public class UploadHttpModule : IHttpModule
@@ -38,11 +38,11 @@ namespace Briderix.PowerWEB.FileUpload
             request.InputStream.Position = 0;
             byte[] boundary = Encoding.ASCII.GetBytes("--" + boundaryMatch.Groups[1].Value);
 
-            UploadManager2 status = null;
+            UploadStatus status = null;
             string fieldData = request.QueryString["pwFileUploadData"];
             if (fieldData != null)
             {
-                status = new UploadManager2(fieldData);
+                status = new UploadStatus(fieldData);
                 status.TotalBytes = body.Length;
             }
 
@@ -65,7 +65,7 @@ namespace Briderix.PowerWEB.FileUpload
 
                 if (fileName == null && name == "pwFileUploadData" && status == null)
                 {
-                    status = new UploadManager2(Encoding.UTF8.GetString(body, dataStart, dataLength));
+                    status = new UploadStatus(Encoding.UTF8.GetString(body, dataStart, dataLength));
                     status.TotalBytes = body.Length;
                 }
                 else if (fileName != null && fileName != "" && status != null)
@@ -81,9 +81,9 @@ namespace Briderix.PowerWEB.FileUpload
         /// Adds the file to the upload, writes its bytes in segments, and finishes it, or fails it
         /// when it met an error that has not failed it yet.
         /// </summary>
-        private static void ReceiveFile(UploadManager2 status, string fieldName, string fileName, byte[] body, int start, int length)
+        private static void ReceiveFile(UploadStatus status, string fieldName, string fileName, byte[] body, int start, int length)
         {
-            UploadManager2.UploadFile file = status.AddFile();
+            UploadStatus.UploadFile file = status.AddFile();
             file.ControlID = fieldName.EndsWith("_Upload") ? fieldName.Substring(0, fieldName.Length - "_Upload".Length) : fieldName;
             file.ControlClientID = file.ControlID;
             file.SourcePath = fileName;

@@ -399,8 +399,8 @@ using System.Xml.Serialization;
 
                     if (context != null)
                     {
-                        string decodeString = UploadManager2.ParseCacheKey((string)context);
-                        UploadManager2 status = UploadManager2.FindInCache(decodeString);
+                        string decodeString = UploadStatus.ParseCacheKey((string)context);
+                        UploadStatus status = UploadStatus.FindInCache(decodeString);
                         
                         // FindInCache may return null when no cached entry matches the key.
                         if (status != null)
@@ -435,7 +435,7 @@ using System.Xml.Serialization;
         {
             // Packs the limits, paths and naming rules into the string written to the
             // pwFileUploadData hidden field. The byte limits are widened to long here.
-            EncodedString = UploadManager2.EncodeIdentifier(Extensions, (long)MaxFileSize, (long)MaxRequestSize, SavePath, TempPath, this.FileExistsBehavior, FileRenamePattern);
+            EncodedString = UploadStatus.EncodeIdentifier(Extensions, (long)MaxFileSize, (long)MaxRequestSize, SavePath, TempPath, this.FileExistsBehavior, FileRenamePattern);
         }
 
         protected override void OnInit(EventArgs e)
@@ -607,8 +607,8 @@ using System.Xml.Serialization;
 
             if (context != null)
             {
-                string decodeString = UploadManager2.ParseCacheKey((string)context);
-                UploadManager2 status = UploadManager2.FindInCache(decodeString);
+                string decodeString = UploadStatus.ParseCacheKey((string)context);
+                UploadStatus status = UploadStatus.FindInCache(decodeString);
 
                 if (status != null)
                 {
@@ -644,7 +644,7 @@ using System.Xml.Serialization;
                             // group-complete post.
                             if (status.LastException != null) groupComplete = false;
 
-                            foreach (UploadManager2.UploadFile fileStatus in status.Files)
+                            foreach (UploadStatus.UploadFile fileStatus in status.Files)
                             {
                                 PostedFile postedFile = UploadMarkup.ToPostedFile(status, fileStatus);
                                 bool sendStatus = false, completeStatus = false, addPostedFile = false, failedFile = false;
@@ -784,7 +784,7 @@ using System.Xml.Serialization;
         /// <param name="status">The current upload status.</param>
         /// <param name="attributes">The file attributes that were queued on the server.</param>
         /// <param name="file">The file that was uploaded.</param>
-        private void SendStatusChange (UploadManager2 status, UploadManager2.UploadFile attributes, PostedFile file)
+        private void SendStatusChange (UploadStatus status, UploadStatus.UploadFile attributes, PostedFile file)
         {
             byte[] buffer = status.ReadBufferedData(attributes);
 
@@ -811,14 +811,14 @@ using System.Xml.Serialization;
             }
         }
 
-        private void SendStatusChange (UploadManager2 status, UploadManager2.UploadFile attributes)
+        private void SendStatusChange (UploadStatus status, UploadStatus.UploadFile attributes)
         {
             PostedFile file = UploadMarkup.ToPostedFile(status, attributes);
 
             SendStatusChange(status, attributes, file);
         }
 
-        private void RaiseCompleteEvent (UploadManager2 status, UploadManager2.UploadFile attributes, PostedFile file)
+        private void RaiseCompleteEvent (UploadStatus status, UploadStatus.UploadFile attributes, PostedFile file)
         {
             FileUploadEventArgs e = new FileUploadEventArgs(file);
             // The flag makes the complete event fire at most once per file across repeated
@@ -830,7 +830,7 @@ using System.Xml.Serialization;
             }
         }
 
-        private FileUploadExceptionEventArgs RaiseFailedEvent(UploadManager2.UploadFile attributes, PostedFile file)
+        private FileUploadExceptionEventArgs RaiseFailedEvent(UploadStatus.UploadFile attributes, PostedFile file)
         {
             FileUploadExceptionEventArgs e = new FileUploadExceptionEventArgs(new UploadException(file, attributes.Exception));
 
@@ -852,7 +852,7 @@ using System.Xml.Serialization;
         /// <param name="failedUploads">The arguments of the files that failed.</param>
         /// <param name="status">The upload status.</param>
         /// <param name="bytesCompleted">The number of bytes completed.</param>
-        private void RaiseUploadCompleteEvent (ArrayList files, ArrayList failedUploads, UploadManager2 status, int bytesCompleted)
+        private void RaiseUploadCompleteEvent (ArrayList files, ArrayList failedUploads, UploadStatus status, int bytesCompleted)
         {
             // isStopped guards against a second completion; the check runs before the lock and is
             // set again inside it.
@@ -865,7 +865,7 @@ using System.Xml.Serialization;
                     // The passed list is replaced by files that are complete and not truncated,
                     // rebuilt from the status.
                     files = new ArrayList();
-                    foreach (UploadManager2.UploadFile attributes in status.Files)
+                    foreach (UploadStatus.UploadFile attributes in status.Files)
                     {
                         if (attributes.Complete == true && attributes.Truncated == false)
                         {

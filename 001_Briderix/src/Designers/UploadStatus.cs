@@ -11,7 +11,7 @@ using Briderix.PowerWEB.FileUpload;
 
 namespace Designers
 {
-	internal class UploadManager2
+	internal class UploadStatus
 	{
 		#region Public Instance Members
 		public string CacheKey;
@@ -42,7 +42,7 @@ namespace Designers
 		#endregion Private Instance Members
 
 		#region Instance Constructors
-		public UploadManager2(string fieldData)
+		public UploadStatus(string fieldData)
 		{
 			// set start time
 			m_StartTime = System.DateTime.Now;
@@ -433,9 +433,9 @@ namespace Designers
 			return data;
 		}
 
-		public static UploadManager2 FindInCache(string Id)
+		public static UploadStatus FindInCache(string Id)
 		{
-			return 	(UploadManager2)HttpContext.Current.Cache.Get(Id);
+			return 	(UploadStatus)HttpContext.Current.Cache.Get(Id);
 		}
 
 		public static string ParseCacheKey(string fieldData)
@@ -468,7 +468,7 @@ namespace Designers
 
 		public static void CancelUpload(string Id)
 		{
-			UploadManager2 pu = FindInCache(Id);
+			UploadStatus pu = FindInCache(Id);
 			if (pu != null)
 				pu.Cancel();
 
