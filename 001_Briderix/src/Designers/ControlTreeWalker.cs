@@ -15,7 +15,7 @@ namespace Designers
         /// Adds the children of parent to found, in tree order, and returns found: all of them, or
         /// only the live controls; with recurse, their children too; with hidden, invisible ones too.
         /// </summary>
-        internal static ArrayList js(Control parent, ArrayList found, bool recurse, bool allControls, bool hidden)
+        internal static ArrayList FindControls(Control parent, ArrayList found, bool recurse, bool allControls, bool hidden)
         {
             foreach (Control control in parent.Controls)
             {
@@ -31,7 +31,7 @@ namespace Designers
 
                 if (recurse)
                 {
-                    js(control, found, recurse, allControls, hidden);
+                    FindControls(control, found, recurse, allControls, hidden);
                 }
             }
 

@@ -15,7 +15,7 @@ namespace Designers
 	{
 		public static string RenderDesignHtml( Briderix.PowerWEB.FileUpload.Upload upload )
 		{
-			upload.kk = true;
+			upload.designPreview = true;
 
 			// Wrap the control in a panel to constrict the size of the output.
 			Panel panel = new Panel();

@@ -134,7 +134,7 @@ namespace Briderix.PowerWEB.FileUpload
         /// True once a status text is set, by the page or by an earlier upload event, so the
         /// manager leaves it.
         /// </summary>
-        internal bool hv
+        internal bool HasStatusText
         {
             get { return ViewState["StatusText"] != null; }
         }
@@ -165,7 +165,7 @@ namespace Briderix.PowerWEB.FileUpload
         /// <summary>
         /// Takes the upload's transfer figures and redraws the panel with them.
         /// </summary>
-        internal void ip(double averageTransferSpeed, int bytesTransferred, TimeSpan elapsedTime, TimeSpan remainingTime)
+        internal void UpdateProgress(double averageTransferSpeed, int bytesTransferred, TimeSpan elapsedTime, TimeSpan remainingTime)
         {
             this.averageTransferSpeed = averageTransferSpeed;
             this.bytesTransferred = bytesTransferred;
@@ -177,7 +177,7 @@ namespace Briderix.PowerWEB.FileUpload
         /// <summary>
         /// Sets the progress, in percent, of one file on the client.
         /// </summary>
-        internal void rc(string uniqueID, string fileName, int progress)
+        internal void UpdateFileProgress(string uniqueID, string fileName, int progress)
         {
             BufferedScript.Write("pwUpdateFileProgress('" + ClientID + "', '" + uniqueID + "', '" + System.Web.HttpUtility.JavaScriptStringEncode(fileName) + "'," + progress + ");");
         }

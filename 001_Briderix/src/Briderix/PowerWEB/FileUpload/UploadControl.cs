@@ -22,7 +22,7 @@ namespace Briderix.PowerWEB.FileUpload
         /// <summary>
         /// Set by the designer: the control then draws the designer's static preview.
         /// </summary>
-        internal bool kk;
+        internal bool designPreview;
 
         /// <summary>
         /// The page's upload manager, set by the manager when the page loads.
@@ -96,7 +96,7 @@ namespace Briderix.PowerWEB.FileUpload
         /// </summary>
         protected override void Render(HtmlTextWriter writer)
         {
-            if (kk)
+            if (designPreview)
             {
                 writer.Write(UploadDesigner.RenderDesignHtml(this));
                 return;

@@ -380,7 +380,7 @@ using System.Xml.Serialization;
                 return;
             }
 
-            ArrayList controls = ControlTreeWalker.js(Page, new ArrayList(), true, false, true);
+            ArrayList controls = ControlTreeWalker.FindControls(Page, new ArrayList(), true, false, true);
 
             foreach (Control control in controls)
             {
@@ -457,7 +457,7 @@ using System.Xml.Serialization;
                 return;
             }
 
-            ArrayList controls = ControlTreeWalker.js(Page, new ArrayList(), true, true, true);
+            ArrayList controls = ControlTreeWalker.FindControls(Page, new ArrayList(), true, true, true);
 
             foreach (Control control in controls)
             {
@@ -927,7 +927,7 @@ using System.Xml.Serialization;
                 handler(this, e);
             }
 
-            ArrayList liveControls = ControlTreeWalker.js(Page, new ArrayList(), true, false, true);
+            ArrayList liveControls = ControlTreeWalker.FindControls(Page, new ArrayList(), true, false, true);
 
             foreach (Control ctrlControl in liveControls)
             {
@@ -942,8 +942,8 @@ using System.Xml.Serialization;
                             progressPanel.Show();
                         }
 
-                        // hv being true leaves the status text unchanged.
-                        if (progressPanel.hv == false)
+                        // HasStatusText being true leaves the status text unchanged.
+                        if (progressPanel.HasStatusText == false)
                         {
                             progressPanel.StatusText = progressPanel.StatusTextFailed;
                         }
@@ -968,7 +968,7 @@ using System.Xml.Serialization;
                 handler(this, e);
             }
 
-            ArrayList liveControls = ControlTreeWalker.js(Page, new ArrayList(), true, false, true);
+            ArrayList liveControls = ControlTreeWalker.FindControls(Page, new ArrayList(), true, false, true);
 
             foreach (Control ctrlControl in liveControls)
             {
@@ -1019,7 +1019,7 @@ using System.Xml.Serialization;
                 handler(this, e);
             }
             
-            ArrayList liveControls =  ControlTreeWalker.js(Page, new ArrayList(), true, false, true);
+            ArrayList liveControls =  ControlTreeWalker.FindControls(Page, new ArrayList(), true, false, true);
 
             foreach (Control ctrlControl in liveControls)
             {
@@ -1034,7 +1034,7 @@ using System.Xml.Serialization;
                             progressPanel.Show();
                         }
                         
-                        progressPanel.ip(e.AverageTransferSpeed, e.BytesTransferred, e.ElapsedTime, e.EstimatedRemainingTime);
+                        progressPanel.UpdateProgress(e.AverageTransferSpeed, e.BytesTransferred, e.ElapsedTime, e.EstimatedRemainingTime);
 
                         int fileProgress = 0;
                         // A zero or negative estimated size gives 0%. Otherwise the percent is
@@ -1051,7 +1051,7 @@ using System.Xml.Serialization;
                             }
                         }
 
-                        progressPanel.rc(e.UniqueID, e.FileName, fileProgress);
+                        progressPanel.UpdateFileProgress(e.UniqueID, e.FileName, fileProgress);
                     }
                 }
             }
@@ -1079,7 +1079,7 @@ using System.Xml.Serialization;
         /// <param name="e">The arguments for this event.</param>
         private void RaiseUploadCompleteEvent (UploadCompleteEventArgs e)
         {
-            ArrayList liveControls = ControlTreeWalker.js(Page, new ArrayList(), true, false, true);
+            ArrayList liveControls = ControlTreeWalker.FindControls(Page, new ArrayList(), true, false, true);
             ILiveControl firstLiveControl = null;
 
             foreach (Control ctrlControl in liveControls)
@@ -1100,9 +1100,9 @@ using System.Xml.Serialization;
                             progressPanel.Show();
                         }
 
-                        progressPanel.ip(e.AverageTransferSpeed, e.BytesTransferred, e.ElapsedTime, TimeSpan.Zero);
+                        progressPanel.UpdateProgress(e.AverageTransferSpeed, e.BytesTransferred, e.ElapsedTime, TimeSpan.Zero);
 
-                        if (progressPanel.hv == false && e.FailedUploads.Length == 0)
+                        if (progressPanel.HasStatusText == false && e.FailedUploads.Length == 0)
                         {
                             progressPanel.StatusText = progressPanel.StatusTextComplete;
                         }
@@ -1118,7 +1118,7 @@ using System.Xml.Serialization;
                     // This runs for every progress panel, whether or not it is in a callback.
                     foreach (PostedFile postedFile in e.Files)
                     {
-                        progressPanel.rc(postedFile.UniqueID, postedFile.FileName, 100);
+                        progressPanel.UpdateFileProgress(postedFile.UniqueID, postedFile.FileName, 100);
                     }
 
                     // The completion script goes only to the first panel that is in a callback,
@@ -1168,7 +1168,7 @@ using System.Xml.Serialization;
                 handler(this, e);
             }
 
-            ArrayList liveControls = ControlTreeWalker.js(Page, new ArrayList(), true, false, true);
+            ArrayList liveControls = ControlTreeWalker.FindControls(Page, new ArrayList(), true, false, true);
 
             foreach (Control ctrlControl in liveControls)
             {
@@ -1183,7 +1183,7 @@ using System.Xml.Serialization;
                             progressPanel.Show();
                         }
 
-                        if (progressPanel.hv == false)
+                        if (progressPanel.HasStatusText == false)
                         {
                             progressPanel.StatusText = progressPanel.StatusTextCancelled;
                         }
