@@ -91,7 +91,7 @@ namespace Designers
 				TempPath = nodes[4];
 				ExistsBehavior = (FileExistsBehavior)System.Enum.Parse(typeof(FileExistsBehavior), nodes[5], true);
 				RenamePattern = nodes[6];
-				AcquireLock();
+				StoreInCache();
 			}
 			catch
 			{
@@ -185,7 +185,7 @@ namespace Designers
 						TotalBytesUploaded += bytes.Length;
 					}
 				}
-				AcquireLock();
+				StoreInCache();
 			}
 			catch (Exception ex)
 			{
@@ -197,7 +197,7 @@ namespace Designers
 				// store exception
 				LastException = ex;
 				// insert this progress object into the cache 
-				AcquireLock();
+				StoreInCache();
 			}
 		}
 
@@ -212,7 +212,7 @@ namespace Designers
 					// retrieve bytes from fileInfo
 					bytes = fileInfo.TakeBufferedBytes();
 				}
-				AcquireLock();
+				StoreInCache();
 				return bytes;
 			}
 			return null;
@@ -323,7 +323,7 @@ namespace Designers
 			}
 		}
 
-		private void AcquireLock()
+		private void StoreInCache()
 		{
 			lock(this)
 			{
@@ -468,9 +468,9 @@ namespace Designers
 
 		public static void CancelUpload(string Id)
 		{
-			UploadStatus pu = FindInCache(Id);
-			if (pu != null)
-				pu.Cancel();
+			UploadStatus status = FindInCache(Id);
+			if (status != null)
+				status.Cancel();
 
 		}  
 		#endregion Public Static Methods
