@@ -134,9 +134,7 @@ namespace Designers
 			HtmlTextWriter htmlWriter = new HtmlTextWriter(objSW);
 			panel.RenderControl(htmlWriter);
 			
-			string controlHtml = objSW.ToString();
-
-			return controlHtml;
+			return objSW.ToString();
 		}
 
 		public override string GetDesignTimeHtml()

@@ -181,7 +181,7 @@ namespace Designers
         {
             string ucIFrameHTMLPage = 
                 UploadResources.GetString( "pwiframe.html", null );
-            string url = ucIFrameHTMLPage
+            return ucIFrameHTMLPage
                 + "&postbackUrl=" + HttpContext.Current.Server.UrlEncode(postbackUrl)
                 + "&uploadid=" + uploadId 
                 + "&managerid=" + managerId
@@ -197,7 +197,6 @@ namespace Designers
                 + "&inputleft=" + inputLeft.ToString()
                 + "&showtextbox=" + showTextBox.ToString().ToLower()
                 + "&buttontype=" + bType + "&NoCache=true"; 
-            return url;
         }
 
         internal static string BuildUploadPageHtml(
@@ -491,7 +490,7 @@ namespace Designers
 				pluginNamePart = tmp;
 				scriptObject = "document.forms[0]['" + scriptKey + "']";
 			}
-            string file = 
+            return
 				"<div " + wrapClass + " >" + objectSrcHTML + "<object " + namePart + 
 					" classid=\"clsid:d27cdb6e-ae6d-11cf-96b8-444553540000\" codebase=\"" + protocol + 
 					"://fpdownload.macromedia.com/pub/shockwave/cabs/flash/swflash.cab#version=8,0,0,0\" " +
@@ -509,12 +508,11 @@ namespace Designers
 						"width=\"2880\" height=\"2880\" wmode=\"transparent\" " +
 						"title=\"" + HttpUtility.HtmlAttributeEncode(tooltip) + "\" /></object><script language='javascript'>window['" + scriptKey + 
                     "'] = " + scriptObject + ";</script></div>";
-            return file;
         }
 
         internal static PostedFile ToPostedFile (UploadStatus manager, UploadStatus.UploadFile afs)
         {
-            PostedFile postedFile = new PostedFile(
+            return new PostedFile(
                 afs.FileName,
                 afs.SavedFullName,
                 afs.TempFullName,
@@ -524,7 +522,6 @@ namespace Designers
                 afs.ControlID,
                 afs.ControlClientID
                 );
-            return postedFile;
         }
         internal static string ValidateRawUrl(HttpContext context, string param)
         {

@@ -356,12 +356,12 @@ namespace Designers
 		{
 			get
 			{
-				TimeSpan span = (TimeSpan)this.TimeElapsed;
+				TimeSpan span = this.TimeElapsed;
 				if (span == null)
 					return 0;
-				if (((TimeSpan)span).TotalSeconds == 0)
+				if (span.TotalSeconds == 0)
 					return 0;				
-				return Convert.ToInt32(this.TotalBytesUploaded / ((TimeSpan)span).TotalSeconds);
+				return Convert.ToInt32(this.TotalBytesUploaded / span.TotalSeconds);
 			}
 		}
 		public TimeSpan TimeRemaining
@@ -850,8 +850,7 @@ namespace Designers
 
 			private FileStream CreateFileStream(string fileFullPath)
 			{
-				FileStream f = new FileStream(fileFullPath, FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
-				return f;
+				return new FileStream(fileFullPath, FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
 			}
 
 			private string TempFilePath

@@ -435,7 +435,7 @@ using System.Xml.Serialization;
         {
             // Packs the limits, paths and naming rules into the string written to the
             // pwFileUploadData hidden field. The byte limits are widened to long here.
-            EncodedString = UploadStatus.EncodeIdentifier(Extensions, (long)MaxFileSize, (long)MaxRequestSize, SavePath, TempPath, this.FileExistsBehavior, FileRenamePattern);
+            EncodedString = UploadStatus.EncodeIdentifier(Extensions, MaxFileSize, MaxRequestSize, SavePath, TempPath, this.FileExistsBehavior, FileRenamePattern);
         }
 
         protected override void OnInit(EventArgs e)
