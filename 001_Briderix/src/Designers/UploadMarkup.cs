@@ -510,17 +510,17 @@ namespace Designers
                     "'] = " + scriptObject + ";</script></div>";
         }
 
-        internal static PostedFile ToPostedFile (UploadStatus manager, UploadStatus.UploadFile afs)
+        internal static PostedFile ToPostedFile (UploadStatus status, UploadStatus.UploadFile fileStatus)
         {
             return new PostedFile(
-                afs.FileName,
-                afs.SavedFullName,
-                afs.TempFullName,
-                afs.Id,
-                (int) afs.FileSize,
-                (int) afs.BytesUploaded,
-                afs.ControlID,
-                afs.ControlClientID
+                fileStatus.FileName,
+                fileStatus.SavedFullName,
+                fileStatus.TempFullName,
+                fileStatus.Id,
+                (int) fileStatus.FileSize,
+                (int) fileStatus.BytesUploaded,
+                fileStatus.ControlID,
+                fileStatus.ControlClientID
                 );
         }
         internal static string ValidateRawUrl(HttpContext context, string param)
