@@ -755,7 +755,7 @@ using System.Xml.Serialization;
             // so server controls like link buttons, image buttons, etc work
             if (RaiseButtonClick)
             {
-                string eventTarget = Page.Request["__EVENTTARGET"];
+                string eventTarget = Page.Request[UploadResources.NETTargetKey];
                 Control eventControl = null;
 
                 if (eventTarget == null) 
