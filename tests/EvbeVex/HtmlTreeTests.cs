@@ -64,7 +64,7 @@ namespace Tests.EvbeVexTests
             {
                 if (scan.direction != eHtmlTreeScanDirection.MoveToParent) seen.Append(scan.cursor.name + " ");
                 if (scan.cursor.name == "p" && scan.direction != eHtmlTreeScanDirection.MoveToParent)
-                    Assert.Equal("x", ((AttributeClass)((HtmlTagNode)scan.cursor).Attributes[0]).v);
+                    Assert.Equal("x", ((AttributeClass)((HtmlTagNode)scan.cursor).Attributes[0]).value);
             }
             Assert.Equal("html body p One i two ", seen.ToString());
         }
@@ -99,7 +99,7 @@ namespace Tests.EvbeVexTests
             HtmlTreeManager tree = new HtmlReader().ReadHTML("<p title=\"caf\u00e9\">caf\u00e9 na\u00efve \u2019s</p><p>end</p>");
             Assert.Equal("html body p caf\u00e9 na\u00efve \u2019s p end ", Names(tree));
             HtmlTagNode p = (HtmlTagNode)((HtmlTagNode)((HtmlTagNode)tree.root.Childs[0]).Childs[0]).Childs[0];
-            Assert.Equal("caf\u00e9", p.GetAttribute("title").v);
+            Assert.Equal("caf\u00e9", p.GetAttribute("title").value);
         }
 
         [Fact]

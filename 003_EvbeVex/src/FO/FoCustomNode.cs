@@ -61,13 +61,13 @@ namespace EvbeVex.FO
 	//--------------------------------------------
 	internal class AttributeClass
 	{
-		public string n; // Name  Atributo di tipo Nome
-		public string v; // Value Attributo di tipo Valore
+		public string name; // Name  Atributo di tipo Nome
+		public string value; // Value Attributo di tipo Valore
 		//-----
 		public AttributeClass(string Name, string Value)  //Constructor
 		{//----------------------------------------------
-			this.n=Name;
-			this.v=Value;
+			this.name=Name;
+			this.value=Value;
 		}
 
 	}
@@ -111,7 +111,7 @@ namespace EvbeVex.FO
 			for(int i = 0; i < this.Attributes.Count; i++)
 			{
 				// Matching ignores case, and the first match wins when names repeat.
-				if (((AttributeClass)this.Attributes[i]).n.ToLower()==attr_name.ToLower()) 
+				if (((AttributeClass)this.Attributes[i]).name.ToLower()==attr_name.ToLower()) 
 					return (AttributeClass)this.Attributes[i];
 			}
 			return null;

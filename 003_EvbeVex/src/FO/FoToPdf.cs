@@ -91,8 +91,8 @@ namespace EvbeVex.FO {
 					case "fo:page-sequence":
 						for (i = 0; i < ((FoTagNode)foscaner.cursor).Attributes.Count; i++) {
 							attr = (AttributeClass) ((FoTagNode)foscaner.cursor).Attributes[i];
-							if (attr.n.ToLower() == "master-reference") {
-								int master = Convert.ToInt32(attr.v.Trim());
+							if (attr.name.ToLower() == "master-reference") {
+								int master = Convert.ToInt32(attr.value.Trim());
 								EvbeVex.PDF.PdfPageInfo pinfo = (EvbeVex.PDF.PdfPageInfo)fotree.PagesInfo[master];
 								// The page size given to the constructor is replaced right away by
 								// the referenced master's size and margins. master-reference must
@@ -135,7 +135,7 @@ namespace EvbeVex.FO {
 						text_format.area_width = page_info.page_width - page_info.margin_left - page_info.margin_right;
 						text_format.area_height = 100000;
 						attr = (AttributeClass) ((FoTagNode)foscaner.cursor).Attributes[0];
-						if (attr.v.ToLower() == "xsl-region-before") {
+						if (attr.value.ToLower() == "xsl-region-before") {
 							// A header anchors at the top page edge and a footer at the bottom
 							// margin. Their area height is effectively unlimited, so they never
 							// cause a page break.
@@ -143,7 +143,7 @@ namespace EvbeVex.FO {
 							header_block = root_block;
 							block = root_block;
 						}
-						else if (attr.v.ToLower() == "xsl-region-after") {
+						else if (attr.value.ToLower() == "xsl-region-after") {
 							root_block = new EvbeVex.PDF.PdfBlockContainer(page_info.margin_left, page_info.margin_bottom, text_format, document.catalog.pages.resources);
 							footer_block = root_block;
 							block = root_block;
@@ -196,15 +196,15 @@ namespace EvbeVex.FO {
 
 						for (j = 0; j < ((FoTagNode)foscaner.cursor).Attributes.Count; j++) {
 							attr = (AttributeClass)((FoTagNode)foscaner.cursor).Attributes[j];
-							if (attr.n.ToLower() == "start-indent") {
+							if (attr.name.ToLower() == "start-indent") {
 								float value;
-								value = Converter.SizeAsPx(attr.v);
+								value = Converter.SizeAsPx(attr.value);
 								block.x += value;
 								block.text_format.area_width -= value;
 							}
-							if (attr.n.ToLower() == "space-before") {
+							if (attr.name.ToLower() == "space-before") {
 								float value;
-								value = Converter.SizeAsPx(attr.v);
+								value = Converter.SizeAsPx(attr.value);
 								// space-before grows the parent by the gap and moves this block
 								// down by the same amount. The block's own available height
 								// shrinks accordingly. A root block has no parent to grow.
@@ -212,15 +212,15 @@ namespace EvbeVex.FO {
 								block.y -= value;
 								block.text_format.area_height -= value;
 							}
-							if (attr.n.ToLower() == "text-align") {
-								block.text_format.ar_align.Add(new EvbeVex.PDF.PdfAlignment(attr.v));
+							if (attr.name.ToLower() == "text-align") {
+								block.text_format.ar_align.Add(new EvbeVex.PDF.PdfAlignment(attr.value));
 							}
-							if (attr.n.ToLower() == "line-height") {
+							if (attr.name.ToLower() == "line-height") {
 								try {
 									float value = 0;
 									// A plain number is a multiplier, floored at 1; for example
 									// "0.8" becomes 1. Non-numeric values fall to the catch block.
-									value = float.Parse(attr.v, new System.Globalization.CultureInfo("en-US", false));
+									value = float.Parse(attr.value, new System.Globalization.CultureInfo("en-US", false));
 									if (value < 1) {
 										value = 1;
 									}
@@ -228,13 +228,13 @@ namespace EvbeVex.FO {
 									block.text_format.line_height_length = 0;
 								}
 								catch {
-									if (attr.v.ToLower() == "normal") {
+									if (attr.value.ToLower() == "normal") {
 										block.text_format.line_height_number = 1;
 										block.text_format.line_height_length = 0;
 									}
-									if (attr.v.Contains("%")) {
+									if (attr.value.Contains("%")) {
 										// A percentage becomes a multiplier, also floored at 1.
-										float value = Converter.SizeAsPx(attr.v) / 100f;
+										float value = Converter.SizeAsPx(attr.value) / 100f;
 										if (value < 1) {
 											value = 1;
 										}
@@ -245,12 +245,12 @@ namespace EvbeVex.FO {
 										block.text_format.line_height_number = 1;
 										// Other lengths set an absolute line height with
 										// multiplier 1.
-										block.text_format.line_height_length = Converter.SizeAsPx(attr.v);
+										block.text_format.line_height_length = Converter.SizeAsPx(attr.value);
 									}
 								}
 							}
-							if (attr.n.ToLower() == "visibility") {
-								if (attr.v.ToLower() == "hidden") {
+							if (attr.name.ToLower() == "visibility") {
+								if (attr.value.ToLower() == "hidden") {
 									// Hidden blocks turn the scan back to the parent, so their
 									// children are skipped. The break also ignores every attribute
 									// after visibility.
@@ -259,8 +259,8 @@ namespace EvbeVex.FO {
 								}
 							}
 
-							if (attr.n.ToLower() == "page-break-before") {
-								if (attr.v.ToLower() == "always") {
+							if (attr.name.ToLower() == "page-break-before") {
+								if (attr.value.ToLower() == "always") {
 									pagebreakbefore = true;
 								}
 							}
@@ -280,7 +280,7 @@ namespace EvbeVex.FO {
 						AttributeClass attr1 = (AttributeClass)((FoTagNode)foscaner.cursor).GetAttribute("page-break-after");
 						if (block.parent == null) {
 							// A new page writes the root block to the page it leaves.
-							if (attr1 != null && attr1.v.ToLower() == "always") {
+							if (attr1 != null && attr1.value.ToLower() == "always") {
 								CreateNewPage(foscaner);
 							}
 							else {
@@ -299,7 +299,7 @@ namespace EvbeVex.FO {
 						}
 						else {
 							if (attr1 != null) {
-								if (attr1.v.ToLower() == "always") {
+								if (attr1.value.ToLower() == "always") {
 									CreateNewPage(foscaner);
 								}
 							}
@@ -315,8 +315,8 @@ namespace EvbeVex.FO {
 					case "fo:inline":
 						for (j = 0; j < ((FoTagNode)foscaner.cursor).Attributes.Count; j++) {
 							attr = (AttributeClass)((FoTagNode)foscaner.cursor).Attributes[j];
-							if (attr.n.ToLower() == "font-family") {
-								string _fontname = attr.v.ToLower();
+							if (attr.name.ToLower() == "font-family") {
+								string _fontname = attr.value.ToLower();
 								string fontname = "Times";
 								// A global font name in PdfTextInfo overrides the attribute. Later
 								// matches win, so a name containing both "arial" and "courier"
@@ -333,7 +333,7 @@ namespace EvbeVex.FO {
 								EvbeVex.PDF.PdfFont font = block.resources.GetFont(document.xref, block.text_format, fontname);
 								block.text_format.ar_font_id.Add(font.id);
 							}
-							else if (attr.n.ToLower() == "font-size") {
+							else if (attr.name.ToLower() == "font-size") {
 								// A global size in PdfTextInfo overrides every font-size
 								// attribute.
 								if (PdfTextInfo.fontsize > 0) {
@@ -342,8 +342,8 @@ namespace EvbeVex.FO {
 								else {
 									try {
 										float fontsize = 0;
-										fontsize = (float)System.Convert.ToDouble(attr.v);
-										if (attr.v.Trim().StartsWith("-") || attr.v.Trim().StartsWith("+")) {
+										fontsize = (float)System.Convert.ToDouble(attr.value);
+										if (attr.value.Trim().StartsWith("-") || attr.value.Trim().StartsWith("+")) {
 											fontsize = EvbeVex.PDF.PdfFont.FONT_SIZE_NORMAL + fontsize;
 										}
 										if (fontsize < 1) {
@@ -365,10 +365,10 @@ namespace EvbeVex.FO {
 										block.text_format.ar_font_size.Add(EvbeVex.PDF.PdfFont.FONT_SIZE_DEFAULT + EvbeVex.PDF.PdfFont.FONT_SIZE_DEFAULT * (fontsize - EvbeVex.PDF.PdfFont.FONT_SIZE_NORMAL) * EvbeVex.PDF.PdfFont.FONT_SCALING);
 									}
 									catch {
-										if (attr.v.Contains("%")) {
-											block.text_format.ar_font_size.Add(Converter.SizeAsPx(attr.v, block.text_format.last_font_size));
+										if (attr.value.Contains("%")) {
+											block.text_format.ar_font_size.Add(Converter.SizeAsPx(attr.value, block.text_format.last_font_size));
 										}
-										else if (attr.v.ToLower().Contains("smaller")) {
+										else if (attr.value.ToLower().Contains("smaller")) {
 											// This inverts the size formula to recover the step
 											// from the current size. One step down is applied only
 											// when the recovered value lies in -1..4; otherwise
@@ -380,7 +380,7 @@ namespace EvbeVex.FO {
 												block.text_format.ar_font_size.Add(EvbeVex.PDF.PdfFont.FONT_SIZE_DEFAULT + EvbeVex.PDF.PdfFont.FONT_SIZE_DEFAULT * (_size - EvbeVex.PDF.PdfFont.FONT_SIZE_NORMAL) * EvbeVex.PDF.PdfFont.FONT_SCALING);
 											}
 										}
-										else if (attr.v.ToLower().Contains("larger")) {
+										else if (attr.value.ToLower().Contains("larger")) {
 											// Same inversion as for "smaller". One step up is
 											// applied only when the value lies in -2..3.
 											float _size = (block.text_format.last_font_size - EvbeVex.PDF.PdfFont.FONT_SIZE_DEFAULT) / (EvbeVex.PDF.PdfFont.FONT_SIZE_DEFAULT * EvbeVex.PDF.PdfFont.FONT_SCALING);
@@ -390,69 +390,69 @@ namespace EvbeVex.FO {
 												block.text_format.ar_font_size.Add(EvbeVex.PDF.PdfFont.FONT_SIZE_DEFAULT + EvbeVex.PDF.PdfFont.FONT_SIZE_DEFAULT * (_size - EvbeVex.PDF.PdfFont.FONT_SIZE_NORMAL) * EvbeVex.PDF.PdfFont.FONT_SCALING);
 											}
 										}
-										else if (attr.v.ToLower().Trim().StartsWith("xx-small")) {
+										else if (attr.value.ToLower().Trim().StartsWith("xx-small")) {
 											block.text_format.ar_font_size.Add(EvbeVex.PDF.PdfFont.FONT_SIZE_XX_SMALL);
 										}
-										else if (attr.v.ToLower().Trim().StartsWith("x-small")) {
+										else if (attr.value.ToLower().Trim().StartsWith("x-small")) {
 											block.text_format.ar_font_size.Add(EvbeVex.PDF.PdfFont.FONT_SIZE_X_SMALL);
 										}
-										else if (attr.v.ToLower().Trim().StartsWith("small")) {
+										else if (attr.value.ToLower().Trim().StartsWith("small")) {
 											block.text_format.ar_font_size.Add(EvbeVex.PDF.PdfFont.FONT_SIZE_SMALL);
 										}
-										else if (attr.v.ToLower().Trim().StartsWith("medium")) {
+										else if (attr.value.ToLower().Trim().StartsWith("medium")) {
 											block.text_format.ar_font_size.Add(EvbeVex.PDF.PdfFont.FONT_SIZE_MEDIUM);
 										}
-										else if (attr.v.ToLower().Trim().StartsWith("large")) {
+										else if (attr.value.ToLower().Trim().StartsWith("large")) {
 											block.text_format.ar_font_size.Add(EvbeVex.PDF.PdfFont.FONT_SIZE_LARGE);
 										}
-										else if (attr.v.ToLower().Trim().StartsWith("x-large")) {
+										else if (attr.value.ToLower().Trim().StartsWith("x-large")) {
 											block.text_format.ar_font_size.Add(EvbeVex.PDF.PdfFont.FONT_SIZE_X_LARGE);
 										}
-										else if (attr.v.ToLower().Trim().StartsWith("xx-large")) {
+										else if (attr.value.ToLower().Trim().StartsWith("xx-large")) {
 											block.text_format.ar_font_size.Add(EvbeVex.PDF.PdfFont.FONT_SIZE_XX_LARGE);
 										}
 										else {
-											block.text_format.ar_font_size.Add(Converter.SizeAsPx(attr.v, block.text_format.last_font_size));
+											block.text_format.ar_font_size.Add(Converter.SizeAsPx(attr.value, block.text_format.last_font_size));
 										}
 									}
 								}
 							}
-							else if (attr.n.ToLower() == "color") {
+							else if (attr.name.ToLower() == "color") {
 								if (PdfTextInfo.fontcolor != null) {
 									block.text_format.ar_font_color.Add(PdfTextInfo.fontcolor);
 								}
 								else {
-									block.text_format.ar_font_color.Add(new ColorType(attr.v));
+									block.text_format.ar_font_color.Add(new ColorType(attr.value));
 								}
 							}
-							else if (attr.n.ToLower() == "background-color") {
-								block.text_format.ar_font_background_color.Add(new ColorType(attr.v));
+							else if (attr.name.ToLower() == "background-color") {
+								block.text_format.ar_font_background_color.Add(new ColorType(attr.value));
 							}
-							else if (attr.n.ToLower() == "font-style") {
+							else if (attr.name.ToLower() == "font-style") {
 								// Italic and bold each push a font id as well as a flag. The
 								// closing tag pops both, so the stacks stay paired.
-								if (attr.v.ToLower() == "italic") {
+								if (attr.value.ToLower() == "italic") {
 									block.text_format.ar_font_italic.Add(1);
 									EvbeVex.PDF.PdfFont italicfont = block.resources.GetFont(document.xref, block.text_format);
 									block.text_format.ar_font_id.Add(italicfont.id);
 								}
 							}
-							else if (attr.n.ToLower() == "font-weight") {
-								if (attr.v.ToLower() == "bold") {
+							else if (attr.name.ToLower() == "font-weight") {
+								if (attr.value.ToLower() == "bold") {
 									block.text_format.ar_font_bold.Add(1);
 									EvbeVex.PDF.PdfFont boldfont = block.resources.GetFont(document.xref, block.text_format);
 									block.text_format.ar_font_id.Add(boldfont.id);
 								}
 							}
-							else if (attr.n.ToLower() == "text-decoration") {
-								if (attr.v.ToLower() == "underline") {
+							else if (attr.name.ToLower() == "text-decoration") {
+								if (attr.value.ToLower() == "underline") {
 									block.text_format.ar_font_underline.Add(1);
 								}
 							}
-							else if (attr.n.ToLower() == "line-height") {
+							else if (attr.name.ToLower() == "line-height") {
 								try {
 									float value = 0;
-									value = float.Parse(attr.v, new System.Globalization.CultureInfo("en-US", false));
+									value = float.Parse(attr.value, new System.Globalization.CultureInfo("en-US", false));
 									if (value < 1) {
 										value = 1;
 									}
@@ -460,12 +460,12 @@ namespace EvbeVex.FO {
 									block.text_format.line_height_length = 0;
 								}
 								catch {
-									if (attr.v.ToLower() == "normal") {
+									if (attr.value.ToLower() == "normal") {
 										block.text_format.line_height_number = 1;
 										block.text_format.line_height_length = 0;
 									}
-									if (attr.v.Contains("%")) {
-										float value = Converter.SizeAsPx(attr.v) / 100f;
+									if (attr.value.Contains("%")) {
+										float value = Converter.SizeAsPx(attr.value) / 100f;
 										if (value < 1) {
 											value = 1;
 										}
@@ -474,7 +474,7 @@ namespace EvbeVex.FO {
 									}
 									else {
 										block.text_format.line_height_number = 1;
-										block.text_format.line_height_length = Converter.SizeAsPx(attr.v);
+										block.text_format.line_height_length = Converter.SizeAsPx(attr.value);
 									}
 								}
 							}
@@ -489,39 +489,39 @@ namespace EvbeVex.FO {
 					case "/fo:inline":
 						for (k = 0; k < ((FoTagNode)foscaner.cursor).Attributes.Count; k++) {
 							attr = (AttributeClass)((FoTagNode)foscaner.cursor).Attributes[k];
-							if (attr.n.ToLower() == "font-family") {
+							if (attr.name.ToLower() == "font-family") {
 								block.text_format.ar_font_id.RemoveAt(block.text_format.ar_font_id.Count - 1);
 							}
-							else if (attr.n.ToLower() == "font-size") {
+							else if (attr.name.ToLower() == "font-size") {
 								block.text_format.ar_font_size.RemoveAt(block.text_format.ar_font_size.Count - 1);
 							}
-							else if (attr.n.ToLower() == "color") {
+							else if (attr.name.ToLower() == "color") {
 								block.text_format.ar_font_color.RemoveAt(block.text_format.ar_font_color.Count - 1);
 							}
-							else if (attr.n.ToLower() == "background-color") {
+							else if (attr.name.ToLower() == "background-color") {
 								// Only background colour is guarded against an empty stack.
 								if (block.text_format.ar_font_background_color.Count > 0) {
 									block.text_format.ar_font_background_color.RemoveAt(block.text_format.ar_font_background_color.Count - 1);
 								}
 							}
-							else if (attr.n.ToLower() == "font-style") {
-								if (attr.v.ToLower() == "italic") {
+							else if (attr.name.ToLower() == "font-style") {
+								if (attr.value.ToLower() == "italic") {
 									block.text_format.ar_font_italic.RemoveAt(block.text_format.ar_font_italic.Count - 1);
 									block.text_format.ar_font_id.RemoveAt(block.text_format.ar_font_id.Count - 1);
 								}
 							}
-							else if (attr.n.ToLower() == "font-weight") {
-								if (attr.v.ToLower() == "bold") {
+							else if (attr.name.ToLower() == "font-weight") {
+								if (attr.value.ToLower() == "bold") {
 									block.text_format.ar_font_bold.RemoveAt(block.text_format.ar_font_bold.Count - 1);
 									block.text_format.ar_font_id.RemoveAt(block.text_format.ar_font_id.Count - 1);
 								}
 							}
-							else if (attr.n.ToLower() == "text-decoration") {
-								if (attr.v.ToLower() == "underline") {
+							else if (attr.name.ToLower() == "text-decoration") {
+								if (attr.value.ToLower() == "underline") {
 									block.text_format.ar_font_underline.RemoveAt(block.text_format.ar_font_underline.Count - 1);
 								}
 							}
-							else if (attr.n.ToLower() == "line-height") {
+							else if (attr.name.ToLower() == "line-height") {
 								// The closing visit resets line height to 1 rather than restoring
 								// the block's earlier value.
 								block.text_format.line_height_number = 1;
@@ -569,12 +569,12 @@ namespace EvbeVex.FO {
 
 						for (i = 0; i < ((FoTagNode)foscaner.cursor).Attributes.Count; i++) {
 							attr = (AttributeClass)((FoTagNode)foscaner.cursor).Attributes[i];
-							if (attr.n.ToLower() == "color") {
+							if (attr.name.ToLower() == "color") {
 								if (PdfTextInfo.fontcolor == null) {
-									block.text_format.ar_font_color[block.text_format.ar_font_color.Count - 1] = new ColorType(attr.v);
+									block.text_format.ar_font_color[block.text_format.ar_font_color.Count - 1] = new ColorType(attr.value);
 								}
 							}
-							if (attr.n.ToLower() == "external-destination") {
+							if (attr.name.ToLower() == "external-destination") {
 								skipleader = false;
 								// Link annotations are created only in the placing pass, so a
 								// table measured several times gets one annotation per link.
@@ -585,7 +585,7 @@ namespace EvbeVex.FO {
 								}
 								if (!skipleader) {
 									EvbeVex.PDF.PdfAnnot linkannot = new EvbeVex.PDF.PdfAnnot(page);
-									linkannot.link = attr.v;
+									linkannot.link = attr.value;
 									block.text_format.link = linkannot;
 								}
 							}
@@ -598,7 +598,7 @@ namespace EvbeVex.FO {
 						block.text_format.ar_font_color.RemoveAt(block.text_format.ar_font_color.Count - 1);
 						for (i = 0; i < ((FoTagNode)foscaner.cursor).Attributes.Count; i++) {
 							attr = (AttributeClass)((FoTagNode)foscaner.cursor).Attributes[i];
-							if (attr.n.ToLower() == "external-destination") {
+							if (attr.name.ToLower() == "external-destination") {
 								block.text_format.link = null;
 							}
 						}
@@ -610,8 +610,8 @@ namespace EvbeVex.FO {
 						int height = 0, width = 0;
 						for (j = 0; j < ((FoTagNode)foscaner.cursor).Attributes.Count; j++) {
 							attr = (AttributeClass)((FoTagNode)foscaner.cursor).Attributes[j];
-							if (attr.n.ToLower() == "src") {
-								image = new EvbeVex.PDF.PdfImage(new Uri(attr.v));
+							if (attr.name.ToLower() == "src") {
+								image = new EvbeVex.PDF.PdfImage(new Uri(attr.value));
 								// An image with no usable size is dropped and its remaining src
 								// handling is skipped. A width or height attribute alone then
 								// changes nothing.
@@ -634,11 +634,11 @@ namespace EvbeVex.FO {
 								}
 								image.EmbedImage(document.xref, document.catalog.pages.resources);
 							}
-							if (attr.n.ToLower() == "width") {
-								width = (int)Converter.SizeAsPx(attr.v);
+							if (attr.name.ToLower() == "width") {
+								width = (int)Converter.SizeAsPx(attr.value);
 							}
-							if (attr.n.ToLower() == "height") {
-								height = (int)Converter.SizeAsPx(attr.v);
+							if (attr.name.ToLower() == "height") {
+								height = (int)Converter.SizeAsPx(attr.value);
 							}
 						}
 						if (image == null) {
@@ -657,9 +657,9 @@ namespace EvbeVex.FO {
 						block.text_format.ar_align.Add(new EvbeVex.PDF.PdfAlignment());
 						for (j = 0; j < ((FoTagNode)foscaner.cursor).Attributes.Count; j++) {
 							attr = (AttributeClass)((FoTagNode)foscaner.cursor).Attributes[j];
-							if (attr.n.ToLower() == "space-before") {
+							if (attr.name.ToLower() == "space-before") {
 								float value;
-								value = Converter.SizeAsPx(attr.v);
+								value = Converter.SizeAsPx(attr.value);
 								block.parent.add_height(value);			// Parent add_height!
 								block.y -= value;
 								block.text_format.area_height -= value;
@@ -699,9 +699,9 @@ namespace EvbeVex.FO {
 						block.type = EvbeVex.PDF.eBlockType.ListLabelBlock;
 						for (j = 0; j < ((FoTagNode)foscaner.cursor).Attributes.Count; j++) {
 							attr = (AttributeClass)((FoTagNode)foscaner.cursor).Attributes[j];
-							if (attr.n.ToLower() == "start-indent") {
+							if (attr.name.ToLower() == "start-indent") {
 								float value;
-								value = Converter.SizeAsPx(attr.v);
+								value = Converter.SizeAsPx(attr.value);
 								block.x += value;
 								block.text_format.area_width -= value;
 							}
@@ -729,9 +729,9 @@ namespace EvbeVex.FO {
 						block.type = EvbeVex.PDF.eBlockType.ListBodyBlock;
 						for (j = 0; j < ((FoTagNode)foscaner.cursor).Attributes.Count; j++) {
 							attr = (AttributeClass)((FoTagNode)foscaner.cursor).Attributes[j];
-							if (attr.n.ToLower() == "start-indent") {
+							if (attr.name.ToLower() == "start-indent") {
 								float value;
-								value = Converter.SizeAsPx(attr.v);
+								value = Converter.SizeAsPx(attr.value);
 								block.x += value;
 								block.text_format.area_width -= value;
 							}
@@ -753,84 +753,84 @@ namespace EvbeVex.FO {
 						block = pdftable;
 						for (j = 0; j < ((FoTagNode)foscaner.cursor).Attributes.Count; j++) {
 							attr = (AttributeClass)((FoTagNode)foscaner.cursor).Attributes[j];
-							if (attr.n.ToLower() == "space-before") {
+							if (attr.name.ToLower() == "space-before") {
 								float value;
-								value = Converter.SizeAsPx(attr.v);
+								value = Converter.SizeAsPx(attr.value);
 								block.parent.add_height(value);			// Parent add_height!
 								block.y -= value;
 								block.text_format.area_height -= value;
 							}
-							if (attr.n.ToLower() == "width") {
-								pdftable.width_attribute = Converter.SizeAsPx(attr.v, pdftable.text_format.area_width);
+							if (attr.name.ToLower() == "width") {
+								pdftable.width_attribute = Converter.SizeAsPx(attr.value, pdftable.text_format.area_width);
 								pdftable.width = pdftable.width_attribute;
 							}
-							if (attr.n.ToLower() == "height") {
-								pdftable.height_attribute = Converter.SizeAsPx(attr.v, pdftable.text_format.area_height);
+							if (attr.name.ToLower() == "height") {
+								pdftable.height_attribute = Converter.SizeAsPx(attr.value, pdftable.text_format.area_height);
 							}
-							if (attr.n.ToLower() == "background-color") {
-								pdftable.background_color = new ColorType(attr.v);
+							if (attr.name.ToLower() == "background-color") {
+								pdftable.background_color = new ColorType(attr.value);
 							}
-							if (attr.n.ToLower() == "border-top-width") {
-								if (attr.v.ToLower().Contains("thin")) {
+							if (attr.name.ToLower() == "border-top-width") {
+								if (attr.value.ToLower().Contains("thin")) {
 									pdftable.border_width[(int)EvbeVex.PDF.BorderWidth.Top] = 0.25f;
 								}
-								else if (attr.v.ToLower().Contains("medium")) {
+								else if (attr.value.ToLower().Contains("medium")) {
 									pdftable.border_width[(int)EvbeVex.PDF.BorderWidth.Top] = 0.5f;
 								}
-								else if (attr.v.ToLower().Contains("thick")) {
+								else if (attr.value.ToLower().Contains("thick")) {
 									pdftable.border_width[(int)EvbeVex.PDF.BorderWidth.Top] = 2.0f;
 								}
 								else {
 									// Keyword widths are fixed point values. Explicit lengths are
 									// halved; for example a length where SizeAsPx gives 2 becomes
 									// a 1 point border.
-									pdftable.border_width[(int)EvbeVex.PDF.BorderWidth.Top] = Converter.SizeAsPx(attr.v) / 2;
+									pdftable.border_width[(int)EvbeVex.PDF.BorderWidth.Top] = Converter.SizeAsPx(attr.value) / 2;
 								}
 							}
-							if (attr.n.ToLower() == "border-right-width") {
-								if (attr.v.ToLower().Contains("thin")) {
+							if (attr.name.ToLower() == "border-right-width") {
+								if (attr.value.ToLower().Contains("thin")) {
 									pdftable.border_width[(int)EvbeVex.PDF.BorderWidth.Right] = 0.25f;
 								}
-								else if (attr.v.ToLower().Contains("medium")) {
+								else if (attr.value.ToLower().Contains("medium")) {
 									pdftable.border_width[(int)EvbeVex.PDF.BorderWidth.Right] = 0.5f;
 								}
-								else if (attr.v.ToLower().Contains("thick")) {
+								else if (attr.value.ToLower().Contains("thick")) {
 									pdftable.border_width[(int)EvbeVex.PDF.BorderWidth.Right] = 2.0f;
 								}
 								else {
-									pdftable.border_width[(int)EvbeVex.PDF.BorderWidth.Right] = Converter.SizeAsPx(attr.v) / 2;
+									pdftable.border_width[(int)EvbeVex.PDF.BorderWidth.Right] = Converter.SizeAsPx(attr.value) / 2;
 								}
 							}
-							if (attr.n.ToLower() == "border-bottom-width") {
-								if (attr.v.ToLower().Contains("thin")) {
+							if (attr.name.ToLower() == "border-bottom-width") {
+								if (attr.value.ToLower().Contains("thin")) {
 									pdftable.border_width[(int)EvbeVex.PDF.BorderWidth.Bottom] = 0.25f;
 								}
-								else if (attr.v.ToLower().Contains("medium")) {
+								else if (attr.value.ToLower().Contains("medium")) {
 									pdftable.border_width[(int)EvbeVex.PDF.BorderWidth.Bottom] = 0.5f;
 								}
-								else if (attr.v.ToLower().Contains("thick")) {
+								else if (attr.value.ToLower().Contains("thick")) {
 									pdftable.border_width[(int)EvbeVex.PDF.BorderWidth.Bottom] = 2.0f;
 								}
 								else {
-									pdftable.border_width[(int)EvbeVex.PDF.BorderWidth.Bottom] = Converter.SizeAsPx(attr.v) / 2;
+									pdftable.border_width[(int)EvbeVex.PDF.BorderWidth.Bottom] = Converter.SizeAsPx(attr.value) / 2;
 								}
 							}
-							if (attr.n.ToLower() == "border-left-width") {
-								if (attr.v.ToLower().Contains("thin")) {
+							if (attr.name.ToLower() == "border-left-width") {
+								if (attr.value.ToLower().Contains("thin")) {
 									pdftable.border_width[(int)EvbeVex.PDF.BorderWidth.Left] = 0.25f;
 								}
-								else if (attr.v.ToLower().Contains("medium")) {
+								else if (attr.value.ToLower().Contains("medium")) {
 									pdftable.border_width[(int)EvbeVex.PDF.BorderWidth.Left] = 0.5f;
 								}
-								else if (attr.v.ToLower().Contains("thick")) {
+								else if (attr.value.ToLower().Contains("thick")) {
 									pdftable.border_width[(int)EvbeVex.PDF.BorderWidth.Left] = 2.0f;
 								}
 								else {
-									pdftable.border_width[(int)EvbeVex.PDF.BorderWidth.Left] = Converter.SizeAsPx(attr.v) / 2;
+									pdftable.border_width[(int)EvbeVex.PDF.BorderWidth.Left] = Converter.SizeAsPx(attr.value) / 2;
 								}
 							}
-							if (attr.n.ToLower() == "border-top-style") {
-								switch (attr.v.Trim().ToLower()) {
+							if (attr.name.ToLower() == "border-top-style") {
+								switch (attr.value.Trim().ToLower()) {
 									case "double":
 										pdftable.border_style[(int)EvbeVex.PDF.BorderWidth.Top] = EvbeVex.PDF.BorderStyle.Double;
 										break;
@@ -842,8 +842,8 @@ namespace EvbeVex.FO {
 										break;
 								}
 							}
-							if (attr.n.ToLower() == "border-right-style") {
-								switch (attr.v.Trim().ToLower()) {
+							if (attr.name.ToLower() == "border-right-style") {
+								switch (attr.value.Trim().ToLower()) {
 									case "double":
 										pdftable.border_style[(int)EvbeVex.PDF.BorderWidth.Right] = EvbeVex.PDF.BorderStyle.Double;
 										break;
@@ -855,8 +855,8 @@ namespace EvbeVex.FO {
 										break;
 								}
 							}
-							if (attr.n.ToLower() == "border-bottom-style") {
-								switch (attr.v.Trim().ToLower()) {
+							if (attr.name.ToLower() == "border-bottom-style") {
+								switch (attr.value.Trim().ToLower()) {
 									case "double":
 										pdftable.border_style[(int)EvbeVex.PDF.BorderWidth.Bottom] = EvbeVex.PDF.BorderStyle.Double;
 										break;
@@ -868,8 +868,8 @@ namespace EvbeVex.FO {
 										break;
 								}
 							}
-							if (attr.n.ToLower() == "border-left-style") {
-								switch (attr.v.Trim().ToLower()) {
+							if (attr.name.ToLower() == "border-left-style") {
+								switch (attr.value.Trim().ToLower()) {
 									case "double":
 										pdftable.border_style[(int)EvbeVex.PDF.BorderWidth.Left] = EvbeVex.PDF.BorderStyle.Double;
 										break;
@@ -881,21 +881,21 @@ namespace EvbeVex.FO {
 										break;
 								}
 							}
-							if (attr.n.ToLower() == "border-top-color") {
+							if (attr.name.ToLower() == "border-top-color") {
 								pdftable.border_color[(int)EvbeVex.PDF.BorderWidth.Top] = new ColorType(0, 0, 0);
-								pdftable.border_color[(int)EvbeVex.PDF.BorderWidth.Top] = new ColorType(attr.v);
+								pdftable.border_color[(int)EvbeVex.PDF.BorderWidth.Top] = new ColorType(attr.value);
 							}
-							if (attr.n.ToLower() == "border-right-color") {
+							if (attr.name.ToLower() == "border-right-color") {
 								pdftable.border_color[(int)EvbeVex.PDF.BorderWidth.Right] = new ColorType(0, 0, 0);
-								pdftable.border_color[(int)EvbeVex.PDF.BorderWidth.Right] = new ColorType(attr.v);
+								pdftable.border_color[(int)EvbeVex.PDF.BorderWidth.Right] = new ColorType(attr.value);
 							}
-							if (attr.n.ToLower() == "border-bottom-color") {
+							if (attr.name.ToLower() == "border-bottom-color") {
 								pdftable.border_color[(int)EvbeVex.PDF.BorderWidth.Bottom] = new ColorType(0, 0, 0);
-								pdftable.border_color[(int)EvbeVex.PDF.BorderWidth.Bottom] = new ColorType(attr.v);
+								pdftable.border_color[(int)EvbeVex.PDF.BorderWidth.Bottom] = new ColorType(attr.value);
 							}
-							if (attr.n.ToLower() == "border-left-color") {
+							if (attr.name.ToLower() == "border-left-color") {
 								pdftable.border_color[(int)EvbeVex.PDF.BorderWidth.Left] = new ColorType(0, 0, 0);
-								pdftable.border_color[(int)EvbeVex.PDF.BorderWidth.Left] = new ColorType(attr.v);
+								pdftable.border_color[(int)EvbeVex.PDF.BorderWidth.Left] = new ColorType(attr.value);
 							}
 						}
 						// Pushes the snapshot table that the later passes compare against.
@@ -1010,14 +1010,14 @@ namespace EvbeVex.FO {
 						block = pdftablerow;
 						for (k = 0; k < ((FoTagNode)foscaner.cursor).Attributes.Count; k++) {
 							attr = (AttributeClass)((FoTagNode)foscaner.cursor).Attributes[k];
-							if (attr.n.ToLower() == "height") {
-								pdftablerow.height_attribute = Converter.SizeAsPx(attr.v, pdftablerow.table.height_attribute);
+							if (attr.name.ToLower() == "height") {
+								pdftablerow.height_attribute = Converter.SizeAsPx(attr.value, pdftablerow.table.height_attribute);
 							}
-							if (attr.n.ToLower() == "text-align") {
-								pdftablerow.text_format.ar_align.Add(new EvbeVex.PDF.PdfAlignment(attr.v));
+							if (attr.name.ToLower() == "text-align") {
+								pdftablerow.text_format.ar_align.Add(new EvbeVex.PDF.PdfAlignment(attr.value));
 							}
-							if (attr.n.ToLower() == "background-color") {
-								pdftablerow.background_color = new ColorType(attr.v);
+							if (attr.name.ToLower() == "background-color") {
+								pdftablerow.background_color = new ColorType(attr.value);
 							}
 						}
 						// Rows take their computed height from the snapshot only in the final
@@ -1070,30 +1070,30 @@ namespace EvbeVex.FO {
 						block = pdftablecell;
 						for (k = 0; k < ((FoTagNode)foscaner.cursor).Attributes.Count; k++) {
 							attr = (AttributeClass)((FoTagNode)foscaner.cursor).Attributes[k];
-							if (attr.n.ToLower() == "width") {
+							if (attr.name.ToLower() == "width") {
 								if (pdftablecell.table.width > 0)
-									pdftablecell.width_attribute = Converter.SizeAsPx(attr.v, pdftablecell.table.width_attribute);
+									pdftablecell.width_attribute = Converter.SizeAsPx(attr.value, pdftablecell.table.width_attribute);
 								else
-									pdftablecell.width_attribute = Converter.SizeAsPx(attr.v, pdftablecell.text_format.area_width);
+									pdftablecell.width_attribute = Converter.SizeAsPx(attr.value, pdftablecell.text_format.area_width);
 								pdftablecell.width = pdftablecell.width_attribute;
 							}
-							if (attr.n.ToLower() == "height") {
+							if (attr.name.ToLower() == "height") {
 								if (pdftablecell.table.height > 0)
-									pdftablecell.height_attribute = Converter.SizeAsPx(attr.v, pdftablecell.table.height_attribute);
+									pdftablecell.height_attribute = Converter.SizeAsPx(attr.value, pdftablecell.table.height_attribute);
 								else
-									pdftablecell.height_attribute = Converter.SizeAsPx(attr.v, pdftablecell.text_format.area_height);
+									pdftablecell.height_attribute = Converter.SizeAsPx(attr.value, pdftablecell.text_format.area_height);
 							}
-							if (attr.n.ToLower() == "number-columns-spanned") {
-								pdftablecell.colspan = System.Convert.ToInt16(attr.v);
+							if (attr.name.ToLower() == "number-columns-spanned") {
+								pdftablecell.colspan = System.Convert.ToInt16(attr.value);
 							}
-							if (attr.n.ToLower() == "number-rows-spanned") {
-								pdftablecell.rowspan = System.Convert.ToInt16(attr.v);
+							if (attr.name.ToLower() == "number-rows-spanned") {
+								pdftablecell.rowspan = System.Convert.ToInt16(attr.value);
 							}
-							if (attr.n.ToLower() == "background-color") {
-								pdftablecell.background_color = new ColorType(attr.v);
+							if (attr.name.ToLower() == "background-color") {
+								pdftablecell.background_color = new ColorType(attr.value);
 							}
-							if (attr.n.ToLower() == "text-align") {
-								pdftablecell.text_format.ar_align.Add(new EvbeVex.PDF.PdfAlignment(attr.v));
+							if (attr.name.ToLower() == "text-align") {
+								pdftablecell.text_format.ar_align.Add(new EvbeVex.PDF.PdfAlignment(attr.value));
 							}
 						}
 						// In the first pass the cell height is unbounded, so measuring never

@@ -82,7 +82,7 @@ namespace EvbeVex.FO
 		private static string Attr(HtmlTagNode h, string name)
 		{
 			EvbeVex.HTML.AttributeClass a = h.GetAttribute(name);
-			return a == null ? null : a.v;
+			return a == null ? null : a.value;
 		}
 
 		private void Children(HtmlTagNode h)

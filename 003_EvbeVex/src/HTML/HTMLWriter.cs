@@ -24,7 +24,7 @@ namespace EvbeVex.HTML
             {
                 // Values are wrapped in double quotes as they stand, and every pair ends with a
                 // space; the trailing space is trimmed below.
-                attributestring = attributestring + ((AttributeClass)htmlnode.Attributes[attcount]).n + "=\"" + ((AttributeClass)htmlnode.Attributes[attcount]).v + "\" ";
+                attributestring = attributestring + ((AttributeClass)htmlnode.Attributes[attcount]).name + "=\"" + ((AttributeClass)htmlnode.Attributes[attcount]).value + "\" ";
             }
 
             if (attributestring.Length > 0)

@@ -57,9 +57,9 @@ internal partial class HtmlCssStyles {
 	for(int a=0; a<((HtmlTagNode)htmlnode).Attributes.Count; a++ ) {
 			AttributeClass attr = ((AttributeClass)((HtmlTagNode)htmlnode).Attributes[a]);
 
-			if ( attr.n.ToLower() == "style" ) {
+			if ( attr.name.ToLower() == "style" ) {
 				HtmlCssReader Reader = new HtmlCssReader();
-				Reader.ReadCssString(attr.v);
+				Reader.ReadCssString(attr.value);
 
 				// A fresh collection is used so the inline style does not leak into the shared
 				// styles.
@@ -104,8 +104,8 @@ internal partial class HtmlCssStyles {
 			AttributeClass attr = (AttributeClass)((HtmlTagNode)htmlnode).Attributes[a];
 			// The attribute name is compared case-insensitively. The whole value is passed as one
 			// selector, so "a b" is looked up as a single name.
-			if ( attr.n.ToLower() == "class" ) {
-				StyleDispatch(attr.v, fotree);
+			if ( attr.name.ToLower() == "class" ) {
+				StyleDispatch(attr.value, fotree);
 				}
 			}
 		}

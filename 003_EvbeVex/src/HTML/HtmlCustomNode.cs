@@ -79,13 +79,13 @@ namespace EvbeVex.HTML
 	//--------------------------------------------
 	internal class AttributeClass
 	{
-		public string n; // Name  Attributo di tipo Nome
-		public string v; // Value Attributo di tipo Valore
+		public string name; // Name  Attributo di tipo Nome
+		public string value; // Value Attributo di tipo Valore
 		//-----
 		public AttributeClass(string Name, string Value)  //Constructor
 		{//----------------------------------------------
-			this.n=Name;
-			this.v=Value;
+			this.name=Name;
+			this.value=Value;
 		}
 
 	}
@@ -135,7 +135,7 @@ namespace EvbeVex.HTML
 			for(int i = 0; i < this.Attributes.Count; i++)
 			{
 				// A null attribute name throws here.
-				if (((AttributeClass)this.Attributes[i]).n.ToLower()==attr_name.ToLower()) 
+				if (((AttributeClass)this.Attributes[i]).name.ToLower()==attr_name.ToLower()) 
 					return (AttributeClass)this.Attributes[i];
 			}
 			return null;

@@ -85,7 +85,7 @@ namespace EvbeVex.RTF {
 				case "fo:page-sequence":
 					attr = node.GetAttribute("master-reference");
 					if (attr != null) {
-						page = (PdfPageInfo)fotree.PagesInfo[Convert.ToInt32(attr.v.Trim())];
+						page = (PdfPageInfo)fotree.PagesInfo[Convert.ToInt32(attr.value.Trim())];
 					}
 					// An RTF document has one page setup, taken from the first page sequence.
 					if (page_info == null) {
@@ -103,18 +103,18 @@ namespace EvbeVex.RTF {
 					string prefix = ParagraphStart(block.text_format);
 					for (int j = 0; j < node.Attributes.Count; j++) {
 						attr = (AttributeClass)node.Attributes[j];
-						switch (attr.n.ToLower()) {
+						switch (attr.name.ToLower()) {
 							case "start-indent":
-								block.text_format.left_indent += Converter.SizeAsPx(attr.v);
+								block.text_format.left_indent += Converter.SizeAsPx(attr.value);
 								break;
 							case "space-before":
-								prefix += "\\sb" + Converter.px2tw(Converter.SizeAsPx(attr.v));
+								prefix += "\\sb" + Converter.px2tw(Converter.SizeAsPx(attr.value));
 								break;
 							case "text-align":
-								prefix += Alignment(attr.v);
+								prefix += Alignment(attr.value);
 								break;
 							case "page-break-before":
-								if (attr.v.ToLower() == "always") prefix += "\\pagebb";
+								if (attr.value.ToLower() == "always") prefix += "\\pagebb";
 								break;
 						}
 					}
@@ -127,7 +127,7 @@ namespace EvbeVex.RTF {
 						EndParagraph();
 					}
 					attr = node.GetAttribute("page-break-after");
-					if (attr != null && attr.v.ToLower() == "always") {
+					if (attr != null && attr.value.ToLower() == "always") {
 						block.childs.Add(new RtfBlock("\\page "));
 					}
 					block = block.parent_block;
@@ -137,10 +137,10 @@ namespace EvbeVex.RTF {
 					string controls = "";
 					for (int j = 0; j < node.Attributes.Count; j++) {
 						attr = (AttributeClass)node.Attributes[j];
-						string v = attr.v.ToLower().Trim();
-						switch (attr.n.ToLower()) {
+						string v = attr.value.ToLower().Trim();
+						switch (attr.name.ToLower()) {
 							case "font-family":
-								controls += "\\f" + GetFont(attr.v);
+								controls += "\\f" + GetFont(attr.value);
 								break;
 							case "font-size":
 								block.text_format.ar_font_size.Add(FontSize(v, block.text_format.last_font_size));
@@ -171,7 +171,7 @@ namespace EvbeVex.RTF {
 				case "fo:basic-link":
 					// A link is a HYPERLINK field whose result is the link text.
 					attr = node.GetAttribute("external-destination");
-					block = block.AddSubBlock(attr == null ? "" : "\\field{\\*\\fldinst HYPERLINK \"" + Escape(attr.v) + "\"}");
+					block = block.AddSubBlock(attr == null ? "" : "\\field{\\*\\fldinst HYPERLINK \"" + Escape(attr.value) + "\"}");
 					block = block.AddSubBlock(attr == null ? "" : "\\fldrslt");
 					break;
 
@@ -189,7 +189,7 @@ namespace EvbeVex.RTF {
 					// The picture is the JPEG that PdfImage makes of the image, at the size given or
 					// its own; an image that can't be read is left out, as in the PDF.
 					attr = node.GetAttribute("src");
-					PdfImage image = attr == null ? null : new PdfImage(new Uri(attr.v));
+					PdfImage image = attr == null ? null : new PdfImage(new Uri(attr.value));
 					if (image == null || image.width <= 0 || image.height <= 0) break;
 					AttributeClass width = node.GetAttribute("width"), height = node.GetAttribute("height");
 					StringBuilder hex = new StringBuilder();
@@ -197,8 +197,8 @@ namespace EvbeVex.RTF {
 						hex.Append(image.content.b[j].ToString("x2"));
 					}
 					block.childs.Add(new RtfBlock("{\\pict\\jpegblip\\picw" + image.width + "\\pich" + image.height
-						+ "\\picwgoal" + Converter.px2tw(width == null ? image.width : Converter.SizeAsPx(width.v))
-						+ "\\pichgoal" + Converter.px2tw(height == null ? image.height : Converter.SizeAsPx(height.v)) + " " + hex + "}"));
+						+ "\\picwgoal" + Converter.px2tw(width == null ? image.width : Converter.SizeAsPx(width.value))
+						+ "\\pichgoal" + Converter.px2tw(height == null ? image.height : Converter.SizeAsPx(height.value)) + " " + hex + "}"));
 					block.text_format.block_has_text = true;
 					break;
 
@@ -307,7 +307,7 @@ namespace EvbeVex.RTF {
 			if (table != null) {
 				for (int i = 0; i < table.Attributes.Count; i++) {
 					AttributeClass attr = (AttributeClass)table.Attributes[i];
-					if (attr.n.ToLower().StartsWith("border-") && attr.n.ToLower().EndsWith("-style") && attr.v.ToLower().Trim() != "none") {
+					if (attr.name.ToLower().StartsWith("border-") && attr.name.ToLower().EndsWith("-style") && attr.value.ToLower().Trim() != "none") {
 						borders = "\\clbrdrt\\brdrs\\clbrdrl\\brdrs\\clbrdrb\\brdrs\\clbrdrr\\brdrs";
 					}
 				}
@@ -319,7 +319,7 @@ namespace EvbeVex.RTF {
 			}
 			float width = page.page_width - page.margin_left - page.margin_right - left;
 			if (table != null && table.GetAttribute("width") != null) {
-				width = Converter.SizeAsPx(table.GetAttribute("width").v, width);
+				width = Converter.SizeAsPx(table.GetAttribute("width").value, width);
 			}
 			float x = left;
 			string definition = "\\trowd\\trgaph108\\trleft" + Converter.px2tw(left);
@@ -334,12 +334,12 @@ namespace EvbeVex.RTF {
 		private static int CellSpan(object node) {
 			if (!(node is FoTagNode) || ((FoTagNode)node).name != "fo:table-cell") return 0;
 			AttributeClass attr = ((FoTagNode)node).GetAttribute("number-columns-spanned");
-			return attr == null ? 1 : Convert.ToInt32(attr.v.Trim());
+			return attr == null ? 1 : Convert.ToInt32(attr.value.Trim());
 		}
 
 		private static float StartIndent(FoTagNode node) {
 			AttributeClass attr = node.GetAttribute("start-indent");
-			return attr == null ? 0 : Converter.SizeAsPx(attr.v);
+			return attr == null ? 0 : Converter.SizeAsPx(attr.value);
 		}
 
 		public static string Alignment(string align) {
