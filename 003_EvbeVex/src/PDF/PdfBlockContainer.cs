@@ -103,8 +103,8 @@ namespace EvbeVex.PDF
 			PdfWord w = new PdfWord(s);
 			w.font_id = font.id;
 			w.font_size = size;
-			w.font_bold = font.b;
-			w.font_italic = font.i;
+			w.font_bold = font.bold;
+			w.font_italic = font.italic;
 			w.font_color = text_format.last_font_color;
 			w.font_background_color = text_format.last_font_background_color;
 			w.font_underline = text_format.last_font_underline;

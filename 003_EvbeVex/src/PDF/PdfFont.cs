@@ -16,8 +16,8 @@ namespace EvbeVex.PDF
 		/// <summary>
 		/// Bold flag: FullName and CharWidth only recognise 0 or 1 here.
 		/// </summary>
-		public int b;
-		public int i;
+		public int bold;
+		public int italic;
 		public static float FONT_SIZE_DEFAULT      = 10.0f;
 		public static float FONT_SIZE_NORMAL       =	3.0f;
 		public static float FONT_SCALING           =	0.2f;
@@ -40,8 +40,8 @@ namespace EvbeVex.PDF
 			this.type=ePdfObjectType.Font;
 			this.id=0;
 			this.basename=fontname;
-			this.b=0;
-			this.i=0;
+			this.bold=0;
+			this.italic=0;
 			// Registers the font with the page resources as soon as it is built, so every PdfFont
 			// becomes a listed font.
 			resources.NewFont(this);
@@ -59,7 +59,7 @@ namespace EvbeVex.PDF
 			string extname="";
 			// Packs bold and italic into one code: bold only is 1*10+0 = 10, italic only is 0*10+1
 			// = 1. Values outside 0 and 1 match no case and leave the suffix empty.
-			int code=this.b*10+this.i;
+			int code=this.bold*10+this.italic;
 			switch (code)
 			{
 				case 0: extname="-Roman";break;
@@ -72,7 +72,7 @@ namespace EvbeVex.PDF
 			if ((basename.ToLower().IndexOf("helvetica")>=0) || (basename.ToLower().IndexOf("courier")>=0))
 			{
 				extname="";
-				switch (this.b*10+this.i)
+				switch (this.bold*10+this.italic)
 				{
 					case 0: extname="";break;
 					case 10: extname="-Bold";break;

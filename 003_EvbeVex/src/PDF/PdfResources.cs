@@ -44,15 +44,15 @@ namespace EvbeVex.PDF
 		/// </summary>
 		public PdfFont GetFont(PdfXRef xref, PdfTextFormat text_format, string fontname)
 		{
-			int b = text_format.ar_font_bold.Count > 0 ? (int)text_format.ar_font_bold[text_format.ar_font_bold.Count - 1] : 0;
-			int i = text_format.ar_font_italic.Count > 0 ? (int)text_format.ar_font_italic[text_format.ar_font_italic.Count - 1] : 0;
+			int bold = text_format.ar_font_bold.Count > 0 ? (int)text_format.ar_font_bold[text_format.ar_font_bold.Count - 1] : 0;
+			int italic = text_format.ar_font_italic.Count > 0 ? (int)text_format.ar_font_italic[text_format.ar_font_italic.Count - 1] : 0;
 			foreach (PdfFont f in fonts)
 			{
-				if (f.basename == fontname && f.b == b && f.i == i) return f;
+				if (f.basename == fontname && f.bold == bold && f.italic == italic) return f;
 			}
 			PdfFont font = new PdfFont(xref, fontname, this);
-			font.b = b;
-			font.i = i;
+			font.bold = bold;
+			font.italic = italic;
 			return font;
 		}
 
