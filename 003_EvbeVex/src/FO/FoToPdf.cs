@@ -277,10 +277,10 @@ namespace EvbeVex.FO {
 					#region pdf.block.after
 					case "/fo:block":
 						// page break after.
-						AttributeClass attr1 = (AttributeClass)((FoTagNode)foscaner.cursor).GetAttribute("page-break-after");
+						AttributeClass breakafter = ((FoTagNode)foscaner.cursor).GetAttribute("page-break-after");
 						if (block.parent == null) {
 							// A new page writes the root block to the page it leaves.
-							if (attr1 != null && attr1.value.ToLower() == "always") {
+							if (breakafter != null && breakafter.value.ToLower() == "always") {
 								CreateNewPage(foscaner);
 							}
 							else {
@@ -298,8 +298,8 @@ namespace EvbeVex.FO {
 							block = null;
 						}
 						else {
-							if (attr1 != null) {
-								if (attr1.value.ToLower() == "always") {
+							if (breakafter != null) {
+								if (breakafter.value.ToLower() == "always") {
 									CreateNewPage(foscaner);
 								}
 							}
@@ -534,17 +534,17 @@ namespace EvbeVex.FO {
 
 					#region pdf.leader.before
 					case "fo:leader":
-						bool skipleader = false;
+						bool measuring = false;
 						// table performance
 						for (i = 0; i < tables.Count; i++) {
 							// While any table on the stack is below step 3, content is only being
 							// measured. Drawing the leader then would put strokes on the page from
 							// a measuring pass.
 							if (((EvbeVex.PDF.PdfTable)tables[i]).viewstep < 3) {
-								skipleader = true;
+								measuring = true;
 							}
 						}
-						if (skipleader) { break; }
+						if (measuring) { break; }
 
 						// PDF operators: save state, gray 1, line width 0.5, move to the start,
 						// line to x plus the area width at the same y, stroke, restore. The empty
@@ -575,15 +575,15 @@ namespace EvbeVex.FO {
 								}
 							}
 							if (attr.name.ToLower() == "external-destination") {
-								skipleader = false;
+								measuring = false;
 								// Link annotations are created only in the placing pass, so a
 								// table measured several times gets one annotation per link.
 								for (j = 0; j < tables.Count; j++) {
 									if (((EvbeVex.PDF.PdfTable)tables[j]).viewstep < 3) {
-										skipleader = true;
+										measuring = true;
 									}
 								}
-								if (!skipleader) {
+								if (!measuring) {
 									EvbeVex.PDF.PdfAnnot linkannot = new EvbeVex.PDF.PdfAnnot(page);
 									linkannot.link = attr.value;
 									block.text_format.link = linkannot;
@@ -620,16 +620,16 @@ namespace EvbeVex.FO {
 									continue;
 								}
 								// table performance
-								skipleader = false;
+								measuring = false;
 								// Images are embedded only in the placing pass. In the measuring
 								// passes `image` stays set, so its size still counts toward
 								// layout.
-								for (k = 0; k < tables.Count && !skipleader; k++) {
+								for (k = 0; k < tables.Count && !measuring; k++) {
 									if (((EvbeVex.PDF.PdfTable)tables[k]).viewstep < 3) {
-										skipleader = true;
+										measuring = true;
 									}
 								}
-								if (skipleader) {
+								if (measuring) {
 									continue;
 								}
 								image.EmbedImage(document.xref, document.catalog.pages.resources);
@@ -944,11 +944,11 @@ namespace EvbeVex.FO {
 							// already broke across pages would print its content again. This needs
 							// each row to have the same cell count in both passes.
 							for (k = 0; k < block.childs.Count; k++) {
-								EvbeVex.PDF.PdfTableRow newrow = (EvbeVex.PDF.PdfTableRow)((EvbeVex.PDF.PdfTable)block).childs[k];
+								EvbeVex.PDF.PdfTableRow newrow = (EvbeVex.PDF.PdfTableRow)block.childs[k];
 								EvbeVex.PDF.PdfTableRow oldrow = table.childs[k] as EvbeVex.PDF.PdfTableRow;
-								for (int j1 = 0; j1 < oldrow.childs.Count; j1++) {
-									EvbeVex.PDF.PdfTableCell newcell = (EvbeVex.PDF.PdfTableCell)newrow.childs[j1];
-									EvbeVex.PDF.PdfTableCell oldcell = (EvbeVex.PDF.PdfTableCell)oldrow.childs[j1];
+								for (int cellindex = 0; cellindex < oldrow.childs.Count; cellindex++) {
+									EvbeVex.PDF.PdfTableCell newcell = (EvbeVex.PDF.PdfTableCell)newrow.childs[cellindex];
+									EvbeVex.PDF.PdfTableCell oldcell = (EvbeVex.PDF.PdfTableCell)oldrow.childs[cellindex];
 									newcell.pagebreak = oldcell.pagebreak;
 									newcell.startfrom = oldcell.startfrom;
 									newcell.nesttable = oldcell.nesttable;
@@ -962,7 +962,7 @@ namespace EvbeVex.FO {
 							// This is the final pass. The snapshot rows are replaced by the placed
 							// rows so a later page break can resume from them.
 							for (i = 0; i < block.childs.Count; i++) {
-								EvbeVex.PDF.PdfTableRow row = (EvbeVex.PDF.PdfTableRow)((EvbeVex.PDF.PdfTable)block).childs[i];
+								EvbeVex.PDF.PdfTableRow row = (EvbeVex.PDF.PdfTableRow)block.childs[i];
 								table.childs[i] = row;
 							}
 
@@ -1034,23 +1034,23 @@ namespace EvbeVex.FO {
 
 					#region pdf.table-row.after
 					case "/fo:table-row":
-						EvbeVex.PDF.PdfTableRow nextrow = block as EvbeVex.PDF.PdfTableRow;
-						if (nextrow.table.width_computed != 0 && nextrow.table.height_computed != 0) {
+						EvbeVex.PDF.PdfTableRow closingrow = block as EvbeVex.PDF.PdfTableRow;
+						if (closingrow.table.width_computed != 0 && closingrow.table.height_computed != 0) {
 							// Columns the row did not reach still count down their row spans, so
 							// spans end on the right row.
-							for (j = nextrow.table.current_column_num; j < nextrow.table.columns.Count; j++) {
-								EvbeVex.PDF.PdfTableColumn column = (EvbeVex.PDF.PdfTableColumn)nextrow.table.columns[j];
+							for (j = closingrow.table.current_column_num; j < closingrow.table.columns.Count; j++) {
+								EvbeVex.PDF.PdfTableColumn column = (EvbeVex.PDF.PdfTableColumn)closingrow.table.columns[j];
 								if (column.rowspan > 1) {
 									column.rowspan--;
 								}
 							}
-							nextrow.table.current_column_num = 0;
+							closingrow.table.current_column_num = 0;
 						}
 						block.add_height(((EvbeVex.PDF.PdfTableRow)block).height_computed);
 						block = block.parent;
 						block.text_format.cury = block.height;
 						// If table has overflowed
-						if (nextrow.pagebreak == EvbeVex.PDF.PageBrekFlag.PageBreak) {
+						if (closingrow.pagebreak == EvbeVex.PDF.PageBrekFlag.PageBreak) {
 							foscaner.cursor = foscaner.cursor.parent;
 							while (foscaner.cursor.name != "fo:table") {
 								foscaner.direction = eFoTreeScanDirection.MoveToParent;
@@ -1105,23 +1105,23 @@ namespace EvbeVex.FO {
 						else if (pdftablecell.table.height_computed == 0) {
 							// Second visit
 							k = pdftablecell.table.childs.Count - 1;
-							int cc = pdftablecell.row.childs.Count - 1;
-							EvbeVex.PDF.PdfTableCell currentcell = (EvbeVex.PDF.PdfTableCell)((EvbeVex.PDF.PdfTableRow)table.childs[k]).childs[cc];
+							int cellindex = pdftablecell.row.childs.Count - 1;
+							EvbeVex.PDF.PdfTableCell currentcell = (EvbeVex.PDF.PdfTableCell)((EvbeVex.PDF.PdfTableRow)table.childs[k]).childs[cellindex];
 							pdftablecell.width_computed = currentcell.width_computed;
 							pdftablecell.text_format.area_width = pdftablecell.width_computed - pdftablecell.width_plus();
 						}
 						else {
 							// Third visit
 							k = pdftablecell.table.childs.Count - 1;
-							int cc1 = pdftablecell.row.childs.Count - 1;
-							EvbeVex.PDF.PdfTableCell currentcell1 = (EvbeVex.PDF.PdfTableCell)((EvbeVex.PDF.PdfTableRow)table.childs[k]).childs[cc1];
-							pdftablecell.width_computed = currentcell1.width_computed;
-							pdftablecell.height_computed = currentcell1.height_computed;
+							int cellindex = pdftablecell.row.childs.Count - 1;
+							EvbeVex.PDF.PdfTableCell currentcell = (EvbeVex.PDF.PdfTableCell)((EvbeVex.PDF.PdfTableRow)table.childs[k]).childs[cellindex];
+							pdftablecell.width_computed = currentcell.width_computed;
+							pdftablecell.height_computed = currentcell.height_computed;
 							pdftablecell.text_format.area_width = pdftablecell.width_computed - pdftablecell.width_plus();
 
 							// sibling cell = row.lastchild
-							if (cc1 > 0) {
-								EvbeVex.PDF.PdfTableCell lastcell = (EvbeVex.PDF.PdfTableCell)pdftablecell.row.childs[cc1 - 1];
+							if (cellindex > 0) {
+								EvbeVex.PDF.PdfTableCell lastcell = (EvbeVex.PDF.PdfTableCell)pdftablecell.row.childs[cellindex - 1];
 								pdftablecell.y = pdftablecell.row.y;
 								pdftablecell.x = lastcell.x + lastcell.width_computed;
 							}
@@ -1152,17 +1152,17 @@ namespace EvbeVex.FO {
 						int cellnum = pdftablecell.row.childs.Count - 1;
 						// Cells already laid out completely on an earlier page are marked Parsed.
 						// Jumping straight to the closing case skips their content on this pass.
-						EvbeVex.PDF.PdfTableCell _block = table.Cell(k, cellnum);
-						if (_block.pagebreak == EvbeVex.PDF.PageBrekFlag.Parsed) {
+						EvbeVex.PDF.PdfTableCell snapshotcell = table.Cell(k, cellnum);
+						if (snapshotcell.pagebreak == EvbeVex.PDF.PageBrekFlag.Parsed) {
 							foscaner.direction = eFoTreeScanDirection.MoveToParent;
 							goto case "/fo:table-cell";
 						}
-						else if (_block.pagebreak == EvbeVex.PDF.PageBrekFlag.PageBreak && ((_block.startfrom) != null)) {
+						else if (snapshotcell.pagebreak == EvbeVex.PDF.PageBrekFlag.PageBreak && ((snapshotcell.startfrom) != null)) {
 							// The resume path is queued in reverse order. The scanner then
 							// re-enters the cell along the nodes that were open when the text
 							// overflowed.
-							for (int n1 = _block.startfrom.Count - 1; n1 >= 0; n1--) {
-								foscaner.queue.Add(_block.startfrom[n1] as FoCustomNode);
+							for (int n = snapshotcell.startfrom.Count - 1; n >= 0; n--) {
+								foscaner.queue.Add(snapshotcell.startfrom[n] as FoCustomNode);
 							}
 						}
 						break;
@@ -1170,19 +1170,19 @@ namespace EvbeVex.FO {
 
 					#region pdf.table-cell.after
 					case "/fo:table-cell":
-						EvbeVex.PDF.PdfTableCell pdftablecell1 = block as EvbeVex.PDF.PdfTableCell;
+						EvbeVex.PDF.PdfTableCell closingcell = block as EvbeVex.PDF.PdfTableCell;
 						// The closing work depends on the pass: min and max widths, then height,
 						// then marking a finished cell as Parsed so it is skipped after a page
 						// break.
-						if (pdftablecell1.table.width_computed == 0) {
-							pdftablecell1.ComputeWidthMIN();
-							pdftablecell1.ComputeWidthMAX();
+						if (closingcell.table.width_computed == 0) {
+							closingcell.ComputeWidthMIN();
+							closingcell.ComputeWidthMAX();
 						}
-						else if (pdftablecell1.table.height_computed == 0) {
-							pdftablecell1.ComputeHeightMAX();
+						else if (closingcell.table.height_computed == 0) {
+							closingcell.ComputeHeightMAX();
 						}
-						else if (pdftablecell1.pagebreak != EvbeVex.PDF.PageBrekFlag.PageBreak)
-							pdftablecell1.pagebreak = EvbeVex.PDF.PageBrekFlag.Parsed;
+						else if (closingcell.pagebreak != EvbeVex.PDF.PageBrekFlag.PageBreak)
+							closingcell.pagebreak = EvbeVex.PDF.PageBrekFlag.Parsed;
 						block = block.parent;
 						block.text_format.cury = block.height;
 						break;
