@@ -120,10 +120,10 @@ namespace EvbeVex.FO {
 								if (_fontname.Contains("courier")) name = "Courier";
 								if (_fontname.Contains("symbol")) name = "Symbol";
 								if (_fontname.Contains("zapf")) name = "ZapfDingbats";
-								EvbeVex.PDF.PdfFont defaultfont = new EvbeVex.PDF.PdfFont(document.xref, name, document.catalog.pages.resources);
+								new EvbeVex.PDF.PdfFont(document.xref, name, document.catalog.pages.resources);
 							}
 							else {
-								EvbeVex.PDF.PdfFont defaultfont = new EvbeVex.PDF.PdfFont(document.xref, "Times", document.catalog.pages.resources);
+								new EvbeVex.PDF.PdfFont(document.xref, "Times", document.catalog.pages.resources);
 							}
 						}
 						break;

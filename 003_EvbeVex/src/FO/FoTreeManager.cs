@@ -33,8 +33,7 @@ namespace EvbeVex.FO
 			this.id_max=0;
 			// One page info entry exists from the start, at index 0, for a Letter page.
 			this.PagesInfo=new ArrayList();
-			EvbeVex.PDF.PdfPageInfo Pi = new EvbeVex.PDF.PdfPageInfo(612f, 792f);
-			this.PagesInfo.Add(Pi);
+			this.PagesInfo.Add(new EvbeVex.PDF.PdfPageInfo(612f, 792f));
 			// The root keeps id 0. CloseNode stops climbing when it reaches id 0, and every other
 			// node gets an id of 1 or more.
 			this.root=new FoTagNode("");
@@ -64,7 +63,7 @@ namespace EvbeVex.FO
 			ArrayList a=((FoTagNode)this.marker.parent).Childs;
 			a.Add(fonode);
 			fonode.parent = (FoTagNode)this.marker.parent;
-			fonode.previous = (FoCustomNode)this.marker;
+			fonode.previous = this.marker;
 			this.marker.next = fonode;
 
 			// A text node cannot hold children, so the marker goes back to the parent; any other
@@ -90,7 +89,7 @@ namespace EvbeVex.FO
 			fonode.parent = (FoTagNode)this.marker.parent;
 			fonode.previous = this.marker.previous;
 			if (this.marker.previous != null) this.marker.previous.next = fonode;
-			fonode.next = (FoCustomNode)this.marker;
+			fonode.next = this.marker;
 			this.marker.previous = fonode;
 
 			if (!(fonode is FoTextNode))

@@ -194,8 +194,8 @@ internal class HtmlClass {
 								&& htmlByte[htmlpos] != '=' 
 								&& htmlByte[htmlpos] != '>'
 								&& htmlByte[htmlpos] != '<'
-								&& htmlByte[htmlpos] != (int) 10		// LF
-								&& htmlByte[htmlpos] != (int) 13		// CR
+								&& htmlByte[htmlpos] != 10		// LF
+								&& htmlByte[htmlpos] != 13		// CR
 								&& (tsubtag.name.Length <= 0 || (htmlByte[htmlpos] != '/' || htmlByte[htmlpos + 1] != '>' ) ) ) ) 
 				{
 
@@ -278,8 +278,8 @@ internal class HtmlClass {
 			while ( htmlpos < htmlLength && ( htmlByte[htmlpos] == ' ' 
 							|| htmlByte[htmlpos] == '=' 
 							|| htmlByte[htmlpos] == '/'
-							|| htmlByte[htmlpos] == (int) 10		// LF
-							|| htmlByte[htmlpos] == (int) 13 ) )	// CR
+							|| htmlByte[htmlpos] == 10		// LF
+							|| htmlByte[htmlpos] == 13 ) )	// CR
 				{
 				s = s + (char) htmlByte[htmlpos];
 				htmlpos = htmlpos+1;

@@ -41,7 +41,7 @@ namespace EvbeVex.HTML
 						
 				// The input is read one byte at a time, so multi-byte characters are split into
 				// separate chars.
-				byte c = (byte)cssByte[i]; 
+				byte c = cssByte[i]; 
 				switch(c)
 				{
 					// The index of the '{' is kept so that the block body can be cut out when the

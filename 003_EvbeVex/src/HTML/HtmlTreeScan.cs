@@ -71,7 +71,7 @@ namespace EvbeVex.HTML
 				// if next element at this level, ok; the start node's own siblings lie outside the scan
 				if (cursor.next != null && cursor.level > startlevel)
 				{
-					cursor = (HtmlCustomNode)cursor.next;
+					cursor = cursor.next;
 					direction = eHtmlTreeScanDirection.MoveToNext;
 					return direction;
 				}

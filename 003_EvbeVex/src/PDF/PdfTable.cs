@@ -37,8 +37,7 @@ namespace EvbeVex.PDF
 
 		public PdfTableCell Cell(int row, int col) {
 			PdfTableRow trow = (PdfTableRow)childs[row];
-			PdfTableCell tcell = trow.childs[col] as PdfTableCell;
-			return tcell;
+			return trow.childs[col] as PdfTableCell;
 		}
 
 		public PdfTable(PdfBlockContainer parent_block) : base(parent_block.x, parent_block.y - parent_block.height, parent_block.text_format, parent_block.resources){			

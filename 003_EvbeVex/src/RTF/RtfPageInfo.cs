@@ -35,14 +35,12 @@ namespace EvbeVex.RTF
 		/// </summary>
 		public override string ObjectBegin()
 		{
-			string ret = "";
-			return ret;
+			return "";
 		}
 		
 		public override string ObjectEnd()
 		{
-			string ret = "";
-			return ret;
+			return "";
 		}	
 	}
 }
