@@ -34,11 +34,11 @@ namespace EvbeVex.FO
 		//-------------------------------------
 		// AddToTree
 		//--------------------------
-		public void AddToTree(FoTreeManager htmltree)
+		public void AddToTree(FoTreeManager fotree)
 		{//-----------------------------------------------
 			// Add decides whether the node becomes a child or a sibling, depending on whether the
 			// current marker is closed.
-			htmltree.Add(this);
+			fotree.Add(this);
 		}
 		//-----------------------------
 		// Close()

@@ -96,7 +96,7 @@ namespace EvbeVex.HTML
         string WriteIndent(HtmlCustomNode htmlnode, eHtmlTreeScanDirection direction)
         {
             string htmlindent = "";
-            bool indentns = false, childindent = false;
+            bool newline = false, childindent = false;
             string logicmove = "";
 
             if (direction == eHtmlTreeScanDirection.MoveToParent)
@@ -111,7 +111,7 @@ namespace EvbeVex.HTML
                     // Only the closing html tag starts a new line without an indent; the opening
                     // html tag and any name not listed get no break at all.
                     case "/html":
-                        indentns = true;
+                        newline = true;
                         break;
 
                     case "head":
@@ -126,7 +126,7 @@ namespace EvbeVex.HTML
                     case "/body":
                     case "meta":
                     case "link":
-                        indentns = true;
+                        newline = true;
                         childindent = true;
                         break;
 
@@ -136,7 +136,7 @@ namespace EvbeVex.HTML
                     case "/p":
                     case "/div":
                     case "/span":
-                        indentns = true;
+                        newline = true;
                         childindent = true;
                         break;
 
@@ -146,7 +146,7 @@ namespace EvbeVex.HTML
                     case "/blockquote":
                     case "center":
                     case "/center":
-                        indentns = true;
+                        newline = true;
                         childindent = true;
                         break;
 
@@ -154,13 +154,13 @@ namespace EvbeVex.HTML
                     case "tt":
                     case "/code":
                     case "/tt":
-                        indentns = true;
+                        newline = true;
                         childindent = true;
                         break;
 
                     case "kbd":
                     case "/kbd":
-                        indentns = true;
+                        newline = true;
                         childindent = true;
                         break;
 
@@ -176,7 +176,7 @@ namespace EvbeVex.HTML
                     case "/h5":
                     case "h6":
                     case "/h6":
-                        indentns = true;
+                        newline = true;
                         childindent = true;
                         break;
 
@@ -198,13 +198,13 @@ namespace EvbeVex.HTML
                     case "/tr":
                     case "td":
                     case "/td":
-                        indentns = true;
+                        newline = true;
                         childindent = true;
                         break;
                 }
             }
 
-            if (indentns)
+            if (newline)
             {
                 htmlindent = "\n";
             }

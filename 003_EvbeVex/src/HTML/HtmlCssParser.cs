@@ -91,10 +91,10 @@ namespace EvbeVex.HTML
 						//Inizializza un array di byte e inizia a trascrivere
 						//tutte le proprietà del selettore
 						byte [] tempByte=new byte[i-bracket-1];
-						int j2;
-						for(j2=0;j2<i-bracket-1;j2++)
+						int j;
+						for(j=0;j<i-bracket-1;j++)
 						{
-							tempByte[j2]=cssByte[j2+bracket+1];
+							tempByte[j]=cssByte[j+bracket+1];
 						}
 						//Chiama il metodo per analizzare le proprietà del selettore.
 						CssGetStylesProp(tempByte,CssStyles);

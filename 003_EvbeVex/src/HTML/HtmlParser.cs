@@ -102,10 +102,10 @@ namespace EvbeVex.HTML
 						}
 						else
 						{
-							bool unicode = true;
+							bool unknown = true;
 							// Stops at the first entity name that matches the following bytes. The
 							// name is lowercased, so "&AMP" matches too.
-							for (int i = 0; i < Symbols.names.Length && unicode != false; i++)
+							for (int i = 0; i < Symbols.names.Length && unknown != false; i++)
 							{
 								symbol = "";
 								for (int x = 0; x < Symbols.names[i].Length; x++)
@@ -120,12 +120,12 @@ namespace EvbeVex.HTML
 								}
 								if (symbol.ToLower() == Symbols.names[i])
 								{
-									unicode = false;
+									unknown = false;
 								}
 							}
 							// An unknown name keeps just the "&" and leaves the following letters
 							// to be read as plain text. A lone "&" becomes "&#38;".
-							if (unicode)
+							if (unknown)
 							{
                                 if (htmlBytes[htmlpos + 1] == 'p') {
                                     text += "&";
