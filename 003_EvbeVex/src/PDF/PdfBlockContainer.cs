@@ -162,7 +162,7 @@ namespace EvbeVex.PDF
 			return place;
 		}
 
-		static string N(float f)
+		static string Number(float f)
 		{
 			return f.ToString("0.##", ci);
 		}
@@ -184,19 +184,19 @@ namespace EvbeVex.PDF
 					float wx = x + w.x;
 					if (source.image != null)
 					{
-						b.Add("q " + N(w.width) + " 0 0 " + N(w.height) + " " + N(wx) + " " + N(baseline) + " cm /Im" + source.image.id + " Do Q\n");
+						b.Add("q " + Number(w.width) + " 0 0 " + Number(w.height) + " " + Number(wx) + " " + Number(baseline) + " cm /Im" + source.image.id + " Do Q\n");
 					}
 					else
 					{
 						if (w.font_background_color != null)
 						{
-							b.Add("q " + w.font_background_color.ColorAsString() + " rg " + N(wx) + " " + N(baseline - w.descender) + " " + N(w.width) + " " + N(w.font_size * 1.1f) + " re f Q\n");
+							b.Add("q " + w.font_background_color.ColorAsString() + " rg " + Number(wx) + " " + Number(baseline - w.descender) + " " + Number(w.width) + " " + Number(w.font_size * 1.1f) + " re f Q\n");
 						}
 						string t = w.word.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)");
-						b.Add("BT /F" + w.font_id + " " + N(w.font_size) + " Tf " + w.font_color.ColorAsString() + " rg 1 0 0 1 " + N(wx) + " " + N(baseline) + " Tm (" + latin1.GetString(winansi.GetBytes(t)) + ")Tj ET\n");
+						b.Add("BT /F" + w.font_id + " " + Number(w.font_size) + " Tf " + w.font_color.ColorAsString() + " rg 1 0 0 1 " + Number(wx) + " " + Number(baseline) + " Tm (" + latin1.GetString(winansi.GetBytes(t)) + ")Tj ET\n");
 						if (w.font_underline == 1)
 						{
-							b.Add("q " + w.font_color.ColorAsString() + " RG " + N(w.underlinethickness) + " w " + N(wx) + " " + N(baseline - w.underlineposition) + " m " + N(wx + w.width) + " " + N(baseline - w.underlineposition) + " l S Q\n");
+							b.Add("q " + w.font_color.ColorAsString() + " RG " + Number(w.underlinethickness) + " w " + Number(wx) + " " + Number(baseline - w.underlineposition) + " m " + Number(wx + w.width) + " " + Number(baseline - w.underlineposition) + " l S Q\n");
 						}
 					}
 					if (source.link != null)

@@ -291,33 +291,33 @@ namespace EvbeVex.PDF
 					width = text_format.area_width;
 				}
 				if (column_width_min >= width) {
-					width_computed = ComputerColumnsWidth("min", 0);
+					width_computed = ComputeColumnsWidth("min", 0);
 					return;
 				}
 				else if (column_width > width) {
-					width_computed = ComputerColumnsWidth("width", -(column_width - width));
+					width_computed = ComputeColumnsWidth("width", -(column_width - width));
 					return;
 				}
 				else {
-					width_computed = ComputerColumnsWidth("width", width - column_width);
+					width_computed = ComputeColumnsWidth("width", width - column_width);
 					return;
 				}
 			}
 			else {
 				if (column_width_min >= text_format.area_width) {
-					width_computed = ComputerColumnsWidth("min", 0);
+					width_computed = ComputeColumnsWidth("min", 0);
 					return;
 				}
 				else if (column_width > text_format.area_width) {
-					width_computed = ComputerColumnsWidth("width", -(column_width - text_format.area_width));
+					width_computed = ComputeColumnsWidth("width", -(column_width - text_format.area_width));
 					return;
 				}
 				else if (column_width_max >= text_format.area_width) {
-					width_computed = ComputerColumnsWidth("width", text_format.area_width - column_width);
+					width_computed = ComputeColumnsWidth("width", text_format.area_width - column_width);
 					return;
 				}
 				else {
-					width_computed = ComputerColumnsWidth("max", 0);					
+					width_computed = ComputeColumnsWidth("max", 0);					
 				}
 			}
 		}
@@ -327,7 +327,7 @@ namespace EvbeVex.PDF
 		/// negative one narrows them. Returns the sum of the computed widths, though some branches
 		/// leave out columns they do not touch.
 		/// </summary>
-		public float ComputerColumnsWidth(string wich_width, float difference) {
+		public float ComputeColumnsWidth(string wich_width, float difference) {
 			float sum = 0;
 			if (wich_width.ToLower() == "min") {
 				for (int col = 0; col < columns.Count; col++) {
