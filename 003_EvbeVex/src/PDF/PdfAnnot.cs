@@ -20,24 +20,24 @@ namespace EvbeVex.PDF
 			y2 = 0;
 			link = "";
 			this.page=page;
-			s.Add("/Type /Annot /Subtype /Link /Border [0 0 0] /H /I\n");
+			dictionary.Add("/Type /Annot /Subtype /Link /Border [0 0 0] /H /I\n");
 			type = ePdfObjectType.Annot;
 			page.NewAnnot(this);
 		}
 
 		public void WriteRect()
 		{
-			s.Add("/Rect [");
-            s.Add(x1.ToString("#.00", new CultureInfo("")) + " " + y1.ToString("#.00", new CultureInfo("")) + " "+ x2.ToString("#.00", new CultureInfo("")) + " " + y2.ToString("#.00", new CultureInfo("")));
-			s.Add("]\n");
+			dictionary.Add("/Rect [");
+            dictionary.Add(x1.ToString("#.00", new CultureInfo("")) + " " + y1.ToString("#.00", new CultureInfo("")) + " "+ x2.ToString("#.00", new CultureInfo("")) + " " + y2.ToString("#.00", new CultureInfo("")));
+			dictionary.Add("]\n");
 		}
 
 
 		public void WriteLink()
 		{
-			s.Add("/A <</URI(");
-			s.Add(EscapeLiteral(link));
-            s.Add(") /S /URI>>\n");
+			dictionary.Add("/A <</URI(");
+			dictionary.Add(EscapeLiteral(link));
+            dictionary.Add(") /S /URI>>\n");
 		}
 
 		private static string EscapeLiteral(string value)

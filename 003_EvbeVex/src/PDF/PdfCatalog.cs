@@ -11,7 +11,7 @@ namespace EvbeVex.PDF
 		{
 			type = ePdfObjectType.Catalog;
 
-			s.Add("/Type /Catalog\n");
+			dictionary.Add("/Type /Catalog\n");
 			pages = new PdfPages(xref);
 			outlines = new PdfOutlinesItem(xref);
 
@@ -22,16 +22,16 @@ namespace EvbeVex.PDF
 
 		public void WritePages()
 		{
-			s.Add("/Pages ");
-			s.Add(pages.R);
-			s.Add("\n");
+			dictionary.Add("/Pages ");
+			dictionary.Add(pages.R);
+			dictionary.Add("\n");
 		}
 
 		public void WriteOutlines()
 		{
-			s.Add("/Outlines ");
-			s.Add(outlines.R);
-			s.Add("\n");
+			dictionary.Add("/Outlines ");
+			dictionary.Add(outlines.R);
+			dictionary.Add("\n");
 		}
 	}
 }

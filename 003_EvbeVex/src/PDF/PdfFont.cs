@@ -35,8 +35,8 @@ namespace EvbeVex.PDF
 
 		public PdfFont(PdfXRef xref, string fontname, PdfResources resources): base(xref)
 		{
-			s.Add("/Type /Font\n");
-			s.Add("/Subtype /Type1\n");
+			dictionary.Add("/Type /Font\n");
+			dictionary.Add("/Subtype /Type1\n");
 			this.type=ePdfObjectType.Font;
 			this.id=0;
 			this.basename=fontname;
@@ -49,9 +49,9 @@ namespace EvbeVex.PDF
 
 		public void WriteFontName()
 		{			
-			s.Add("/Name /F");
-			s.Add(this.id.ToString());
-			s.Add("\n");
+			dictionary.Add("/Name /F");
+			dictionary.Add(this.id.ToString());
+			dictionary.Add("\n");
 		}
 		
 		public string FullName()
@@ -90,9 +90,9 @@ namespace EvbeVex.PDF
 		}
 		public void WriteBaseFont()
 		{
-			s.Add("/BaseFont /");
-			s.Add(this.FullName());
-			s.Add("\n");
+			dictionary.Add("/BaseFont /");
+			dictionary.Add(this.FullName());
+			dictionary.Add("\n");
 		}
 
 		public void WriteEncoding()
@@ -101,7 +101,7 @@ namespace EvbeVex.PDF
 			// Symbol and Zapf fonts get no WinAnsiEncoding entry.
 			if ((basename.ToLower().IndexOf("symbol")==-1) && (basename.ToLower().IndexOf("zapf")==-1))
 			{
-				s.Add("/Encoding /WinAnsiEncoding\n");
+				dictionary.Add("/Encoding /WinAnsiEncoding\n");
 			}
 		}
 

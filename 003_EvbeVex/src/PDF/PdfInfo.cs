@@ -21,7 +21,7 @@ namespace EvbeVex.PDF
 		void WriteEntry(string name, string value)
 		{
 			if (value == null || value == "") return;
-			s.Add("/" + name + " (" + value.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)") + ")\n");
+			dictionary.Add("/" + name + " (" + value.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)") + ")\n");
 		}
 
 		public override ByteClass ObjectAsByteClass()

@@ -2,7 +2,7 @@ namespace EvbeVex.PDF
 {
 	/// <summary>
 	/// The base of every numbered PDF object: its number, generation and reference, the dictionary
-	/// entries gathered in s, and len, the byte count of its last written form, from which PdfXRef
+	/// entries gathered in dictionary, and len, the byte count of its last written form, from which PdfXRef
 	/// takes the offsets.
 	/// </summary>
 	internal class PdfObject
@@ -12,7 +12,7 @@ namespace EvbeVex.PDF
 		public string R;
 		public int len;
 		public ePdfObjectType type;
-		public ByteClass s;
+		public ByteClass dictionary;
 		public PdfXRef xref;
 
 		/// <summary>
@@ -20,7 +20,7 @@ namespace EvbeVex.PDF
 		/// </summary>
 		public PdfObject()
 		{
-			s = new ByteClass();
+			dictionary = new ByteClass();
 			type = ePdfObjectType.Custom;
 			R = "";
 		}
@@ -42,7 +42,7 @@ namespace EvbeVex.PDF
 		public virtual ByteClass ObjectAsByteClass()
 		{
 			ByteClass b = ObjectBegin();
-			b.Add(s);
+			b.Add(dictionary);
 			b.Add(">>\nendobj\n");
 			len = b.len;
 			return b;

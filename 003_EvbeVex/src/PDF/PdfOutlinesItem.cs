@@ -75,7 +75,7 @@ namespace EvbeVex.PDF
 		{
 			if (parent == null)
 			{
-				s.Add("/Type /Outlines\n");
+				dictionary.Add("/Type /Outlines\n");
 			}
 		}
 
@@ -83,9 +83,9 @@ namespace EvbeVex.PDF
 		{
 			if (parent == null) return;
 			
-			s.Add("/Title ");
-			s.Add("("+EscapeLiteral(title)+")");
-			s.Add("\n");
+			dictionary.Add("/Title ");
+			dictionary.Add("("+EscapeLiteral(title)+")");
+			dictionary.Add("\n");
 		}
 
 		private static string EscapeLiteral(string value)
@@ -98,9 +98,9 @@ namespace EvbeVex.PDF
 		{
 			if (parent == null) return;
 
-			s.Add("/Parent ");
-			s.Add(parent.R);
-			s.Add("\n");
+			dictionary.Add("/Parent ");
+			dictionary.Add(parent.R);
+			dictionary.Add("\n");
 		}
 
 
@@ -110,15 +110,15 @@ namespace EvbeVex.PDF
 			{
 				if (arr_num > 0)
 				{
-					s.Add("/Prev ");
-					s.Add( ((PdfOutlinesItem)parent.Items[arr_num - 1]).R);
-					s.Add("\n");
+					dictionary.Add("/Prev ");
+					dictionary.Add( ((PdfOutlinesItem)parent.Items[arr_num - 1]).R);
+					dictionary.Add("\n");
 				}
 				if (arr_num < parent.Items.Count - 1)
 				{
-					s.Add("/Next ");
-					s.Add(((PdfOutlinesItem)parent.Items[arr_num + 1]).R);
-					s.Add("\n");
+					dictionary.Add("/Next ");
+					dictionary.Add(((PdfOutlinesItem)parent.Items[arr_num + 1]).R);
+					dictionary.Add("\n");
 
 				}
 			}        
@@ -126,21 +126,21 @@ namespace EvbeVex.PDF
 
 		public void WriteCount()
 		{
-			s.Add("/Count ");
-			s.Add(Items.Count.ToString());
-			s.Add("\n");
+			dictionary.Add("/Count ");
+			dictionary.Add(Items.Count.ToString());
+			dictionary.Add("\n");
 		}
 
 		public void WriteFirstLast()
 		{
 			if (Items.Count == 0) return;
 
-			s.Add("/First ");
-			s.Add(((PdfOutlinesItem)Items[0]).R);
-			s.Add("\n");
-			s.Add("/Last ");
-			s.Add(((PdfOutlinesItem)Items[Items.Count - 1]).R);
-			s.Add("\n");
+			dictionary.Add("/First ");
+			dictionary.Add(((PdfOutlinesItem)Items[0]).R);
+			dictionary.Add("\n");
+			dictionary.Add("/Last ");
+			dictionary.Add(((PdfOutlinesItem)Items[Items.Count - 1]).R);
+			dictionary.Add("\n");
 			
 		}
 
@@ -148,14 +148,14 @@ namespace EvbeVex.PDF
 		{
 			if (parent == null) return;
 		   
-			s.Add("/Dest ");
-			s.Add("[");
-            s.Add(page.R);
-            s.Add("/FitH ");
-            s.Add(dest_y.ToString("#.00", new System.Globalization.CultureInfo("")));
-			s.Add("]");
+			dictionary.Add("/Dest ");
+			dictionary.Add("[");
+            dictionary.Add(page.R);
+            dictionary.Add("/FitH ");
+            dictionary.Add(dest_y.ToString("#.00", new System.Globalization.CultureInfo("")));
+			dictionary.Add("]");
 
-			s.Add("\n");
+			dictionary.Add("\n");
 		}
 
 		public override ByteClass ObjectAsByteClass()

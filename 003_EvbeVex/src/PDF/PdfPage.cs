@@ -38,14 +38,14 @@ namespace EvbeVex.PDF
 		public override ByteClass ObjectAsByteClass()
 		{
 			CultureInfo ci = CultureInfo.InvariantCulture;
-			s.Add("/Type /Page\n/Parent " + pages.R + "\n/Resources " + pages.resources.R + "\n");
-			s.Add("/MediaBox [0 0 " + pageinfo.page_width.ToString("0.##", ci) + " " + pageinfo.page_height.ToString("0.##", ci) + "]\n");
-			s.Add("/Contents " + contents.R + "\n");
+			dictionary.Add("/Type /Page\n/Parent " + pages.R + "\n/Resources " + pages.resources.R + "\n");
+			dictionary.Add("/MediaBox [0 0 " + pageinfo.page_width.ToString("0.##", ci) + " " + pageinfo.page_height.ToString("0.##", ci) + "]\n");
+			dictionary.Add("/Contents " + contents.R + "\n");
 			if (annots.Count > 0)
 			{
-				s.Add("/Annots [");
-				foreach (PdfAnnot a in annots) s.Add(" " + a.R);
-				s.Add(" ]\n");
+				dictionary.Add("/Annots [");
+				foreach (PdfAnnot a in annots) dictionary.Add(" " + a.R);
+				dictionary.Add(" ]\n");
 			}
 			return base.ObjectAsByteClass();
 		}

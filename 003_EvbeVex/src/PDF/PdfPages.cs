@@ -34,7 +34,7 @@ internal class PdfPages:PdfObject {
 		resources = new PdfResources(xref);
 		// The type entry is added at construction, so it always comes before the Kids and Count
 		// entries that ObjectAsByteClass appends later.
-		s.Add("/Type /Pages\n");
+		dictionary.Add("/Type /Pages\n");
 
 		type = ePdfObjectType.Pages;
 	}
@@ -55,27 +55,27 @@ internal class PdfPages:PdfObject {
 	/// instance. For this operation the Count property also is set.
 	/// </summary>
 	public void WriteKids() {
-		s.Add("/Kids [");
+		dictionary.Add("/Kids [");
 		for ( int i=0; i<kids.Count; i++ ) {
-			s.Add(" ");
+			dictionary.Add(" ");
 			// Each page is written as its reference R with a leading space, giving a list like
 			// "/Kids [ R1 R2 ]".
-			s.Add(((PdfPage)kids[i]).R);
+			dictionary.Add(((PdfPage)kids[i]).R);
 
 			// The trial mark is applied to every page while the Kids list is written, using this
 			// object's shared resources.
 			License.TrialMarkEachPage((PdfPage)kids[i], resources);
 		}
-		s.Add(" ]\n");
+		dictionary.Add(" ]\n");
 	}
 
 	/// <summary>
 	/// The number of pages this document has, in the form of a PDF compatible string, is written.
 	/// </summary>
 	public void WriteCount() {
-		s.Add("/Count ");
-		s.Add(kids.Count.ToString());
-		s.Add("\n");
+		dictionary.Add("/Count ");
+		dictionary.Add(kids.Count.ToString());
+		dictionary.Add("\n");
 	}
 
 	/// <summary>
@@ -83,7 +83,7 @@ internal class PdfPages:PdfObject {
 	/// </summary>
 	/// <returns>The string containing the PDF representation of the PdfPageClass.</returns>
 	public override ByteClass ObjectAsByteClass() {
-		// Kids and Count are appended to s on each call, so this method should run once per
+		// Kids and Count are appended to dictionary on each call, so this method should run once per
 		// document; a second call would write them twice.
 		WriteKids();
 		WriteCount();

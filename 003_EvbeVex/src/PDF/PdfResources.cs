@@ -58,14 +58,14 @@ namespace EvbeVex.PDF
 
 		public override ByteClass ObjectAsByteClass()
 		{
-			s.Add("/ProcSet [/PDF /Text /ImageC]\n/Font <<");
-			foreach (PdfFont f in fonts) s.Add(" /F" + f.id + " " + f.R);
-			s.Add(" >>\n");
+			dictionary.Add("/ProcSet [/PDF /Text /ImageC]\n/Font <<");
+			foreach (PdfFont f in fonts) dictionary.Add(" /F" + f.id + " " + f.R);
+			dictionary.Add(" >>\n");
 			if (images.Count > 0)
 			{
-				s.Add("/XObject <<");
-				foreach (PdfImage im in images) s.Add(" /Im" + im.id + " " + im.R);
-				s.Add(" >>\n");
+				dictionary.Add("/XObject <<");
+				foreach (PdfImage im in images) dictionary.Add(" /Im" + im.id + " " + im.R);
+				dictionary.Add(" >>\n");
 			}
 			return base.ObjectAsByteClass();
 		}

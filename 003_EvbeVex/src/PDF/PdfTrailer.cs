@@ -2,12 +2,12 @@ namespace EvbeVex.PDF
 {
 	internal class PdfTrailer
 	{
-		public ByteClass s;
+		public ByteClass dictionary;
 		private PdfXRef xref;
 		
 		public PdfTrailer(PdfXRef xref)
 		{
-			s = new ByteClass();
+			dictionary = new ByteClass();
 			this.xref = xref;
 		}	
 		
@@ -16,18 +16,18 @@ namespace EvbeVex.PDF
 		/// </summary>
 		public void WriteRoot()
 		{
-			s.Add("/Root ");
+			dictionary.Add("/Root ");
 			// Catalog and Info objects must already be registered in the cross reference.
-			s.Add(xref.FindObject(ePdfObjectType.Catalog).R);
-			s.Add("\n");
+			dictionary.Add(xref.FindObject(ePdfObjectType.Catalog).R);
+			dictionary.Add("\n");
 
 		}
 	
 		public void WriteInfo()
 		{
-			s.Add("/Info ");
-			s.Add(xref.FindObject(ePdfObjectType.Info).R);
-			s.Add("\n");	
+			dictionary.Add("/Info ");
+			dictionary.Add(xref.FindObject(ePdfObjectType.Info).R);
+			dictionary.Add("\n");	
 		}
 	
 		public ByteClass TrailerAsByteClass()
@@ -41,7 +41,7 @@ namespace EvbeVex.PDF
 			WriteRoot();
 			WriteInfo();
 			
-			bc.Add(s);
+			bc.Add(dictionary);
 		
 			bc.Add(">>\n");
 		

@@ -366,7 +366,7 @@ namespace EvbeVex.RTF {
 			if (!fonts.ContainsKey(name)) {
 				RtfObject font = new RtfObject(document.fonts.fonttbl);
 				font.type = eRtfObjectType.Font;
-				font.s.Add("\\f" + font.num + "\\fnil " + Escape(name) + ";");
+				font.body.Add("\\f" + font.num + "\\fnil " + Escape(name) + ";");
 				fonts[name] = font.num;
 			}
 			return (int)fonts[name];

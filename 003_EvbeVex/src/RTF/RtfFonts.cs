@@ -38,7 +38,7 @@ namespace EvbeVex.RTF
 		public override ByteClass ObjectAsByteClass()
 		{
 			// Fill the collection with all object
-			s.Add(fonttbl.WriteAllObjects());
+			body.Add(fonttbl.WriteAllObjects());
 			return base.ObjectAsByteClass ();
 		}	
 	}

@@ -17,14 +17,14 @@ namespace EvbeVex.RTF
 			AddItem("author", PdfInfo.Author);
 			AddItem("keywords", PdfInfo.Keywords);
 			DateTime now = DateTime.Now;
-			s.Add("{\\creatim\\yr" + now.Year + "\\mo" + now.Month + "\\dy" + now.Day + "\\hr" + now.Hour + "\\min" + now.Minute + "}");
+			body.Add("{\\creatim\\yr" + now.Year + "\\mo" + now.Month + "\\dy" + now.Day + "\\hr" + now.Hour + "\\min" + now.Minute + "}");
 		}
 
 		private void AddItem(string name, string value)
 		{
 			if (value != null && value != "")
 			{
-				s.Add("{\\" + name + " " + FoToRtf.Escape(value) + "}");
+				body.Add("{\\" + name + " " + FoToRtf.Escape(value) + "}");
 			}
 		}
 

@@ -7,19 +7,19 @@ namespace EvbeVex.RTF
         public int num;
         public RtfXRef xref;
         public eRtfObjectType type;
-        public ByteClass s;
+        public ByteClass body;
         public RtfObject()
         {
             // A fresh RtfXRef is created here so that RtfDocument, which calls this constructor,
             // owns the store its fonts and info register into.
             xref = new RtfXRef();                       //objekt das die RTF Objekte verwaltet
             type = eRtfObjectType.Custom;
-            s = new ByteClass();
+            body = new ByteClass();
         }
         public RtfObject(RtfXRef xref)
         {
             type = eRtfObjectType.Custom;
-            s = new ByteClass();
+            body = new ByteClass();
             this.xref = xref;
             // Registering in the constructor means every object built with a shared xref gets
             // written by WriteAllObjects without further calls.
@@ -41,7 +41,7 @@ namespace EvbeVex.RTF
         {
             ByteClass bv = new ByteClass();
             bv.Add(this.ObjectBegin());
-            bv.Add(this.s);
+            bv.Add(this.body);
             bv.Add(this.ObjectEnd());
             return bv;
         }
@@ -64,15 +64,15 @@ namespace EvbeVex.RTF
             return base.ObjectBegin() + "\\rtf1\\ansi\\deff0";
         }
         /// <summary>
-        /// Appends to s on every call, so calling this twice writes the registered objects and the
+        /// Appends to body on every call, so calling this twice writes the registered objects and the
         /// content a second time.
         /// </summary>
         public override ByteClass ObjectAsByteClass()
         {
             // Registered objects such as the font table and info group are written before the body
             // text, the order RTF readers expect after the header.
-            s.Add(xref.WriteAllObjects());
-            s.Add(this.content);
+            body.Add(xref.WriteAllObjects());
+            body.Add(this.content);
             return base.ObjectAsByteClass();
         }
         public byte[] DocumentAsByte()

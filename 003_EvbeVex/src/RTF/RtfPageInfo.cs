@@ -19,14 +19,14 @@ namespace EvbeVex.RTF
 		public RtfPageInfo(RtfXRef xref, PDF.PdfPageInfo PageInfo) :
 			base(xref)
 		{
-			s.Add("\\paperw" + Converter.px2tw(PageInfo.page_width));
-			s.Add("\\paperh" + Converter.px2tw(PageInfo.page_height));
-			s.Add("\\margl" + Converter.px2tw(PageInfo.margin_left));
-			s.Add("\\margr" + Converter.px2tw(PageInfo.margin_right));
-			s.Add("\\margt" + Converter.px2tw(PageInfo.margin_top));
-			s.Add("\\margb" + Converter.px2tw(PageInfo.margin_bottom));
-			s.Add("\\headery" + Converter.px2tw(RtfHeaderHeight));
-			s.Add("\\footery" + Converter.px2tw(RtfFooterHeight));
+			body.Add("\\paperw" + Converter.px2tw(PageInfo.page_width));
+			body.Add("\\paperh" + Converter.px2tw(PageInfo.page_height));
+			body.Add("\\margl" + Converter.px2tw(PageInfo.margin_left));
+			body.Add("\\margr" + Converter.px2tw(PageInfo.margin_right));
+			body.Add("\\margt" + Converter.px2tw(PageInfo.margin_top));
+			body.Add("\\margb" + Converter.px2tw(PageInfo.margin_bottom));
+			body.Add("\\headery" + Converter.px2tw(RtfHeaderHeight));
+			body.Add("\\footery" + Converter.px2tw(RtfFooterHeight));
 		}
 		
 		/// <summary>
