@@ -390,10 +390,10 @@ namespace LordeRia {
             addUserGroup(Page.IsValid);
         }
         
-        // Adds a group of the name typed (a: the box passed its validator); an empty or taken
+        // Adds a group of the name typed (blnIsValid: the box passed its validator); an empty or taken
         // name is refused with a message.
-        private void addUserGroup(bool a) {
-            if (!a) {
+        private void addUserGroup(bool blnIsValid) {
+            if (!blnIsValid) {
                 return;
             }
             UserGroup objUserGroup = new UserGroup();
@@ -413,10 +413,10 @@ namespace LordeRia {
             ShowMessage(String.Format(objLabels.GetLabel("UserGroupsAdded"), HttpUtility.HtmlEncode(objUserGroup.UserGroupName)));
         }
         
-        // a: the description of the row chosen (__EVENTARGUMENT) becomes a box; otherwise the
+        // blnEdit: the description of the row chosen (__EVENTARGUMENT) becomes a box; otherwise the
         // description typed in that box is saved with Update.
-        private void editDescription(bool a) {
-            if (a) {
+        private void editDescription(bool blnEdit) {
+            if (blnEdit) {
                 ViewState["EditID"] = Convert.ToInt32(Request.Form["__EVENTARGUMENT"]);
             }
             else {
@@ -431,10 +431,10 @@ namespace LordeRia {
             CreateGV();
         }
         
-        // a: the reports that the group of the row chosen may run are shown in its row;
+        // blnShow: the reports that the group of the row chosen may run are shown in its row;
         // otherwise they are hidden.
-        private void viewReport(bool a) {
-            if (a) {
+        private void viewReport(bool blnShow) {
+            if (blnShow) {
                 ViewState["ReportID"] = Convert.ToInt32(Request.Form["__EVENTARGUMENT"]);
             }
             else {
@@ -924,10 +924,10 @@ namespace LordeRia {
             addUser(Page.IsValid);
         }
         
-        // Adds the user of the user name and last name typed (a: the boxes passed their
+        // Adds the user of the user name and last name typed (blnIsValid: the boxes passed their
         // validators), then lists the new user.
-        private void addUser(bool a) {
-            if (!a) {
+        private void addUser(bool blnIsValid) {
+            if (!blnIsValid) {
                 return;
             }
             DravaNo.User objNewUser = new DravaNo.User();
@@ -948,13 +948,13 @@ namespace LordeRia {
             ShowMessage(String.Format(objLabels.GetLabel("UsersAdded"), HttpUtility.HtmlEncode(objNewUser.UserName)));
         }
         
-        // To the password page of the user whose row was chosen; the signed-in user (a) changes
+        // To the password page of the user whose row was chosen; the signed-in user (blnOwn) changes
         // their own on userpassword.aspx.
-        private void changePassword(bool a) {
-            Response.Redirect(a ? "userpassword.aspx" : "password.aspx?UserID=" + Convert.ToInt32(Request.Form["__EVENTARGUMENT"]));
+        private void changePassword(bool blnOwn) {
+            Response.Redirect(blnOwn ? "userpassword.aspx" : "password.aspx?UserID=" + Convert.ToInt32(Request.Form["__EVENTARGUMENT"]));
         }
         
-        private void editDescription(bool a) {
+        private void editDescription(bool blnEdit) {
         }
         
         protected void ChangePage(object sender, System.Web.UI.WebControls.CommandEventArgs e) {
