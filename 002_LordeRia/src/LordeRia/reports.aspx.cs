@@ -138,7 +138,7 @@ namespace LordeRia
         /// Puts in dtReport the reports that CanAccessReport lets the user run, those whose name
         /// starts with the search text when blnSearch.
         /// </summary>
-        private void CreateGV1(bool blnSearch)
+        private void FillReportTable(bool blnSearch)
         {
             dtReport = new DataTable();
             dtReport.Columns.Add("ReportID", typeof(int));
@@ -159,7 +159,7 @@ namespace LordeRia
         /// Binds the page StartPageNumber of dtReport, with the paging links where there is a page
         /// to go to, or says that nothing was found.
         /// </summary>
-        private void CreateGV2(bool blnSearch)
+        private void BindReportPage(bool blnSearch)
         {
             int intStart = Convert.ToInt32(StartPageNumber) * intPageSize;
             DataTable dtPage = dtReport.Clone();
@@ -180,9 +180,9 @@ namespace LordeRia
 
         private void CreateGV(bool blnSearch)
         {
-            CreateGV1(blnSearch);
+            FillReportTable(blnSearch);
             SortGV();
-            CreateGV2(blnSearch);
+            BindReportPage(blnSearch);
         }
 
         /// <summary>
