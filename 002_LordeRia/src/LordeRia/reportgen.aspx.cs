@@ -14,9 +14,9 @@ namespace LordeRia
     {
         protected System.Web.UI.HtmlControls.HtmlForm form1;
 
-        RptFileUpload objRev;
-        RptFileAccess objRec;
-        RptLogin objTra;
+        RptFileUpload objRptFileUpload;
+        RptFileAccess objRptFileAccess;
+        RptLogin objRptLogin;
         byte[] objByte;
         DataTable dtData;
         int intTotalCount;
@@ -79,15 +79,15 @@ namespace LordeRia
             DataDynamics.ActiveReports.ActiveReport3 objReport;
             if (strReportType == "FileUpload")
             {
-                objReport = objRev = new RptFileUpload(dtStartDate, dtEndDate);
+                objReport = objRptFileUpload = new RptFileUpload(dtStartDate, dtEndDate);
             }
             else if (strReportType == "FileAccess")
             {
-                objReport = objRec = new RptFileAccess(dtStartDate, dtEndDate);
+                objReport = objRptFileAccess = new RptFileAccess(dtStartDate, dtEndDate);
             }
             else
             {
-                objReport = objTra = new RptLogin(dtStartDate, dtEndDate);
+                objReport = objRptLogin = new RptLogin(dtStartDate, dtEndDate);
             }
             objReport.DataSource = dtData;
             objReport.Run();
