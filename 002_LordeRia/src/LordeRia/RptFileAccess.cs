@@ -9,8 +9,8 @@ namespace LordeRia
     /// </summary>
     public class RptFileAccess : DataDynamics.ActiveReports.ActiveReport3
     {
-        private DateTime dt1;
-        private DateTime dt2;
+        private DateTime dtStartDate;
+        private DateTime dtEndDate;
         private DataDynamics.ActiveReports.PageHeader PageHeader;
         private DataDynamics.ActiveReports.Detail Detail;
         private DataDynamics.ActiveReports.PageFooter PageFooter;
@@ -34,14 +34,14 @@ namespace LordeRia
 
         public RptFileAccess(DateTime objStartDate1, DateTime objEndDate1)
         {
-            dt1 = objStartDate1;
-            dt2 = objEndDate1;
+            dtStartDate = objStartDate1;
+            dtEndDate = objEndDate1;
             InitializeComponent();
         }
         #region ActiveReport Designer generated code
         private void ActiveReport_ReportStart(object sender, EventArgs e)
         {
-            Label5.Text = "From " + dt1.ToShortDateString() + " to " + dt2.ToShortDateString();
+            Label5.Text = "From " + dtStartDate.ToShortDateString() + " to " + dtEndDate.ToShortDateString();
         }
 
         protected override void Dispose(bool disposing)

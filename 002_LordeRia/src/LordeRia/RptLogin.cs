@@ -9,8 +9,8 @@ namespace LordeRia
     /// </summary>
     public class RptLogin : DataDynamics.ActiveReports.ActiveReport3
     {
-        private DateTime dt1;
-        private DateTime dt2;
+        private DateTime dtStartDate;
+        private DateTime dtEndDate;
         private DataDynamics.ActiveReports.ReportHeader ReportHeader;
         private DataDynamics.ActiveReports.PageHeader PageHeader;
         private DataDynamics.ActiveReports.Detail Detail;
@@ -34,14 +34,14 @@ namespace LordeRia
 
         public RptLogin(DateTime objStartDate1, DateTime objEndDate1)
         {
-            dt1 = objStartDate1;
-            dt2 = objEndDate1;
+            dtStartDate = objStartDate1;
+            dtEndDate = objEndDate1;
             InitializeComponent();
         }
         #region ActiveReport Designer generated code
         private void ActiveReport_ReportStart(object sender, EventArgs e)
         {
-            lblDateRange1.Text = "From " + dt1.ToShortDateString() + " to " + dt2.ToShortDateString();
+            lblDateRange1.Text = "From " + dtStartDate.ToShortDateString() + " to " + dtEndDate.ToShortDateString();
         }
 
         protected override void Dispose(bool disposing)
