@@ -29,8 +29,7 @@ namespace LordeRia
             password();
             msa(objLabels);
             userinfo(objUser);
-            string temp = sbContent.ToString();
-            return temp;
+            return sbContent.ToString();
         }
         #endregion
 
