@@ -372,8 +372,7 @@ namespace DravaNo
             sqlCommand.Parameters.Add("@UseBothFields", System.Data.SqlDbType.Int, 4).Value = (boolUseBothFields) ? 1 : 0;
             // A Structured parameter needs TypeName to match a user-defined table type on the
             // server, and the DataTable's columns must match that type in order and type.
-            System.Data.SqlDbType typeTable = System.Data.SqlDbType.Structured;
-            sqlCommand.Parameters.Add("@TMP_EntityList", typeTable).Value = dtEntities;
+            sqlCommand.Parameters.Add("@TMP_EntityList", System.Data.SqlDbType.Structured).Value = dtEntities;
             sqlCommand.Parameters["@TMP_EntityList"].TypeName = "TMP_EntityList";
             sqlCommand.Connection = dbcConn1;
 
@@ -477,8 +476,7 @@ namespace DravaNo
             // The group-name filter is capped at 50 characters by the declared size.
             sqlCommand.Parameters.Add("@EntityGroupName", System.Data.SqlDbType.NVarChar, 50).Value = strEntityGroupName;
             sqlCommand.Parameters.Add("@QueryType", System.Data.SqlDbType.NVarChar, 20).Value = strQueryType;
-            System.Data.SqlDbType typeTable = System.Data.SqlDbType.Structured;
-            sqlCommand.Parameters.Add("@TMP_EntityGroup", typeTable).Value = dtEntityGroups;
+            sqlCommand.Parameters.Add("@TMP_EntityGroup", System.Data.SqlDbType.Structured).Value = dtEntityGroups;
             sqlCommand.Parameters["@TMP_EntityGroup"].TypeName = "TMP_EntityGroup";
             sqlCommand.Connection = dbcConn1;
 
@@ -581,8 +579,7 @@ namespace DravaNo
             // across this library.
             sqlCommand.Parameters.Add("@EmailAddress", System.Data.SqlDbType.NVarChar, 255).Value = strEmailAddress;
             sqlCommand.Parameters.Add("@QueryType", System.Data.SqlDbType.NVarChar, 20).Value = strQueryType;
-            System.Data.SqlDbType typeTable = System.Data.SqlDbType.Structured;
-            sqlCommand.Parameters.Add("@TMP_UEA", typeTable).Value = dtEmailAddresses;
+            sqlCommand.Parameters.Add("@TMP_UEA", System.Data.SqlDbType.Structured).Value = dtEmailAddresses;
             sqlCommand.Parameters["@TMP_UEA"].TypeName = "TMP_UEA";
             sqlCommand.Connection = dbcConn1;
 
@@ -677,10 +674,9 @@ namespace DravaNo
             sqlCommand.Parameters["@RETURN_VALUE"].Direction = System.Data.ParameterDirection.ReturnValue;
             sqlCommand.Parameters.Add("@EntityID", System.Data.SqlDbType.Int, 4).Value = intEntityID;
 
-            System.Data.SqlDbType typeTable = System.Data.SqlDbType.Structured;
             // The same TMP_UEA table type is used for both assigning and unassigning, so one
             // DataTable layout serves both.
-            sqlCommand.Parameters.Add("@TMP_UEA", typeTable).Value = dtEmailAddresses;
+            sqlCommand.Parameters.Add("@TMP_UEA", System.Data.SqlDbType.Structured).Value = dtEmailAddresses;
             sqlCommand.Parameters["@TMP_UEA"].TypeName = "TMP_UEA";
             sqlCommand.Connection = dbcConn1;
 
@@ -731,8 +727,7 @@ namespace DravaNo
             sqlCommand.Parameters["@RETURN_VALUE"].Direction = System.Data.ParameterDirection.ReturnValue;
             sqlCommand.Parameters.Add("@EntityID", System.Data.SqlDbType.Int, 4).Value = intEntityID;
 
-            System.Data.SqlDbType typeTable = System.Data.SqlDbType.Structured;
-            sqlCommand.Parameters.Add("@TMP_UEA", typeTable).Value = dtEmailAddresses;
+            sqlCommand.Parameters.Add("@TMP_UEA", System.Data.SqlDbType.Structured).Value = dtEmailAddresses;
             sqlCommand.Parameters["@TMP_UEA"].TypeName = "TMP_UEA";
             sqlCommand.Connection = dbcConn1;
 
@@ -754,12 +749,11 @@ namespace DravaNo
             // EntityID.
             SqlCommand sqlCommand = new SqlCommand();
 
-            System.Data.SqlDbType typeTable = System.Data.SqlDbType.Structured;
             sqlCommand.CommandText = "EntityGetUploadData";
             sqlCommand.CommandType = System.Data.CommandType.StoredProcedure;
             sqlCommand.Parameters.Add("@ReturnValue", System.Data.SqlDbType.Int, 4);
             sqlCommand.Parameters["@ReturnValue"].Direction = System.Data.ParameterDirection.Output;
-            sqlCommand.Parameters.Add("@TMP_EntityList", typeTable).Value = dtEntityList;
+            sqlCommand.Parameters.Add("@TMP_EntityList", System.Data.SqlDbType.Structured).Value = dtEntityList;
             sqlCommand.Parameters["@TMP_EntityList"].TypeName = "TMP_EntityList";
             sqlCommand.Connection = dbcConn1;
 
@@ -784,8 +778,7 @@ namespace DravaNo
             sqlCommand.Parameters["@RETURN_VALUE"].Direction = System.Data.ParameterDirection.ReturnValue;
             sqlCommand.Parameters.Add("@EntityID", System.Data.SqlDbType.Int, 4).Value = intEntityID;
 
-            System.Data.SqlDbType typeTable = System.Data.SqlDbType.Structured;
-            sqlCommand.Parameters.Add("@TMP_EntityGroup", typeTable).Value = dtEntityGroupsToBeAssigned;
+            sqlCommand.Parameters.Add("@TMP_EntityGroup", System.Data.SqlDbType.Structured).Value = dtEntityGroupsToBeAssigned;
             sqlCommand.Parameters["@TMP_EntityGroup"].TypeName = "TMP_EntityGroup";
             sqlCommand.Connection = dbcConn1;
 
@@ -811,8 +804,7 @@ namespace DravaNo
             sqlCommand.Parameters["@RETURN_VALUE"].Direction = System.Data.ParameterDirection.ReturnValue;
             sqlCommand.Parameters.Add("@EntityID", System.Data.SqlDbType.Int, 4).Value = intEntityID;
 
-            System.Data.SqlDbType typeTable = System.Data.SqlDbType.Structured;
-            sqlCommand.Parameters.Add("@TMP_EntityGroup", typeTable).Value = dtEntityGroupsToBeUnassigned;
+            sqlCommand.Parameters.Add("@TMP_EntityGroup", System.Data.SqlDbType.Structured).Value = dtEntityGroupsToBeUnassigned;
             sqlCommand.Parameters["@TMP_EntityGroup"].TypeName = "TMP_EntityGroup";
             sqlCommand.Connection = dbcConn1;
 
@@ -839,8 +831,7 @@ namespace DravaNo
             sqlCommand.Parameters["@RETURN_VALUE"].Direction = System.Data.ParameterDirection.ReturnValue;
             sqlCommand.Parameters.Add("@EntityID", System.Data.SqlDbType.Int, 4).Value = intEntityID;
 
-            System.Data.SqlDbType typeTable = System.Data.SqlDbType.Structured;
-            sqlCommand.Parameters.Add("@TMP_UUGList", typeTable).Value = dtUUGToBeUnassigned;
+            sqlCommand.Parameters.Add("@TMP_UUGList", System.Data.SqlDbType.Structured).Value = dtUUGToBeUnassigned;
             sqlCommand.Parameters["@TMP_UUGList"].TypeName = "TMP_UUGList";
             sqlCommand.Connection = dbcConn1;
 
@@ -867,8 +858,7 @@ namespace DravaNo
             sqlCommand.Parameters["@RETURN_VALUE"].Direction = System.Data.ParameterDirection.ReturnValue;
             sqlCommand.Parameters.Add("@EntityID", System.Data.SqlDbType.Int, 4).Value = intEntityID;
 
-            System.Data.SqlDbType typeTable = System.Data.SqlDbType.Structured;
-            sqlCommand.Parameters.Add("@TMP_UUGList", typeTable).Value = dtUUGToBeAssigned;
+            sqlCommand.Parameters.Add("@TMP_UUGList", System.Data.SqlDbType.Structured).Value = dtUUGToBeAssigned;
             sqlCommand.Parameters["@TMP_UUGList"].TypeName = "TMP_UUGList";
             sqlCommand.Connection = dbcConn1;
 
@@ -908,8 +898,7 @@ namespace DravaNo
             sqlCommand.Parameters.Add("@RowsPerPage", System.Data.SqlDbType.Int, 4).Value = intMaximumRows;
             sqlCommand.Parameters.Add("@OrderByDirection", System.Data.SqlDbType.NVarChar, 20).Value = strOrderByDirection;
             sqlCommand.Parameters.Add("@QueryType", System.Data.SqlDbType.NVarChar, 20).Value = strQueryType;
-            System.Data.SqlDbType typeTable = System.Data.SqlDbType.Structured;
-            sqlCommand.Parameters.Add("@TMP_UUG", typeTable).Value = dtUUG;
+            sqlCommand.Parameters.Add("@TMP_UUG", System.Data.SqlDbType.Structured).Value = dtUUG;
             sqlCommand.Parameters["@TMP_UUG"].TypeName = "TMP_UUG";
             sqlCommand.Connection = dbcConn1;
 
