@@ -22,7 +22,7 @@ namespace Localization
             {
                 if (object.ReferenceEquals(resourceMan, null))
                 {
-                    resourceMan = new ResourceManager("Localization2.LocalizedStrings", typeof(LocalizedStrings).Assembly);
+                    resourceMan = new ResourceManager("Localization.LocalizedStrings", typeof(LocalizedStrings).Assembly);
                 }
                 return resourceMan;
             }
